@@ -1,0 +1,60 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using Boo;
+using Boo.Lang;
+using UnityScript;
+using UnityScript.Lang;
+
+[Serializable]
+public class EnemyRespawn2 : MonoBehaviour {
+	public int reloadtime = 300;
+	public string gizmoName;
+	public GameObject[] ObjectPrefab;
+	private Transform player;
+	private GameObject currentEnemy;
+	private bool wasOutside = true;
+	private bool pp = true;
+	private int qq;
+	/// <summary>
+	/// Spawns one random enemy when a player enters, if none exists and the cooldown is over.
+	/// Players with an attached rigidbody are ignored.
+	/// </summary>
+	public virtual void OnTriggerEnter(Collider other) {
+		int i = UnityEngine.Random.Range(0, ObjectPrefab.Length);
+		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
+			// qq counts the players inside.
+			qq++;
+			if (!(bool)currentEnemy && wasOutside && pp) {
+				currentEnemy = (GameObject)UnityEngine.Object.Instantiate(ObjectPrefab[i], transform.position, transform.rotation);
+				currentEnemy.transform.eulerAngles = new Vector3(0f, UnityEngine.Random.Range(0, 360), 0f);
+				StartCoroutine_Auto(Cooldown());
+			}
+			wasOutside = false;
+		}
+	}
+	public virtual void OnTriggerExit(Collider other) {
+		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
+			qq--;
+			// The enemy is removed only when the last player leaves. This also clears the
+			// cooldown, so the next entry spawns at once.
+			if ((bool)currentEnemy && !wasOutside && qq == 0) {
+				UnityEngine.Object.Destroy(currentEnemy);
+				pp = true;
+			}
+			wasOutside = true;
+		}
+	}
+	public virtual IEnumerator Cooldown() {
+		pp = false;
+		yield return new UnityEngine.WaitForSeconds(reloadtime);
+		pp = true;
+	}
+	public virtual void OnDrawGizmos() {
+		Gizmos.color = new Color(1f, 1f, 1f, 0.5f);
+		Gizmos.DrawIcon(transform.position, gizmoName + ".psd");
+	}
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum EnemyType {
+    Xiaobing,
+    Pet,
+    Boss,
+    BigBoss
+}

@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum MonsterType {
+    ZombieA,
+    ZombieB,
+    BossA,
+    BossB,
+    BossC,
+    Empty
+}

@@ -1,0 +1,13 @@
+[System.Serializable]
+public enum PickupType {
+
+    Health,
+    Money,
+    MinorHealthPotion,
+    HealthPotion,
+    RagePotion,
+    ManaPotion,
+    BloodStone,
+    TransferRoll,
+    equit
+}

@@ -1,0 +1,10 @@
+[System.Serializable]
+public enum QuestType {
+
+    monster,
+    boss,
+    Collect,
+    Dialogue,
+	
+	
+}

@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum SlotType {
+    Hand,
+    Chest,
+    Wrist,
+    Helmet,
+    Expendable,
+    Empty
+}

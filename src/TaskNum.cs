@@ -1,0 +1,176 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class TaskNum : MonoBehaviour
+{
+    [System.NonSerialized]
+    public static int id = 0;
+    public UIListItem UIlist;
+    public Taskwork TK;
+    public DateTime startDate = new DateTime();
+    public int day = 0;
+    public TaskQuedingText TaskQT;
+    public NPCui2[] ui2;
+    public int i = 0;
+    public string mm = "";
+    public bool yunxing = false;
+    public virtual void Awake()
+    {
+        // Every NPCui2 in the scene gets a reference back to this component, so the TaskNum that
+        // wakes last wins.
+        ui2 = (NPCui2[])FindObjectsOfType(typeof(NPCui2));
+        for (int j = 0; j < ui2.Length; j++)
+        {
+            ui2[j].TN = this;
+        }
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void GetTask()
+    {
+        if (TaskQT == null)
+        {
+            TaskQT = (TaskQuedingText)FindObjectOfType(typeof(TaskQuedingText));
+        }
+        // Kill and boss counters are saved per selected character; the check-in flag is shared by
+        // all characters.
+        int i = PlayerPrefs.GetInt("SelectP");
+        mm = i + "Taskkill";
+        int j = PlayerPrefs.GetInt(mm);
+        // Twenty undead kills complete quest 1; the counter is cleared so it will not trigger
+        // again.
+        if (j >= 20)
+        {
+            PlayerPrefs.SetInt(mm, 0);
+            // State 2 means ready to turn in. Clearing isTask1 lets the next accept run its
+            // first-accept branch again.
+            PlayerPrefs.SetInt("Task1", 2);
+            PlayerPrefs.SetInt("isTask1", 0);
+            TaskQT.StartCoroutine(TaskQT.GetText());
+        }
+        mm = i + "killboss";
+        int k = PlayerPrefs.GetInt(mm);
+        if (k > 0)
+        {
+            PlayerPrefs.SetInt(mm, 0);
+            PlayerPrefs.SetInt("Task2", 2);
+            PlayerPrefs.SetInt("isTask2", 0);
+            TaskQT.StartCoroutine(TaskQT.GetText());
+        }
+        mm = "isGetDownTask3";
+        int l = PlayerPrefs.GetInt(mm);
+        if (l > 0)
+        {
+            PlayerPrefs.SetInt(mm, 0);
+            PlayerPrefs.SetInt("Task3", 2);
+            PlayerPrefs.SetInt("isTask3", 0);
+            TaskQT.StartCoroutine(TaskQT.GetText());
+        }
+        TaskQT.id = id;
+        TaskQT.StartCoroutine(TaskQT.GetText());
+    }
+
+    /// <summary>
+    /// Picks the Taskwork handler name "isGetTask" + id + state for the list item. On a new
+    /// calendar day, finished quests (state 3) are reset to 0.
+    /// </summary>
+    public virtual void GetInvok()
+    {
+        if (TaskQT == null)
+        {
+            TaskQT = (TaskQuedingText)FindObjectOfType(typeof(TaskQuedingText));
+        }
+        startDate = System.DateTime.Now;
+        // Only the day of the month is compared, so a save opened on the same date in a later
+        // month does not reset.
+        day = startDate.Day;
+        int j = PlayerPrefs.GetInt("TaskDay");
+        string str = null;
+        int c = default(int);
+        if (j != day)
+        {
+            i = 1;
+            while (i < 4)
+            {
+                // Storing the day inside the loop is harmless, since it is the same value each
+                // pass.
+                PlayerPrefs.SetInt("TaskDay", day);
+                mm = "Task" + i;
+                c = PlayerPrefs.GetInt(mm);
+                if (c == 0)
+                {
+                    str = "isGetTask" + id + "0";
+                    // The reset loop runs for quests 1 to 3, but only the name built on the last
+                    // pass is kept. The name always uses this entry's id, never the loop index.
+                    UIlist.methodToInvoke = str;
+                }
+                if (c == 1)
+                {
+                    str = "isGetTask" + id + "1";
+                    UIlist.methodToInvoke = str;
+                }
+                if (c == 2)
+                {
+                    str = "isGetTask" + id + "2";
+                    UIlist.methodToInvoke = str;
+                }
+                if (c == 3)
+                {
+                    PlayerPrefs.SetInt(mm, 0);
+                    str = "isGetTask" + id + "0";
+                    UIlist.methodToInvoke = str;
+                    TaskQT.StartCoroutine(TaskQT.GetText());
+                }
+                i++;
+            }
+        }
+        else
+        {
+            i = 1;
+            for (; i < 4; i++)
+            {
+                if (i == id)
+                {
+                    mm = "Task" + i;
+                    c = PlayerPrefs.GetInt(mm);
+                    if (c == 0)
+                    {
+                        str = "isGetTask" + id + "0";
+                        UIlist.methodToInvoke = str;
+                    }
+                    if (c == 1)
+                    {
+                        str = "isGetTask" + id + "1";
+                        UIlist.methodToInvoke = str;
+                    }
+                    if (c == 2)
+                    {
+                        str = "isGetTask" + id + "2";
+                        UIlist.methodToInvoke = str;
+                    }
+                    if (c == 3)
+                    {
+                        str = "isGetTask" + id + "3";
+                        UIlist.methodToInvoke = str;
+                    }
+                }
+            }
+        }
+        TK = (Taskwork)FindObjectOfType(typeof(Taskwork));
+        // The method name is only valid on Taskwork, so the target must be that component.
+        UIlist.scriptWithMethodToInvoke = TK;
+    }
+
+    public virtual void OnEnable()
+    {
+        GetInvok();
+    }
+}

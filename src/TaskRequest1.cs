@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so it adds nothing beyond MonoBehaviour.
+/// </summary>
+[System.Serializable]
+public class TaskRequest1 : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public enum TaskType {
+
+    kills,
+    Collect,
+    Empty
+}

@@ -1,0 +1,9 @@
+[System.Serializable]
+public enum WeaponType {
+
+    jiandun,
+    shuangdao,
+    dajian,
+    hammer,
+    Empty
+}

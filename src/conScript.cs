@@ -1,0 +1,98 @@
+using UnityEngine ;
+using System.Collections;
+
+[System.Serializable]
+public class conScript : MonoBehaviour
+{
+    private FollowerAI followAI;
+    private FollowerAIPet followAIPet;
+    private ThirdPersonStatus zhu;
+    public DebugText deb;
+    public void Start ()
+    {
+        deb = FindObjectOfType(typeof(DebugText)) as DebugText;
+    }
+    /// <summary>
+    /// Coroutine that walks the companion and then the pet toward the player until each is within 5
+    /// units and no longer flagged to follow.
+    /// </summary>
+    public IEnumerator followme ()
+    {
+        followAI = FindObjectOfType(typeof(FollowerAI)) as FollowerAI;
+        zhu = FindObjectOfType(typeof(ThirdPersonStatus)) as ThirdPersonStatus;
+        if (followAI) {
+            followAI.flt = true;
+            followAI.Ftarget = zhu.transform;
+            var direction = followAI.transform.position - zhu.transform.position;
+            while (followAI) {
+                if (followAI) {
+                    // The loop continues while flt is true or the gap exceeds 5. It only ends once
+                    // flt is false and the gap is 5 or less, or when the follower is destroyed.
+                    if (!(!followAI.flt && direction.magnitude <= 5)) {
+                        followAI.SendMessage("SetSpeed", 6);
+                        followAI.MoveTowards(zhu.transform.position);
+                        direction = followAI.transform.position - zhu.transform.position;
+                        // Two yields mean each movement step runs every second frame.
+                        yield return null;
+                        yield return null;
+                        continue;
+                    }
+                }
+                break;
+            }
+        }
+        // Reports a dead companion only after its follow loop has ended.
+        if (followAI && ((PrivateStatus)followAI.GetComponent(typeof(PrivateStatus))).dead && deb) {
+            deb.StartCoroutine_Auto(deb.Deb("你的搭档已经死亡。"));
+        }
+        // The pet is handled only after the companion loop has finished, so the two never move at
+        // the same time.
+        followAIPet = FindObjectOfType(typeof(FollowerAIPet)) as FollowerAIPet;
+        if (followAIPet) {
+            followAIPet.flt = true;
+            followAIPet.Ftarget = zhu.transform;
+            var direction1 = followAIPet.transform.position - zhu.transform.position;
+            while (followAIPet) {
+                if (followAIPet) {
+                    if (!(!followAIPet.flt && direction1.magnitude <= 5)) {
+                        followAIPet.SendMessage("SetSpeed", 6);
+                        followAIPet.MoveTowards(zhu.transform.position);
+                        direction1 = followAIPet.transform.position - zhu.transform.position;
+                        yield return null;
+                        yield return null;
+                        continue;
+                    }
+                }
+                break;
+            }
+        }
+        if (followAIPet != null && ((PrivateStatusPet)followAIPet.GetComponent(typeof(PrivateStatusPet))).dead && deb) {
+            deb.StartCoroutine_Auto(deb.Deb("你的搭档已经死亡。"));
+        }
+    }
+    /// <summary>
+    /// Clears the follow flag so any running followme loop can stop, then sends both companions at
+    /// qiuai.objs when a target exists.
+    /// </summary>
+    public void attack ()
+    {
+        if (!followAI) 
+            followAI = FindObjectOfType(typeof(FollowerAI)) as FollowerAI;
+        if (followAI) {
+            followAI.flt = false;
+            if (qiuai.objs != null) {
+                followAI.target = qiuai.objs;
+                followAI.battlemod = true;
+                followAI.StartCoroutine_Auto(followAI.Attack());
+            }
+        }
+        followAIPet = FindObjectOfType(typeof(FollowerAIPet)) as FollowerAIPet;
+        if (followAIPet) {
+            followAIPet.flt = false;
+            if (qiuai.objs != null) {
+                followAIPet.target = qiuai.objs;
+                followAIPet.StartCoroutine_Auto(followAIPet.Attack());
+            }   
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Optionally destroys the object after dtime seconds and fades its material alpha by db per
+/// second.
+/// </summary>
+[System.Serializable]
+public class destroyw : MonoBehaviour
+{
+	/// <summary>
+	/// A negative dtime keeps the object alive.
+	/// </summary>
+	public int dtime = -1;
+	public int dalpha =1;
+	public int db;
+	public virtual void Awake(){
+		if (dtime>=0) Destroy (gameObject,dtime);
+	}
+
+	public virtual void Update () {
+		if (!renderer)
+			return;
+		Color cc = renderer.material.color;
+		cc.a=dalpha;
+		renderer.material.color=cc;
+		dalpha = (int)(dalpha - db * Time.deltaTime);
+		dalpha = (int)Mathf.Clamp01(dalpha);
+
+
+	}
+}
