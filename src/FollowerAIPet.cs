@@ -129,7 +129,7 @@ public class FollowerAIPet : MonoBehaviour
                 target.SendMessage("ApplyDamage", settingsArray, SendMessageOptions.DontRequireReceiver);
     }
 
-    IEnumerator Attack()
+    public IEnumerator Attack()
     {
         isAttacking = true;
         // Rotate around until aiming at the target
@@ -224,7 +224,7 @@ public class FollowerAIPet : MonoBehaviour
         return yaw;
     }
 
-    void MoveTowards(Vector3 position)
+    public void MoveTowards(Vector3 position)
     {
         Vector3 direction = position - transform.position;
         direction.y = 0;//Horizontal direction only

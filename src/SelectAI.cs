@@ -57,7 +57,7 @@ public class SelectAI : MonoBehaviour
 		shengao=((CharacterController)GetComponent(typeof(CharacterController))).height*transform.localScale.y;
 		// The final argument joins the digits of SelectID and level, e.g. id 2 at level 15 gives
 		// 215.
-		xuetiaoPool.StartCoroutine(xuetiaoPool.SpawnEffect(1,transform,1.0f,1,shengao+0.7f,int.Parse(SelectID.ToString()+level.ToString() )));
+		xuetiaoPool.StartCoroutine(xuetiaoPool.SpawnEffect(1,transform,1,1,shengao+0.7f,int.Parse(SelectID.ToString()+level.ToString() )));
 		weapon = (SelectWeapon)GetComponent (typeof(SelectWeapon)); 
 		ob = (SelectAnimation)GetComponent (typeof(SelectAnimation));
 		
