@@ -165,9 +165,9 @@ public class LanControl : MonoBehaviour
 		
 	    NNwork =CCS.shuaxin(NNwork );
 
-		// Builds a list only when the host count is above zero and below the uu length, because
-		// each listed host reuses the uu slot at its own index.
-		if(NNwork!=null && NNwork.Length>0 &&NNwork.Length <uu.Length)
+		// Builds a list only when the host count is below the uu length, because each listed host
+		// reuses the uu slot at its own index; entries emptied above and not refilled list nothing.
+		if(NNwork!=null &&NNwork.Length <uu.Length)
 		{
 		    buttonObj = new GameObject[NNwork.Length];
 			//单一游戏
@@ -188,7 +188,7 @@ public class LanControl : MonoBehaviour
 
 			for(var i=0;i<NNwork.Length;i++)
 			{
-		        if(NNwork[i].gameName != string.Empty)
+		        if(NNwork[i] != null && NNwork[i].gameName != string.Empty)
 				{
 					//挑选同类游戏
 				    if(NNwork[i].gameName.Substring(0,2)==MapStr.Substring(0,2))

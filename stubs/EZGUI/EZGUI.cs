@@ -112,7 +112,8 @@ public class PrefabListItem
     public string itemText = "";
 }
 
-// Creates its items from prefabItems when it starts, as children of the list.
+// Creates its items from prefabItems when it starts, as children of the list, and gives each its
+// text through the item's SetText.
 public class UIScrollList : MonoBehaviour
 {
     public PrefabListItem[] prefabItems = new PrefabListItem[0];
@@ -127,10 +128,7 @@ public class UIScrollList : MonoBehaviour
     {
         var go = (GameObject)Instantiate(prefab);
         go.transform.parent = transform;
-        var t = go.GetComponentInChildren<SpriteText>();
-        if (t != null && text != null) t.Text = text;
-        var b = go.GetComponent<UIButton>();
-        if (b != null && text != null) b.Text = text;
+        go.SendMessage("SetText", text, SendMessageOptions.DontRequireReceiver);
         items.Add(go);
         return go;
     }

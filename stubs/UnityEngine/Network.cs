@@ -203,6 +203,7 @@ namespace UnityEngine
         {
             if (peerType == NetworkPeerType.Disconnected) return;
             if (joined != null) { joined.connectedPlayers--; joined = null; }
+            if (isServer) MasterServer.UnregisterHost();
             peerType = NetworkPeerType.Disconnected;
             Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
         }
@@ -302,7 +303,7 @@ namespace UnityEngine
         public static int port = 23466;
         public static int updateRate;
         public static bool dedicatedServer;
-        static readonly List<HostData> hosts = new List<HostData>();
+        internal static readonly List<HostData> hosts = new List<HostData>();
         static HostData mine;
         static string requested;
 

@@ -230,6 +230,15 @@ namespace StandIn
         public static void LoadLevel(int index) { UnityEngine.Scene.Load(index); }
         public static void LoadLevel(string name) { UnityEngine.Scene.Load(name); }
 
+        // Makes an object built (inactive, so that none of its scripts woke) into a prefab: an asset
+        // outside the scene that Instantiate copies into the scene, active.
+        public static GameObject Prefab(GameObject root)
+        {
+            foreach (var g in root.Tree(true)) g.asset = true;
+            root.isActive = true;
+            return root;
+        }
+
         public static void Frame(float dt = 1f / 30f) { UnityEngine.Scene.Frame(dt); }
         public static void Run(float seconds, float dt = 1f / 30f)
         {
@@ -252,6 +261,21 @@ namespace StandIn
         public static void SetAxis(string name, float v) { Input.axes[name] = v; }
         public static void SetAcceleration(Vector3 a) { Input.accel = a; }
         public static void SetOrientation(DeviceOrientation o) { Input.orientation = o; }
+
+        // The rooms that the master server lists; a test may close them.
+        public static List<HostData> Rooms { get { return MasterServer.hosts; } }
+        // A room that another player's machine registered with the master server.
+        public static HostData OpenRoom(string gameType, string gameName, string password, int playerLimit)
+        {
+            var h = new HostData
+            {
+                gameType = gameType, gameName = gameName, comment = "", connectedPlayers = 1, playerLimit = playerLimit,
+                port = 25002, ip = new[] { "127.0.0." + (MasterServer.hosts.Count + 2) }, password = password ?? "",
+                passwordProtected = !string.IsNullOrEmpty(password), guid = Guid.NewGuid().ToString()
+            };
+            MasterServer.hosts.Add(h);
+            return h;
+        }
 
         // The engine's physics callbacks: what the host sends when colliders touch.
         public static void TriggerEnter(GameObject target, Collider other) { target.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver); }
