@@ -18,7 +18,7 @@ public void Start()
 	Helpobj.SetActiveRecursively(false); 
 	about.SetActiveRecursively(false); 
 	
-laba = PlayerPrefs.GetInt("music");//获取声音开启类型   
+laba = PlayerPrefs.GetInt("music",1);//获取声音开启类型   
 print(laba);
 if(laba == 1)
 {

@@ -29,7 +29,7 @@ public GameObject buyChild;
 
 public IEnumerator Start()
 {
-laba = PlayerPrefs.GetInt("music");//获取声音开启类型        
+laba = PlayerPrefs.GetInt("music",1);//获取声音开启类型        
         if(laba == 1)        
         {        
         labaObj[1].active = false;
@@ -177,7 +177,10 @@ labaObj[1].active = true;
 
 public void mapON()        
 {        
-
+minimap = true;
+MCobj[0].active = false;
+MCobj[1].active = true;
+MC.SetActiveRecursively(true);
 }        
         
 public void mapOFF()        
