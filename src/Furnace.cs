@@ -142,9 +142,9 @@ public class Furnace : MonoBehaviour
 		if(tanchukuang!=null)tanchukuang.SetActiveRecursively (false);
 		is1224();
 		if(is12){
-			if(PlayerPrefs.GetInt ("LJfen2",0)==1){
+			if(PlayerPrefs.GetInt ("LJfen1",0)==1){
 				bloodXS12.active = true;
-			}else if(PlayerPrefs.GetInt ("LJfen2",0)==2){
+			}else if(PlayerPrefs.GetInt ("LJfen1",0)==2){
 				XS12.active = true;
 			}
 		}
