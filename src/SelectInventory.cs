@@ -528,9 +528,9 @@ public class SelectInventory : MonoBehaviour
 				wei2 += UnityEngine.Random.Range(1,4);
 				if(wei2>9)
 				wei2 = 9;
-				// The new id is "3", then digits 1 to 4, then wei2 and wei1. For example, 123456
-				// with rolls +2 and +3 becomes 3234579.
-				strs = "3"+int.Parse(inventory[HCid].itemID.ToString().Substring(1,4))+wei2+wei1;
+				// The new id is "3", then digits 1 to 3, then wei2 and wei1. For example, 123456
+				// with rolls +2 and +3 becomes 323479.
+				strs = "3"+int.Parse(inventory[HCid].itemID.ToString().Substring(1,3))+wei2+wei1;
 				if(inventory[HCid].slotType == SlotType.Hand)
 				{
 					print("shi shou"+bloodstone);
@@ -539,7 +539,8 @@ public class SelectInventory : MonoBehaviour
 						if(bloodstone >= 1)
 						{
 							PS.AddBloodStone(-1);
-							inventory[HCid].itemID = int.Parse(strs);
+							Destroy(Invpre[HCid]);
+							AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 							Destroy(HCpre);
 							HCpaytext.Text = string.Empty;
 							HCinventory = null;
@@ -554,7 +555,8 @@ public class SelectInventory : MonoBehaviour
 						if(bloodstone >= inventory[HCid].itemLevel - 9)
 						{
 							PS.AddBloodStone(-1*(inventory[HCid].itemLevel-9));
-							inventory[HCid].itemID = int.Parse(strs);
+							Destroy(Invpre[HCid]);
+							AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 							Destroy(HCpre);
 							HCpaytext.Text = string.Empty;
 							HCinventory = null;
@@ -570,7 +572,8 @@ public class SelectInventory : MonoBehaviour
 						if(bloodstone >= 1)
 						{
 							PS.AddBloodStone(-1);
-							inventory[HCid].itemID = int.Parse(strs);
+							Destroy(Invpre[HCid]);
+							AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 							Destroy(HCpre);
 							HCpaytext.Text = string.Empty;
 							HCinventory = null;
@@ -586,7 +589,8 @@ public class SelectInventory : MonoBehaviour
 							// toward zero and gives the same amount as the affordability check
 							// above; level 16 charges 3.
 							PS.AddBloodStone(-1*(inventory[HCid].itemLevel-9)/2);
-							inventory[HCid].itemID = int.Parse(strs);
+							Destroy(Invpre[HCid]);
+							AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 							Destroy(HCpre);
 							HCpaytext.Text = string.Empty;
 							HCinventory = null;
@@ -606,7 +610,8 @@ public class SelectInventory : MonoBehaviour
 					useHCid = int.Parse(inventory[HCid].itemID.ToString().Substring(1,5));//移除前缀
 					//减2加1
 					strs = "1"+useHCid;
-					inventory[HCid].itemID = int.Parse(strs);
+					Destroy(Invpre[HCid]);
+					AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 					PS.AddBloodStone(-1*inventory[HCid].itemLevel);
 					Destroy(HCpre);
 					HCpaytext.Text = string.Empty;
@@ -626,16 +631,17 @@ public class SelectInventory : MonoBehaviour
 				{
 					useHCid = int.Parse(inventory[HCid].itemID.ToString().Substring(2,4));//移除前缀
 					strs = "63"+useHCid;
-					inventory[HCid].itemID = int.Parse(strs);
+					Destroy(Invpre[HCid]);
+					AddItemoffequ(InvMake.FindItem(int.Parse(strs),null),HCid);
 					Destroy(HCpre);
 					HCpaytext.Text = string.Empty;
 					HCinventory = null;
 					HCqueding.SetActiveRecursively(false);
 					HCobj.SetActiveRecursively(false);
 					// Deletes every matching crystal, including the item just rebuilt if it still
-					// carries a listed id. Only this class's view is updated; UpdateInven is not
-					// called here.
+					// carries a listed id, then saves the bag.
 					ShanHeiShuijing();
+					UpdateInven();
 					int Head = PlayerPrefs.GetInt("SelectP");
 					string getstring1 = "MainTask"+Head;
 					// Writes a fixed main-task value for the current hero ("MainTask"+SelectP),
@@ -711,8 +717,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		UIbutton.scriptWithMethodToInvoke = trans;
 		// Clicking the preview icon cancels the upgrade.
 		UIbutton.methodToInvoke = "Nothecheng";
-		// invOn is the last icon configured anywhere in this class, not the preview icon created
-		// here.
+		invOn = HCpre.GetComponent(typeof(iconfollow)) as iconfollow;
 		invOn.myname = "hecheng";
 	}
 	//捡物品处整理
