@@ -362,16 +362,12 @@ public class Inventorymaker : MonoBehaviour {
 				switch (maketype)
 				{
 					case 1:
-						// The first if is not joined to the following if/else by else. The else
-						// branch overwrites it, so values 7 and 8 end up with the third name, and
-						// the axe name and effect never survive. The same pattern repeats in the
-						// cases below.
 						if (modelID == 7 || modelID == 8)
 						{
 							itemNametemp = " 盾斧组合 ";
 							Effects1 = Effectsshortaxe;
 						}
-						if (modelID == 0 || modelID == 5 || modelID == 10)
+						else if (modelID == 0 || modelID == 5 || modelID == 10)
 						{
 							itemNametemp = " 刀盾组合 ";
 							Effects1 = Effectsshortsword;
@@ -390,7 +386,7 @@ public class Inventorymaker : MonoBehaviour {
 							Effects1 = Effectsshortaxe;
 							Effects2 = Effectsshortaxe;
 						}
-						if (modelID == 0 || modelID == 5 || modelID == 10)
+						else if (modelID == 0 || modelID == 5 || modelID == 10)
 						{
 							itemNametemp = " 双刀 ";
 							Effects1 = Effectsshortsword;
@@ -409,7 +405,7 @@ public class Inventorymaker : MonoBehaviour {
 							itemNametemp = " 战斧 ";
 							Effects1 = EffectsLongaxe;
 						}
-						if (modelID == 3 || modelID == 7)
+						else if (modelID == 3 || modelID == 7)
 						{
 							itemNametemp = " 刀 ";
 							Effects1 = EffectsLongsword;
@@ -703,7 +699,7 @@ public class Inventorymaker : MonoBehaviour {
 							{
 								itemNametemp = " 盾斧组合 ";
 							}
-							if (effectmodel == 0 || effectmodel == 5 || effectmodel == 10)
+							else if (effectmodel == 0 || effectmodel == 5 || effectmodel == 10)
 							{
 								itemNametemp = " 刀盾组合 ";
 							}
@@ -717,7 +713,7 @@ public class Inventorymaker : MonoBehaviour {
 							{
 								itemNametemp = " 双斧 ";
 							}
-							if (effectmodel == 0 || effectmodel == 5 || effectmodel == 10)
+							else if (effectmodel == 0 || effectmodel == 5 || effectmodel == 10)
 							{
 								itemNametemp = " 双刀 ";
 							}
@@ -731,7 +727,7 @@ public class Inventorymaker : MonoBehaviour {
 							{
 								itemNametemp = " 战斧 ";
 							}
-							if (effectmodel == 3 || effectmodel == 7)
+							else if (effectmodel == 3 || effectmodel == 7)
 							{
 								itemNametemp = " 刀 ";
 							}

@@ -163,7 +163,7 @@ public class Pickup : MonoBehaviour {
 	}
 	
 	public virtual void Equit(int id) {
-		if (!cantGet) {
+		if (!LootableObject.cantGet) {
 			lootTable = (LootTable)FindObjectOfType(typeof(LootTable));
 			if (!(bool)lootTable) Debug.Log("InventoryLootableItem.Start(): No link to LootTable");
 			else {

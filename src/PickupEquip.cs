@@ -86,8 +86,8 @@ int stp=PlayerPrefs.GetInt("SelectP");
 		// Effect index passed to the effect pool's SpawnEffect.
 		int i=26;
 print(cantGet);
-		// Static flag shared by all pickups of this type, read before any loot is drawn.
-		if(!cantGet)
+		// Static flag shared by every loot panel, read before any loot is drawn.
+		if(!LootableObject.cantGet)
 		{
 
 lootTable = (LootTable)FindObjectOfType(typeof(LootTable));
