@@ -78,7 +78,7 @@ public class Pickup : MonoBehaviour {
 	public virtual void OnEnable() {
 		// OnEnable overwrites amount on every reuse from the pool, so it restarts from the
 		// inspector value saved in Awake to keep the scaling from compounding.
-		amount = tempamount;
+		amount = tempamount; clicked = false;
 		// Example: leve 2 and amount 1 give 2*30 + 1*2*2 = 64 health.
 		if (pickupType == PickupType.Health) amount = LevelStatus.leve * 30 + amount * LevelStatus.leve * 2;
 		// Int Random.Range excludes its upper bound, so the roll is 0 to leve+2. Example: leve 2,
@@ -208,8 +208,7 @@ public class Pickup : MonoBehaviour {
 	}
 	
 	public virtual void Loot(int id) {
-		// Contents are rolled once per object. clicked is cleared only in Start, so a pooled
-		// pickup keeps its first roll.
+		// Contents are rolled once per spawn: clicked is cleared in Start and OnEnable.
 		if (!clicked) {
 			clicked = true;
 			if (Application.loadedLevel != 29) {

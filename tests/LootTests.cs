@@ -69,6 +69,7 @@ public class LootTests : GameTest
 		pool = g.GetComponent<PickupGamepool>();
 		pool.PickupP = Enumerable.Range(0, 30).Select(i =>
 		{
+			if (i == 9) return new PickupSS { pickupprefab = GearBox(), cache = 3 };
 			var p = Prefab("pickup" + i, typeof(BoxCollider), typeof(Pickup));
 			var pk = p.GetComponent<Pickup>();
 			pk.pickupType = i < Kinds.Length ? Kinds[i] : PickupType.equit;
@@ -125,10 +126,18 @@ public class LootTests : GameTest
 		Host.Frame();
 	}
 
+	// Pickup 9 is a gear box (PickupEquip) that rolls helmets (LootTable id 15).
+	static GameObject GearBox()
+	{
+		var p = Prefab("pickup9", typeof(BoxCollider), typeof(Animation), typeof(PickupEquip));
+		var pe = p.GetComponent<PickupEquip>();
+		pe.xx = 9; pe.TypeID = 15; pe.PanaelName = "LootPanel";
+		return p;
+	}
 	GameObject Drop(int id, Vector3 at)
 	{
 		pool.StartCoroutine(pool.SpawnPickup(id, Spot("spot", at)));
-		return Pickups().Last(p => p.xx == id).gameObject;
+		return ((BoxCollider[])UnityEngine.Object.FindObjectsOfType(typeof(BoxCollider))).Last(c => c.transform.position == at).gameObject;
 	}
 	static Pickup[] Pickups() { return (Pickup[])UnityEngine.Object.FindObjectsOfType(typeof(Pickup)); }
 	string[] Texts() { return font.GetComponentsInChildren<SpriteText>().Select(t => t.Text).ToArray(); }
@@ -194,6 +203,91 @@ public class LootTests : GameTest
 		hero.transform.position = new Vector3(-7, 0, 0);
 		Host.Run(1.1f);
 		Assert.False(lootPanel.active);
+		var box = Drop(9, new Vector3(-7, 0, 1));
+		Host.Frame();
+		Host.TriggerEnter(box, hero.collider);
+		Assert.True(lootPanel.active);
+		Assert.StartsWith("15", bag.picinv[0].itemID.ToString());
+		Host.Run(3f);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TapOnACrateDropsPickupsAndAChestRollsItsLootOnce()
+	{
+		Level();
+		new GameObject("eye", typeof(Camera), typeof(OnTouchDown)).transform.position = new Vector3(0, 5, -10);
+		var crate = new GameObject("crate", typeof(Animation), typeof(BoxCollider), typeof(Pick));
+		crate.transform.position = new Vector3(0, 5, 0);
+		Host.Frame();
+		UnityEngine.Random.seed = 1;
+		Host.SetTouches(Host.Touch(new Vector2(240, 160), TouchPhase.Began));
+		Host.Frame();
+		Host.SetTouches();
+		Host.Run(0.5f);
+		Assert.Contains(Pickups(), p => p.transform.position == new Vector3(0, 5, 0));
+		Host.Run(5f);
+		Assert.True(crate == null);
+
+		var chest = Prefab("chest", typeof(Animation), typeof(BoxCollider), typeof(LootableObject), typeof(xiangzi));
+		chest.GetComponent<LootableObject>().PanaelName = "LootPanel";
+		chest.GetComponent<xiangzi>().LTO = chest.GetComponent<LootableObject>();
+		chest.transform.position = new Vector3(3, 0, 0);
+		chest.active = true;
+		Host.Frame();
+		Host.TriggerEnter(chest, hero.collider);
+		Assert.True(lootPanel.active);
+		var item = bag.picinv[0];
+		Host.TriggerExit(chest, hero.collider);
+		Assert.False(lootPanel.active);
+		Host.TriggerEnter(chest, hero.collider);
+		Assert.Same(item, bag.picinv[0]);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LootTableMakesCodesForTheHeroLevelAndTheMakerReadsThem()
+	{
+		Level();
+		Assert.Matches("^1[1-7]0[5-7][0-3][0-3]$", table.NewLootContent(null)[0].itemID.ToString());
+		var found = maker.FindItem(110730, null);
+		Assert.Equal("金 刀盾组合 ", found.itemName);
+		Assert.Equal(SlotType.Hand, found.slotType);
+		Assert.Equal(WeaponType.jiandun, found.weaponType);
+		Assert.Equal(7, found.itemLevel);
+		Assert.Same(maker.EZiconjiandun[0], found.EZicon);
+		var made = maker.MakeItem(110730, null);
+		Assert.Equal(found.itemName, made.itemName);
+		Assert.Equal("makeditem1110730", made.itemmodle1.name);
+		Assert.False(made.itemmodle1.active);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AxeModelsKeepTheirAxeNamesAndEffects()
+	{
+		Level();
+		foreach (var (code, name) in new[] { (112199, " 盾斧组合 "), (122199, " 双斧 "), (134999, " 战斧 ") })
+		{
+			Assert.EndsWith(name, maker.FindItem(code, null).itemName);
+			var made = maker.MakeItem(code, null);
+			Assert.EndsWith(name, made.itemName);
+			Assert.Equal("axe(Clone)", made.itemmodle1.transform.GetChild(0).name);
+		}
+	}
+
+	[Fact]
+	public void GearPickupReusedByThePoolRollsANewItem()
+	{
+		Level();
+		var gear = Drop(11, new Vector3(1, 0, 0));
+		Host.Frame();
+		Host.TriggerEnter(gear, hero.collider);
+		var first = bag.picinv[0];
+		Take(bag.picpre[0]);
+		Assert.Same(gear, Drop(11, new Vector3(2, 0, 0)));
+		Host.TriggerEnter(gear, hero.collider);
+		Assert.NotSame(first, bag.picinv[0]);
 		Assert.Empty(Host.Errors);
 	}
 }
