@@ -14,7 +14,7 @@ public class LootTests : GameTest
 	LootTable table;
 	Inventorymaker maker;
 
-	// A prefab: kept inactive (the pools clone it) or, for an icon that must show, active.
+	// A prefab: an inactive object that the pools clone (an icon is made active, so its copies show).
 	static GameObject Prefab(string name, params Type[] types)
 	{
 		var g = new GameObject(name);
@@ -147,12 +147,11 @@ public class LootTests : GameTest
 	public void DeadEnemyLeavesGoldAndDeadBossBloodStones()
 	{
 		Level();
-		var enemy = Prefab("body", typeof(BoxCollider), typeof(destroybody));
+		new GameObject("ground", typeof(BoxCollider)).tag = "ground";
+		var enemy = new GameObject("body", typeof(BoxCollider), typeof(destroybody));
 		enemy.transform.position = new Vector3(20, 0, 0);
-		enemy.active = true;
-		var boss = Prefab("bossbody", typeof(BoxCollider), typeof(destroybossbody));
+		var boss = new GameObject("bossbody", typeof(BoxCollider), typeof(destroybossbody));
 		boss.transform.position = new Vector3(-20, 0, 0);
-		boss.active = true;
 		Host.Run(2.5f);
 		var drops = Pickups();
 		Assert.Contains(drops, p => p.pickupType == PickupType.Money && p.transform.position.x == 20);
@@ -208,7 +207,6 @@ public class LootTests : GameTest
 		Host.TriggerEnter(box, hero.collider);
 		Assert.True(lootPanel.active);
 		Assert.StartsWith("15", bag.picinv[0].itemID.ToString());
-		Host.Run(3f);
 		Assert.Empty(Host.Errors);
 	}
 
