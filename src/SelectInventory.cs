@@ -1877,8 +1877,8 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		if(InvpreNAME == "sel")
 		{
 			// Buying needs "ChaMoney" to be at least the shop value. High-grade items (digit sum
-			// above 15) also need bloodstones: sum 18 needs itemLevel, while 16 and 17 need
-			// itemLevel/2. This method only checks them; it does not deduct them.
+			// above 15) also need bloodstones: sum 18 needs itemLevel+1, while 16 and 17 need
+			// itemLevel/2+1. This method only checks them; srans.DesInved deducts them.
 			if(moneyss>=srans.ItemProperties(invm))
 			{
 				endnum = int.Parse(invm.itemID.ToString().Substring(4,1))+int.Parse(invm.itemID.ToString().Substring(5,1));
@@ -1887,7 +1887,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 					bloodstone = PlayerPrefs.GetInt("ChaBStone");
 					if(endnum == 18)
 					{
-						if(bloodstone >= invm.itemLevel)
+						if(bloodstone > invm.itemLevel)
 						{
 							IsInvicon = AddItem(invm);
 							sound.p(1);
@@ -1899,7 +1899,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 					}
 					else
 					{
-						if(bloodstone >= invm.itemLevel/2)
+						if(bloodstone > invm.itemLevel/2)
 						{
 							IsInvicon = AddItem(invm);
 							sound.p(1);

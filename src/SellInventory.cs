@@ -1165,14 +1165,15 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		}
 		Destroy(this.Invpre[this.InvpreID]);
 		this.inventory[this.InvpreID] = null;
-		// contentArray now shares the same array as inventory, so tab 1 later rebuilds from this
-		// array and no longer from the original roll.
-		this.contentArray = this.inventory;
-		// Only the sold-items tab clears the slot in Sellinventory. Buying from tab 1 leaves the
-		// bag untouched.
+		// Only the sold-items tab clears the slot in Sellinventory. Buying from tab 1 takes the
+		// item out of the rolled stock instead.
 		if (this.@using == "maichu")
 		{
 			this.Sellinventory[this.InvpreID] = null;
+		}
+		else
+		{
+			this.contentArray[this.InvpreID] = null;
 		}
 	}
 
