@@ -100,7 +100,7 @@ public class ShopTests : GameTest
 		bag.srans = sale; bag.crans = cang; sale.crans = cang;
 		On<SelectPet>(petObj[0], p => { p.PetID = 1; }); On<SelectPet>(petObj[2], p => { p.PetID = 2; });
 		On<Pause>(Go("pause"), p => { p.labaObj = Many(2, i => Go("laba" + i)); p.MCobj = Many(2, i => Go("mc" + i)); p.gensui = Go("gensui"); p.FLobj = Many(2, i => Go("fl" + i)); });
-		Go("spawner").AddComponent<SpawnPrefab2>().enabled = false;
+		Go("spawner").AddComponent<SpawnPrefab2>().enabled = false; // the pets' spawner; Camp places the hero in its stead
 		var liang = Go("storeLiang").transform;
 		store = On<BuyStore>(Go("store"), b =>
 		{
