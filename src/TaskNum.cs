@@ -97,7 +97,7 @@ public class TaskNum : MonoBehaviour
         int c = default(int);
         if (j != day)
         {
-            i = 1;
+            int i = 1;
             while (i < 4)
             {
                 // Storing the day inside the loop is harmless, since it is the same value each

@@ -117,9 +117,7 @@ public class Taskwork : MonoBehaviour
         if (temtask1 == 0)
         {
             PlayerPrefs.SetInt("isTask2", 1);
-            // Clears an unprefixed "killboss" key, while GetTask reads the key prefixed with the
-            // character number.
-            PlayerPrefs.SetInt("killboss", 0);
+            PlayerPrefs.SetInt(PlayerPrefs.GetInt("SelectP") + "killboss", 0);
         }
         TaskQT.StartCoroutine(TaskQT.GetText());
         UI22.gameObject.SendMessage("Fuhao");

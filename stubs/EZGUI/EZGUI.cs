@@ -112,7 +112,8 @@ public class PrefabListItem
     public string itemText = "";
 }
 
-// Creates its items from prefabItems when it starts, as children of the list.
+// Creates its items from prefabItems when it starts, under the list's child "Mover", as the
+// engine's list holds them.
 public class UIScrollList : MonoBehaviour
 {
     public PrefabListItem[] prefabItems = new PrefabListItem[0];
@@ -126,7 +127,9 @@ public class UIScrollList : MonoBehaviour
     public GameObject CreateItem(GameObject prefab, string text)
     {
         var go = (GameObject)Instantiate(prefab);
-        go.transform.parent = transform;
+        var mover = transform.Find("Mover");
+        if (mover == null) { mover = new GameObject("Mover").transform; mover.parent = transform; }
+        go.transform.parent = mover;
         var t = go.GetComponentInChildren<SpriteText>();
         if (t != null && text != null) t.Text = text;
         var b = go.GetComponent<UIButton>();
