@@ -200,9 +200,7 @@ public class maintasknpc : MonoBehaviour {
                     if(MainTaskid >= 910007)
                       return;
 
-                    // Any id ending in 1 shows marker 1, so the later num 3 and zt 1 branch can
-                    // never be reached.
-                    if(zt == 1){
+                    if(zt == 1 && num != 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
