@@ -117,9 +117,7 @@ public class Taskwork : MonoBehaviour
         if (temtask1 == 0)
         {
             PlayerPrefs.SetInt("isTask2", 1);
-            // Clears an unprefixed "killboss" key, while GetTask reads the key prefixed with the
-            // character number.
-            PlayerPrefs.SetInt("killboss", 0);
+            PlayerPrefs.SetInt(PlayerPrefs.GetInt("SelectP") + "killboss", 0);
         }
         TaskQT.StartCoroutine(TaskQT.GetText());
         UI22.gameObject.SendMessage("Fuhao");
@@ -242,4 +240,29 @@ public class Taskwork : MonoBehaviour
     public virtual void GetAward(int id)
     {
     }
+}
+
+/// <summary>
+/// Filled by TaskRequest.GetTask. Schedule holds the sixth digit of the task ID.
+/// </summary>
+[System.Serializable]
+public class Taskquest
+{
+	public  int QuestID;
+	public  QuestType questType;
+	public  string ExplainNPC;
+	public  string ExplainPlayer;
+	public  int monsterNum;
+	public  string monsterType;
+	public  int Schedule;
+	public  Taskaward Award;
+}
+
+[System.Serializable]
+public class Taskaward
+{
+	public GameObject Monster;
+	public  float awardGold;
+	public  float awardBlood;
+	public  float awardExp;
 }

@@ -112,8 +112,8 @@ public class PrefabListItem
     public string itemText = "";
 }
 
-// Creates its items from prefabItems when it starts, as children of the list, and gives each its
-// text through the item's SetText.
+// Creates its items from prefabItems when it starts, under the list's child "Mover", as the
+// engine's list holds them, and gives each its text through the item's SetText.
 public class UIScrollList : MonoBehaviour
 {
     public PrefabListItem[] prefabItems = new PrefabListItem[0];
@@ -127,7 +127,9 @@ public class UIScrollList : MonoBehaviour
     public GameObject CreateItem(GameObject prefab, string text)
     {
         var go = (GameObject)Instantiate(prefab);
-        go.transform.parent = transform;
+        var mover = transform.Find("Mover");
+        if (mover == null) { mover = new GameObject("Mover").transform; mover.parent = transform; }
+        go.transform.parent = mover;
         go.SendMessage("SetText", text, SendMessageOptions.DontRequireReceiver);
         items.Add(go);
         return go;
