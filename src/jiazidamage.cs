@@ -38,8 +38,8 @@ public class jiazidamage : MonoBehaviour
         Instantiate(hitbomb, transform.position, transform.rotation);
         //进行伤害
         other.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
-        // Unlike ApplyDamage, this send requires a receiver and reports an error if the player has
-        // no Frezz method.
+        // Unlike ApplyDamage, this send requires a receiver: ThirdPersonController.Frezz holds the
+        // hero in place for stime seconds.
         other.SendMessage("Frezz", stime);
         yield return new WaitForSeconds(3);
 
