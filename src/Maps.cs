@@ -567,7 +567,7 @@ public float zz;
                         {
                             bb=data[i-1,k].aa;
                             cc=0;
-                            dd=data[i,k-3].cc;
+                            dd=data[i,k-1].cc;
                         }
                         if(aa!=0||bb!=0||cc!=0||dd!=0)
                         {
@@ -651,7 +651,7 @@ public float zz;
     
     /// <summary>
     /// Middle-square step: squares the value and takes four middle digits. Example: 4736² =
-    /// 22429696, which is 8 digits, so the else branch takes 2969. Outputs under 1000, 6000, or a
+    /// 22429696, which is 8 digits, so the else branch takes 2429. Outputs under 1000, 6000, or a
     /// value equal to the input are replaced by a random seed. Any such replacement sets row, and
     /// that rejects the layout.
     /// </summary>
@@ -665,7 +665,7 @@ public float zz;
             if(a<9999999)
             num = a%1000000/100000*1000+a%1000000%100000/10000*100+a%1000000%100000%10000/1000*10+a%1000000%100000%10000%1000/100;
             else
-            num = a%10000000/1000000*1000+a%10000000%1000000/100000*100+a%10000000%1000000%100000/10000*10+a%10000000%1000000%100000%10000/100;
+            num = a%10000000/1000000*1000+a%10000000%1000000/100000*100+a%10000000%1000000%100000/10000*10+a%10000000%1000000%100000%10000/1000;
             if(num <1000)
             {
                 randomA = Random.Range(1, 10);
