@@ -20,7 +20,8 @@ public class TravelTests : GameTest
             });
     }
 
-    // A level's hero spawner (SpawnPrefab2) at `at`, with the hero prefab and the near camera.
+    // A level's hero spawner (SpawnPrefab2) at `at`, with the near camera, the hero prefab and the
+    // bag that the hero's PrivateStatus wakes; its Start (the hero's own set-up) is left off.
     static void Spawner(Vector3 at)
     {
         new GameObject("Main Cameranear");
@@ -78,7 +79,8 @@ public class TravelTests : GameTest
         Assert.InRange(levels[0], 20, 23);
         Assert.Equal(8, levels[1]);
         Assert.Equal(Vector3.zero, Hero().transform.position);
-        Assert.Equal(0, PlayerPrefs.GetInt("RDnum", -1) + PlayerPrefs.GetInt("RDxia", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("RDnum", -1));
+        Assert.Equal(0, PlayerPrefs.GetInt("RDxia", -1));
         Host.TriggerEnter(GameObject.Find("exit"), Hero().collider);
         Host.Run(0.2f);
         Assert.Equal(new Vector3(50, 0, 0), Hero().transform.position);
@@ -98,6 +100,8 @@ public class TravelTests : GameTest
         return go;
     }
 
+    // Job 2: the scroll opens the portal (effect 46 of the pool) in front of the hero; it leads
+    // to the camp, where the gate takes the hero back to the portal's spot.
     [Fact]
     public void ScrollOpensAPortalToTheCampAndTheGateTakesTheHeroBack()
     {
@@ -114,8 +118,8 @@ public class TravelTests : GameTest
             fx.SetActive(false);
             var pool = fx.AddComponent<EffectGamepool>();
             pool.EffectP = Enumerable.Range(0, 47).Select(i => new EffectSS()).ToArray();
-            // The portal prefab is kept inactive, so that its pooled copies wake (and save the
-            // spot) only when spawned.
+            // The portal prefab is saved inactive, so that its pooled copies wake (and save the
+            // spot) when spawned, not when the pool fills.
             Host.Prefab(portal).SetActive(false);
             pool.EffectP[46] = new EffectSS { effectprefab = portal, cache = 1, dtime = 30, offsetforward = 3 };
             fx.SetActive(true);
