@@ -160,7 +160,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool keep;
-        bool isActive = true;
+        internal bool isActive = true;
         public string tag = "Untagged";
         public int layer;
 

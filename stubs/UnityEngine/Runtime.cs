@@ -227,6 +227,15 @@ namespace StandIn
             UnityEngine.Scene.builders["#" + index] = build;
         }
         public static void Scene(string name, Action build) { UnityEngine.Scene.builders[name] = build; }
+        // Makes go a prefab, an asset as the editor keeps it: out of the scene (never found, never
+        // run) yet active, so that Instantiate makes live, active copies that wake. Build go
+        // inactive, so that its own scripts never wake.
+        public static GameObject Prefab(GameObject go)
+        {
+            foreach (var g in go.Tree(true).ToList()) UnityEngine.Scene.objects.Remove(g);
+            go.isActive = true;
+            return go;
+        }
         public static void LoadLevel(int index) { UnityEngine.Scene.Load(index); }
         public static void LoadLevel(string name) { UnityEngine.Scene.Load(name); }
 
