@@ -190,7 +190,7 @@ public class SelectAI : MonoBehaviour
 			angle=Mathf.Abs(RotateTowardsPosition(((Transform)Ftarget).transform.position));//计算
 			yield return null;
 		}
-		ob.SendMessage("SetSpeed",0);//动画设置速度为0
+		ob.SendMessage("SetSpeed",(object)0);//动画设置速度为0
 		ss=false;//暂停 攻击开关
 	}
 	
@@ -211,7 +211,7 @@ public class SelectAI : MonoBehaviour
 			direction=forward * speed * curSpeed;//方向相加
 			characterController.SimpleMove(direction);//人物移动到
 		}else{
-			ob.SendMessage("SetSpeed",(float)0);//到了速度等于0
+			ob.SendMessage("SetSpeed",(object)0);//到了速度等于0
 			sa=true;//不用走 停止
 			sb=true;//最后的位置返回bool
 		}

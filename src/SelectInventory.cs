@@ -389,7 +389,7 @@ public class SelectInventory : MonoBehaviour
 		if(sw!=null)
 		sw.equipped = equipped;
 		if(ws!=null)
-		wsn.equipped = equipped;
+		ws.equipped = equipped;
 		if(wsn!=null)
 		wsn.equipped = equipped;
 		// Build the inventory list

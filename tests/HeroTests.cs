@@ -52,11 +52,7 @@ public class HeroTests : GameTest
 		var cam = MainCamera(new Vector3(0, 5, -10));
 		cam.transform.LookAt(Vector3.zero);
 		Make("Main Cameranear");
-		var bag = Off("MoveControl", typeof(SelectInventory));
-		var inv = bag.GetComponent<SelectInventory>();
-		inv.liang = Make("liang").transform; inv.liangred = Make("liangred").transform;
-		inv.Invpre = new GameObject[0]; inv.Equpre = new GameObject[4];
-		On(bag);
+		Bag();
 		var ui = Off("UI", typeof(UIControlLoader));
 		ui.GetComponent<UIControlLoader>().tou = new GameObject[4];
 		ui.GetComponent<UIControlLoader>().XPobj = new GameObject[1];
@@ -175,6 +171,150 @@ public class HeroTests : GameTest
 		Host.Run(0.5f);
 		Assert.False(hero.GetComponent<ThirdPersonController>().jumping);
 		Assert.True(hero.animation.IsPlaying("jumpend"));
+		Assert.Empty(Host.Errors);
+	}
+
+	// A panel manager with n panels (its children).
+	static UIPanelManager Panels(string name, int n)
+	{
+		var pm = Add<UIPanelManager>(name);
+		for (int i = 0; i < n; i++) Make(name + i).transform.parent = pm.transform;
+		return pm;
+	}
+	static T[] Many<T>(int n, Func<int, T> make) { var a = new T[n]; for (int i = 0; i < n; i++) a[i] = make(i); return a; }
+
+	// The item maker (enough for the sword and shield 110111 of the first save) and the bag
+	// (SelectInventory on "MoveControl") with its gear slots.
+	static SelectInventory Bag()
+	{
+		var maker = Add<Inventorymaker>("maker");
+		var icon = Off("icon", typeof(UIButton), typeof(iconfollow));
+		icon.GetComponent<iconfollow>().iconbag = new GUITexture[9];
+		icon.GetComponent<iconfollow>().iconGUI = new GUITexture[5];
+		maker.loot = new InventoryItem();
+		maker.EZiconjiandun = new[] { Host.Prefab(icon) };
+		maker.shortswordModleMeshs = maker.dunModleMeshs = new[] { new Mesh() };
+		maker.Materials2 = Many(3, i => new Material());
+		maker.Effectsshortsword = maker.Effectsdun = new GameObject[1];
+		maker.midlName = new[] { "铁" }; maker.backName = new[] { "" };
+
+		var bag = Off("MoveControl", typeof(SelectInventory));
+		var inv = bag.GetComponent<SelectInventory>();
+		inv.trans = inv;
+		inv.liang = Make("liang").transform; inv.liangred = Make("liangred").transform;
+		inv.Invpre = new GameObject[0]; inv.Equpre = new GameObject[4];
+		inv.EquiconPos = Many(4, i => Make("equ" + i).transform);
+		inv.iconhand = new GUITexture[4]; inv.iconbag = new GUITexture[9];
+		On(bag);
+		return inv;
+	}
+
+	// The hero select scene (3): two heroes before the camera, each with its spot to run out to,
+	// the bag, the item maker, the bars over the heads, the portraits and the prompt.
+	static GameObject[] SelectScene(out SelectInventory inv, out UIControlLoader ui)
+	{
+		MainCamera(new Vector3(0, 1, -10)).gameObject.AddComponent<OnTouchDown>();
+		Make("GUICamera", typeof(Camera));
+		var bar = Off("bar", typeof(EZxuetiao));
+		bar.GetComponent<EZxuetiao>().LvText = Add<SpriteText>("lv");
+		var pool = Off("bars", typeof(EffectXuetiaopool)).GetComponent<EffectXuetiaopool>();
+		pool.hpObj = new classHP();
+		pool.EffectP = Many(2, i => new EffectSSSs { effectprefab = Host.Prefab(bar), cache = 2, dtime = 1000 });
+		On(pool.gameObject);
+
+		inv = Bag();
+
+		var uiGo = Off("UI", typeof(UIControlLoader));
+		ui = uiGo.GetComponent<UIControlLoader>();
+		ui.SelInv = inv;
+		ui.tou = Many(4, i => Make("tou" + i));
+		ui.XPobj = new GameObject[1];
+		ui.SelectBag = Panels("selectbag", 2);
+		ui.adwall = Make("adwall");
+		On(uiGo);
+		var debGo = Off("deb", typeof(DebugText));
+		var deb = debGo.GetComponent<DebugText>();
+		deb.tex = Add<SpriteText>("prompt"); deb.UIPM = Panels("prompts", 1); deb.Str = "请选择英雄";
+		On(debGo);
+		var iconT = Add<UIRadioBtn>("red");
+		var iconstart = Make("iconstart");
+
+		var heroes = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			var hero = Off("select" + (i + 1), typeof(NetworkView), typeof(CharacterController), typeof(Animation),
+				typeof(PrivateStatus), typeof(SelectWeapon), typeof(SelectAnimation), typeof(SelectAI));
+			hero.tag = "Player";
+			hero.transform.position = new Vector3(i == 0 ? -2 : 2, 0, 0);
+			var ps = hero.GetComponent<PrivateStatus>();
+			ps.SelectID = ps.playerID = i + 1;
+			ps.oo = hero.GetComponent<SelectWeapon>();
+			var w = ps.oo;
+			w.LeftWeapon = w.RightWeapon = w.BackWeapon = w.Backdao = w.Backdun = hero.transform;
+			w.leftTrail = Make("trailL", typeof(TrailRenderer)); w.rightTrail = Make("trailR", typeof(TrailRenderer));
+			w.Hair = Make("hair");
+			var ai = hero.GetComponent<SelectAI>();
+			ai.Ftarget = Make("spot" + i).transform;
+			ai.Ftarget.position = hero.transform.position + new Vector3(0, 0, 4);
+			ai.SelectInv = inv; ai.UIL = ui; ai.deb = deb; ai.iconT = iconT; ai.iconstart = iconstart;
+			heroes[i] = hero;
+		}
+		foreach (var h in heroes) On(h);
+		return heroes;
+	}
+
+	static void Tap(Vector3 world)
+	{
+		var at = Camera.main.WorldToScreenPoint(world);
+		Host.SetTouches(Host.Touch(new Vector2(at.x, at.y), TouchPhase.Began));
+		Host.Frame();
+		Host.SetTouches(Host.Touch(new Vector2(at.x, at.y), TouchPhase.Ended));
+		Host.Frame();
+		Host.SetTouches();
+	}
+
+	[Fact]
+	public void TappingAHeroSelectsItLoadsItsGearAndItRunsOutAndBack()
+	{
+		SelectAI.ptime = -3; SelectAI.se = SelectAI.sb = false;
+		SelectInventory inv = null; UIControlLoader ui = null; GameObject[] heroes = null;
+		Host.Scene(3, "select", () => heroes = SelectScene(out inv, out ui));
+		Host.LoadLevel(3);
+		Host.Run(1f);
+		Assert.Equal(1, PlayerPrefs.GetInt("SelectP"));
+		Assert.True(ui.tou[0].active);
+		Tap(heroes[1].transform.position);
+		Host.Run(0.5f);
+		Assert.True(heroes[1].animation.IsPlaying("walk2"));
+		Host.Run(1.5f);
+		Assert.Equal(2, PlayerPrefs.GetInt("SelectP"));
+		Assert.Equal(110111, inv.equipped[2].itemID);
+		Assert.Same(inv.EquiconPos[2], inv.Equpre[2].transform.parent);
+		Assert.True(ui.tou[1].active && !ui.tou[0].active);
+		Assert.True(heroes[1].transform.position.z > 3);
+		Host.Run(3f);
+		Tap(heroes[0].transform.position);
+		Host.Run(6f);
+		Assert.Equal(1, PlayerPrefs.GetInt("SelectP"));
+		Assert.True(heroes[1].transform.position.z < 1);
+		Assert.True(heroes[1].animation.IsPlaying("idle"));
+		Assert.True(heroes[0].transform.position.z > 3);
+		Assert.Empty(Host.Errors);
+	}
+
+	// SelectInventory.AwakeInv handed the loaded gear to WeaponSelectNet where it had tested for a
+	// WeaponSelect, so a companion (WeaponSelect, no WeaponSelectNet) threw in its Awake.
+	[Fact]
+	public void TheCompanionArrivesWithItsGear()
+	{
+		PlayerPrefs.SetInt("SelectP", 1);
+		PlayerPrefs.SetInt("PE12", 110111);
+		Bag();
+		var c = Off("companion", typeof(NetworkView), typeof(CharacterController), typeof(PrivateStatus), typeof(WeaponSelect));
+		c.tag = "Player";
+		c.GetComponent<PrivateStatus>().SelectID = c.GetComponent<PrivateStatus>().playerID = 2;
+		var copy = (GameObject)Network.Instantiate(Host.Prefab(c), Vector3.zero, Quaternion.identity, 0);
+		Assert.Equal(110111, copy.GetComponent<WeaponSelect>().equipped[2].itemID);
 		Assert.Empty(Host.Errors);
 	}
 }
