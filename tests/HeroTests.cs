@@ -1,5 +1,6 @@
 // Hero select, the first save, spawning into a level, moving and the camera (issue 6).
 using System;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -217,6 +218,7 @@ public class HeroTests : GameTest
 		Make("GUICamera", typeof(Camera));
 		var bar = Off("bar", typeof(EZxuetiao));
 		bar.GetComponent<EZxuetiao>().LvText = Add<SpriteText>("lv");
+		bar.GetComponent<EZxuetiao>().LvText.transform.parent = bar.transform;
 		var pool = Off("bars", typeof(EffectXuetiaopool)).GetComponent<EffectXuetiaopool>();
 		pool.hpObj = new classHP();
 		pool.EffectP = Many(2, i => new EffectSSSs { effectprefab = Host.Prefab(bar), cache = 2, dtime = 1000 });
@@ -283,6 +285,8 @@ public class HeroTests : GameTest
 		Host.Run(1f);
 		Assert.Equal(1, PlayerPrefs.GetInt("SelectP"));
 		Assert.True(ui.tou[0].active);
+		var bars = Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(EZxuetiao)), b => ((EZxuetiao)b).LvText.Text);
+		Assert.Equal(new[] { "ANGELA\n    Lv.1", "CAESAR\n    Lv.1" }, bars.OrderBy(t => t));
 		Tap(heroes[1].transform.position);
 		Host.Run(0.5f);
 		Assert.True(heroes[1].animation.IsPlaying("walk2"));
@@ -316,5 +320,34 @@ public class HeroTests : GameTest
 		var copy = (GameObject)Network.Instantiate(Host.Prefab(c), Vector3.zero, Quaternion.identity, 0);
 		Assert.Equal(110111, copy.GetComponent<WeaponSelect>().equipped[2].itemID);
 		Assert.Empty(Host.Errors);
+	}
+
+	// The hero's mover had no receivers for the stun (PrivateStatus.yun sends setyunself) and the
+	// trap's freeze (jiazidamage sends Frezz, requiring a receiver).
+	[Fact]
+	public void AStunAndATrapHoldTheHeroThenLetGo()
+	{
+		SpringFollowCamera2 cam;
+		var hero = SpawnedHero(out cam);
+		Host.SetTouches(Host.Touch(new Vector2(70, 70), TouchPhase.Began));
+		Host.Frame();
+		Host.SetTouches(Host.Touch(new Vector2(120, 70), TouchPhase.Moved));
+		hero.networkView.RPC("yun", RPCMode.All);
+		float x = hero.transform.position.x;
+		Host.Run(2.5f);
+		Assert.InRange(hero.transform.position.x - x, -0.3f, 0.3f);
+		Assert.True(hero.animation.IsPlaying("yun"));
+		Host.Run(1f);
+		Assert.True(hero.transform.position.x > x + 1);
+
+		var trap = Make("trap", typeof(Animation), typeof(jiazidamage));
+		trap.GetComponent<jiazidamage>().hitbomb = Make("bomb").transform;
+		Host.TriggerEnter(trap, hero.collider);
+		x = hero.transform.position.x;
+		Host.Run(1.5f);
+		Assert.InRange(hero.transform.position.x - x, -0.3f, 0.3f);
+		Host.Run(1f);
+		Assert.True(hero.transform.position.x > x + 1);
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("Frezz") || e.Contains("setyunself"));
 	}
 }
