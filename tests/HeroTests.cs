@@ -7,63 +7,9 @@ using Xunit;
 
 public class HeroTests : GameTest
 {
-	// An object built inactive, so that its scripts wake up only once the test has set the fields
-	// the editor would set (On(go) wakes it).
-	static GameObject Off(string name, params Type[] types)
-	{
-		var go = new GameObject(name);
-		go.active = false;
-		foreach (var t in types) go.AddComponent(t);
-		return go;
-	}
-	static GameObject On(GameObject go) { go.SetActive(true); return go; }
-
-	static Camera MainCamera(Vector3 at)
-	{
-		var cam = Make("Main Camera", typeof(Camera));
-		cam.tag = "MainCamera";
-		cam.transform.position = at;
-		return cam.camera;
-	}
 
 
-	// What the level scenes share: the bag (SelectInventory on "MoveControl"), the HUD's loader, the
-	// camera with its spring, "Main Cameranear", and the hero prefab (SelectID 1) with its sticks.
-	static Transform HeroPrefab(int selectID)
-	{
-		var hero = Off("Hero" + selectID, typeof(NetworkView), typeof(CharacterController), typeof(Animation),
-			typeof(PrivateStatus), typeof(tuifan1), typeof(playai), typeof(NetworkInterpolatedTransform),
-			typeof(ThirdPersonController), typeof(ThirdPersonPlayerAnimation), typeof(alljoy), typeof(ThirdPersonNetworkInit));
-		hero.tag = "Player";
-		hero.GetComponent<PrivateStatus>().SelectID = selectID;
-		var joy = hero.GetComponent<alljoy>();
-		joy.moveJoy = Host.Prefab(Stick(typeof(Joystick), new Rect(20, 20, 100, 100)));
-		joy.jumpjoy = Host.Prefab(Stick(typeof(Joysticks), new Rect(380, 20, 60, 60)));
-		return Host.Prefab(hero).transform;
-	}
-	static GameObject Stick(Type type, Rect inset)
-	{
-		var go = Off(type.Name, typeof(GUITexture));
-		go.guiTexture.pixelInset = inset;
-		go.AddComponent(type);
-		return go;
-	}
-	static SpringFollowCamera2 LevelScene()
-	{
-		var cam = MainCamera(new Vector3(0, 5, -10));
-		cam.transform.LookAt(Vector3.zero);
-		Make("Main Cameranear");
-		Bag();
-		var ui = Off("UI", typeof(UIControlLoader));
-		ui.GetComponent<UIControlLoader>().tou = new GameObject[4];
-		ui.GetComponent<UIControlLoader>().XPobj = new GameObject[1];
-		On(ui);
-		// The sanctuary's furnace screen is shut in these jobs.
-		var furnace = Add<Furnace>("furnace");
-		furnace.Soulnum = Add<SpriteText>("soul");
-		furnace.enabled = false;
-		return cam.gameObject.AddComponent<SpringFollowCamera2>();
-	}
+
 
 	[Fact]
 	public void FirstRunSeedsTheSaveOnce()
@@ -182,33 +128,7 @@ public class HeroTests : GameTest
 		for (int i = 0; i < n; i++) Make(name + i).transform.parent = pm.transform;
 		return pm;
 	}
-	static T[] Many<T>(int n, Func<int, T> make) { var a = new T[n]; for (int i = 0; i < n; i++) a[i] = make(i); return a; }
 
-	// The item maker (enough for the sword and shield 110111 of the first save) and the bag
-	// (SelectInventory on "MoveControl") with its gear slots.
-	static SelectInventory Bag()
-	{
-		var maker = Add<Inventorymaker>("maker");
-		var icon = Off("icon", typeof(UIButton), typeof(iconfollow));
-		icon.GetComponent<iconfollow>().iconbag = new GUITexture[9];
-		icon.GetComponent<iconfollow>().iconGUI = new GUITexture[5];
-		maker.loot = new InventoryItem();
-		maker.EZiconjiandun = new[] { Host.Prefab(icon) };
-		maker.shortswordModleMeshs = maker.dunModleMeshs = new[] { new Mesh() };
-		maker.Materials2 = Many(3, i => new Material());
-		maker.Effectsshortsword = maker.Effectsdun = new GameObject[1];
-		maker.midlName = new[] { "铁" }; maker.backName = new[] { "" };
-
-		var bag = Off("MoveControl", typeof(SelectInventory));
-		var inv = bag.GetComponent<SelectInventory>();
-		inv.trans = inv;
-		inv.liang = Make("liang").transform; inv.liangred = Make("liangred").transform;
-		inv.Invpre = new GameObject[0]; inv.Equpre = new GameObject[4];
-		inv.EquiconPos = Many(4, i => Make("equ" + i).transform);
-		inv.iconhand = new GUITexture[4]; inv.iconbag = new GUITexture[9];
-		On(bag);
-		return inv;
-	}
 
 	// The hero select scene (3): two heroes before the camera, each with its spot to run out to,
 	// the bag, the item maker, the bars over the heads, the portraits and the prompt.

@@ -128,4 +128,21 @@ public class LanTests : GameTest
         Assert.Empty(lan.ListObj.GetComponent<UIScrollList>().items);
         Assert.Empty(Host.Errors);
     }
+
+    [Fact]
+    public void ALostConnectionShowsTheDisconnectPanel()
+    {
+        GameObject back = null;
+        Host.Scene(18, "VSmap", () => new GameObject("dis").AddComponent<DisServer>().back = back = new GameObject("back"));
+        Host.LoadLevel(18);
+        Host.Frame();
+        Assert.False(back.active);
+        Network.Connect(Host.OpenRoom("Big Sword", "VSmapDuel", "", 2));
+        Host.LoseConnection();
+        Host.Run(0.5f);
+        Assert.False(back.active);
+        Host.Run(0.6f);
+        Assert.True(back.active);
+        Assert.False(moveshow.show);
+    }
 }

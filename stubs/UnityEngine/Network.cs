@@ -98,7 +98,7 @@ namespace UnityEngine
 
     public class NetworkView : Behaviour
     {
-        [NonSerialized] internal NetworkViewID id = Network.NewViewID(Network.player);
+        [NonSerialized] internal NetworkViewID id = Network.NewViewID(Network.creator ?? Network.player);
         public int group;
         public Component observed;
         public NetworkStateSynchronization stateSynchronization = NetworkStateSynchronization.ReliableDeltaCompressed;
@@ -135,6 +135,7 @@ namespace UnityEngine
         static int nextViewID, nextPlayer;
         static NetworkPlayer me;
         static HostData joined;
+        internal static NetworkPlayer? creator;
         internal static int listenPort;
         public static NetworkPeerType peerType { get; private set; }
         public static NetworkPlayer player { get { return me; } }
@@ -207,8 +208,7 @@ namespace UnityEngine
             peerType = NetworkPeerType.Disconnected;
             Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
         }
-        // What the engine sends when the link to the server drops (a test's own call).
-        public static void LoseConnection()
+        internal static void LoseConnection()
         {
             if (joined != null) { joined.connectedPlayers--; joined = null; }
             peerType = NetworkPeerType.Disconnected;
@@ -216,12 +216,16 @@ namespace UnityEngine
         }
         public static void CloseConnection(NetworkPlayer p, bool sendDisconnectionNotification) { }
 
-        public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)
+        public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group) { return InstantiateFor(me, prefab, position, rotation, group); }
+        internal static Object InstantiateFor(NetworkPlayer owner, Object prefab, Vector3 position, Quaternion rotation, int group)
         {
-            var copy = Object.Instantiate(prefab, position, rotation);
+            creator = owner;
+            Object copy;
+            try { copy = Object.Instantiate(prefab, position, rotation); }
+            finally { creator = null; }
             var g = copy as GameObject ?? ((Component)copy).gameObject;
-            foreach (var v in g.GetComponentsInChildren<NetworkView>(true)) { v.id = NewViewID(me); v.group = group; }
-            g.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { senderP = me, time = time, view = g.GetComponent<NetworkView>() }, SendMessageOptions.DontRequireReceiver);
+            foreach (var v in g.GetComponentsInChildren<NetworkView>(true)) v.group = group;
+            g.SendMessage("OnNetworkInstantiate", new NetworkMessageInfo { senderP = owner, time = time, view = g.GetComponent<NetworkView>() }, SendMessageOptions.DontRequireReceiver);
             return copy;
         }
         public static void Destroy(GameObject g) { Object.Destroy(g); }
@@ -275,9 +279,7 @@ namespace UnityEngine
             if (!found) Debug.LogError("RPC call failed because the function '" + name + "' does not exist in any script attached to '" + view.gameObject.name + "'");
         }
 
-        // The engine's state synchronisation, done once: `from` writes its observed state and `to`
-        // reads it, as a copy owned by another peer would receive it.
-        public static void Synchronize(NetworkView from, NetworkView to)
+        internal static void Synchronize(NetworkView from, NetworkView to)
         {
             var values = new List<object>();
             var info = new NetworkMessageInfo { senderP = from.owner, time = time, view = from };
@@ -293,8 +295,6 @@ namespace UnityEngine
                 if (m2 != null) Scene.Invoke(mb, m2, new object[] { s, info });
             }
         }
-        // Makes a view belong to another peer, as a copy that another player instantiated would.
-        public static void SetOwner(NetworkView v, int playerIndex) { v.id = NewViewID(new NetworkPlayer(playerIndex)); }
     }
 
     public static class MasterServer

@@ -277,6 +277,18 @@ namespace StandIn
             return h;
         }
 
+        // A copy that another peer (player index 1 and up) made with Network.Instantiate, as it
+        // arrives here; it gets OnNetworkInstantiate.
+        public static Object RemoteInstantiate(Object prefab, Vector3 position, Quaternion rotation, int player)
+        {
+            return Network.InstantiateFor(new NetworkPlayer(player), prefab, position, rotation, 0);
+        }
+        // The engine's state synchronisation, done once: `from` writes its observed state and `to`
+        // reads it, as the copy on another peer would receive it.
+        public static void Synchronize(NetworkView from, NetworkView to) { Network.Synchronize(from, to); }
+        // The link to the server drops.
+        public static void LoseConnection() { Network.LoseConnection(); }
+
         // The engine's physics callbacks: what the host sends when colliders touch.
         public static void TriggerEnter(GameObject target, Collider other) { target.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver); }
         public static void TriggerStay(GameObject target, Collider other) { target.SendMessage("OnTriggerStay", other, SendMessageOptions.DontRequireReceiver); }
