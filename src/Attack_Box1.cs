@@ -172,7 +172,7 @@ public class Attack_Box1 : MonoBehaviour
 		// The roll is 0 to 19 plus Alldamage. Each case below scales it, for example 0.5 * 40 * (2
 		// * 0.1 + 1) = 24.
 		punchHitPoints = UnityEngine.Random.Range(0, 20) + Status.Alldamage;
-		SendMessage("Playsounds", 0);
+		SendMessage("Playsounds", (object)0);
 		if (h == 1)
 		{
 			tuifan.qianjin = 2;

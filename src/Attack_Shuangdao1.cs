@@ -178,7 +178,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		// Base damage is Alldamage plus 0 to 19; each kind then scales it, e.g. 100 with stp[0]=3
 		// on hit 2 gives (int)(1.2*100*1.3) = 156.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
-		SendMessage("Playsounds", 0);
+		SendMessage("Playsounds", (object)0);
 		// Reset on every call because kind 5 raises it to 0.5 s for its own wait.
 		punchHitTime = 0.2f;
 		if (h == 1)

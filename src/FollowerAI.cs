@@ -220,7 +220,7 @@ public class FollowerAI : MonoBehaviour
         // Within 4 units of the leader, or when dead, the character stops instead of crowding in.
         if (direction.magnitude < 4 || Status.dead==true)
         {
-            SendMessage("SetSpeed", 0.0F);
+            SendMessage("SetSpeed", (object)0.0F);
             return;
         }
         SendMessage("SetSpeed", speed);

@@ -116,7 +116,7 @@ public class FollowerAIPet : MonoBehaviour
     IEnumerator Shoot()
     {
         animation.CrossFade("attack", 0.3f);
-        SendMessage("Playsounds", 0);
+        SendMessage("Playsounds", (object)0);
         // The hit lands 0.5 s after the swing starts, and only if the target is still within
         // punchRadius of the punch point at that moment.
         yield return new WaitForSeconds(0.5f);
@@ -177,7 +177,7 @@ public class FollowerAIPet : MonoBehaviour
                 direction = transform.TransformDirection(Vector3.forward * 5);
                 characterController.SimpleMove(direction);
             }
-            else SendMessage("SetSpeed", 0f);
+            else SendMessage("SetSpeed", (object)0f);
 
             Vector3 pos = transform.TransformPoint(punchPosition);
             print(pos);
@@ -236,7 +236,7 @@ public class FollowerAIPet : MonoBehaviour
         {
             if (direction.magnitude < 4 || Status.dead)
             {
-                SendMessage("SetSpeed", 0f);
+                SendMessage("SetSpeed", (object)0f);
                 return;
             }
             SendMessage("SetSpeed", speed);

@@ -215,7 +215,7 @@ public class Attack_Hammer1 : MonoBehaviour
         // DidPunch, so a later call overwrites values that an earlier one still reads after its
         // yields.
         punchHitPoints = Status.Alldamage + Random.Range(0, 20);
-        SendMessage("Playsounds", 0);     //音效
+        SendMessage("Playsounds", (object)0);     //音效
         if (h == 1)
         {
             tuifan.qianjin = 2;
@@ -488,7 +488,7 @@ public class Attack_Jiandun1 : MonoBehaviour
     public IEnumerator DidPunch(int h)
     {
         punchHitPoints = Status.Alldamage + Random.Range(0, 20);
-        SendMessage("Playsounds", 0);//音效
+        SendMessage("Playsounds", (object)0);//音效
         if (h == 1)
         {
             tuifan.qianjin = 2;

@@ -25,9 +25,9 @@ public class conScript : MonoBehaviour
             followAI.Ftarget = zhu.transform;
             var direction = followAI.transform.position - zhu.transform.position;
             while (followAI) {
-                if (followAI) {
+                if (!((PrivateStatus)followAI.GetComponent(typeof(PrivateStatus))).dead) {
                     // The loop continues while flt is true or the gap exceeds 5. It only ends once
-                    // flt is false and the gap is 5 or less, or when the follower is destroyed.
+                    // flt is false and the gap is 5 or less, or when the follower is destroyed or dead.
                     if (!(!followAI.flt && direction.magnitude <= 5)) {
                         followAI.SendMessage("SetSpeed", 6);
                         followAI.MoveTowards(zhu.transform.position);
@@ -41,7 +41,7 @@ public class conScript : MonoBehaviour
                 break;
             }
         }
-        // Reports a dead companion only after its follow loop has ended.
+        // A dead companion ends its follow loop at once and is reported here.
         if (followAI && ((PrivateStatus)followAI.GetComponent(typeof(PrivateStatus))).dead && deb) {
             deb.StartCoroutine_Auto(deb.Deb("你的搭档已经死亡。"));
         }
@@ -53,7 +53,7 @@ public class conScript : MonoBehaviour
             followAIPet.Ftarget = zhu.transform;
             var direction1 = followAIPet.transform.position - zhu.transform.position;
             while (followAIPet) {
-                if (followAIPet) {
+                if (!((PrivateStatusPet)followAIPet.GetComponent(typeof(PrivateStatusPet))).dead) {
                     if (!(!followAIPet.flt && direction1.magnitude <= 5)) {
                         followAIPet.SendMessage("SetSpeed", 6);
                         followAIPet.MoveTowards(zhu.transform.position);
