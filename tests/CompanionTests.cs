@@ -20,7 +20,7 @@ public class CompanionTests : GameTest
     public CompanionTests()
     {
         SpawnPrefab2.cooper = SpawnPrefab2.cooperdie = false; SpawnPrefab2.PetSelect = 0;
-        qiuai.objs = null; qiuai.oang = 180; Pause.fattack = Pause.minimap = true;
+        qiuai.objs = null; qiuai.oang = 180; Pause.fattack = Pause.minimap = true; LevelStatus.leve = 0;
         PlayerPrefs.SetInt("SelectP", 1);
     }
 
