@@ -1,6 +1,9 @@
 // What every test shares: a fresh engine (objects, save, time, input) and the helpers that build
 // the objects a scene would hold with the fields the editor would set.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -9,7 +12,18 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-    protected GameTest() { Host.Reset(); }
+    // The game's static fields as a fresh start has them: each test is a new start of the game.
+    static readonly List<KeyValuePair<FieldInfo, object>> statics = typeof(PrivateStatus).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+
+    protected GameTest()
+    {
+        Host.Reset();
+        foreach (var s in statics) s.Key.SetValue(null, s.Value);
+    }
     public void Dispose() { Host.Reset(); }
 
     protected static GameObject Make(string name, params Type[] components)
