@@ -1,0 +1,200 @@
+// The first-time hints, the tutorial levels 28 and 29, the explosives and the barrels (issue 17).
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests : GameTest
+{
+	static GameObject Off(string name) { var g = new GameObject(name); g.active = false; return g; }
+	static GameObject Child(string name, GameObject parent) { var g = new GameObject(name); g.transform.parent = parent.transform; return g; }
+	static GameObject[] Many(string name, int n) { return Enumerable.Range(0, n).Select(i => Make(name + i)).ToArray(); }
+	static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
+
+	// A stick as alljoy's prefab holds it: a 100 x 100 GUITexture at (x, 0.2) of the screen, its
+	// Joystick or Joysticks and the overlay moveshow, armed for hint "help<joytype>".
+	static GameObject Stick<T>(string name, float x, int joytype) where T : Component
+	{
+		var g = Off(name); g.transform.position = new Vector3(x, 0.2f, 0);
+		g.AddComponent<GUITexture>().pixelInset = new Rect(-50, -50, 100, 100);
+		g.AddComponent<T>();
+		var ms = g.AddComponent<moveshow>(); ms.helpjoy = true; ms.joytype = joytype;
+		g.active = true;
+		return g;
+	}
+	// A finger lands on the object's GUITexture, stays a second and lifts.
+	static void Touch(GameObject stick)
+	{
+		var r = stick.guiTexture.GetScreenRect();
+		Host.SetTouches(Host.Touch(r.center, TouchPhase.Began)); Host.Frame();
+		Host.SetTouches(Host.Touch(r.center, TouchPhase.Stationary)); Host.Run(1f);
+		Host.SetTouches(); Host.Frame();
+	}
+
+	// ---- job 1: in the town (scene 5) HelpPic slides in the move stick's picture until the
+	// stick is first touched ("help1"), then the jump stick's ("help3"); a later visit shows none.
+	static HelpPic Town()
+	{
+		Host.Scene(5, "town", () => { }); Host.LoadLevel(5);
+		var g = Off("HelpPic"); var hp = g.AddComponent<HelpPic>();
+		hp.pic = Many("pic", 3);
+		hp.UIPM = Make("helppanels").AddComponent<UIPanelManager>(); Child("slide", hp.UIPM.gameObject);
+		g.active = true;
+		return hp;
+	}
+
+	[Fact]
+	public void TheFirstTouchOfEachStickEndsItsHintForGoodGuideShowsOnATapAndHintsBlink()
+	{
+		var hp = Town();
+		var move = Stick<Joystick>("move", 0.1f, 1); var jump = Stick<Joysticks>("jump", 0.9f, 3);
+		Host.Run(1.2f);
+		Assert.True(hp.pic[0].active && !hp.pic[2].active);
+		Touch(move);
+		Assert.Equal(1, PlayerPrefs.GetInt("help1"));
+		Host.Run(1.5f);
+		Assert.True(!hp.pic[0].active && hp.pic[2].active);
+		Touch(jump);
+		Assert.Equal(1, PlayerPrefs.GetInt("help3"));
+		Host.Run(3f);
+		Assert.DoesNotContain(hp.pic, p => p.active);
+
+		hp = Town(); move = Stick<Joystick>("move", 0.1f, 1); Stick<Joysticks>("jump", 0.9f, 3);
+		Host.Run(3f);
+		Assert.DoesNotContain(hp.pic, p => p.active);
+
+		var title = Make("title"); var guide = Make("guide").AddComponent<guide>(); guide.title = title;
+		var blink = Child("blink", Make("hint")); blink.AddComponent<MeshRenderer>(); var gui = blink.AddComponent<HelpScreenGUI>();
+		Host.Frame();
+		Assert.False(title.active);
+		guide.gameObject.SendMessage("OnMouseDown");
+		Host.Run(2.9f);
+		Assert.True(title.active);
+		Host.Run(0.2f);
+		Assert.False(title.active);
+		var alpha = Enumerable.Range(0, 60).Select(i => { Host.Frame(); return blink.renderer.material.GetColor("_TintColor").a; }).ToArray();
+		Assert.True(alpha.Max() > 1 && alpha.Min() <= 0.1f);
+		NoErrors();
+	}
+
+	// The selected hero (SelectP 1) with the HUD, the bag and the item maker that its scripts look
+	// up; the bag loads "PI<i>" and item 989133's icon (EZiconyShuiJing[9]) carries zhayao.
+	static PrivateStatus Hero(params int[] bag)
+	{
+		PlayerPrefs.SetInt("SelectP", 1);
+		for (int i = 0; i < bag.Length; i++) PlayerPrefs.SetInt("PI" + i, bag[i]);
+		var ui = Off("hud"); var bit = Make("bit"); new GameObject("GUICamera", typeof(Camera));
+		var text = ui.AddComponent<SpriteText>(); var bar = ui.AddComponent<UIProgressBar>();
+		var ha = ui.AddComponent<HeroAvatar>();
+		ha.man = ha.wom = ha.PetKuang = bit; ha.Panel = bit.transform; ha.PetTouxiang = new GameObject[0];
+		ha.UIPM = Add<UIPanelManager>("hudpanels"); ha.Leveltext = ha.shuxingText = ha.hptext = ha.Soultext = text; ha.jingyan = ha.xuetiao = ha.nuqi = bar;
+		ha.Starpre = new[] { bit }; ha.StarObj = new GameObject[5]; ha.star = Enumerable.Repeat(bit, 5).ToArray();
+		var m = ui.AddComponent<Inventorymaker>(); m.loot = new InventoryItem();
+		var icon = Off("bomb icon"); icon.AddComponent<UIButton>(); icon.AddComponent<zhayao>();
+		var f = icon.AddComponent<iconfollow>(); f.iconGUI = new GUITexture[5]; f.iconbag = f.iconcang = new GUITexture[9];
+		m.EZiconyShuiJing = Enumerable.Repeat(Host.Prefab(icon), 10).ToArray();
+		var inv = ui.AddComponent<SelectInventory>(); inv.liang = inv.liangred = bit.transform; inv.trans = inv;
+		inv.inventoryLength = 9; inv.Invpre = new GameObject[9]; inv.Equpre = new GameObject[4];
+		inv.InviconPos = Enumerable.Repeat(Make("slots").transform, 9).ToArray(); inv.iconbag = inv.iconcang = new GUITexture[9]; inv.iconhand = new GUITexture[4];
+		ui.AddComponent<EffectFontpool>().EffectP = Enumerable.Range(0, 6).Select(i => new EffectSSS()).ToArray();
+		var loader = ui.AddComponent<UIControlLoader>(); loader.tou = new GameObject[1]; loader.XPobj = new GameObject[1];
+		var hero = Off("hero"); hero.tag = "Player";
+		hero.AddComponent<NetworkView>(); hero.AddComponent<CharacterController>();
+		var ps = hero.AddComponent<PrivateStatus>(); ps.SelectID = ps.playerID = 1;
+		var hits = Off("hits"); hits.AddComponent<hitsss>();
+		hero.AddComponent<ThirdPersonStatus>().hitsssobject = hits;
+		ui.active = true; hero.active = true;
+		return ps;
+	}
+
+	static EffectGamepool Effects()
+	{
+		var g = Off("effects"); var fx = g.AddComponent<EffectGamepool>();
+		fx.EffectP = Enumerable.Range(0, 38).Select(i => new EffectSS()).ToArray();
+		var smoke = Off("smoke"); fx.EffectP[27] = new EffectSS { effectprefab = Host.Prefab(smoke), cache = 1, dtime = 2 };
+		g.active = true;
+		return fx;
+	}
+
+	// ---- job 3: in scene 9 a rock (shitou 1) behind its blocker; ShiKuai's trigger beside it
+	// brings in ZhaYaoControl's prompt, whose bomb icon calls UseZY.
+	class Quarry { public ZhaYaoControl zyc; public UIButton use; public GameObject rock, blocker; public ShiKuai near; public JushiDes des; }
+
+	static Quarry Rocks()
+	{
+		var q = new Quarry();
+		Effects();
+		var c = Off("ZhaYao"); q.zyc = c.AddComponent<ZhaYaoControl>();
+		q.zyc.ZhaYaoUI = Make("prompt"); q.zyc.ZhaYaoicon = new[] { Child("bomb", q.zyc.ZhaYaoUI), Child("none", q.zyc.ZhaYaoUI) };
+		q.use = q.zyc.ZhaYaoicon[0].AddComponent<UIButton>(); q.use.scriptWithMethodToInvoke = q.zyc; q.use.methodToInvoke = "UseZY";
+		q.zyc.ZhaYaonum = Child("num", q.zyc.ZhaYaoUI).AddComponent<SpriteText>(); q.zyc.ZhaYaotishi = Add<SpriteText>("tishi");
+		q.zyc.tex = Make("tex"); q.zyc.UIPM = Make("tishipanels").AddComponent<UIPanelManager>(); Child("tishipanel", q.zyc.UIPM.gameObject);
+		c.active = true;
+		q.rock = Off("rock"); q.rock.AddComponent<BoxCollider>(); q.rock.AddComponent<Animation>();
+		Child("Particle", q.rock).AddComponent<ParticleEmitter>();
+		var b = q.rock.AddComponent<BombtongShikuai>(); b.shitouID = 1; b.pengzhuang = q.blocker = Make("blocker");
+		q.rock.active = true;
+		var near = Off("near"); near.AddComponent<BoxCollider>(); q.near = near.AddComponent<ShiKuai>(); q.near.par = b; near.active = true;
+		q.des = Off("rocks").AddComponent<JushiDes>(); q.des.shitou = new[] { Make("r0"), q.rock, Make("r2") }; q.des.gameObject.active = true;
+		return q;
+	}
+
+	[Fact]
+	public void BesideARockTheBombInTheBagBlowsItForGoodAndWithoutOneThePromptSaysSo()
+	{
+		Host.Scene(9, "mine", () => { }); Host.LoadLevel(9);
+		var ps = Hero(989133, 989133);
+		var q = Rocks();
+		Host.Run(1f);
+		Assert.False(q.zyc.ZhaYaoUI.active);
+		Host.TriggerEnter(q.near.gameObject, ps.collider);
+		Assert.True(q.zyc.ZhaYaoUI.active && q.zyc.ZhaYaoicon[0].active && !q.zyc.ZhaYaoicon[1].active);
+		Assert.Equal("2", q.zyc.ZhaYaonum.Text);
+		Assert.Equal("点击炸药图标以安装炸药", q.zyc.ZhaYaotishi.Text);
+		q.use.Click(); Host.Frame();
+		Assert.False(q.zyc.ZhaYaoUI.active);
+		Assert.Equal(0, PlayerPrefs.GetInt("PI0"));
+		Assert.Equal(989133, PlayerPrefs.GetInt("PI1"));
+		Assert.True(q.rock.GetComponentInChildren<ParticleEmitter>().emit);
+		Host.Run(3.1f);
+		Assert.False(q.blocker);
+		Assert.True(q.rock.animation.IsPlaying("Take 001"));
+		Assert.Equal(1, PlayerPrefs.GetInt("shitou1"));
+		Host.Run(5f);
+		Assert.False(q.rock);
+
+		Host.LoadLevel(9);
+		PlayerPrefs.SetInt("PI1", 0);
+		ps = Hero(); q = Rocks();
+		Host.Frame();
+		Assert.False(q.rock.active);
+		Host.TriggerEnter(q.near.gameObject, ps.collider);
+		Assert.Equal("0", q.zyc.ZhaYaonum.Text);
+		Assert.Equal("你需要找到商人购买强力炸弹来炸开岩石", q.zyc.ZhaYaotishi.Text);
+		Assert.True(!q.zyc.ZhaYaoicon[0].active && q.zyc.ZhaYaoicon[1].active);
+		NoErrors();
+	}
+
+	// ---- job 4: a barrel ten units before the camera, whose OnTouchDown relays a tap on it.
+	[Fact]
+	public void ATappedBarrelBurstsAndIsRemoved()
+	{
+		Effects();
+		var cam = Make("camera", typeof(Camera)); cam.AddComponent<OnTouchDown>();
+		var barrel = Off("barrel"); barrel.transform.position = new Vector3(0, 0, 10);
+		barrel.AddComponent<BoxCollider>(); barrel.AddComponent<Animation>();
+		var fire = Child("Particle", barrel).AddComponent<ParticleEmitter>(); barrel.AddComponent<Bombtong>();
+		barrel.active = true;
+		Host.Frame();
+		Host.SetTouches(Host.Touch(cam.camera.WorldToScreenPoint(barrel.transform.position), TouchPhase.Began)); Host.Frame();
+		Host.SetTouches();
+		Assert.True(fire.emit);
+		Host.Run(3.1f);
+		Assert.False(fire.emit);
+		Assert.True(barrel.animation.IsPlaying("idle"));
+		Assert.Equal(barrel.transform.position, GameObject.Find("smoke(Clone)").transform.position);
+		Host.Run(5f);
+		Assert.False(barrel);
+		NoErrors();
+	}
+}
