@@ -85,6 +85,7 @@ public class destroybossbodyHelp : MonoBehaviour
         }
         // Time returns to normal after 1 s of WaitForSeconds, which is scaled, so it is slower in
         // real time.
+        yield return new WaitForSeconds((float)1);
         Time.timeScale = 1;
         yield return new WaitForSeconds((float)5);
         int i = 0;

@@ -18,7 +18,7 @@ public class TutorialTests : GameTest
 		var g = Off(name); g.transform.position = new Vector3(x, 0.2f, 0);
 		g.AddComponent<GUITexture>().pixelInset = new Rect(-50, -50, 100, 100);
 		g.AddComponent<T>();
-		var ms = g.AddComponent<moveshow>(); ms.helpjoy = true; ms.joytype = joytype;
+		var ms = g.AddComponent<moveshow>(); ms.helpjoy = joytype > 0; ms.joytype = joytype;
 		g.active = true;
 		return g;
 	}
@@ -77,7 +77,7 @@ public class TutorialTests : GameTest
 		NoErrors();
 	}
 
-	// The selected hero (SelectP 1) with the HUD, the bag and the item maker that its scripts look
+	// The selected hero (SelectP 1) with the HUD, the level's status, the bag and the item maker that its scripts look
 	// up; the bag loads "PI<i>" and item 989133's icon (EZiconyShuiJing[9]) carries zhayao.
 	static PrivateStatus Hero(params int[] bag)
 	{
@@ -89,7 +89,7 @@ public class TutorialTests : GameTest
 		ha.man = ha.wom = ha.PetKuang = bit; ha.Panel = bit.transform; ha.PetTouxiang = new GameObject[0];
 		ha.UIPM = Add<UIPanelManager>("hudpanels"); ha.Leveltext = ha.shuxingText = ha.hptext = ha.Soultext = text; ha.jingyan = ha.xuetiao = ha.nuqi = bar;
 		ha.Starpre = new[] { bit }; ha.StarObj = new GameObject[5]; ha.star = Enumerable.Repeat(bit, 5).ToArray();
-		var m = ui.AddComponent<Inventorymaker>(); m.loot = new InventoryItem();
+		ui.AddComponent<LevelStatus>(); var m = ui.AddComponent<Inventorymaker>(); m.loot = new InventoryItem();
 		var icon = Off("bomb icon"); icon.AddComponent<UIButton>(); icon.AddComponent<zhayao>();
 		var f = icon.AddComponent<iconfollow>(); f.iconGUI = new GUITexture[5]; f.iconbag = f.iconcang = new GUITexture[9];
 		m.EZiconyShuiJing = Enumerable.Repeat(Host.Prefab(icon), 10).ToArray();
@@ -195,6 +195,103 @@ public class TutorialTests : GameTest
 		Assert.Equal(barrel.transform.position, GameObject.Find("smoke(Clone)").transform.position);
 		Host.Run(5f);
 		Assert.False(barrel);
+		NoErrors();
+	}
+
+	// ---- job 2: the tutorial's hints (helpscreencontrol) for the main quest's step helpId.
+	static helpscreencontrol Hints(int helpId)
+	{
+		var g = Off("help"); var h = g.AddComponent<helpscreencontrol>(); h.HelpID = helpId; h.helpicon = Many("hint", 4);
+		h.UIPM = Make("helppanels").AddComponent<UIPanelManager>(); Child("h0", h.UIPM.gameObject); Child("h1", h.UIPM.gameObject);
+		g.active = true;
+		return h;
+	}
+	static int Shown(helpscreencontrol h) { return h.helpicon.Count(i => i.active) == 1 ? System.Array.FindIndex(h.helpicon, i => i.active) : -1; }
+
+	// Level 28 at step 901001: the start hint, then the move stick's (helpJoyObj), the dodge
+	// button's once rage covers it (dunshow), the tutorial task's hand-in (Taskwork.isHelpTask).
+	[Fact]
+	public void LevelTwentyEightShowsEachHintInItsTurnAndTheTutorialTaskPays()
+	{
+		Host.Scene(28, "tutorial", () => { }); Host.LoadLevel(28);
+		PlayerPrefs.SetInt("MainTask1", 901001); PlayerPrefs.SetInt("1jiandun1", 1);
+		var hsc = Hints(901001); var ps = Hero();
+		var move = Stick<Joystick>("move", 0.1f, 0); var hj = move.AddComponent<helpJoyObj>(); hj.num = 1; hj.JoyBool = true;
+		var dodge = Off("dodge"); dodge.AddComponent<GUITexture>(); dodge.AddComponent<Joysticks>(); dodge.AddComponent<moveshow>();
+		var d = dodge.AddComponent<dunshow>(); d.num = 2; d.JoyBool = true; d.PS = ps; d.quan = Add<GUITexture>("ring"); d.icon = new Texture2D[4];
+		System.Func<SkillClass[]> skills = () => Enumerable.Range(0, 4).Select(i => new SkillClass()).ToArray();
+		d.skilljiandun = skills(); d.skillshuangjian = skills(); d.skilldajian = skills(); d.skilljuchui = skills(); d.skillbeidong = skills();
+		d.jiandunLevel = new int[4]; d.shuangjianLevel = new int[4]; d.dajianLevel = new int[4]; d.juchuiLevel = new int[4]; d.beidongLevel = new int[4];
+		dodge.active = true;
+		var npc = Off("guide npc"); npc.AddComponent<Animation>(); var n = npc.AddComponent<NPCui2>(); n.PanaelName1 = n.PanaelName2 = "UIPanelManagerTask";
+		var task = Make("UIPanelManagerTask").AddComponent<UIPanelManager>(); npc.active = true;
+		var tw = Make("ui").AddComponent<Taskwork>(); tw.UIhelp = n; tw.UIPtask = task; tw.num = 3; tw.JoyBool = true;
+		Host.Run(3.2f);
+		Assert.Equal(0, Shown(hsc));
+		Touch(move); Host.Run(1f);
+		Assert.Equal(1, Shown(hsc));
+		ps.AddFury(20); Host.Run(1.6f);
+		Assert.True(dodge.guiTexture.enabled);
+		Assert.Equal(2, Shown(hsc));
+		var b = Add<UIButton>("lingqu"); b.scriptWithMethodToInvoke = tw; b.methodToInvoke = "isHelpTask"; b.Click(); Host.Run(1.6f);
+		Assert.Equal(3, Shown(hsc));
+		Assert.Equal(50, PlayerPrefs.GetInt("ChaMoney"));
+		Assert.Equal(50, ps.GetComponent<ThirdPersonStatus>().Experience);
+		NoErrors();
+	}
+
+	// The tutorial boss a hundred units off, whose death leaves the body with destroybossbodyHelp.
+	static EnemyDamage Boss(int hint)
+	{
+		var bars = Off("bars"); var xp = bars.AddComponent<EffectXuetiaopool>(); xp.hpObj = new classHP();
+		xp.EffectP = Enumerable.Range(0, 3).Select(i => new EffectSSSs()).ToArray(); bars.active = true;
+		var pk = Off("pickups"); var pool = pk.AddComponent<PickupGamepool>(); pool.PickupP = Enumerable.Range(0, 30).Select(i => new PickupSS()).ToArray();
+		pool.PickupP[0] = new PickupSS { pickupprefab = Host.Prefab(Off("bonus")), cache = 2 }; pk.active = true;
+		var body = Off("body"); body.AddComponent<BoxCollider>(); var db = body.AddComponent<destroybossbodyHelp>(); db.num = hint; db.JoyBool = true;
+		var boss = Off("boss"); boss.transform.position = new Vector3(0, 0, 100);
+		boss.AddComponent<CharacterController>(); boss.AddComponent<NetworkView>(); boss.AddComponent<Animation>();
+		var em = boss.AddComponent<EnemyDamage>(); em.enemyType = EnemyType.Boss; em.hpObj = new classHP(); em.deadModelPrefab = Host.Prefab(body).transform;
+		var hb = boss.AddComponent<HelpBossDamage>(); hb.EM = em; hb.ED = boss.AddComponent<EnemyBoss>();
+		boss.active = true;
+		return em;
+	}
+
+	// Level 29 at step 902002: the tutorial boss hits for 15 and has 600 HP; its death moves the
+	// quest to 903001, slows time to 0.3 for its hint (helpboss) and drops the one-time bonus; at
+	// 903001 a hint icon's tap (HelpScreenGUITexture) and opening the bag (helpmove) show theirs.
+	[Fact]
+	public void LevelTwentyNinesBossHitsSofterAndItsDeathSlowsTimeForItsHintAndMovesTheQuestOn()
+	{
+		Host.Scene(29, "church", () => { }); Host.LoadLevel(29);
+		PlayerPrefs.SetInt("MainTask1", 902002);
+		var hsc = Hints(902002); var ps = Hero(); Effects(); var em = Boss(1);
+		var tip = Off("tip"); tip.transform.position = new Vector3(0.5f, 0.5f, 0); tip.AddComponent<GUITexture>().pixelInset = new Rect(-20, -20, 40, 40);
+		var t = tip.AddComponent<HelpScreenGUITexture>(); t.num = 2; t.JoyBool = true; tip.active = true;
+		Host.Run(0.5f);
+		Assert.Equal(15, em.GetComponent<EnemyBoss>().damage);
+		Assert.Equal(600, em.hitPoints);
+		em.SendMessage("ApplyDamage", new[] { ps.playerID, 1000, 7 });
+		Host.Run(2.2f);
+		Assert.Equal(903001, PlayerPrefs.GetInt("MainTask1"));
+		Assert.Equal(1, Shown(hsc));
+		Assert.Equal(0.3f, Time.timeScale);
+		Host.Run(3.4f);
+		Assert.Equal(1f, Time.timeScale);
+		Host.Run(5.2f);
+		Assert.Equal(1, PlayerPrefs.GetInt("helpxueshi"));
+		Assert.Contains(Object.FindObjectsOfType(typeof(GameObject)), g => g.name == "bonus(Clone)");
+		Assert.Equal(-1, Shown(hsc));
+
+		Host.SetMouse(new Vector2(Screen.width / 2, Screen.height / 2)); Host.SetMouseButton(0, true); Host.Frame();
+		Host.SetMouseButton(0, false); Host.Run(1.6f);
+		Assert.Equal(2, Shown(hsc));
+		var loader = Object.FindObjectOfType(typeof(UIControlLoader)) as UIControlLoader;
+		loader.num = 3; loader.JoyBool = true; loader.UIPMbag = Add<UIPanelManager>("bag"); loader.bagclose = Make("close");
+		var b = Add<UIButton>("bag button"); b.scriptWithMethodToInvoke = loader; b.methodToInvoke = "OpenBag"; b.Click(); Host.Run(1.6f);
+		Assert.Equal(3, Shown(hsc));
+		Assert.True(hsc.UIPM.transform.GetChild(0).gameObject.active);
+		Host.Run(1.2f);
+		Assert.True(hsc.UIPM.transform.GetChild(1).gameObject.active);
 		NoErrors();
 	}
 }
