@@ -33,6 +33,7 @@ public class TutorialTests : GameTest
 
 	// ---- job 1: in the town (scene 5) HelpPic slides in the move stick's picture until the
 	// stick is first touched ("help1"), then the jump stick's ("help3"); a later visit shows none.
+	// A tap on guide shows its title for 3 s; HelpScreenGUI's alpha rises and falls.
 	static HelpPic Town()
 	{
 		Host.Scene(5, "town", () => { }); Host.LoadLevel(5);
@@ -59,7 +60,7 @@ public class TutorialTests : GameTest
 		Host.Run(3f);
 		Assert.DoesNotContain(hp.pic, p => p.active);
 
-		hp = Town(); move = Stick<Joystick>("move", 0.1f, 1); Stick<Joysticks>("jump", 0.9f, 3);
+		hp = Town(); Stick<Joystick>("move", 0.1f, 1); Stick<Joysticks>("jump", 0.9f, 3);
 		Host.Run(3f);
 		Assert.DoesNotContain(hp.pic, p => p.active);
 
