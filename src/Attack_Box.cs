@@ -79,7 +79,7 @@ public class Attack_Box
 			// ready again after 4.5 s, not 5.2 s.
 			hittime = (int)UnityEngine.Time.time;
 			SendMessage("AddFury", -10);
-			SendMessage("Effect", 0);
+			SendMessage("Effect", (object)0);
 			animation.Play("chong", UnityEngine.PlayMode.StopAll);
 			SendMessage("CallAnimation2", "chong");
 			audio.PlayOneShot(impact, 0.5f);
@@ -175,7 +175,7 @@ public class Attack_Box
 		// Base damage is rerolled on every call. Random.Range with ints excludes the top value, so
 		// the bonus is 0 to 19.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
-		SendMessage("Playsounds", 0);
+		SendMessage("Playsounds", (object)0);
 		if (h == (int)1)
 		{
 			if (!(playerController.GetSpeed() >= (int)2))

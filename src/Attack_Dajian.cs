@@ -201,7 +201,7 @@ public class Attack_Dajian : MonoBehaviour
 		// Base damage is rolled fresh each hit, then scaled per id by the skill level in stp.
 		// Example: Alldamage 100, roll 10, stp[0]=3 on hit 1 gives (int)(1.2*110*1.3) = 171.
 		punchHitPoints = Status.Alldamage+Random.Range(0, 20);
-		SendMessage("Playsounds",0);
+		SendMessage("Playsounds",(object)0);
 		if(h == 1) {
 			if (playerController.GetSpeed()<2)
 			{

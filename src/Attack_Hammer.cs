@@ -275,7 +275,7 @@ public class Attack_Hammer  : MonoBehaviour
 		// level: level n adds n*10%, e.g. Alldamage 50, roll 10, stp[0]=2 on hit 1 gives
 		// (int)(1.2*60*1.2)=86.
 		punchHitPoints =  Status.Alldamage + Random.Range(0,20); 
-		SendMessage("Playsounds", 0);
+		SendMessage("Playsounds", (object)0);
 	    if( h == 1)
 	    { 
 			if(playerController.GetSpeed() < 2)

@@ -101,7 +101,7 @@ public class Attack_Jiandun : MonoBehaviour {
 		hittime = (int)Time.time;
 		
 		SendMessage("AddFury", -20);
-		SendMessage("Effect", 0);
+		SendMessage("Effect", (object)0);
 		
 		GetComponent<Animation>().Play("chong",PlayMode.StopAll);
 			SendMessage("CallAnimation2","chong");
@@ -297,7 +297,7 @@ public class Attack_Jiandun : MonoBehaviour {
 		// stp; for example Alldamage 50, roll 10, stp[0] 3 gives (int)(60*1.3) = 78.
 		punchHitPoints = Status.Alldamage + Random.Range (0, 20);
 		
-		SendMessage("Playsounds", 0);
+		SendMessage("Playsounds", (object)0);
 		
 		if (h==1)
 		{ 

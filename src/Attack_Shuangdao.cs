@@ -201,7 +201,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		
 		punchHitPoints = Status.Alldamage+Random.Range(0,20);
 		
-		SendMessage("Playsounds",0);
+		SendMessage("Playsounds",(object)0);
 		punchHitTime =0.2f;
 		
 		if(h == 1)  
