@@ -25,8 +25,7 @@ public class Struck : MonoBehaviour
 public class CombatTests : GameTest
 {
 	PrivateStatus ps; ThirdPersonStatus ts; HeroAvatar ha; ComboPoints combo; UIControlLoader ui;
-	GameObject hero, fontPrefab;
-	EffectFontpool fonts;
+	GameObject hero; EffectFontpool fonts;
 
 	public CombatTests()
 	{
@@ -81,10 +80,10 @@ public class CombatTests : GameTest
 		var tiao = text.GetComponent<EZtiao1>();
 		tiao.s = text.GetComponent<SpriteText>(); tiao.UIPM = text.GetComponent<UIPanelManager>();
 		text.GetComponent<EZScore>().EZt = tiao;
-		fontPrefab = Host.Prefab(text);
+		Host.Prefab(text);
 		g = Off("texts", typeof(EffectFontpool));
 		fonts = g.GetComponent<EffectFontpool>();
-		fonts.EffectP = Many(6, i => new EffectSSS { effectprefab = fontPrefab, cache = 2, dtime = 2 });
+		fonts.EffectP = Many(6, i => new EffectSSS { effectprefab = text, cache = 2, dtime = 2 });
 		g.active = true;
 
 		var bar = Off("bar", typeof(UIProgressBar), typeof(SpriteText), typeof(EZxuetiao));
@@ -102,7 +101,7 @@ public class CombatTests : GameTest
 		ha = g.AddComponent<HeroAvatar>();
 		ha.man = ha.wom = ha.PetKuang = bit; ha.Panel = bit.transform; ha.PetTouxiang = new GameObject[0];
 		ha.UIPM = new GameObject("hudpanels").AddComponent<UIPanelManager>();
-		ha.Leveltext = ha.shuxingText = ha.hptext = ha.Soultext = label;
+		ha.Leveltext = new GameObject("lv").AddComponent<SpriteText>(); ha.shuxingText = ha.hptext = ha.Soultext = label;
 		ha.xuetiao = ha.nuqi = pb; ha.jingyan = new GameObject("exp").AddComponent<UIProgressBar>();
 		ha.Starpre = new[] { new GameObject("star") }; ha.StarObj = new GameObject[5]; ha.star = Many(5, i => stars);
 		combo = g.AddComponent<ComboPoints>();
@@ -111,6 +110,7 @@ public class CombatTests : GameTest
 		combo.PanelGet = new GameObject("get").AddComponent<UIPanelManager>();
 		combo.PanelMove = new GameObject("move").AddComponent<UIPanelManager>();
 		combo.fennum = new GameObject("fennum").transform;
+		combo.fennum.localScale = Vector3.zero; combo.fennum.localPosition = new Vector3(217.8698f, 182.0239f, 82.16553f);
 		ui = g.AddComponent<UIControlLoader>(); ui.tou = new GameObject[4]; ui.XPobj = new GameObject[4];
 		ui.jiadiantishi = new GameObject("jiadian");
 		g.active = true;
@@ -244,6 +244,121 @@ public class CombatTests : GameTest
 		Assert.Equal(new[] { "setyun", "jitui", "jifei False", "jifei True", "slow 50" }, near.sent);
 		Assert.Equal(54, ps.nuqi);
 		Assert.Equal(4, near.hits.Count);
+		NoErrors();
+	}
+
+	// A minion of the level (LevelStatus.leve 1: level 1, 50 hp, 12 xp) facing the hero from `at`,
+	// its AI off; its body drops the level's pickups.
+	EnemyDamage Minion(Vector3 at, int defense)
+	{
+		var body = Off("body", typeof(BoxCollider), typeof(destroybody));
+		var g = Off("pickups", typeof(PickupGamepool));
+		g.GetComponent<PickupGamepool>().PickupP = Many(21, i => new PickupSS { pickupprefab = Host.Prefab(Off("pickup" + i)), cache = 1 });
+		g.active = true;
+		var e = Off("minion", typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource),
+			typeof(EnemyDamage), typeof(EnemyXiaobing), typeof(jituishot), typeof(jifeilong));
+		e.tag = "Enemy"; e.transform.position = at; e.transform.rotation = Quaternion.Euler(0, 180, 0);
+		e.GetComponent<EnemyXiaobing>().enabled = false;
+		var d = e.GetComponent<EnemyDamage>();
+		d.hpObj = new classHP(); d.defense = defense; d.deadModelPrefab = Host.Prefab(body).transform;
+		LevelStatus.leve = 1;
+		e.active = true;
+		return d;
+	}
+	string[] Texts() { return fonts.GetComponentsInChildren<SpriteText>().Select(t => t.Text).ToArray(); }
+
+	// ---- job 3: hits take the damage less the defence off the hp, the bar and the number show it;
+	// the killing blow gives the killer the experience and the kill, and the body drops its loot.
+	[Fact]
+	public void EnemyTakesDamageAndDiesOnce()
+	{
+		Level();
+		var d = Minion(new Vector3(0, 0, 3), 20);
+		Host.Frame();
+		var bar = d.EZxt;
+		Assert.False(bar.gameObject.active);
+		d.SendMessage("ApplyDamage", new[] { 1, 30, 4 });
+		Host.Frame();
+		Assert.Equal(26, d.hitPoints);
+		Assert.True(bar.gameObject.active);
+		Assert.Equal(0.52f, bar.sUI.Value, 3);
+		Assert.Contains("24", Texts());
+		// a hit within 0.3 s of the last is ignored, but not after the killing blow: that one dies once
+		d.SendMessage("ApplyDamage", new[] { 1, 30, 4 });
+		Host.Run(0.4f);
+		d.SendMessage("ApplyDamage", new[] { 1, 30, 4 });
+		Assert.Equal(2, d.hitPoints);
+		Host.Run(0.4f);
+		d.SendMessage("ApplyDamage", new[] { 1, 30, 4 });
+		d.SendMessage("ApplyDamage", new[] { 1, 30, 4 });
+		Host.Frame();
+		Assert.Equal(12, ts.Experience);
+		Assert.Contains("+12XP", Texts());
+		Assert.Equal(1, PlayerPrefs.GetInt("1kill"));
+		Assert.True(d == null);  // gone; its body lies in its place
+		Host.Run(1f);
+		Assert.Single(GameObject.FindObjectsOfType(typeof(destroybody)));
+		var all = GameObject.FindObjectsOfType(typeof(Transform)).Cast<Transform>();
+		Assert.Contains(all, t => t.name == "pickup2(Clone)" && t.position == new Vector3(0, 0, 3));
+		NoErrors();
+	}
+
+	// ---- job 4: experience from a kill is added and saved; crossing the level's threshold (2000
+	// at level 1) levels up: the save, a skill point and its hint, the text, and the HUD's bar.
+	[Fact]
+	public void ExperienceLevelsTheHeroUp()
+	{
+		Level();
+		Host.Run(9f);  // experience is saved at most once in 10 s of play
+		hero.SendMessage("AddExp", 2500);
+		Host.Run(1.5f);
+		NoErrors();
+		Assert.Equal(2, ps.level);
+		Assert.Equal(2500, PlayerPrefs.GetInt("1Exp"));
+		Assert.Equal(2, PlayerPrefs.GetInt("1Chalv"));
+		Assert.Equal(1, PlayerPrefs.GetInt("1ChaSP"));
+		Assert.Equal(new[] { "Level upgrade!", "+2500XP" }, Texts().Where(t => t != "").ToArray());
+		Assert.True(ui.jiadiantishi.active);
+		Assert.Equal("Lv. 2", ha.Leveltext.Text);
+		// 500 of the 2000 from level 2 to 3
+		Assert.InRange(ha.jingyan.Value, 0.25f, 0.26f);
+	}
+
+	// ---- job 5: hits under 2 s apart count on the combo board; 2 s after the last, the board
+	// pays ten experience a hit once its panel has grown and risen.
+	[Fact]
+	public void CombosCountAndPayExperience()
+	{
+		Level();
+		var d = Minion(new Vector3(0, 0, 3), 0);
+		Host.Frame();
+		for (int i = 0; i < 3; i++) { d.SendMessage("ApplyDamage", new[] { 1, 1, 4 }); Host.Run(0.5f); }
+		Assert.True(combo.numObj.active);
+		Assert.Equal("3", combo.numText.Text);
+		Host.Run(2f);
+		Assert.False(combo.numObj.active);
+		Assert.Equal("+ 30 XP", combo.PointText.Text);
+		// EZ GUI's transition of the score panel: it grows, then rises
+		combo.fennum.localScale = Vector3.one; Host.Frame();
+		combo.fennum.localPosition = new Vector3(0, 300, 0); Host.Frame();
+		Assert.Equal(30, ts.Experience);
+		Assert.False(combo.PointText.gameObject.active);
+		NoErrors();
+	}
+
+	// ---- the rules the jobs rest on: the fists' charge (skill 1, learned on the sword-and-shield
+	// tree) sends its effect 0 as an int, as the other attacks send their sound 0.
+	[Fact]
+	public void FistsChargeStunsWithItsEffect()
+	{
+		PlayerPrefs.SetInt("1jiandun1", 1);
+		Level();
+		var near = Enemy(Vector3.zero); near.face = hero.transform;
+		hero.SendMessage("AddFury", 30);
+		Host.Frame();
+		Press("Joystick Skill1"); Host.Run(1.5f);
+		Assert.Equal(new[] { "setyun" }, near.sent);
+		Assert.Equal(20, ps.nuqi);
 		NoErrors();
 	}
 }
