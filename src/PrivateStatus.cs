@@ -397,7 +397,7 @@ if(GetComponent<NetworkView>().isMine){
             if (Selid == SelectID)
             {
                 if (HA != null && Selid == SelectID) HA.StartCoroutine(HA.hptiao());
-                SendMessage("AddFury", damageT * 0.1f);
+                SendMessage("AddFury", (int)(damageT * 0.1f));
             }
 			
 		UpNumber(damageT);

@@ -264,7 +264,7 @@ public class PrivateStatusPet : MonoBehaviour
         if (Selid == SelectID)
         {
             if (HA != null && Selid == SelectID) HA.StartCoroutine_Auto(HA.hptiao());
-            SendMessage("AddFury", damageT * 0.1f);
+            SendMessage("AddFury", (int)(damageT * 0.1f));
         }
         UpNumber(damageT);
         if (!aa && (bool)targetp) targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);

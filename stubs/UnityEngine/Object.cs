@@ -159,8 +159,8 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool keep;
-        bool isActive = true;
+        [NonSerialized] internal bool keep, asset;
+        internal bool isActive = true;
         public string tag = "Untagged";
         public int layer;
 

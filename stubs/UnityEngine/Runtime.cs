@@ -230,6 +230,15 @@ namespace StandIn
         public static void LoadLevel(int index) { UnityEngine.Scene.Load(index); }
         public static void LoadLevel(string name) { UnityEngine.Scene.Load(name); }
 
+        // Makes an object built (inactive, so that none of its scripts woke) into a prefab: an asset
+        // outside the scene that Instantiate copies into the scene, active.
+        public static GameObject Prefab(GameObject root)
+        {
+            foreach (var g in root.Tree(true)) g.asset = true;
+            root.isActive = true;
+            return root;
+        }
+
         public static void Frame(float dt = 1f / 30f) { UnityEngine.Scene.Frame(dt); }
         public static void Run(float seconds, float dt = 1f / 30f)
         {

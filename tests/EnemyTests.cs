@@ -1,0 +1,102 @@
+// Enemies, bosses and traps; the hero hurt, killed and revived (issue 8).
+using System;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : GameTest
+{
+    // Takes the messages that ThirdPersonController receives (stun, freeze), so a test sees them.
+    public class Held : MonoBehaviour
+    {
+        public bool yun; public float frezz;
+        public void setyunself() { yun = true; }
+        public void Frezz(float s) { frezz = s; }
+    }
+
+    PrivateStatus hero; HeroAvatar hud; DieBack die; DebugText deb;
+
+    static T UI<T>(string name = "ui") where T : Component { return new GameObject(name).AddComponent<T>(); }
+    // A script on its own object, its fields set (as the editor does) before it wakes.
+    static T Build<T>(Action<T> set, string tag = "Untagged") where T : MonoBehaviour
+    {
+        var g = new GameObject(typeof(T).Name) { tag = tag };
+        g.SetActive(false);
+        var c = g.AddComponent<T>();
+        set(c);
+        g.SetActive(true);
+        return c;
+    }
+    static GameObject Prefab(string name, params Type[] types)
+    {
+        var g = new GameObject(name); g.SetActive(false);
+        foreach (var t in types) g.AddComponent(t);
+        return Host.Prefab(g);
+    }
+
+    // A level as the editor leaves it: cameras, the effect, number and health-bar pools, the HUD,
+    // the bag, the revive screen and the hero (hero 1 at `level`, at the origin), then 1 s of play.
+    void Level(int level = 1)
+    {
+        ThirdPersonController.isControllable = true; ThirdPersonController.yun = false;
+        PlayerPrefs.SetInt("SelectP", 1); PlayerPrefs.SetInt("1Chalv", level);
+        Make("Main Camera", typeof(Camera), typeof(SpringFollowCamera2)).tag = "MainCamera";
+        Make("GUICamera", typeof(Camera));
+        Build<LevelStatus>(l => { });
+        Build<EffectGamepool>(p => p.EffectP = Enumerable.Range(0, 50).Select(i => new EffectSS()).ToArray());
+        Build<EffectFontpool>(p => p.EffectP = Enumerable.Range(0, 6).Select(i => new EffectSSS()).ToArray());
+        Build<EffectXuetiaopool>(p => { p.hpObj = new classHP(); p.EffectP = Enumerable.Range(0, 3).Select(i => new EffectSSSs()).ToArray(); });
+        Build<SelectInventory>(s => { s.liang = s.liangred = s.transform; s.Invpre = new GameObject[0]; s.Equpre = new GameObject[4]; });
+        Build<UIControlLoader>(u => { u.XPobj = new GameObject[1]; u.tou = new GameObject[1]; });
+        Build<ComboPoints>(c => { c.numObj = new GameObject(); c.PointText = UI<SpriteText>(); });
+        var star = Prefab("star");
+        hud = Build<HeroAvatar>(h =>
+        {
+            h.man = h.wom = h.PetKuang = new GameObject(); h.PetTouxiang = new GameObject[0]; h.Panel = h.transform;
+            h.UIPM = UI<UIPanelManager>(); h.Starpre = new[] { star, star, star }; h.StarObj = new GameObject[5];
+            h.star = Enumerable.Repeat(new GameObject(), 5).ToArray();
+            h.Leveltext = h.shuxingText = h.Soultext = UI<SpriteText>(); h.hptext = UI<SpriteText>("hp");
+            h.xuetiao = UI<UIProgressBar>(); h.xuetiao.Value = 1; h.nuqi = h.jingyan = UI<UIProgressBar>();
+        });
+        die = Build<DieBack>(d =>
+        {
+            d.ground = new GameObject("ground"); d.look = d.FHobj = new GameObject(); d.needblood = UI<SpriteText>();
+        });
+        deb = Build<DebugText>(d => { d.tex = UI<SpriteText>("deb"); d.UIPM = UI<UIPanelManager>(); });
+        var hits = Prefab("hits", typeof(hitsss));
+        var g = new GameObject("hero") { tag = "Player" };
+        g.SetActive(false);
+        foreach (var t in new[] { typeof(NetworkView), typeof(Animation), typeof(AudioSource), typeof(Held) }) g.AddComponent(t);
+        g.AddComponent<CharacterController>().height = 4;
+        hero = g.AddComponent<PrivateStatus>();
+        hero.SelectID = 1; hero.struckSounds = new[] { new AudioClip() };
+        g.AddComponent<tuifan1>(); g.AddComponent<ThirdPersonController>();
+        g.AddComponent<ThirdPersonStatus>().hitsssobject = hits;
+        g.SetActive(true);
+        Host.Run(1f);
+    }
+
+    // Job 3: a hit {attacker, damage, stun} takes hp (less 1% per 10 defence), holds the hero for
+    // stun * 0.05 s, the HP bar runs down to it and a tenth of the loss becomes rage; a knock-back
+    // (jitui) pushes the hero back and a stun (setyun) reaches ThirdPersonController.
+    [Fact]
+    public void TheHeroHurtLosesHpIsHeldPushedAndBuildsRage()
+    {
+        Level(5);
+        hero.SendMessage("ApplyDamage", new[] { 0, 200, 20 });
+        Assert.Equal(460 - 198, hero.hp);
+        Assert.False(ThirdPersonController.isControllable);
+        Host.Run(3.5f);
+        Assert.True(ThirdPersonController.isControllable);
+        Assert.Equal("262/460", hud.hptext.Text);
+        Assert.InRange(hud.xuetiao.Value, 0.56f, 0.58f);
+        Assert.Equal(19, hero.nuqi);
+        hero.SendMessage("jitui");
+        Host.Run(0.2f);
+        Assert.InRange(hero.transform.position.z, -1.1f, -0.9f);
+        hero.SendMessage("setyun");
+        Assert.True(hero.GetComponent<Held>().yun);
+        Assert.Empty(Host.Errors);
+    }
+}
