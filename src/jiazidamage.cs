@@ -20,7 +20,7 @@ public class jiazidamage : MonoBehaviour
     public void Awake()
     {
         // The trap's owner object is destroyed after 10 seconds even if never triggered.
-        Destroy(shoujia, 10);
+        Destroy(shoujia.gameObject, 10);
     }
     /// <summary>
     /// Only objects tagged "Player" trigger damage, the attack animation and the freeze for stime
@@ -37,12 +37,12 @@ public class jiazidamage : MonoBehaviour
         //特效
         Instantiate(hitbomb, transform.position, transform.rotation);
         //进行伤害
-        other.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+        other.SendMessageUpwards("ApplyDamage", new[] { 0, hitPoints, 0 }, SendMessageOptions.DontRequireReceiver);
         // Unlike ApplyDamage, this send requires a receiver and reports an error if the player has
         // no Frezz method.
         other.SendMessage("Frezz", stime);
         yield return new WaitForSeconds(3);
 
-        Destroy(shoujia);
+        Destroy(shoujia.gameObject);
     }
 }

@@ -99,4 +99,26 @@ public class EnemyTests : GameTest
         Assert.True(hero.GetComponent<Held>().yun);
         Assert.Empty(Host.Errors);
     }
+
+    // Job 4: the clamp trap that a "Player" steps in snaps shut, hurts the hero and freezes it for
+    // stime, and is gone 3 s later.
+    [Fact]
+    public void TheClampTrapHurtsAndHoldsTheHeroAndIsRemoved()
+    {
+        Level();
+        var trap = new GameObject("shoujia");
+        var jaw = new GameObject("jiazi"); jaw.SetActive(false);
+        jaw.transform.parent = trap.transform;
+        jaw.AddComponent<Animation>();
+        var j = jaw.AddComponent<jiazidamage>();
+        j.shoujia = trap.transform; j.hitbomb = Prefab("bomb").transform;
+        jaw.SetActive(true);
+        Host.TriggerEnter(jaw, hero.collider);
+        Assert.Equal(252 - 99, hero.hp);
+        Assert.Equal(2f, hero.GetComponent<Held>().frezz);
+        Assert.True(jaw.animation.IsPlaying("attack") && GameObject.Find("bomb(Clone)"));
+        Host.Run(3.1f);
+        Assert.False(trap);
+        Assert.Empty(Host.Errors);
+    }
 }
