@@ -28,6 +28,14 @@ public class EnemyTests : GameTest
         g.SetActive(true);
         return c;
     }
+    // The player's tap on a button that calls `method` on `script` (it runs in the next frame).
+    static void Click(MonoBehaviour script, string method)
+    {
+        var b = UI<UIButton>("button");
+        b.scriptWithMethodToInvoke = script; b.methodToInvoke = method;
+        b.Click();
+        Host.Frame();
+    }
     static GameObject Prefab(string name, params Type[] types)
     {
         var g = new GameObject(name); g.SetActive(false);
@@ -59,11 +67,11 @@ public class EnemyTests : GameTest
             h.Leveltext = h.shuxingText = h.Soultext = UI<SpriteText>(); h.hptext = UI<SpriteText>("hp");
             h.xuetiao = UI<UIProgressBar>(); h.xuetiao.Value = 1; h.nuqi = h.jingyan = UI<UIProgressBar>();
         });
+        deb = Build<DebugText>(d => { d.tex = UI<SpriteText>("deb"); d.UIPM = UI<UIPanelManager>(); });
         die = Build<DieBack>(d =>
         {
-            d.ground = new GameObject("ground"); d.look = d.FHobj = new GameObject(); d.needblood = UI<SpriteText>();
+            d.ground = new GameObject("ground"); d.look = d.FHobj = new GameObject(); d.needblood = UI<SpriteText>(); d.deb = deb;
         });
-        deb = Build<DebugText>(d => { d.tex = UI<SpriteText>("deb"); d.UIPM = UI<UIPanelManager>(); });
         var hits = Prefab("hits", typeof(hitsss));
         var g = new GameObject("hero") { tag = "Player" };
         g.SetActive(false);
@@ -119,6 +127,50 @@ public class EnemyTests : GameTest
         Assert.True(jaw.animation.IsPlaying("attack") && GameObject.Find("bomb(Clone)"));
         Host.Run(3.1f);
         Assert.False(trap);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 5: a killing blow leaves the hero out of control and, 4.5 s on, DieBack shows the revive
+    // cost ((level - 2) / 2 blood stones); fu without enough stones says so, with enough it takes
+    // them and the hero stands up 2 s later at full hp.
+    [Fact]
+    public void AKilledHeroIsRevivedForBloodStones()
+    {
+        PlayerPrefs.SetInt("ChaBStone", 1);
+        Level(7);
+        hero.SendMessage("ApplyDamage", new[] { 0, 1000, 4 });
+        Assert.True(hero.dead && hero.hp == 0);
+        Assert.False(ThirdPersonController.isControllable || moveshow.show);
+        Host.Run(4.6f);
+        Assert.True(die.ground.active);
+        Assert.Equal("need 2", die.needblood.Text);
+        Click(die, "fu");
+        Host.Frame();
+        Assert.Equal("没有足够的血石!", deb.tex.Text);
+        hero.SendMessage("AddBloodStone", 2);
+        Click(die, "fu");
+        Host.Run(2.1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("ChaBStone"));
+        Assert.False(die.ground.active || hero.dead);
+        Assert.True(hero.hp == 564 && ThirdPersonController.isControllable);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 5, the other ways: falling out of the world brings up the revive screen too; its
+    // backcamp button loads a camp (20 to 23, the loading screen then going to 5) and backchoose
+    // the hero select (4).
+    [Theory]
+    [InlineData("backcamp", 20, 23)]
+    [InlineData("backchoose", 4, 4)]
+    public void FallingOutBringsTheReviveScreenWhoseButtonsLeave(string button, int from, int to)
+    {
+        Level(3);
+        Host.TriggerEnter(Make("fall", typeof(BoxCollider), typeof(FalloutDeath)), hero.collider);
+        Assert.True(die.ground.active);
+        Assert.Equal("need 0", die.needblood.Text);
+        Click(die, button);
+        Assert.InRange(Application.loadedLevel, from, to);
+        if (button == "backcamp") Assert.Equal(5, PlayerPrefs.GetInt("Loaded"));
         Assert.Empty(Host.Errors);
     }
 }
