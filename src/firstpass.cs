@@ -82,8 +82,9 @@ public class SpawnMonster : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        // Spawns only on the server, off cooldown, and when no enemy from this spawner is alive.
-        if (other.tag == "Player" && pp && Network.isServer && currentEnemy == null)
+        // Spawns only while enabled (levelcontrol turns it off below level 10), on the server, off
+        // cooldown, and when no enemy from this spawner is alive.
+        if (other.tag == "Player" && pp && enabled && Network.isServer && currentEnemy == null)
         {
             currentEnemy = (GameObject)Network.Instantiate(enemyPrefab, transform.position, transform.rotation, 0);
             // The integer Range excludes its maximum, so the yaw is -90..89 degrees.

@@ -43,6 +43,34 @@ public class EnemyTests : GameTest
         return Host.Prefab(g);
     }
 
+    // An enemy prefab as the editor makes it: tagged "Enemy", its level, damage and health bar
+    // (EnemyDamage), the animation sync and its AI.
+    static GameObject Enemy(params Type[] ai)
+    {
+        var g = new GameObject("enemy") { tag = "Enemy" };
+        g.SetActive(false);
+        foreach (var t in new[] { typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource), typeof(NetworkSyncAnimation) })
+            g.AddComponent(t);
+        g.AddComponent<EnemyDamage>().hpObj = new classHP();
+        foreach (var t in ai) g.AddComponent(t);
+        return Host.Prefab(g);
+    }
+
+    // On the server (BuildServer), a spawn trigger 10 units ahead with its sphere (SpawnSub), its
+    // spawn point (SpawnObjDes), a minion prefab and levelcontrol.
+    static SpawnMonster Spawner()
+    {
+        Make("server", typeof(NetworkView), typeof(BuildServer));
+        var spawn = Make("spawn", typeof(levelcontrol), typeof(SpawnMonster));
+        var m = spawn.GetComponent<SpawnMonster>();
+        m.enemyPrefab = Enemy(typeof(EnemyXiaobing));
+        m.sphere = Make("sphere", typeof(SpawnSub));
+        m.ObjDes = Make("des", typeof(SpawnObjDes));
+        m.sphere.GetComponent<SpawnSub>().Parent = m.ObjDes.GetComponent<SpawnObjDes>().Parent = spawn;
+        foreach (var g in new[] { spawn, m.sphere, m.ObjDes }) g.transform.position = new Vector3(0, 0, 10);
+        return m;
+    }
+
     // A level as the editor leaves it: cameras, the effect, number and health-bar pools, the HUD,
     // the bag, the revive screen and the hero (hero 1 at `level`, at the origin), then 1 s of play.
     void Level(int level = 1)
@@ -61,11 +89,11 @@ public class EnemyTests : GameTest
         var star = Prefab("star");
         hud = Build<HeroAvatar>(h =>
         {
-            h.man = h.wom = h.PetKuang = new GameObject(); h.PetTouxiang = new GameObject[0]; h.Panel = h.transform;
+            h.man = h.wom = h.PetKuang = new GameObject(); h.PetTouxiang = new[] { new GameObject() }; h.Panel = h.transform;
             h.UIPM = UI<UIPanelManager>(); h.Starpre = new[] { star, star, star }; h.StarObj = new GameObject[5];
             h.star = Enumerable.Repeat(new GameObject(), 5).ToArray();
             h.Leveltext = h.shuxingText = h.Soultext = UI<SpriteText>(); h.hptext = UI<SpriteText>("hp");
-            h.xuetiao = UI<UIProgressBar>(); h.xuetiao.Value = 1; h.nuqi = h.jingyan = UI<UIProgressBar>();
+            h.xuetiao = UI<UIProgressBar>(); h.xuetiao.Value = 1; h.nuqi = h.jingyan = h.Petxuetiao = UI<UIProgressBar>(); h.PetLv = UI<SpriteText>();
         });
         deb = Build<DebugText>(d => { d.tex = UI<SpriteText>("deb"); d.UIPM = UI<UIPanelManager>(); });
         die = Build<DieBack>(d =>
@@ -76,7 +104,8 @@ public class EnemyTests : GameTest
         var g = new GameObject("hero") { tag = "Player" };
         g.SetActive(false);
         foreach (var t in new[] { typeof(NetworkView), typeof(Animation), typeof(AudioSource), typeof(Held) }) g.AddComponent(t);
-        g.AddComponent<CharacterController>().height = 4;
+        var cc = g.AddComponent<CharacterController>();
+        cc.height = 4; cc.center = new Vector3(0, 2, 0);
         hero = g.AddComponent<PrivateStatus>();
         hero.SelectID = 1; hero.struckSounds = new[] { new AudioClip() };
         g.AddComponent<tuifan1>(); g.AddComponent<ThirdPersonController>();
@@ -171,6 +200,114 @@ public class EnemyTests : GameTest
         Click(die, button);
         Assert.InRange(Application.loadedLevel, from, to);
         if (button == "backcamp") Assert.Equal(5, PlayerPrefs.GetInt("Loaded"));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2: each kind of enemy, put `z` units ahead of the hero, comes at it (to within `near`
+    // to `far`) and hits it: the minion punches; the caster, out of sight at 40, patrols its
+    // waypoints (35, then 25) until it sees the hero, then keeps its range and shoots a bolt or an
+    // arrow, which the engine then finds touching the hero; the first boss punches and the
+    // greatsword boss swings through Attack_Dajian2.
+    [Theory]
+    [InlineData(typeof(EnemyXiaobing), null, 12, 0, 4)]
+    [InlineData(typeof(magicAI), typeof(magicdamage), 40, 10, 15)]
+    [InlineData(typeof(magicAI), typeof(jiandamage), 40, 10, 15)]
+    [InlineData(typeof(EnemyBoss), null, 20, 0, 5)]
+    [InlineData(typeof(EnemyBoss1), typeof(Attack_Dajian2), 20, 0, 5)]
+    public void EnemiesComeAtTheHeroAndHitIt(Type ai, Type more, float z, float near, float far)
+    {
+        Level();
+        var prefab = Enemy(ai);
+        if (ai == typeof(magicAI))
+        {
+            var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
+            w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
+            w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
+            var shot = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), more);
+            prefab.GetComponent<magicAI>().projectile = shot.rigidbody;
+        }
+        else if (more != null) prefab.AddComponent(more);
+        var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, z), Quaternion.identity);
+        Host.RunUntil(() =>
+        {
+            var bolt = ai == typeof(magicAI) ? (Component)UnityEngine.Object.FindObjectOfType(more) : null;
+            if (bolt) Host.CollisionEnter(bolt.gameObject, new Collision { collider = hero.collider });
+            return hero.hp < 252;
+        }, 20f);
+        Assert.InRange(hero.hp, 1, 251);
+        Assert.InRange(e.transform.position.z, near, far);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 1: on the server, the hero entering a spawn trigger brings its enemy, at the level that
+    // LevelStatus sets from the hero's (12 for 13, plus 0 to 2), which comes and hits the hero;
+    // leaving its sphere sends the enemy back, and the spawn point lets it go once it stands there.
+    // bossRespawn brings two bosses every reloadtime (here 4 s); EnemyRespawn2 brings one of its
+    // enemies while a hero is inside.
+    [Fact]
+    public void SpawnTriggersBringEnemiesAndLetThemGo()
+    {
+        Level(13);
+        var m = Spawner();
+        var spawn = m.gameObject;
+        var boss = Make("boss", typeof(NetworkView), typeof(bossRespawn)).GetComponent<bossRespawn>();
+        boss.transform.position = new Vector3(40, 0, 0);
+        boss.reloadtime = 4; boss.EnemyPrefab = Enemy(typeof(EnemyBoss)).transform;
+        Host.Frame();
+        Host.TriggerEnter(spawn, hero.collider);
+        Host.TriggerEnter(m.sphere, hero.collider);
+        var e = m.currentEnemy;
+        Assert.InRange(e.GetComponent<EnemyDamage>().MonsterLevel, 12, 14);
+        Host.RunUntil(() => hero.hp < 876, 15f);
+        Assert.True(hero.hp < 876 && e.transform.position.z < 5);
+        Host.TriggerExit(m.sphere, hero.collider);
+        Host.RunUntil(() => (e.transform.position - m.ObjDes.transform.position).magnitude < 1, 10f);
+        Host.TriggerStay(m.ObjDes, e.collider);
+        Host.Frame();
+        Assert.False(e);
+        Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(EnemyBoss)), 7f);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
+        var r = Make("respawn", typeof(EnemyRespawn2)).GetComponent<EnemyRespawn2>();
+        r.ObjectPrefab = new[] { Enemy(typeof(EnemyXiaobing)) };
+        Host.TriggerEnter(r.gameObject, hero.collider);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
+        Host.TriggerExit(r.gameObject, hero.collider);
+        Host.Frame();
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Below level 10 levelcontrol turns the spawner off, and then a hero entering it brings
+    // nothing (trigger messages reach a disabled script, as the engine sends them).
+    [Fact]
+    public void BelowLevelTenALevelControlledSpawnerBringsNothing()
+    {
+        Level(9);
+        var m = Spawner();
+        Host.Frame();
+        Host.TriggerEnter(m.gameObject, hero.collider);
+        Host.Frame();
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
+        Assert.Empty(Host.Errors);
+    }
+
+    // The hero's pet, hit, loses hp and builds rage as the hero does (PrivateStatusPet).
+    [Fact]
+    public void APetHitBuildsRageToo()
+    {
+        Level();
+        var g = new GameObject("pet") { tag = "Player" };
+        g.SetActive(false);
+        foreach (var t in new[] { typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource), typeof(tuifanPet) })
+            g.AddComponent(t);
+        var pet = g.AddComponent<PrivateStatusPet>();
+        pet.SelectID = 1; pet.struckSounds = new[] { new AudioClip() };
+        g.SetActive(true);
+        Host.Run(1f);
+        int hp = pet.hp;
+        g.SendMessage("ApplyDamage", new[] { 0, 200, 4 });
+        Assert.Equal(hp - 198, pet.hp);
+        Assert.Equal(19, pet.nuqi);
         Assert.Empty(Host.Errors);
     }
 }
