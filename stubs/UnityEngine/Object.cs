@@ -159,7 +159,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool keep, asset;
+        [NonSerialized] internal bool keep;
         internal bool isActive = true;
         public string tag = "Untagged";
         public int layer;

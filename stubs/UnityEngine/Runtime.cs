@@ -227,17 +227,17 @@ namespace StandIn
             UnityEngine.Scene.builders["#" + index] = build;
         }
         public static void Scene(string name, Action build) { UnityEngine.Scene.builders[name] = build; }
+        // Makes go a prefab, an asset as the editor keeps it: out of the scene (never found, never
+        // run) yet active, so that Instantiate makes live, active copies that wake. Build go
+        // inactive, so that its own scripts never wake.
+        public static GameObject Prefab(GameObject go)
+        {
+            foreach (var g in go.Tree(true).ToList()) UnityEngine.Scene.objects.Remove(g);
+            go.isActive = true;
+            return go;
+        }
         public static void LoadLevel(int index) { UnityEngine.Scene.Load(index); }
         public static void LoadLevel(string name) { UnityEngine.Scene.Load(name); }
-
-        // Makes an object built (inactive, so that none of its scripts woke) into a prefab: an asset
-        // outside the scene that Instantiate copies into the scene, active.
-        public static GameObject Prefab(GameObject root)
-        {
-            foreach (var g in root.Tree(true)) g.asset = true;
-            root.isActive = true;
-            return root;
-        }
 
         public static void Frame(float dt = 1f / 30f) { UnityEngine.Scene.Frame(dt); }
         public static void Run(float seconds, float dt = 1f / 30f)

@@ -25,7 +25,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); pendingLoad = null; inFrame = false;
         }
 
-        internal static List<GameObject> Live() { return objects.Where(g => !g.destroyed && !g.asset).ToList(); }
+        internal static List<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
 
         internal static IEnumerable<Object> FindAll(Type t)
         {
