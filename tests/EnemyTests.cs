@@ -19,9 +19,9 @@ public class EnemyTests : GameTest
 
     static T UI<T>(string name = "ui") where T : Component { return new GameObject(name).AddComponent<T>(); }
     // A script on its own object, its fields set (as the editor does) before it wakes.
-    static T Build<T>(Action<T> set, string tag = "Untagged") where T : MonoBehaviour
+    static T Build<T>(Action<T> set) where T : MonoBehaviour
     {
-        var g = new GameObject(typeof(T).Name) { tag = tag };
+        var g = new GameObject(typeof(T).Name);
         g.SetActive(false);
         var c = g.AddComponent<T>();
         set(c);
@@ -114,6 +114,80 @@ public class EnemyTests : GameTest
         Host.Run(1f);
     }
 
+    // Job 1: on the server, the hero entering a spawn trigger brings its enemy, at the level that
+    // LevelStatus sets from the hero's (12 for 13, plus 0 to 2), which comes and hits the hero;
+    // leaving its sphere sends the enemy back, and the spawn point lets it go once it stands there.
+    // bossRespawn brings two bosses every reloadtime (here 4 s); EnemyRespawn2 brings one of its
+    // enemies while a hero is inside.
+    [Fact]
+    public void SpawnTriggersBringEnemiesAndLetThemGo()
+    {
+        Level(13);
+        var m = Spawner();
+        var spawn = m.gameObject;
+        var boss = Make("boss", typeof(NetworkView), typeof(bossRespawn)).GetComponent<bossRespawn>();
+        boss.transform.position = new Vector3(40, 0, 0);
+        boss.reloadtime = 4; boss.EnemyPrefab = Enemy(typeof(EnemyBoss)).transform;
+        Host.Frame();
+        Host.TriggerEnter(spawn, hero.collider);
+        Host.TriggerEnter(m.sphere, hero.collider);
+        var e = m.currentEnemy;
+        Assert.InRange(e.GetComponent<EnemyDamage>().MonsterLevel, 12, 14);
+        Host.RunUntil(() => hero.hp < 876, 15f);
+        Assert.True(hero.hp < 876 && e.transform.position.z < 5);
+        Host.TriggerExit(m.sphere, hero.collider);
+        Host.RunUntil(() => (e.transform.position - m.ObjDes.transform.position).magnitude < 1, 10f);
+        Host.TriggerStay(m.ObjDes, e.collider);
+        Host.Frame();
+        Assert.False(e);
+        Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(EnemyBoss)), 7f);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
+        var r = Make("respawn", typeof(EnemyRespawn2)).GetComponent<EnemyRespawn2>();
+        r.ObjectPrefab = new[] { Enemy(typeof(EnemyXiaobing)) };
+        Host.TriggerEnter(r.gameObject, hero.collider);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
+        Host.TriggerExit(r.gameObject, hero.collider);
+        Host.Frame();
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2: each kind of enemy, put `z` units ahead of the hero, comes at it (to within `near`
+    // to `far`) and hits it: the minion punches; the caster, out of sight at 40, patrols its
+    // waypoints (35, then 25) until it sees the hero, then keeps its range and shoots a bolt or an
+    // arrow, which the engine then finds touching the hero; the first boss punches and the
+    // greatsword boss swings through Attack_Dajian2.
+    [Theory]
+    [InlineData(typeof(EnemyXiaobing), null, 12, 0, 4)]
+    [InlineData(typeof(magicAI), typeof(magicdamage), 40, 10, 15)]
+    [InlineData(typeof(magicAI), typeof(jiandamage), 40, 10, 15)]
+    [InlineData(typeof(EnemyBoss), null, 20, 0, 5)]
+    [InlineData(typeof(EnemyBoss1), typeof(Attack_Dajian2), 20, 0, 5)]
+    public void EnemiesComeAtTheHeroAndHitIt(Type ai, Type more, float z, float near, float far)
+    {
+        Level();
+        var prefab = Enemy(ai);
+        if (ai == typeof(magicAI))
+        {
+            var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
+            w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
+            w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
+            var shot = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), more);
+            prefab.GetComponent<magicAI>().projectile = shot.rigidbody;
+        }
+        else if (more != null) prefab.AddComponent(more);
+        var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, z), Quaternion.identity);
+        Host.RunUntil(() =>
+        {
+            var bolt = ai == typeof(magicAI) ? (Component)UnityEngine.Object.FindObjectOfType(more) : null;
+            if (bolt) Host.CollisionEnter(bolt.gameObject, new Collision { collider = hero.collider });
+            return hero.hp < 252;
+        }, 20f);
+        Assert.InRange(hero.hp, 1, 251);
+        Assert.InRange(e.transform.position.z, near, far);
+        Assert.Empty(Host.Errors);
+    }
+
     // Job 3: a hit {attacker, damage, stun} takes hp (less 1% per 10 defence), holds the hero for
     // stun * 0.05 s, the HP bar runs down to it and a tenth of the loss becomes rage; a knock-back
     // (jitui) pushes the hero back and a stun (setyun) reaches ThirdPersonController.
@@ -200,80 +274,6 @@ public class EnemyTests : GameTest
         Click(die, button);
         Assert.InRange(Application.loadedLevel, from, to);
         if (button == "backcamp") Assert.Equal(5, PlayerPrefs.GetInt("Loaded"));
-        Assert.Empty(Host.Errors);
-    }
-
-    // Job 2: each kind of enemy, put `z` units ahead of the hero, comes at it (to within `near`
-    // to `far`) and hits it: the minion punches; the caster, out of sight at 40, patrols its
-    // waypoints (35, then 25) until it sees the hero, then keeps its range and shoots a bolt or an
-    // arrow, which the engine then finds touching the hero; the first boss punches and the
-    // greatsword boss swings through Attack_Dajian2.
-    [Theory]
-    [InlineData(typeof(EnemyXiaobing), null, 12, 0, 4)]
-    [InlineData(typeof(magicAI), typeof(magicdamage), 40, 10, 15)]
-    [InlineData(typeof(magicAI), typeof(jiandamage), 40, 10, 15)]
-    [InlineData(typeof(EnemyBoss), null, 20, 0, 5)]
-    [InlineData(typeof(EnemyBoss1), typeof(Attack_Dajian2), 20, 0, 5)]
-    public void EnemiesComeAtTheHeroAndHitIt(Type ai, Type more, float z, float near, float far)
-    {
-        Level();
-        var prefab = Enemy(ai);
-        if (ai == typeof(magicAI))
-        {
-            var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
-            w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
-            w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
-            var shot = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), more);
-            prefab.GetComponent<magicAI>().projectile = shot.rigidbody;
-        }
-        else if (more != null) prefab.AddComponent(more);
-        var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, z), Quaternion.identity);
-        Host.RunUntil(() =>
-        {
-            var bolt = ai == typeof(magicAI) ? (Component)UnityEngine.Object.FindObjectOfType(more) : null;
-            if (bolt) Host.CollisionEnter(bolt.gameObject, new Collision { collider = hero.collider });
-            return hero.hp < 252;
-        }, 20f);
-        Assert.InRange(hero.hp, 1, 251);
-        Assert.InRange(e.transform.position.z, near, far);
-        Assert.Empty(Host.Errors);
-    }
-
-    // Job 1: on the server, the hero entering a spawn trigger brings its enemy, at the level that
-    // LevelStatus sets from the hero's (12 for 13, plus 0 to 2), which comes and hits the hero;
-    // leaving its sphere sends the enemy back, and the spawn point lets it go once it stands there.
-    // bossRespawn brings two bosses every reloadtime (here 4 s); EnemyRespawn2 brings one of its
-    // enemies while a hero is inside.
-    [Fact]
-    public void SpawnTriggersBringEnemiesAndLetThemGo()
-    {
-        Level(13);
-        var m = Spawner();
-        var spawn = m.gameObject;
-        var boss = Make("boss", typeof(NetworkView), typeof(bossRespawn)).GetComponent<bossRespawn>();
-        boss.transform.position = new Vector3(40, 0, 0);
-        boss.reloadtime = 4; boss.EnemyPrefab = Enemy(typeof(EnemyBoss)).transform;
-        Host.Frame();
-        Host.TriggerEnter(spawn, hero.collider);
-        Host.TriggerEnter(m.sphere, hero.collider);
-        var e = m.currentEnemy;
-        Assert.InRange(e.GetComponent<EnemyDamage>().MonsterLevel, 12, 14);
-        Host.RunUntil(() => hero.hp < 876, 15f);
-        Assert.True(hero.hp < 876 && e.transform.position.z < 5);
-        Host.TriggerExit(m.sphere, hero.collider);
-        Host.RunUntil(() => (e.transform.position - m.ObjDes.transform.position).magnitude < 1, 10f);
-        Host.TriggerStay(m.ObjDes, e.collider);
-        Host.Frame();
-        Assert.False(e);
-        Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(EnemyBoss)), 7f);
-        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
-        var r = Make("respawn", typeof(EnemyRespawn2)).GetComponent<EnemyRespawn2>();
-        r.ObjectPrefab = new[] { Enemy(typeof(EnemyXiaobing)) };
-        Host.TriggerEnter(r.gameObject, hero.collider);
-        Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
-        Host.TriggerExit(r.gameObject, hero.collider);
-        Host.Frame();
-        Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(EnemyXiaobing)));
         Assert.Empty(Host.Errors);
     }
 
