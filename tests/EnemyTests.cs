@@ -43,13 +43,14 @@ public class EnemyTests : GameTest
         return Host.Prefab(g);
     }
 
-    // An enemy prefab as the editor makes it: tagged "Enemy", its level, damage and health bar
-    // (EnemyDamage), the animation sync and its AI.
+    // An enemy prefab as the editor makes it: tagged "Enemy", its network init and sync, its
+    // level, damage and health bar (EnemyDamage) and its AI.
     static GameObject Enemy(params Type[] ai)
     {
         var g = new GameObject("enemy") { tag = "Enemy" };
         g.SetActive(false);
-        foreach (var t in new[] { typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource), typeof(NetworkSyncAnimation) })
+        foreach (var t in new[] { typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(AudioSource),
+            typeof(NetworkSyncAnimation), typeof(NetworkInterpolatedTransform), typeof(MonsterNetInit) })
             g.AddComponent(t);
         g.AddComponent<EnemyDamage>().hpObj = new classHP();
         foreach (var t in ai) g.AddComponent(t);
