@@ -35,34 +35,7 @@ public class CombatTests : GameTest
 		LevelStatus.leve = 5;
 	}
 
-	static GameObject Off(string name, params Type[] types)
-	{
-		var g = new GameObject(name); g.active = false;
-		foreach (var t in types) g.AddComponent(t);
-		return g;
-	}
-	static T[] Many<T>(int n, Func<int, T> f) { return Enumerable.Range(0, n).Select(f).ToArray(); }
 	static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
-
-	// A button of the HUD: the GUITexture at inset r, its stick, and the show script `show`.
-	static GameObject Button(string name, Rect r, Type show)
-	{
-		var g = Off(name, typeof(GUITexture), typeof(Joysticks), typeof(moveshow));
-		g.GetComponent<GUITexture>().pixelInset = r;
-		var quan = new GameObject(name + " quan").AddComponent<GUITexture>();
-		g.GetComponent<moveshow>().quan = quan;
-		if (show != null)
-		{
-			var s = g.AddComponent(show);
-			foreach (var f in show.GetFields().Where(f => f.FieldType == typeof(SkillClass[])))
-				f.SetValue(s, Many(4, i => new SkillClass()));
-			foreach (var f in show.GetFields().Where(f => f.FieldType == typeof(int[]) && f.Name.EndsWith("Level")))
-				f.SetValue(s, new int[4]);
-			show.GetField("icon").SetValue(s, Many(5, i => new Texture2D(8, 8)));
-			show.GetField("quan").SetValue(s, quan);
-		}
-		return Host.Prefab(g);
-	}
 
 	// The level: cameras, the effect, text and bar pools, the HUD (avatar, combo board, UI loader),
 	// the bag on "MoveControl" with the item maker, and hero 1 wearing what the save holds.
@@ -71,49 +44,10 @@ public class CombatTests : GameTest
 		new GameObject("Main Camera", typeof(Camera), typeof(SpringFollowCamera2)).tag = "MainCamera";
 		new GameObject("GUICamera", typeof(Camera));
 
-		var fx = Host.Prefab(Off("fx"));
-		var g = Off("effects", typeof(EffectGamepool));
-		g.GetComponent<EffectGamepool>().EffectP = Many(50, i => new EffectSS { effectprefab = fx, cache = 1, dtime = 1 });
-		g.active = true;
-
-		var text = Off("text", typeof(SpriteText), typeof(UIPanelManager), typeof(EZtiao1), typeof(EZScore));
-		var tiao = text.GetComponent<EZtiao1>();
-		tiao.s = text.GetComponent<SpriteText>(); tiao.UIPM = text.GetComponent<UIPanelManager>();
-		text.GetComponent<EZScore>().EZt = tiao;
-		Host.Prefab(text);
-		g = Off("texts", typeof(EffectFontpool));
-		fonts = g.GetComponent<EffectFontpool>();
-		fonts.EffectP = Many(6, i => new EffectSSS { effectprefab = text, cache = 2, dtime = 2 });
-		g.active = true;
-
-		var bar = Off("bar", typeof(UIProgressBar), typeof(SpriteText), typeof(EZxuetiao));
-		var ez = bar.GetComponent<EZxuetiao>(); ez.sUI = bar.GetComponent<UIProgressBar>(); ez.LvText = bar.GetComponent<SpriteText>();
-		Host.Prefab(bar);
-		g = Off("bars", typeof(EffectXuetiaopool));
-		var bars = g.GetComponent<EffectXuetiaopool>();
-		bars.hpObj = new classHP();
-		bars.EffectP = Many(3, i => new EffectSSSs { effectprefab = bar, cache = 2, dtime = 600 });
-		g.active = true;
-
-		g = Off("hud");
-		var stars = new GameObject("stars"); var bit = new GameObject("bit");
-		var label = g.AddComponent<SpriteText>(); var pb = g.AddComponent<UIProgressBar>();
-		ha = g.AddComponent<HeroAvatar>();
-		ha.man = ha.wom = ha.PetKuang = bit; ha.Panel = bit.transform; ha.PetTouxiang = new GameObject[0];
-		ha.UIPM = new GameObject("hudpanels").AddComponent<UIPanelManager>();
-		ha.Leveltext = new GameObject("lv").AddComponent<SpriteText>(); ha.shuxingText = ha.hptext = ha.Soultext = label;
-		ha.xuetiao = ha.nuqi = pb; ha.jingyan = new GameObject("exp").AddComponent<UIProgressBar>();
-		ha.Starpre = new[] { new GameObject("star") }; ha.StarObj = new GameObject[5]; ha.star = Many(5, i => stars);
-		combo = g.AddComponent<ComboPoints>();
-		combo.numObj = new GameObject("num"); combo.numText = combo.numObj.AddComponent<SpriteText>();
-		combo.PointText = new GameObject("points").AddComponent<SpriteText>();
-		combo.PanelGet = new GameObject("get").AddComponent<UIPanelManager>();
-		combo.PanelMove = new GameObject("move").AddComponent<UIPanelManager>();
-		combo.fennum = new GameObject("fennum").transform;
-		combo.fennum.localScale = Vector3.zero; combo.fennum.localPosition = new Vector3(217.8698f, 182.0239f, 82.16553f);
-		ui = g.AddComponent<UIControlLoader>(); ui.tou = new GameObject[4]; ui.XPobj = new GameObject[4];
-		ui.jiadiantishi = new GameObject("jiadian");
-		g.active = true;
+		fonts = Pools();
+		var g = Hud();
+		ha = g.GetComponent<HeroAvatar>(); combo = g.GetComponent<ComboPoints>(); ui = g.GetComponent<UIControlLoader>();
+		var bit = ha.man;
 
 		g = Off("maker", typeof(Inventorymaker), typeof(LootTable));
 		var maker = g.GetComponent<Inventorymaker>();

@@ -53,30 +53,104 @@ public abstract class GameTest : IDisposable
 
     // What the level scenes share: the bag (SelectInventory on "MoveControl"), the HUD's loader, the
     // camera with its spring, "Main Cameranear", and the hero prefab (SelectID 1) with its sticks.
-    protected static Transform HeroPrefab(int selectID, Type init = null)
+    protected static Transform HeroPrefab(int selectID, Type init = null, params Type[] more)
     {
         var hero = Off("Hero" + selectID, typeof(NetworkView), typeof(CharacterController), typeof(Animation),
             typeof(PrivateStatus), typeof(tuifan1), typeof(playai), typeof(NetworkInterpolatedTransform),
             typeof(ThirdPersonController), typeof(ThirdPersonPlayerAnimation), typeof(alljoy), init ?? typeof(ThirdPersonNetworkInit));
+        foreach (var t in more) hero.AddComponent(t);
         hero.tag = "Player";
         hero.GetComponent<PrivateStatus>().SelectID = selectID;
         var joy = hero.GetComponent<alljoy>();
         joy.moveJoy = Host.Prefab(Stick(typeof(Joystick), new Rect(20, 20, 100, 100)));
         joy.jumpjoy = Host.Prefab(Stick(typeof(Joysticks), new Rect(380, 20, 60, 60)));
-        joy.attackjoy = Host.Prefab(Stick(typeof(Joysticks), new Rect(380, 100, 60, 60), typeof(attackshow)));
-        joy.skill1joy = Host.Prefab(Stick(typeof(Joysticks), new Rect(300, 20, 50, 50), typeof(dunshow)));
-        joy.skill2joy = Host.Prefab(Stick(typeof(Joysticks), new Rect(300, 80, 50, 50), typeof(chongshow)));
-        joy.skill3joy = Host.Prefab(Stick(typeof(Joysticks), new Rect(300, 140, 50, 50), typeof(zhuanshow)));
+        joy.attackjoy = Button("attack", new Rect(380, 100, 60, 60), typeof(attackshow));
+        joy.skill1joy = Button("skill1", new Rect(300, 20, 50, 50), typeof(dunshow));
+        joy.skill2joy = Button("skill2", new Rect(300, 80, 50, 50), typeof(chongshow));
+        joy.skill3joy = Button("skill3", new Rect(300, 140, 50, 50), typeof(zhuanshow));
         return Host.Prefab(hero).transform;
     }
-    protected static GameObject Stick(Type type, Rect inset, params Type[] more)
+    protected static GameObject Stick(Type type, Rect inset)
     {
         var go = Off(type.Name, typeof(GUITexture));
         go.guiTexture.pixelInset = inset;
         go.AddComponent(type);
-        foreach (var t in more) go.AddComponent(t);
         return go;
     }
+    // A button of the HUD: the GUITexture at inset r, its stick, and the show script `show`.
+    protected static GameObject Button(string name, Rect r, Type show)
+    {
+        var g = Off(name, typeof(GUITexture), typeof(Joysticks), typeof(moveshow));
+        g.GetComponent<GUITexture>().pixelInset = r;
+        var quan = new GameObject(name + " quan").AddComponent<GUITexture>();
+        g.GetComponent<moveshow>().quan = quan;
+        if (show != null)
+        {
+            var s = g.AddComponent(show);
+            foreach (var f in show.GetFields().Where(f => f.FieldType == typeof(SkillClass[])))
+                f.SetValue(s, Many(4, i => new SkillClass()));
+            foreach (var f in show.GetFields().Where(f => f.FieldType == typeof(int[]) && f.Name.EndsWith("Level")))
+                f.SetValue(s, new int[4]);
+            show.GetField("icon").SetValue(s, Many(5, i => new Texture2D(8, 8)));
+            show.GetField("quan").SetValue(s, quan);
+        }
+        return Host.Prefab(g);
+    }
+
+    // The level's effect, floating-text and HP-bar pools.
+    protected static EffectFontpool Pools()
+    {
+        var fx = Host.Prefab(Off("fx"));
+        var g = Off("effects", typeof(EffectGamepool));
+        g.GetComponent<EffectGamepool>().EffectP = Many(50, i => new EffectSS { effectprefab = fx, cache = 1, dtime = 1 });
+        g.active = true;
+
+        var text = Off("text", typeof(SpriteText), typeof(UIPanelManager), typeof(EZtiao1), typeof(EZScore));
+        var tiao = text.GetComponent<EZtiao1>();
+        tiao.s = text.GetComponent<SpriteText>(); tiao.UIPM = text.GetComponent<UIPanelManager>();
+        text.GetComponent<EZScore>().EZt = tiao;
+        Host.Prefab(text);
+        g = Off("texts", typeof(EffectFontpool));
+        var fonts = g.GetComponent<EffectFontpool>();
+        fonts.EffectP = Many(6, i => new EffectSSS { effectprefab = text, cache = 2, dtime = 2 });
+        g.active = true;
+
+        var bar = Off("bar", typeof(UIProgressBar), typeof(SpriteText), typeof(EZxuetiao));
+        var ez = bar.GetComponent<EZxuetiao>(); ez.sUI = bar.GetComponent<UIProgressBar>(); ez.LvText = bar.GetComponent<SpriteText>();
+        Host.Prefab(bar);
+        g = Off("bars", typeof(EffectXuetiaopool));
+        var bars = g.GetComponent<EffectXuetiaopool>();
+        bars.hpObj = new classHP();
+        bars.EffectP = Many(3, i => new EffectSSSs { effectprefab = bar, cache = 2, dtime = 600 });
+        g.active = true;
+        return fonts;
+    }
+
+    // The HUD: the hero's avatar and bars, the combo board and the UI loader.
+    protected static GameObject Hud()
+    {
+        var g = Off("hud");
+        var stars = new GameObject("stars"); var bit = new GameObject("bit");
+        var label = g.AddComponent<SpriteText>(); var pb = g.AddComponent<UIProgressBar>();
+        var ha = g.AddComponent<HeroAvatar>();
+        ha.man = ha.wom = ha.PetKuang = bit; ha.Panel = bit.transform; ha.PetTouxiang = new GameObject[0];
+        ha.UIPM = new GameObject("hudpanels").AddComponent<UIPanelManager>();
+        ha.Leveltext = new GameObject("lv").AddComponent<SpriteText>(); ha.shuxingText = ha.hptext = ha.Soultext = label;
+        ha.xuetiao = ha.nuqi = pb; ha.jingyan = new GameObject("exp").AddComponent<UIProgressBar>();
+        ha.Starpre = new[] { new GameObject("star") }; ha.StarObj = new GameObject[5]; ha.star = Many(5, i => stars);
+        var combo = g.AddComponent<ComboPoints>();
+        combo.numObj = new GameObject("num"); combo.numText = combo.numObj.AddComponent<SpriteText>();
+        combo.PointText = new GameObject("points").AddComponent<SpriteText>();
+        combo.PanelGet = new GameObject("get").AddComponent<UIPanelManager>();
+        combo.PanelMove = new GameObject("move").AddComponent<UIPanelManager>();
+        combo.fennum = new GameObject("fennum").transform;
+        combo.fennum.localScale = Vector3.zero; combo.fennum.localPosition = new Vector3(217.8698f, 182.0239f, 82.16553f);
+        var ui = g.AddComponent<UIControlLoader>(); ui.tou = new GameObject[4]; ui.XPobj = new GameObject[4];
+        ui.jiadiantishi = new GameObject("jiadian");
+        g.active = true;
+        return g;
+    }
+
     protected static SpringFollowCamera2 LevelScene()
     {
         var cam = MainCamera(new Vector3(0, 5, -10));

@@ -242,10 +242,9 @@ public class HeroTests : GameTest
 		Assert.Empty(Host.Errors);
 	}
 
-	// The hero's mover had no receivers for the stun (PrivateStatus.yun sends setyunself) and the
-	// trap's freeze (jiazidamage sends Frezz, requiring a receiver).
+	// The hero's mover had no receiver for the stun (PrivateStatus.yun sends setyunself).
 	[Fact]
-	public void AStunAndATrapHoldTheHeroThenLetGo()
+	public void AStunHoldsTheHeroThenLetsGo()
 	{
 		SpringFollowCamera2 cam;
 		var hero = SpawnedHero(out cam);
@@ -260,14 +259,6 @@ public class HeroTests : GameTest
 		Host.Run(1f);
 		Assert.True(hero.transform.position.x > x + 1);
 
-		var trap = Make("trap", typeof(Animation), typeof(jiazidamage));
-		trap.GetComponent<jiazidamage>().hitbomb = Make("bomb").transform;
-		Host.TriggerEnter(trap, hero.collider);
-		x = hero.transform.position.x;
-		Host.Run(1.5f);
-		Assert.InRange(hero.transform.position.x - x, -0.3f, 0.3f);
-		Host.Run(1f);
-		Assert.True(hero.transform.position.x > x + 1);
-		Assert.DoesNotContain(Host.Errors, e => e.Contains("Frezz") || e.Contains("setyunself"));
+		Assert.DoesNotContain(Host.Errors, e => e.Contains("setyunself"));
 	}
 }

@@ -145,4 +145,121 @@ public class LanTests : GameTest
         Assert.True(back.active);
         Assert.False(moveshow.show);
     }
+
+    // The VS map (18): the camera, the bag, the pools and the HUD.
+    static SpringFollowCamera2 VsMap()
+    {
+        var cam = MainCamera(new Vector3(0, 5, -10)).gameObject.AddComponent<SpringFollowCamera2>();
+        new GameObject("GUICamera", typeof(Camera));
+        Bag(); Pools(); Hud();
+        return cam;
+    }
+    static Transform VsHero()
+    {
+        var prefab = HeroPrefab(1, typeof(PersonNetworkInitVS), typeof(ThirdPersonStatus), typeof(AudioSource));
+        prefab.GetComponent<PrivateStatus>().struckSounds = new[] { new AudioClip() };
+        prefab.GetComponent<ThirdPersonStatus>().hitsssobject = Host.Prefab(Off("hits", typeof(hitsss)));
+        return prefab;
+    }
+
+    [Fact]
+    public void TheOwnCopyIsThePlayersAndAnotherPeersCopyFollowsItsStates()
+    {
+        PlayerPrefs.SetInt("SelectP", 1);
+        SpringFollowCamera2 cam = null;
+        Host.Scene(18, "VSmap", () => cam = VsMap());
+        Host.LoadLevel(18);
+        Network.InitializeServer(32, 25002, false);
+        var prefab = VsHero();
+        var mine = (Transform)Network.Instantiate(prefab, new Vector3(1, 0, 1), Quaternion.identity, 0);
+        var other = (Transform)Host.RemoteInstantiate(prefab, Vector3.zero, Quaternion.identity, 1);
+        Host.Frame();
+        Assert.Empty(Host.Errors);
+        Assert.Equal("Player", mine.tag);
+        Assert.Same(mine, cam.target);
+        Assert.True(mine.GetComponent<ThirdPersonController>().enabled);
+        Assert.False(mine.GetComponent<NetworkInterpolatedTransform>().enabled);
+        Assert.Equal("Enemy", other.tag);
+        Assert.EndsWith("Remote", other.name);
+        Assert.False(other.GetComponent<ThirdPersonController>().enabled);
+        Assert.True(other.GetComponent<NetworkInterpolatedTransform>().enabled);
+
+        // The other player's hero, on its own machine, walks 6 units; its states reach the copy here.
+        var theirs = new GameObject("theirs", typeof(NetworkView), typeof(NetworkInterpolatedTransform));
+        for (int i = 1; i <= 30; i++)
+        {
+            theirs.transform.position = new Vector3(i * 0.2f, 0, 0);
+            Host.Synchronize(theirs.networkView, other.networkView);
+            Host.Frame();
+            if (i == 15) Assert.InRange(other.position.x, 1.8f, 3f);
+        }
+        Host.Run(0.3f);
+        Assert.Equal(new Vector3(6, 0, 0), other.position);
+    }
+
+    // The VS map with its result panel, and this player's hero in it.
+    VSrank VsMatch(out Transform mine, out Transform other)
+    {
+        PlayerPrefs.SetInt("SelectP", 1);
+        VSrank rank = null;
+        Host.Scene(18, "VSmap", () =>
+        {
+            VsMap();
+            var go = Off("rank", typeof(VSrank));
+            rank = go.GetComponent<VSrank>();
+            rank.obj = new GameObject("panel"); rank.win = new GameObject("win"); rank.lose = new GameObject("lose");
+            rank.win.transform.parent = rank.lose.transform.parent = rank.obj.transform;
+            rank.star = Many(5, i => new GameObject("star" + i));
+            rank.Starpre = Many(3, i => Host.Prefab(Off("star" + i + "pre")));
+            rank.StarObj = new GameObject[5];
+            On(go);
+        });
+        Host.LoadLevel(18);
+        Network.InitializeServer(32, 25002, false);
+        var prefab = VsHero();
+        mine = (Transform)Network.Instantiate(prefab, Vector3.zero, Quaternion.identity, 0);
+        other = (Transform)Host.RemoteInstantiate(prefab, new Vector3(0, 0, 2), Quaternion.identity, 1);
+        Host.Run(0.5f);
+        return rank;
+    }
+
+    [Fact]
+    public void TheFallenHeroLosesARankAndBackReturnsToTheLobby()
+    {
+        Transform mine, other;
+        var rank = VsMatch(out mine, out other);
+        mine.GetComponent<PrivateStatus>().StartCoroutine(mine.GetComponent<PrivateStatus>().ApplyDamage(new[] { 0, 100000, 0 }));
+        Host.Frame();
+        Assert.True(rank.obj.active);
+        Assert.False(rank.win.active);
+        Assert.True(rank.lose.active);
+        Assert.Equal(-1, PlayerPrefs.GetInt("1ChaRank"));
+        Assert.Equal(1, PlayerPrefs.GetInt("1ChaRanknum"));
+        Assert.All(rank.star, s => Assert.Equal("star0pre(Clone)", s.transform.GetChild(0).name));
+        int loaded = -1;
+        Host.LevelLoaded += (i, n) => loaded = i;
+        rank.back();
+        Assert.Equal(20, loaded);
+        Assert.Equal(17, PlayerPrefs.GetInt("Loaded"));
+        Assert.Empty(Host.Errors);
+    }
+
+    [Fact]
+    public void AFallenRivalWinsARankAndTheStarsFollowTheRecord()
+    {
+        PlayerPrefs.SetInt("1ChaRank", 6);
+        PlayerPrefs.SetInt("1ChaRanknum", 9);
+        Transform mine, other;
+        var rank = VsMatch(out mine, out other);
+        var rival = other.GetComponent<PrivateStatus>();
+        rival.Rank = 6; rival.Ranknum = 9;
+        rank.Getrank(rival);
+        Assert.True(rank.win.active);
+        Assert.False(rank.lose.active);
+        Assert.Equal(7, PlayerPrefs.GetInt("1ChaRank"));
+        Assert.Equal(10, PlayerPrefs.GetInt("1ChaRanknum"));
+        // 70 %: three full stars, one half, one empty.
+        Assert.Equal(new[] { "star2pre(Clone)", "star2pre(Clone)", "star2pre(Clone)", "star1pre(Clone)", "star0pre(Clone)" },
+            rank.star.Select(s => s.transform.GetChild(0).name));
+    }
 }
