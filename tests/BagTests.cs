@@ -11,7 +11,6 @@ public class BagTests : GameTest
 	GUITexture[] hand = new GUITexture[4], slots = new GUITexture[9];
 	GUITexture des, mai, hecheng;
 
-	static GameObject Off(string name) { var g = new GameObject(name); g.SetActive(false); return g; }
 	static GameObject Icon(string name)
 	{
 		var g = Make(name, typeof(UIButton), typeof(iconfollow));
@@ -26,7 +25,6 @@ public class BagTests : GameTest
 		return t;
 	}
 	static Transform Pos(string name) { return new GameObject(name).transform; }
-	static T[] Many<T>(int n, System.Func<int, T> f) { return Enumerable.Range(0, n).Select(f).ToArray(); }
 
 	// The scene that holds the bag panel, the hero preview "HeroSelect" (hero 1) and the save.
 	void Scene(params int[] bagIds)

@@ -35,7 +35,6 @@ public class CombatTests : GameTest
 		LevelStatus.leve = 5;
 	}
 
-	static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
 
 	// The level: cameras, the effect, text and bar pools, the HUD (avatar, combo board, UI loader),
 	// the bag on "MoveControl" with the item maker, and hero 1 wearing what the save holds.

@@ -42,6 +42,8 @@ public abstract class GameTest : IDisposable
         return go;
     }
     protected static GameObject On(GameObject go) { go.SetActive(true); return go; }
+    protected static GameObject Child(string name, GameObject parent) { var g = new GameObject(name); g.transform.parent = parent.transform; return g; }
+    protected static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
 
     protected static Camera MainCamera(Vector3 at)
     {

@@ -6,15 +6,12 @@ using Xunit;
 
 public class QuestTests : GameTest
 {
-    static GameObject Off(string name) { var g = new GameObject(name); g.active = false; return g; }
-    static GameObject Child(string name, GameObject parent) { var g = new GameObject(name); g.transform.parent = parent.transform; return g; }
     static GameObject[] Marks(GameObject npc) { return new[] { Child("m0", npc), Child("m1", npc), Child("m2", npc) }; }
     static int Shown(GameObject[] marks) { return marks.Count(m => m.active) == 1 ? System.Array.FindIndex(marks, m => m.active) : -1; }
     static string Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<SpriteText>().Text; }
     static void Tap(GameObject npc) { npc.SendMessage("OnMouseDown"); Host.Run(1.5f); }
     static void Click(UIButton b) { b.Click(); Host.Run(0.2f); }
     static void Press(MonoBehaviour s, string m) { var b = Add<UIButton>("button"); b.scriptWithMethodToInvoke = s; b.methodToInvoke = m; Click(b); }
-    static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
 
     // The selected hero (SelectP 1) one unit from the NPCs, with the HUD, bag, combo board, font
     // pool and UI loader that its scripts look up; the joystick overlay has shown the controls.

@@ -35,7 +35,6 @@ public class ShopTests : GameTest
 	static GameObject Go(string name, float x = 0, float y = 0, float z = 0) { var g = new GameObject(name); g.transform.position = new Vector3(x, y, z); return g; }
 	// A script on an object kept off until the fields the editor sets are in, then switched on (Awake).
 	static T On<T>(GameObject g, Action<T> set) where T : Component { g.SetActive(false); var c = g.AddComponent<T>(); set(c); g.SetActive(true); return c; }
-	static T[] Many<T>(int n, Func<int, T> f) { return Enumerable.Range(0, n).Select(f).ToArray(); }
 	static SpriteText Text(string name) { return Go(name).AddComponent<SpriteText>(); }
 	static GUITexture Slot(string name, float x, float y) { var t = Go(name, x, y).AddComponent<GUITexture>(); t.pixelInset = new Rect(-20, -20, 40, 40); return t; }
 	static Vector2 At(GUITexture t) { var p = t.transform.position; return new Vector2(p.x * Screen.width, p.y * Screen.height); }

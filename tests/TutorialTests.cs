@@ -6,10 +6,7 @@ using Xunit;
 
 public class TutorialTests : GameTest
 {
-	static GameObject Off(string name) { var g = new GameObject(name); g.active = false; return g; }
-	static GameObject Child(string name, GameObject parent) { var g = new GameObject(name); g.transform.parent = parent.transform; return g; }
 	static GameObject[] Many(string name, int n) { return Enumerable.Range(0, n).Select(i => Make(name + i)).ToArray(); }
-	static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
 
 	// A stick as alljoy's prefab holds it: a 100 x 100 GUITexture at (x, 0.2) of the screen, its
 	// Joystick or Joysticks and the overlay moveshow, armed for hint "help<joytype>".
