@@ -4,41 +4,20 @@ using UnityEngine;
 /// The on-screen move stick. A touch that lands on its GUITexture (or the mouse pressed on it)
 /// latches the stick; while it is held the texture follows the finger up to half its size from
 /// home, and position is that offset, each axis -1 to 1. Letting go puts it back home at zero.
+/// While can is set (the hero is dead) the stick takes no touch.
 /// </summary>
 [System.Serializable]
-[RequireComponent(typeof(GUITexture))]
-public class Joystick : MonoBehaviour
+public class Joystick : TouchPad
 {
 	/// <summary>
 	/// Shared by every move stick; alljoy clears it once a player's sticks are made.
 	/// </summary>
 	public static bool funk;
-	/// <summary>
-	/// While set (the hero is dead) the stick takes no touch.
-	/// </summary>
-	public bool can;
 	public Vector2 position;
 
-	private GUITexture gui;
-	private Rect defaultRect;
-	// The finger that holds the stick: -1 none, -2 the mouse.
-	private int lastFingerId = -1;
-
-	public void Awake ()
+	public override void ResetJoystick ()
 	{
-		gui = GetComponent<GUITexture>();
-		defaultRect = gui.pixelInset;
-	}
-
-	public bool IsFingerDown ()
-	{
-		return lastFingerId != -1;
-	}
-
-	public void ResetJoystick ()
-	{
-		gui.pixelInset = defaultRect;
-		lastFingerId = -1;
+		base.ResetJoystick();
 		position = Vector2.zero;
 	}
 
@@ -50,37 +29,7 @@ public class Joystick : MonoBehaviour
 		ResetJoystick();
 	}
 
-	public void Update ()
-	{
-		if (can) return;
-		bool held = false;
-		for (int i = 0; i < Input.touchCount; i++)
-		{
-			Touch touch = Input.GetTouch(i);
-			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) continue;
-			if (lastFingerId == -1 && touch.phase == TouchPhase.Began && gui.HitTest(touch.position))
-				lastFingerId = touch.fingerId;
-			if (touch.fingerId == lastFingerId)
-			{
-				Follow(touch.position);
-				held = true;
-			}
-		}
-		if (Input.touchCount == 0 && Input.GetMouseButton(0))
-		{
-			if (lastFingerId == -1 && Input.GetMouseButtonDown(0) && gui.HitTest(Input.mousePosition))
-				lastFingerId = -2;
-			if (lastFingerId == -2)
-			{
-				Follow(Input.mousePosition);
-				held = true;
-			}
-		}
-		if (!held && lastFingerId != -1)
-			ResetJoystick();
-	}
-
-	private void Follow (Vector2 at)
+	protected override void Follow (Vector2 at)
 	{
 		float halfW = defaultRect.width * 0.5f;
 		float halfH = defaultRect.height * 0.5f;

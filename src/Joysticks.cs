@@ -3,36 +3,24 @@ using UnityEngine;
 /// <summary>
 /// An attack, jump or skill button, made like the move stick: a touch that lands on its
 /// GUITexture (or the mouse pressed on it) holds it down, the texture following the finger up to
-/// half its size from defaultRect, until the finger lifts.
+/// half its size from defaultRect, until the finger lifts. While can is set (the button is being
+/// laid out anew) it takes no touch; whoever moves it sets defaultRect, then calls huan.
 /// </summary>
 [System.Serializable]
-[RequireComponent(typeof(GUITexture))]
-public class Joysticks : MonoBehaviour
+public class Joysticks : TouchPad
 {
 	/// <summary>
 	/// Shared by every button; alljoy clears it once a player's buttons are made, and the attacks
 	/// hold back while it is set.
 	/// </summary>
 	public static bool funk;
-	/// <summary>
-	/// While set (the button is being laid out anew) the button takes no touch.
-	/// </summary>
-	public bool can;
-	/// <summary>
-	/// The button's home inset. Whoever moves the button sets it, then calls huan.
-	/// </summary>
-	public Rect defaultRect;
 
-	private GUITexture gui;
 	private Vector2 guiTouchOffset;
 	private Vector2 guiCenter;
-	// The finger that holds the button: -1 none, -2 the mouse.
-	private int lastFingerId = -1;
 
-	public void Awake ()
+	public override void Awake ()
 	{
-		gui = GetComponent<GUITexture>();
-		defaultRect = gui.pixelInset;
+		base.Awake();
 		huan();
 	}
 
@@ -45,48 +33,7 @@ public class Joysticks : MonoBehaviour
 		guiCenter = new Vector2(transform.position.x * Screen.width, transform.position.y * Screen.height) + defaultRect.center;
 	}
 
-	public bool IsFingerDown ()
-	{
-		return lastFingerId != -1;
-	}
-
-	public void ResetJoystick ()
-	{
-		gui.pixelInset = defaultRect;
-		lastFingerId = -1;
-	}
-
-	public void Update ()
-	{
-		if (can) return;
-		bool held = false;
-		for (int i = 0; i < Input.touchCount; i++)
-		{
-			Touch touch = Input.GetTouch(i);
-			if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) continue;
-			if (lastFingerId == -1 && touch.phase == TouchPhase.Began && gui.HitTest(touch.position))
-				lastFingerId = touch.fingerId;
-			if (touch.fingerId == lastFingerId)
-			{
-				Follow(touch.position);
-				held = true;
-			}
-		}
-		if (Input.touchCount == 0 && Input.GetMouseButton(0))
-		{
-			if (lastFingerId == -1 && Input.GetMouseButtonDown(0) && gui.HitTest(Input.mousePosition))
-				lastFingerId = -2;
-			if (lastFingerId == -2)
-			{
-				Follow(Input.mousePosition);
-				held = true;
-			}
-		}
-		if (!held && lastFingerId != -1)
-			ResetJoystick();
-	}
-
-	private void Follow (Vector2 at)
+	protected override void Follow (Vector2 at)
 	{
 		float x = Mathf.Clamp(at.x - guiCenter.x, -guiTouchOffset.x, guiTouchOffset.x);
 		float y = Mathf.Clamp(at.y - guiCenter.y, -guiTouchOffset.y, guiTouchOffset.y);
