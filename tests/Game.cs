@@ -43,6 +43,16 @@ public abstract class GameTest : IDisposable
     }
     protected static GameObject On(GameObject go) { go.SetActive(true); return go; }
     protected static GameObject Child(string name, GameObject parent) { var g = new GameObject(name); g.transform.parent = parent.transform; return g; }
+    // Hero 1, built inactive, with the status scripts that its jobs read (PrivateStatus and
+    // ThirdPersonStatus with its combo counter).
+    protected static PrivateStatus StatusHero()
+    {
+        var hero = Off("hero"); hero.tag = "Player";
+        hero.AddComponent<NetworkView>(); hero.AddComponent<CharacterController>();
+        var ps = hero.AddComponent<PrivateStatus>(); ps.SelectID = ps.playerID = 1;
+        hero.AddComponent<ThirdPersonStatus>().hitsssobject = Off("hits", typeof(hitsss));
+        return ps;
+    }
     protected static void NoErrors() { Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors)); }
 
     protected static Camera MainCamera(Vector3 at)

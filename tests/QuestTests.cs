@@ -29,12 +29,8 @@ public class QuestTests : GameTest
         var fonts = ui.AddComponent<EffectFontpool>(); fonts.EffectP = Enumerable.Range(0, 6).Select(i => new EffectSSS()).ToArray();
         loader = ui.AddComponent<UIControlLoader>(); loader.tou = new GameObject[1]; loader.XPobj = new GameObject[1];
         var furnace = ui.AddComponent<Furnace>(); furnace.enabled = false; furnace.Soulnum = text;
-        var hero = Off("hero"); hero.tag = "Player"; hero.transform.position = new Vector3(0, 0, 1);
-        hero.AddComponent<NetworkView>(); hero.AddComponent<CharacterController>();
-        var ps = hero.AddComponent<PrivateStatus>(); ps.SelectID = ps.playerID = 1;
-        var hits = Off("hits"); hits.AddComponent<hitsss>();
-        hero.AddComponent<ThirdPersonStatus>().hitsssobject = hits;
-        ui.active = true; hero.active = true;
+        var ps = StatusHero(); ps.transform.position = new Vector3(0, 0, 1);
+        ui.active = true; ps.gameObject.active = true;
         return ps;
     }
 

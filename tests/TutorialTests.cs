@@ -96,12 +96,8 @@ public class TutorialTests : GameTest
 		inv.InviconPos = Enumerable.Repeat(Make("slots").transform, 9).ToArray(); inv.iconbag = inv.iconcang = new GUITexture[9]; inv.iconhand = new GUITexture[4];
 		ui.AddComponent<EffectFontpool>().EffectP = Enumerable.Range(0, 6).Select(i => new EffectSSS()).ToArray();
 		var loader = ui.AddComponent<UIControlLoader>(); loader.tou = new GameObject[1]; loader.XPobj = new GameObject[1];
-		var hero = Off("hero"); hero.tag = "Player";
-		hero.AddComponent<NetworkView>(); hero.AddComponent<CharacterController>();
-		var ps = hero.AddComponent<PrivateStatus>(); ps.SelectID = ps.playerID = 1;
-		var hits = Off("hits"); hits.AddComponent<hitsss>();
-		hero.AddComponent<ThirdPersonStatus>().hitsssobject = hits;
-		ui.active = true; hero.active = true;
+		var ps = StatusHero();
+		ui.active = true; ps.gameObject.active = true;
 		return ps;
 	}
 
