@@ -118,6 +118,13 @@ public class HeroTests : GameTest
 		Host.Run(0.5f);
 		Assert.False(hero.GetComponent<ThirdPersonController>().jumping);
 		Assert.True(hero.animation.IsPlaying("jumpend"));
+		Assert.Equal(0f, hero.transform.position.y);
+		Assert.True(hero.GetComponent<CharacterController>().isGrounded);
+		Host.SetTouches(Host.Touch(new Vector2(410, 50), TouchPhase.Began));
+		Host.Frame();
+		Host.SetTouches();
+		Host.Run(0.1f);
+		Assert.True(hero.GetComponent<ThirdPersonController>().IsJumping());
 		Assert.Empty(Host.Errors);
 	}
 

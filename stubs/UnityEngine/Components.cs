@@ -356,15 +356,24 @@ namespace UnityEngine
         public Vector3 center;
         public bool detectCollisions = true;
         [NonSerialized] Vector3 vel;
+        // No terrain: the ground is flat at the height the controller last stood on.
+        [NonSerialized] bool inAir;
+        [NonSerialized] float ground;
+        [NonSerialized] CollisionFlags flags = CollisionFlags.Below;
         internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); } }
         public Vector3 velocity { get { return vel; } }
-        public bool isGrounded { get { return true; } }
-        public CollisionFlags collisionFlags { get { return CollisionFlags.Below; } }
+        public bool isGrounded { get { return !inAir; } }
+        public CollisionFlags collisionFlags { get { return flags; } }
         public CollisionFlags Move(Vector3 motion)
         {
-            transform.position += motion;
+            Vector3 p = transform.position;
+            if (!inAir) { ground = p.y; inAir = motion.y > 0; }
+            p += motion;
+            if (p.y <= ground) { p.y = ground; inAir = false; }
+            transform.position = p;
             vel = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.Below;
+            flags = inAir ? CollisionFlags.None : CollisionFlags.Below;
+            return flags;
         }
         public bool SimpleMove(Vector3 speed)
         {
