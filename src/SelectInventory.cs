@@ -1882,12 +1882,12 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		if(InvpreNAME == "sel")
 		{
 			// Buying needs "ChaMoney" to be at least the shop value. High-grade items (digit sum
-			// above 15) also need bloodstones: sum 18 needs itemLevel+1, while 16 and 17 need
-			// itemLevel/2+1. This method only checks them; srans.DesInved deducts them.
+			// above 13) also need bloodstones: sum 18 needs itemLevel+1, 16 and 17 need
+			// itemLevel/2+1, 14 and 15 itemLevel/4+1. This method only checks them; srans.DesInved deducts them.
 			if(moneyss>=srans.ItemProperties(invm))
 			{
 				endnum = int.Parse(invm.itemID.ToString().Substring(4,1))+int.Parse(invm.itemID.ToString().Substring(5,1));
-				if(endnum>15)
+				if(endnum>13)
 				{
 					bloodstone = PlayerPrefs.GetInt("ChaBStone");
 					if(endnum == 18)
@@ -1904,7 +1904,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 					}
 					else
 					{
-						if(bloodstone > invm.itemLevel/2)
+						if(bloodstone > (endnum > 15 ? invm.itemLevel/2 : invm.itemLevel/4))
 						{
 							IsInvicon = AddItem(invm);
 							sound.p(1);

@@ -223,7 +223,7 @@ public class ShopTests : GameTest
 		Assert.StartsWith("这是你的储物箱", ui.CangText.Text);
 		Drag(bag.Invpre[2], cangSlots[4]);
 		Assert.Equal(111011, PlayerPrefs.GetInt("CI4"));
-		Assert.Equal(0, PlayerPrefs.GetInt("PI2"));
+		Assert.Equal(0, PlayerPrefs.GetInt("PI0"));
 		Drag(cang.Invpre[4], bagSlots[6]);
 		Assert.Equal(111011, PlayerPrefs.GetInt("PI6"));
 		Assert.Equal(0, PlayerPrefs.GetInt("CI4"));
@@ -283,7 +283,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheMerchantsStockAndPricesHold()
 	{
-		PlayerPrefs.SetInt("ChaMoney", 100000); PlayerPrefs.SetInt("ChaBStone", 104); PlayerPrefs.SetInt("PI0", 111099);
+		PlayerPrefs.SetInt("ChaMoney", 100000); PlayerPrefs.SetInt("ChaBStone", 104); PlayerPrefs.SetInt("PI0", 111099); PlayerPrefs.SetInt("PI2", 161577);
 		Camp();
 		merchant.SendMessage("OnMouseDown"); Host.Run(3f);
 		var stock = sale.inventory.Select(i => i.itemID).ToArray();
@@ -298,6 +298,16 @@ public class ShopTests : GameTest
 		Assert.Equal("没有足够的血石!", deb.tex.Text);
 		Assert.Equal(10, PlayerPrefs.GetInt("ChaBStone"));
 		Assert.NotNull(sale.Sellinventory[0]);
+		int quarter = bag.inventory[2].itemLevel / 4; // 161577: grade 14
+		Drag(bag.Invpre[2], selled); Press(ui, "GetSelled");
+		PlayerPrefs.SetInt("ChaBStone", quarter); ps.bloodstone = quarter;
+		Drag(sale.Invpre[1], mairu);
+		Assert.Equal(quarter, PlayerPrefs.GetInt("ChaBStone"));
+		Assert.Equal(0, PlayerPrefs.GetInt("PI0"));
+		PlayerPrefs.SetInt("ChaBStone", quarter + 3); ps.bloodstone = quarter + 3;
+		Drag(sale.Invpre[1], mairu);
+		Assert.Equal(2, PlayerPrefs.GetInt("ChaBStone"));
+		Assert.Equal(161577, PlayerPrefs.GetInt("PI0"));
 		PlayerPrefs.SetInt("ChaMoney", 10); ps.money = 10;
 		Press(ui, "Getwuqi"); Drag(sale.Invpre[1], mairu);
 		Assert.Equal("没有足够的金币.", deb.tex.Text);
