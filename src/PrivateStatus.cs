@@ -150,6 +150,8 @@ public class PrivateStatus : MonoBehaviour
 
         if (GetComponent<NetworkView>().isMine)
         {
+			string soul = SelectID+"ChaSoul";
+			Soul =  PlayerPrefs.GetInt(soul,0);
             if (Application.loadedLevel == 5)
             {
                 Furn = (Furnace)FindObjectOfType(typeof(Furnace));
@@ -224,9 +226,6 @@ public class PrivateStatus : MonoBehaviour
 			string bstone="ChaBStone";
 			bloodstone =  PlayerPrefs.GetInt(bstone,0);
 			
-			
-			string soul = SelectID+"ChaSoul";
-			Soul =  PlayerPrefs.GetInt(soul,0);
 			
 			string rank = SelectID+"ChaRank";
             Rank=PlayerPrefs.GetInt(rank,0);

@@ -95,6 +95,7 @@ public class FurnaceSkillTests : GameTest
 		Assert.Equal(100, ps.Soul);
 		Tap(npc.gameObject);
 		Assert.True(ui.UIPFurnace.transform.GetChild(0).gameObject.active);
+		Assert.Equal("100", furn.Soulnum.Text);
 		Press(ui, "FZzhuan2"); Host.Run(1f);
 		Assert.True(furn.quedingkuang.active);
 		Press(ui, "zhuanhuan"); Host.Frame(); Host.Frame();
