@@ -29,7 +29,7 @@ public virtual void Getrank(PrivateStatus ps){
 			return;
 			
 		// When ps is locally owned, win is hidden and rank gets -1; otherwise lose is hidden and
-		// rank gets +1.
+		// the local player's own hero (the chosen "SelectP") gets +1.
 		if(ps.gameObject.networkView.isMine)
 {
 			obj.SetActiveRecursively(true);
@@ -38,6 +38,8 @@ public virtual void Getrank(PrivateStatus ps){
 		
 		}	else
 {
+			foreach(PrivateStatus p in FindObjectsOfType(typeof(PrivateStatus)))
+				if(p.networkView.isMine && p.SelectID == PlayerPrefs.GetInt("SelectP")) ps = p;
 			obj.SetActiveRecursively(true);
 		lose.active=false;
 		ps.AddRank(1);

@@ -149,7 +149,7 @@ public abstract class GameTest : IDisposable
         ha.UIPM = new GameObject("hudpanels").AddComponent<UIPanelManager>();
         ha.Leveltext = new GameObject("lv").AddComponent<SpriteText>(); ha.shuxingText = ha.hptext = ha.Soultext = label;
         ha.xuetiao = ha.nuqi = pb; ha.jingyan = new GameObject("exp").AddComponent<UIProgressBar>();
-        ha.Starpre = new[] { new GameObject("star") }; ha.StarObj = new GameObject[5]; ha.star = Many(5, i => stars);
+        ha.Starpre = Many(3, i => stars); ha.StarObj = new GameObject[5]; ha.star = Many(5, i => stars);
         var combo = g.AddComponent<ComboPoints>();
         combo.numObj = new GameObject("num"); combo.numText = combo.numObj.AddComponent<SpriteText>();
         combo.PointText = new GameObject("points").AddComponent<SpriteText>();

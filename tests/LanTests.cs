@@ -130,12 +130,15 @@ public class LanTests : GameTest
     }
 
     [Fact]
-    public void ALostConnectionShowsTheDisconnectPanel()
+    public void OnlyAClientThatLosesItsLinkSeesTheDisconnectPanel()
     {
         GameObject back = null;
         Host.Scene(18, "VSmap", () => new GameObject("dis").AddComponent<DisServer>().back = back = new GameObject("back"));
         Host.LoadLevel(18);
         Host.Frame();
+        Network.InitializeServer(32, 25002, false);
+        Network.Disconnect();
+        Host.Run(1.1f);
         Assert.False(back.active);
         Network.Connect(Host.OpenRoom("Big Sword", "VSmapDuel", "", 2));
         Host.LoseConnection();
@@ -154,9 +157,10 @@ public class LanTests : GameTest
         Bag(); Pools(); Hud();
         return cam;
     }
-    static Transform VsHero()
+    static Transform VsHero(int id = 1)
     {
-        var prefab = HeroPrefab(1, typeof(PersonNetworkInitVS), typeof(ThirdPersonStatus), typeof(AudioSource));
+        var prefab = HeroPrefab(id, typeof(PersonNetworkInitVS), typeof(ThirdPersonStatus), typeof(AudioSource));
+        prefab.GetComponent<PrivateStatus>().playerID = id;
         prefab.GetComponent<PrivateStatus>().struckSounds = new[] { new AudioClip() };
         prefab.GetComponent<ThirdPersonStatus>().hitsssobject = Host.Prefab(Off("hits", typeof(hitsss)));
         return prefab;
@@ -218,7 +222,7 @@ public class LanTests : GameTest
         Network.InitializeServer(32, 25002, false);
         var prefab = VsHero();
         mine = (Transform)Network.Instantiate(prefab, Vector3.zero, Quaternion.identity, 0);
-        other = (Transform)Host.RemoteInstantiate(prefab, new Vector3(0, 0, 2), Quaternion.identity, 1);
+        other = (Transform)Host.RemoteInstantiate(VsHero(2), new Vector3(0, 0, 2), Quaternion.identity, 1);
         Host.Run(0.5f);
         return rank;
     }
@@ -245,21 +249,24 @@ public class LanTests : GameTest
     }
 
     [Fact]
-    public void AFallenRivalWinsARankAndTheStarsFollowTheRecord()
+    public void AFallenRivalWinsARankOnTheOwnRecordAndTheStarsFollowIt()
     {
-        PlayerPrefs.SetInt("1ChaRank", 6);
-        PlayerPrefs.SetInt("1ChaRanknum", 9);
+        PlayerPrefs.SetInt("1ChaRank", 8); PlayerPrefs.SetInt("1ChaRanknum", 11);
+        PlayerPrefs.SetInt("2ChaRank", 4); PlayerPrefs.SetInt("2ChaRanknum", 4);
         Transform mine, other;
         var rank = VsMatch(out mine, out other);
         var rival = other.GetComponent<PrivateStatus>();
-        rival.Rank = 6; rival.Ranknum = 9;
-        rank.Getrank(rival);
+        rival.StartCoroutine(rival.ApplyDamage(new[] { mine.GetComponent<PrivateStatus>().playerID, 100000, 0 }));
+        Host.Run(5f);
         Assert.True(rank.win.active);
         Assert.False(rank.lose.active);
-        Assert.Equal(7, PlayerPrefs.GetInt("1ChaRank"));
-        Assert.Equal(10, PlayerPrefs.GetInt("1ChaRanknum"));
-        // 70 %: three full stars, one half, one empty.
+        Assert.Equal(9, PlayerPrefs.GetInt("1ChaRank"));
+        Assert.Equal(12, PlayerPrefs.GetInt("1ChaRanknum"));
+        Assert.Equal(4, PlayerPrefs.GetInt("2ChaRank"));
+        Assert.Equal(4, PlayerPrefs.GetInt("2ChaRanknum"));
+        // 75 %: three full stars, one half, one empty.
         Assert.Equal(new[] { "star2pre(Clone)", "star2pre(Clone)", "star2pre(Clone)", "star1pre(Clone)", "star0pre(Clone)" },
             rank.star.Select(s => s.transform.GetChild(0).name));
+        Assert.Empty(Host.Errors);
     }
 }

@@ -205,8 +205,8 @@ namespace UnityEngine
             if (peerType == NetworkPeerType.Disconnected) return;
             if (joined != null) { joined.connectedPlayers--; joined = null; }
             if (isServer) MasterServer.UnregisterHost();
-            peerType = NetworkPeerType.Disconnected;
             Broadcast("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
+            peerType = NetworkPeerType.Disconnected;
         }
         internal static void LoseConnection()
         {
