@@ -193,11 +193,12 @@ public class MainTask : MonoBehaviour
             Destroy(TaskListObj); //若已开启任务界面则先关闭
 
 
-        // Reaching a step listed in JiangLiID arms a reward through the saved "mainIsjia" flag.
+        // Reaching a step listed in JiangLiID arms a reward through the saved "mainIsjia" flag,
+        // once: the step armed is saved under t + "jia", so its dialogue opened again arms nothing.
         // The flag survives reloads until jiangli pays it out.
         for (int i = 0; i < JiangLiID.Length; i++)//判断领奖位置用
         {
-            if (MainTaskID == JiangLiID[i])
+            if (MainTaskID == JiangLiID[i] && PlayerPrefs.GetInt(t + "jia") != MainTaskID)
             {
                 print(MainTaskID + "=== fu he jiang li" + i + " hao " + JiangLiID[i]);
                 Canjia();
@@ -375,6 +376,7 @@ public class MainTask : MonoBehaviour
     public virtual void Canjia()
     {
         PlayerPrefs.SetInt("mainIsjia", 1);
+        PlayerPrefs.SetInt(t + "jia", MainTaskID);
         mainIsjia = true;
     }
 

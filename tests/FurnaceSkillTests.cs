@@ -140,7 +140,7 @@ public class FurnaceSkillTests : GameTest
 		ps.hp = 100;
 		Press(ui, "yaoshuimove");
 		Assert.True(ui.UIPYaoshui.transform.GetChild(0).gameObject.active);
-		Press(ui, "GetXP2");
+		Press(ui, "GetXP2"); Host.Frame();
 		Assert.False(ui.UIPYaoshui.transform.GetChild(0).gameObject.active);
 		Assert.Equal("2", ui.XPnum.Text);
 		Assert.True(ui.XPobj[1].active && !ui.XPobj[0].active);

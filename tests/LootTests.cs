@@ -195,6 +195,7 @@ public class LootTests : GameTest
 		Take(bag.picpre[0]);
 		Assert.Equal(item.itemID, PlayerPrefs.GetInt("PI0"));
 		Assert.Equal(item.itemID, bag.Invpre[0].GetComponent<iconfollow>().num);
+		Host.Frame();
 		Assert.False(gear.active);
 		Assert.False(lootPanel.active);
 		Host.TriggerEnter(other, hero.collider);
@@ -236,7 +237,7 @@ public class LootTests : GameTest
 		Host.TriggerEnter(chest, hero.collider);
 		Assert.True(lootPanel.active);
 		var item = bag.picinv[0];
-		Host.TriggerExit(chest, hero.collider);
+		Host.TriggerExit(chest, hero.collider); Host.Frame();
 		Assert.False(lootPanel.active);
 		Host.TriggerEnter(chest, hero.collider);
 		Assert.Same(item, bag.picinv[0]);

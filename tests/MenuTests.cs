@@ -143,7 +143,7 @@ public class MenuTests : GameTest
         Action tap = () => { Host.SetMouseButton(0, true); Host.Frame(); Host.SetMouseButton(0, false); Host.Frame(); };
         tap();
         Assert.True(s.news.active);
-        Host.Run(0.5f); tap();
+        Host.Run(0.5f); tap(); Host.Frame();
         Assert.False(s.news.active);
 
         Tap(p, "moveout");
@@ -174,7 +174,7 @@ public class MenuTests : GameTest
         Tap(s.buyActive, "BuyEnable");
         Assert.False(s.buy.active);
         Tap(s.buyActive, "BuyEnable");
-        Tap(p, "moveback");
+        Tap(p, "moveback"); Host.Frame();
         Assert.False(s.buy.active || s.pausePanel.active);
         Assert.Equal(0, BuyActive.a);
 

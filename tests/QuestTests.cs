@@ -167,7 +167,7 @@ public class QuestTests : GameTest
         loader.UIPMainTask = manager.AddComponent<UIPanelManager>();
         var answer = Item("TaskQuedinMain", "control_quedingMain");
         var ok = answer.AddComponent<UIListItem>(); ok.methodToInvoke = "Queding"; answer.AddComponent<TaskQuedingObj>().UIlist = ok;
-        var list = Make("TaskMain list").AddComponent<UIScrollList>();
+        var list = Host.Prefab(Make("TaskMain list")).AddComponent<UIScrollList>();
         list.prefabItems = new[] { Item("TaskBiaoti", "control_text"), Item("TaskTextMain", "control_textTaskMain"), answer }.Select(i => new PrefabListItem { item = i }).ToArray();
         var mt = Tables(Make("main")); mt.UICL = loader; mt.TaskList = list.gameObject; mt.TaskListPos = Child("pos", panel).transform;
         var npc = Npc("elder", "UIPanelManagerMain", 0); npc.isMainTask = true;
@@ -190,6 +190,16 @@ public class QuestTests : GameTest
         Assert.False(panel.active);
         Assert.Equal(220, PlayerPrefs.GetInt("ChaMoney"));
         Assert.Equal(2, Shown(mtn.fuhao));
+        Tap(npc.gameObject);
+        Click(Answer(mt));
+        Assert.Equal(902002, PlayerPrefs.GetInt("MainTask1"));
+        Assert.Equal(220, PlayerPrefs.GetInt("ChaMoney"));
+        PlayerPrefs.SetInt("Normaltj", 1);
+        Tap(npc.gameObject);
+        Click(Answer(mt)); Click(Answer(mt));
+        Assert.Equal(903001, PlayerPrefs.GetInt("MainTask1"));
+        Assert.False(panel.active);
+        Assert.Equal(220, PlayerPrefs.GetInt("ChaMoney"));
 
         PlayerPrefs.SetInt("MainTask1", 904002); PlayerPrefs.SetInt("1Chalv", 10);
         var place = Make("starfall").AddComponent<MainTaskQiu>();

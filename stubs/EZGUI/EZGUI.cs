@@ -3,6 +3,7 @@
 // values and does what the game's scripts rely on. A click is a tap that the game's own
 // OnTouchDown relays as OnMouseDown / OnMouseUp, or a test's call of Click().
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -67,10 +68,16 @@ public class UIPanelManager : MonoBehaviour
         foreach (Transform c in transform) list.Add(c.gameObject);
         return list;
     }
+    // A panel sent away leaves with a transition: it stays active until the next frame has run.
     void Show(GameObject panel)
     {
-        foreach (var p in Panels()) if (p != panel && p.active) p.SetActiveRecursively(false);
+        foreach (var p in Panels()) if (p != panel && p.active) StartCoroutine(Leave(p));
         if (panel != null) panel.SetActiveRecursively(true);
+    }
+    IEnumerator Leave(GameObject panel)
+    {
+        yield return null;
+        if (panel != null && panel != CurrentPanel) panel.SetActiveRecursively(false);
     }
 
     public void BringIn() { BringIn(0); }
