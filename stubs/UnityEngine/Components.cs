@@ -359,11 +359,10 @@ namespace UnityEngine
         // No terrain: the ground is flat at the height the controller last stood on.
         [NonSerialized] bool inAir;
         [NonSerialized] float ground;
-        [NonSerialized] CollisionFlags flags = CollisionFlags.Below;
         internal override Bounds LocalBounds { get { return new Bounds(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); } }
         public Vector3 velocity { get { return vel; } }
         public bool isGrounded { get { return !inAir; } }
-        public CollisionFlags collisionFlags { get { return flags; } }
+        public CollisionFlags collisionFlags { get { return inAir ? CollisionFlags.None : CollisionFlags.Below; } }
         public CollisionFlags Move(Vector3 motion)
         {
             Vector3 p = transform.position;
@@ -372,8 +371,7 @@ namespace UnityEngine
             if (p.y <= ground) { p.y = ground; inAir = false; }
             transform.position = p;
             vel = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            flags = inAir ? CollisionFlags.None : CollisionFlags.Below;
-            return flags;
+            return collisionFlags;
         }
         public bool SimpleMove(Vector3 speed)
         {
