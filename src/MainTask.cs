@@ -239,7 +239,7 @@ public class MainTask : MonoBehaviour
 
         yield return null;
 
-        StrObj = GameObject.Find("TaskMain list(Clone)/TaskQueding Main(Clone)/control_quedingMain/Mover"); //文字显示调整 左对齐
+        StrObj = GameObject.Find("TaskMain list(Clone)/Mover/TaskQuedinMain(Clone)/control_quedingMain"); //文字显示调整 左对齐
         if (StrObj != null)
         {
             Playerstr = (SpriteText)StrObj.GetComponent(typeof(SpriteText));

@@ -89,9 +89,8 @@ public class TaskNum : MonoBehaviour
             TaskQT = (TaskQuedingText)FindObjectOfType(typeof(TaskQuedingText));
         }
         startDate = System.DateTime.Now;
-        // Only the day of the month is compared, so a save opened on the same date in a later
-        // month does not reset.
-        day = startDate.Day;
+        // The whole date is compared (year, month and day as yyyymmdd).
+        day = startDate.Year * 10000 + startDate.Month * 100 + startDate.Day;
         int j = PlayerPrefs.GetInt("TaskDay");
         string str = null;
         int c = default(int);
@@ -105,19 +104,19 @@ public class TaskNum : MonoBehaviour
                 PlayerPrefs.SetInt("TaskDay", day);
                 mm = "Task" + i;
                 c = PlayerPrefs.GetInt(mm);
-                if (c == 0)
+                // The reset loop runs for quests 1 to 3; the name is built on the pass of this
+                // entry's own quest.
+                if (c == 0 && i == id)
                 {
                     str = "isGetTask" + id + "0";
-                    // The reset loop runs for quests 1 to 3, but only the name built on the last
-                    // pass is kept. The name always uses this entry's id, never the loop index.
                     UIlist.methodToInvoke = str;
                 }
-                if (c == 1)
+                if (c == 1 && i == id)
                 {
                     str = "isGetTask" + id + "1";
                     UIlist.methodToInvoke = str;
                 }
-                if (c == 2)
+                if (c == 2 && i == id)
                 {
                     str = "isGetTask" + id + "2";
                     UIlist.methodToInvoke = str;
@@ -126,6 +125,7 @@ public class TaskNum : MonoBehaviour
                 {
                     PlayerPrefs.SetInt(mm, 0);
                     str = "isGetTask" + id + "0";
+                    if (i == id)
                     UIlist.methodToInvoke = str;
                     TaskQT.StartCoroutine(TaskQT.GetText());
                 }

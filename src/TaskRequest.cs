@@ -121,11 +121,12 @@ public class TaskRequest : MonoBehaviour
 		    case 4: IDtype = Random.Range(41, 51); break;
 		}
 		IDnum = Random.Range(1, 50);
-		// A type below 10 is padded to two digits: type 1, monster 5, count 12 builds 105121.
+		// A type below 10 is padded to two digits, and so is the count: type 1, monster 5, count 12
+		// builds 105121, count 7 builds 105071.
 		if (IDtype < 10)
-			returnValue = int.Parse("" + IDspe.ToString() + "0" + IDtype.ToString() + IDnum.ToString() + "1");
+			returnValue = int.Parse("" + IDspe.ToString() + "0" + IDtype.ToString() + IDnum.ToString("00") + "1");
 		else
-			returnValue = int.Parse("" + IDspe.ToString() + IDtype.ToString() + IDnum.ToString() + "1");
+			returnValue = int.Parse("" + IDspe.ToString() + IDtype.ToString() + IDnum.ToString("00") + "1");
 		return returnValue;
 	}
 }

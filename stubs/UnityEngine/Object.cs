@@ -265,11 +265,12 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
+            // A path from "/" starts at a root; any other path may start at any object.
             if (name.Contains("/"))
             {
                 var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
                 foreach (var g in Scene.Live())
-                    if (g.isActive && g.transform.parent == null && g.name == parts[0])
+                    if (g.isActive && (g.transform.parent == null || name[0] != '/') && g.name == parts[0])
                     {
                         var t = g.transform.Find(parts[1]);
                         if (t != null && t.gameObject.isActive) return t.gameObject;
