@@ -64,7 +64,7 @@ public class Attack_Hammer1 : MonoBehaviour
             }
         }
         
-        if (alljoy.skill2Button)//蓄力
+        if (AI.skill2Button)//蓄力
         {
             if (Time.time > hittime + 1)
             {
@@ -114,7 +114,7 @@ public class Attack_Hammer1 : MonoBehaviour
           
         }
 
-        if (alljoy.skill3Button)//旋风斩
+        if (AI.skill3Button)//旋风斩
         {
             if (Status.nuqi >= 60)
             {

@@ -225,6 +225,12 @@ public class CompanionTests : GameTest
         Host.Run(1.5f);
         Assert.Equal(Id(mate), foe.pnumber);
         Assert.InRange(foe.hitPoints, 1, 999);
+        // Its skills answer its own AI, not the skill buttons that the player holds.
+        mate.GetComponent<PrivateStatus>().nuqi = 100;
+        foe.transform.position = new Vector3(0, 0, 300);
+        alljoy.skill2Button = alljoy.skill3Button = true;
+        Host.Run(0.5f);
+        Assert.False(mate.animation.IsPlaying("xuli") || mate.animation.IsPlaying("changzhuan"));
         Assert.Empty(Host.Errors);
     }
 
