@@ -8,7 +8,7 @@ public string myname;
 public SkillsStats Skill;
 public int myid;
 public float mmm;
-public int m = 2;
+public float m = 2;
 public bool oo;
 public void Awake()
 {
@@ -33,10 +33,10 @@ StartCoroutine(des());
 public IEnumerator des()
 {
 oo = false;
-m = (int)mmm;
+m = mmm;
 while(!oo)
 {
-m = (int)(m - 2*Time.deltaTime);
+m = m - 2*Time.deltaTime;
 if(m <= 0)
 {
 oo = true;

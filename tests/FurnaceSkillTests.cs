@@ -203,6 +203,8 @@ public class FurnaceSkillTests : GameTest
 		var icon = (Skillicon)UnityEngine.Object.FindObjectOfType(typeof(Skillicon));
 		icon.SendMessage("OnMouseUp"); Host.Run(0.2f);
 		Assert.StartsWith("升龙 :", GameObject.Find("control_textSkill").GetComponent<SpriteText>().Text);
+		Host.Run(3f);
+		Assert.True(icon.Sk1.gameObject.active);  // the "+" shows for mmm / 2 seconds
 		icon.Sk1.SendMessage("OnMouseUp"); Host.Frame();
 		Press(ui, "closeSK");
 		Press(ss, "NotSave");
@@ -220,6 +222,8 @@ public class FurnaceSkillTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("1jiandun2"));
 		Assert.Equal(2, PlayerPrefs.GetInt("1ChaSP"));
 		Assert.Equal(0, PlayerPrefs.GetInt("ChaBStone"));
+		Host.Run(45f);
+		Assert.False(icon.Sk1.gameObject.active);
 		Assert.Empty(Host.Errors);
 	}
 
