@@ -56,7 +56,6 @@ public class changecolor : MonoBehaviour
 		foreach (SkinnedMeshRenderer mf in renderers){
 			// Blue is left alone so a different tint is not overwritten when rage ends.
 			if (lasttime+timeout< Time.time && nq == true){
-				nq = false;
 				if(mf.renderer.material.color != Color.blue)
 				mf.renderer.material.color = Color.white;
 				}
@@ -64,10 +63,11 @@ public class changecolor : MonoBehaviour
 			if(Input.touchCount != 0)
 				touch= Input.GetTouch(0);
 		}
+		if (lasttime+timeout< Time.time) nq = false;
 
 	}
 	/// <summary>
-	/// Spawns the effect on both hands; only the left copy is given a 20-second lifetime here.
+	/// Spawns the effect on both hands, each copy with a 20-second lifetime.
 	/// </summary>
 	public virtual void HandEffect(){
 
@@ -78,6 +78,7 @@ public class changecolor : MonoBehaviour
 
 		Transform hh = Instantiate (shixueffect,handr.transform.position,handr.transform.rotation) as Transform;
 		hh.parent = handr.transform;
+		Destroy(hh.gameObject,20);
 
 		}
 

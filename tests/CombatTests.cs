@@ -279,6 +279,26 @@ public class CombatTests : GameTest
 		NoErrors();
 	}
 
+	// ---- rage (changecolor): when its 20 s run out every mesh of the hero is white again, and the
+	// effects that it put on both hands are gone.
+	[Fact]
+	public void RageEndsOnEveryMeshAndOnBothHands()
+	{
+		var body = Make("hero"); body.tag = "Player";
+		var meshes = Many(2, i => Child("mesh" + i, body).AddComponent<SkinnedMeshRenderer>());
+		Child("left", body).tag = "handl"; Child("right", body).tag = "handr";
+		var rage = Off("rage", typeof(changecolor));
+		rage.GetComponent<changecolor>().shixueffect = Host.Prefab(Off("shixue")).transform;
+		On(rage);
+		changecolor.nq = true; changecolor.lasttime = 0;  // as rage sets them when it starts
+		foreach (var m in meshes) m.material.color = Color.red;
+		rage.SendMessage("HandEffect");
+		Host.Run(21f);
+		Assert.All(meshes, m => Assert.Equal(Color.white, m.material.color));
+		Assert.Null(GameObject.Find("shixue(Clone)"));
+		NoErrors();
+	}
+
 	// ---- the rules the jobs rest on: the fists' charge (skill 1, learned on the sword-and-shield
 	// tree) sends its effect 0 as an int, as the other attacks send their sound 0.
 	[Fact]
