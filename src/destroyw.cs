@@ -11,7 +11,7 @@ public class destroyw : MonoBehaviour
 	/// A negative dtime keeps the object alive.
 	/// </summary>
 	public int dtime = -1;
-	public int dalpha =1;
+	public float dalpha =1;
 	public int db;
 	public virtual void Awake(){
 		if (dtime>=0) Destroy (gameObject,dtime);
@@ -23,8 +23,8 @@ public class destroyw : MonoBehaviour
 		Color cc = renderer.material.color;
 		cc.a=dalpha;
 		renderer.material.color=cc;
-		dalpha = (int)(dalpha - db * Time.deltaTime);
-		dalpha = (int)Mathf.Clamp01(dalpha);
+		dalpha = dalpha - db * Time.deltaTime;
+		dalpha = Mathf.Clamp01(dalpha);
 
 
 	}

@@ -299,6 +299,19 @@ public class CombatTests : GameTest
 		NoErrors();
 	}
 
+	// ---- an effect (destroyw) fades out by db of its alpha per second.
+	[Fact]
+	public void AnEffectFadesOut()
+	{
+		var fx = Off("fx", typeof(MeshRenderer), typeof(destroyw));
+		fx.GetComponent<destroyw>().db = 1;
+		On(fx);
+		Host.Run(0.5f);
+		Assert.InRange(fx.renderer.material.color.a, 0.4f, 0.6f);
+		Host.Run(0.6f);
+		Assert.Equal(0f, fx.renderer.material.color.a);
+	}
+
 	// ---- the rules the jobs rest on: the fists' charge (skill 1, learned on the sword-and-shield
 	// tree) sends its effect 0 as an int, as the other attacks send their sound 0.
 	[Fact]
