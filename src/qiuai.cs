@@ -42,6 +42,15 @@ public class qiuai : MonoBehaviour
 			oang = 180;
 		}
 	}
+	public virtual void OnTriggerExit(Collider other)
+	{
+		// A target that walks out is let go, so the next enemy can take over.
+		if (objs == ((Component)other).transform)
+		{
+			objs = null;
+			oang = 180;
+		}
+	}
 	public virtual void Update()
 	{
 		if (objs != null)

@@ -282,7 +282,10 @@ public class CompanionTests : GameTest
         Assert.InRange(Gap(mate, hero), 0, 5);
         Assert.Equal(1000, foe.hitPoints);
 
-        Host.TriggerStay(hero.transform.Find("qiuai").gameObject, foe.collider);
+        var eye = hero.transform.Find("qiuai").gameObject;
+        Host.TriggerStay(eye, foe.collider); Host.TriggerExit(eye, foe.collider); Host.Frame();
+        Assert.Equal(-1000, GameObject.Find("biao(Clone)").transform.position.y);  // a foe that walks out loses the marker
+        Host.TriggerStay(eye, foe.collider);
         Click(pause.FLobj[0]);
         Assert.Same(foe.transform, mate.target);
         Host.Run(3f);
