@@ -48,7 +48,7 @@ public class SelectAnimation : MonoBehaviour {
 		if (speed > minimumRunSpeed)
             animation.CrossFade("run", 0.3f);
 		//走的控制 播放走的动画
-		if (speed < minimumRunSpeed)
+		if (speed <= minimumRunSpeed)
 			if (speed <= minimumWalkSpeed)
 				
 				animation.CrossFade("idle");

@@ -2,6 +2,7 @@ using UnityEngine;
 public class footeffects : MonoBehaviour
 {
     private ParticleEmitter emitterActive;
+    private int inside;
     public virtual void Start()
     {
         emitterActive = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));
@@ -12,12 +13,13 @@ public class footeffects : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider other)
     {
+        inside++;
         emitterActive.emit = true;
     }
 
     public virtual void OnTriggerExit(Collider other)
     {
-        emitterActive.emit = false;
+        if (--inside <= 0) emitterActive.emit = false;
     }
 
     /// <summary>
