@@ -225,6 +225,12 @@ public class CompanionTests : GameTest
         Host.Run(1.5f);
         Assert.Equal(Id(mate), foe.pnumber);
         Assert.InRange(foe.hitPoints, 1, 999);
+        // Its skills answer its own AI, not the skill buttons that the player holds.
+        mate.GetComponent<PrivateStatus>().nuqi = 100;
+        foe.transform.position = new Vector3(0, 0, 300);
+        alljoy.skill2Button = alljoy.skill3Button = true;
+        Host.Run(0.5f);
+        Assert.False(mate.animation.IsPlaying("xuli") || mate.animation.IsPlaying("changzhuan"));
         Assert.Empty(Host.Errors);
     }
 
@@ -276,7 +282,10 @@ public class CompanionTests : GameTest
         Assert.InRange(Gap(mate, hero), 0, 5);
         Assert.Equal(1000, foe.hitPoints);
 
-        Host.TriggerStay(hero.transform.Find("qiuai").gameObject, foe.collider);
+        var eye = hero.transform.Find("qiuai").gameObject;
+        Host.TriggerStay(eye, foe.collider); Host.TriggerExit(eye, foe.collider); Host.Frame();
+        Assert.Equal(-1000, GameObject.Find("biao(Clone)").transform.position.y);  // a foe that walks out loses the marker
+        Host.TriggerStay(eye, foe.collider);
         Click(pause.FLobj[0]);
         Assert.Same(foe.transform, mate.target);
         Host.Run(3f);
