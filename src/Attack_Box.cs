@@ -172,6 +172,9 @@ public class Attack_Box
 	
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each punch keeps its own copy of the punch fields, so a punch started while this one waits
+		// cannot change where, how hard or how long it hits.
+		UnityEngine.Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is rerolled on every call. Random.Range with ints excludes the top value, so
 		// the bonus is 0 to 19.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
@@ -331,7 +334,7 @@ public class Attack_Box
 		ThirdPersonController.yun2 = true;
 		StartCoroutine(stop());
 		// The remaining time of punchTime after the hit. A branch that does not set punchTime
-		// keeps the value left by the previous punch.
+		// keeps the field's value.
 		yield return new UnityEngine.WaitForSeconds(punchTime - punchHitTime);
 		busy = false;
 	}
@@ -339,8 +342,7 @@ public class Attack_Box
 	public virtual void OnDrawGizmosSelected()
 	{
 		UnityEngine.Gizmos.color = UnityEngine.Color.yellow;
-		// The sphere shows the last punch's position and radius. Before any punch it shows the
-		// field defaults.
+		// The sphere shows the fields' position and radius, which each punch starts from.
 		UnityEngine.Gizmos.DrawWireSphere(transform.TransformPoint(punchPosition), punchRadius);
 	}
 	

@@ -169,6 +169,9 @@ public class Attack_Box1 : MonoBehaviour
 	
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each punch keeps its own copy of the punch fields, so a punch started while this one waits
+		// cannot change where, how hard or how long it hits.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchTime = this.punchTime; int punchHitPoints;
 		// The roll is 0 to 19 plus Alldamage. Each case below scales it, for example 0.5 * 40 * (2
 		// * 0.1 + 1) = 24.
 		punchHitPoints = UnityEngine.Random.Range(0, 20) + Status.Alldamage;
@@ -275,7 +278,7 @@ public class Attack_Box1 : MonoBehaviour
 				SendMessage("Playsounds", 1);
 			}
 		}
-		// Cases that do not set punchTime keep the value from the last punch.
+		// Cases that do not set punchTime keep the field's value.
 		yield return new WaitForSeconds(punchTime - punchHitTime);
 		busy = false;
 	}

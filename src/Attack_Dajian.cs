@@ -193,11 +193,12 @@ public class Attack_Dajian : MonoBehaviour
 		}
 
 	/// <summary>
-	/// Shared fields punchPosition, punchRadius, punchHitPoints, punchHitTime and punchTime are
-	/// overwritten per call, so overlapping coroutines use whichever values were set last.
+	/// Each call works on its own copies of punchPosition, punchRadius, punchHitPoints, punchHitTime
+	/// and punchTime, starting from the fields, so overlapping coroutines keep their own values.
 	/// </summary>
 	public IEnumerator DidPunch (int h)
 	{
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is rolled fresh each hit, then scaled per id by the skill level in stp.
 		// Example: Alldamage 100, roll 10, stp[0]=3 on hit 1 gives (int)(1.2*110*1.3) = 171.
 		punchHitPoints = Status.Alldamage+Random.Range(0, 20);

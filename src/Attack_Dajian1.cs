@@ -194,9 +194,10 @@ public class Attack_Dajian1 : MonoBehaviour
     }
     public virtual IEnumerator DidPunch(int h)
     {
-        // Base damage is re-rolled per call into a shared field, so overlapping coroutines (combo,
-        // cleave follow-ups, spin ticks) overwrite each other's values; whichever call ran its
-        // setup last decides the damage dealt.
+        // Each call keeps its own copy of the punch fields, so overlapping coroutines (combo,
+        // cleave follow-ups, spin ticks) cannot change each other's reach, damage or timing.
+        Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
+        // Base damage is re-rolled per call.
         punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
         SendMessage("Playsounds", (object)0);
         if (h == 1)
@@ -275,7 +276,7 @@ public class Attack_Dajian1 : MonoBehaviour
             punchHitPoints = (int)(punchHitPoints * (stp[3] * 0.1f + 1));
         }
         // Setup above runs at once, but the hit test waits punchHitTime; cases that do not set it
-        // reuse the value left by the previous call.
+        // use the field's value.
         yield return new WaitForSeconds(punchHitTime);
         if (h == 10) SendMessage("Effect", (object)2);
         if (h == 3) tuifan.qianjin = 4;

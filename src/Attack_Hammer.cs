@@ -267,10 +267,11 @@ public class Attack_Hammer  : MonoBehaviour
  
   /// <summary>
   /// Shared hit routine; h selects the move: 1-3 combo, 4 follow-up of hit 3, 8 jump smash, 10 stun
-  /// slam, 20 charged swing, 30 spin. Each call overwrites the shared punch fields, so overlapping
-  /// calls use whichever values were set last.
+  /// slam, 20 charged swing, 30 spin. Each call keeps its own copy of the punch fields, so
+  /// overlapping calls keep their own values.
   /// </summary>
   IEnumerator  DidPunch (int h){ 
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is rolled fresh on every call, then scaled per move by the saved upgrade
 		// level: level n adds n*10%, e.g. Alldamage 50, roll 10, stp[0]=2 on hit 1 gives
 		// (int)(1.2*60*1.2)=86.

@@ -291,7 +291,9 @@ public class Attack_Jiandun : MonoBehaviour {
 		
 		
 	IEnumerator DidPunch(int h) {
-		
+		// Each hit keeps its own copy of the punch fields, so a hit started while this one waits
+		// cannot change where, how hard or how long it hits.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchTime = this.punchTime; int punchHitPoints;
 		
 		// Damage is rebuilt on every hit from Alldamage plus 0 to 19, then scaled by a level in
 		// stp; for example Alldamage 50, roll 10, stp[0] 3 gives (int)(60*1.3) = 78.
@@ -479,8 +481,8 @@ public class Attack_Jiandun : MonoBehaviour {
 		
 		StartCoroutine(stop());
 		
-		// The wait after the hit is punchTime minus punchHitTime; since punchTime stays at the
-		// last value set, steps that don't set it reuse it.
+		// The wait after the hit is punchTime minus punchHitTime; steps that don't set punchTime
+		// use the field's value.
 		yield return new WaitForSeconds(punchTime - punchHitTime);
 		
 		busy = false;

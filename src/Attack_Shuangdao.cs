@@ -197,7 +197,9 @@ public class Attack_Shuangdao : MonoBehaviour {
 	/// (int)(50*1.6*1.3)=104.
 	/// </summary>
 	IEnumerator DidPunch(int h){
-			
+		// Each call keeps its own copy of the punch fields, so a swing started while this one waits
+		// cannot change where, how hard or how long it hits.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		
 		punchHitPoints = Status.Alldamage+Random.Range(0,20);
 		
@@ -286,7 +288,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		{
 			punchPosition = new Vector3(0,0.5f,0.5f);
 			punchRadius = 5;
-			punchHitPoints  = (int)(2 * punchHitPoints * ( stp[0]*0.1f+1));
+			punchHitPoints  = (int)(2 * punchHitPoints * ( stp[1]*0.1f+1));
 			animation.CrossFade("duan05",0.2f);
 			SendMessage("CallAnimation2", "duan05");
 			punchTime = 1.0f;
@@ -393,7 +395,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 
   
 	/// <summary>
-	/// Shows the last used hit sphere in the editor.
+	/// Shows the fields' hit sphere, which each swing starts from, in the editor.
 	/// </summary>
 	void OnDrawGizmosSelected (){
 		Gizmos.color = Color.yellow;

@@ -39,8 +39,8 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	private FollowerAI AI;
 
 	/// <summary>
-	/// Four skill upgrade levels; stp[0] scales the combo and skill 1, stp[2] skill 2, stp[3] skill
-	/// 3.
+	/// Four skill upgrade levels; stp[0] scales the combo, stp[1] skill 1, stp[2] skill 2, stp[3]
+	/// skill 3.
 	/// </summary>
 	public int[] stp;
 
@@ -175,11 +175,14 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each strike keeps its own copy of the punch fields, so a strike started while this one
+		// waits cannot change what it hits with.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is Alldamage plus 0 to 19; each kind then scales it, e.g. 100 with stp[0]=3
 		// on hit 2 gives (int)(1.2*100*1.3) = 156.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
 		SendMessage("Playsounds", (object)0);
-		// Reset on every call because kind 5 raises it to 0.5 s for its own wait.
+		// Kind 5 raises it to 0.5 s for its own wait; every other kind waits 0.2 s.
 		punchHitTime = 0.2f;
 		if (h == 1)
 		{
@@ -224,7 +227,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		{
 			punchPosition = new Vector3(0f, 0.5f, 0.5f);
 			punchRadius = 5f;
-			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[1] * 0.1f + 1f));
 			animation.CrossFade("duan05", 0.3f);
 			punchTime = 1f;
 			yield return (object)new WaitForSeconds(0.3f);
@@ -256,8 +259,6 @@ public class Attack_Shuangdao1 : MonoBehaviour
 			punchRadius = 3f;
 			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[3] * 0.1f + 1f));
 		}
-		// punchPosition, punchRadius and punchHitPoints are fields shared by every running strike,
-		// so a strike started during this wait can change what this one hits with.
 		yield return (object)new WaitForSeconds(punchHitTime);
 		if (h == 5)
 		{

@@ -170,6 +170,9 @@ public class Attack_Dajian2 : MonoBehaviour {
 	
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each call keeps its own copy of the punch fields, so a DidPunch started meanwhile cannot
+		// change the radius, position or timing of one still waiting.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Damage is rolled anew for every call and then scaled per hit type, e.g. damage 40 plus a
 		// roll of 10 gives 50, and hit 3 makes that (int)(2.5*50) = 125.
 		punchHitPoints =  AI.damage + Random.Range(0,20);
@@ -177,8 +180,6 @@ public class Attack_Dajian2 : MonoBehaviour {
 			qianjin = 3;
 			animation.CrossFade("chang01",0.2f);
 			SendMessage("SyncAnimation","chang01");
-			// These fields are shared by all running punches, so an overlapping DidPunch can
-			// change the radius, position or timing of one still waiting.
 			punchPosition = new Vector3(0, 1f, 1f);
 			punchRadius = 3.5f;
 			punchHitPoints = (int)(1.5f * punchHitPoints);
@@ -201,8 +202,6 @@ public class Attack_Dajian2 : MonoBehaviour {
 			punchPosition = new Vector3(0, 1f, 1f);
 			punchRadius = 5;
 			punchHitPoints = (int)(2.5f * punchHitPoints);
-			// Hit 3 sets punchHitTime to 0.6 and never resets it, so a later hit 2 also waits 0.6
-			// s before dealing damage.
 			punchHitTime = 0.6f;//点不到
 			punchTime = 0.4f;
 			yield return new WaitForSeconds (.3f);
@@ -243,8 +242,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 			punchRadius = 9;
 			punchHitPoints = (int)(1.2f * punchHitPoints);
 		}
-		// Moves without their own punchHitTime reuse whatever value the previous punch left
-		// behind.
+		// Moves without their own punchHitTime use the field's value.
 		yield return new WaitForSeconds (punchHitTime);
 		
 		if(h == 10) networkView.RPC("Effectp",RPCMode.All,2);

@@ -7,14 +7,15 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// What an enemy is sent, as the attack scripts send it; with `face` set it keeps in front of that
-// hero, as an enemy in melee does (the stand-in's hero walks through bodies).
+// What an enemy is sent, as the attack scripts send it; with `face` set it keeps `ahead` in front
+// of that hero, as an enemy in melee does (the stand-in's hero walks through bodies).
 public class Struck : MonoBehaviour
 {
 	public List<int[]> hits = new List<int[]>();
 	public List<string> sent = new List<string>();
 	public Transform face;
-	public void Update() { if (face) transform.position = face.position + face.forward * 1.5f; }
+	public float ahead = 1.5f;
+	public void Update() { if (face) transform.position = face.position + face.forward * ahead; }
 	public void ApplyDamage(int[] info) { hits.Add(info); }
 	public void jitui() { sent.Add("jitui"); }
 	public void jifei(bool dd) { sent.Add("jifei " + dd); }
@@ -292,6 +293,30 @@ public class CombatTests : GameTest
 		Press("Joystick Skill1"); Host.Run(1.5f);
 		Assert.Equal(new[] { "setyun" }, near.sent);
 		Assert.Equal(20, ps.nuqi);
+		NoErrors();
+	}
+
+	// A skill's hit keeps its own reach and damage when an attack starts while it waits: the
+	// fists' charge, the greatsword's cleave (its wave 6 ahead) and the twin blades' lunge strike
+	// an enemy standing where only the skill reaches, with the damage of skill 1's level (5).
+	[Theory]
+	[InlineData(0, "jiandun", 0.4f, 2.5f, "setyun", 1.5f)]
+	[InlineData(131234, "dajian", 0.5f, 8f, "jitui jitui", 1.5f)]
+	[InlineData(121234, "shuangjian", 0f, 4.5f, "setyun", 3f)]
+	public void ASkillHitKeepsItsReachWhenAnAttackStartsMeanwhile(int item, string skill, float gap, float ahead, string sent, float f)
+	{
+		PlayerPrefs.SetInt("PE21", item);
+		PlayerPrefs.SetInt("1" + skill + "0", 1);
+		PlayerPrefs.SetInt("1" + skill + "1", 5);
+		PlayerPrefs.SetInt("1Chada", 100);
+		Level();
+		var near = Enemy(Vector3.zero); near.face = hero.transform; near.ahead = ahead;
+		hero.SendMessage("AddFury", 100);
+		Host.Frame();
+		Press("Joystick Skill1"); Host.Run(gap);
+		Press("Joystick Attack"); Host.Run(2f);
+		Assert.Equal(sent, string.Join(" ", near.sent));
+		Assert.All(near.hits, x => Assert.InRange(x[1], (int)(f * ps.Alldamage), (int)(f * (ps.Alldamage + 19))));
 		NoErrors();
 	}
 }
