@@ -19,11 +19,11 @@ public class Attack_Box
 	
 	private int Hitstime = 4;
 	
-	private int ht = -1;
+	private float ht = -1;
 	
 	private int hn;
 	
-	public int hittime;
+	public float hittime;
 	
 	public float hitrepeat = 1.2f;
 	
@@ -75,9 +75,8 @@ public class Attack_Box
 	{
 		if (ThirdPersonController.isControllable && alljoy.skill1Button && Status.nuqi >= 10 && !(hittime + 1.5f >= UnityEngine.Time.time))
 		{
-			// hittime keeps whole seconds only. A skill used at 3.7 s stores 3, so skill 1 is
-			// ready again after 4.5 s, not 5.2 s.
-			hittime = (int)UnityEngine.Time.time;
+			// A skill used at 3.7 s makes skill 1 ready again after 5.2 s.
+			hittime = UnityEngine.Time.time;
 			SendMessage("AddFury", -10);
 			SendMessage("Effect", (object)0);
 			animation.Play("chong", UnityEngine.PlayMode.StopAll);
@@ -88,7 +87,7 @@ public class Attack_Box
 		}
 		if (ThirdPersonController.isControllable && alljoy.skill2Button && Status.nuqi >= 10 && !Joysticks.funk && !(hittime + 1 >= UnityEngine.Time.time))
 		{
-			hittime = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
 			StartCoroutine(DidPunch(20));
 			animation.CrossFade("jiaoti");
 			SendMessage("CallAnimation2", "jiaoti");
@@ -105,7 +104,7 @@ public class Attack_Box
 		}
 		if (ThirdPersonController.isControllable && alljoy.skill3Button && !(hittime + 2 >= UnityEngine.Time.time) && Status.nuqi >= 8 && !Joysticks.funk && !tuifan.bb)
 		{
-			hittime = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
 			StartCoroutine(DidPunch(21));
 			animation.CrossFade("dunji");
 			SendMessage("CallAnimation2", "dunji");
@@ -122,7 +121,7 @@ public class Attack_Box
 		// from now.
 		if (hn == 0)
 		{
-			ht = (int)UnityEngine.Time.time;
+			ht = UnityEngine.Time.time;
 		}
 		// busy stays set until DidPunch finishes, so a new basic attack cannot start while one is
 		// in progress.
@@ -159,8 +158,8 @@ public class Attack_Box
 					StartCoroutine(DidPunch(hn));
 				}
 			}
-			hittime = (int)UnityEngine.Time.time;
-			ht = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
+			ht = UnityEngine.Time.time;
 		}
 	}
 	

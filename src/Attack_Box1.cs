@@ -21,11 +21,11 @@ public class Attack_Box1 : MonoBehaviour
 	
 	private int Hitstime;
 	
-	private int ht;
+	private float ht;
 	
 	private int hn;
 	
-	public int hittime;
+	public float hittime;
 	
 	public float hitrepeat;
 	
@@ -84,13 +84,12 @@ public class Attack_Box1 : MonoBehaviour
 	{
 		if (AI.skill1Button)
 		{
-			// hittime is stored as a whole second, so the cooldown is measured from the truncated
-			// time. The 1.5, 1 and 2 second gates share hittime, so any skill or attack also
-			// delays the others.
+			// The 1.5, 1 and 2 second gates share hittime, so any skill or attack also delays the
+			// others.
 			if (!(hittime + 1.5F >= Time.time))
 			{
-				hittime = ((int)Time.time);
-				SendMessage("Effect", 0);
+				hittime = Time.time;
+				SendMessage("Effect", (object)0);
 				animation.Play("chong", PlayMode.StopAll);
 				audio.PlayOneShot(impact, 0.5F);
 				tuifan.qianjin = 5;
@@ -101,7 +100,7 @@ public class Attack_Box1 : MonoBehaviour
 		{
 			if (!(hittime + 1 >= Time.time))
 			{
-				hittime = ((int)Time.time);
+				hittime = Time.time;
 				StartCoroutine_Auto(DidPunch(20));
 				animation.CrossFade("jiaoti");
 				tuifan.qianjin = 2;
@@ -111,7 +110,7 @@ public class Attack_Box1 : MonoBehaviour
 		{
 			if (!(hittime + 2 >= Time.time))
 			{
-				hittime = ((int)Time.time);
+				hittime = Time.time;
 				StartCoroutine_Auto(DidPunch(21));
 				animation.CrossFade("dunji");
 			}
@@ -120,7 +119,7 @@ public class Attack_Box1 : MonoBehaviour
 		{
 			// Until a combo starts, ht keeps following the clock, so the first press always counts
 			// as in time.
-			ht = ((int)Time.time);
+			ht = Time.time;
 		}
 		if (!(hittime + 0.2F >= Time.time))
 		{
@@ -157,8 +156,8 @@ public class Attack_Box1 : MonoBehaviour
 						StartCoroutine_Auto(DidPunch(hn));
 					}
 				}
-				hittime = ((int)Time.time);
-				ht = ((int)Time.time);
+				hittime = Time.time;
+				ht = Time.time;
 			}
 		}
 	}

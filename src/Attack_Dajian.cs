@@ -16,9 +16,9 @@ public class Attack_Dajian : MonoBehaviour
 	private float punchRadius = 5.3f;
 	private int punchHitPoints = 10;
 	private int Hitstime = 7;
-	private int ht = -1;
+	private float ht = -1;
 	private int hn;
-	public int hittime;
+	public float hittime;
 	public float hitrepeat = 1.2f ;
 	public AudioClip impact;
 	public AudioClip zhuanquan;
@@ -33,7 +33,7 @@ public class Attack_Dajian : MonoBehaviour
 	private ThirdPersonController playerController;
 	private PrivateStatus Status;
 	private bool bigdamege;
-	private int wlasttime;
+	private float wlasttime;
 	private SpringFollowCamera2 camerap;
 	public int[] stp;
 	
@@ -74,10 +74,9 @@ public class Attack_Dajian : MonoBehaviour
 	}
 
 	public void Update () {
-		// hittime is stored truncated to whole seconds, so the 1.5 s cooldown really lasts between
-		// 0.5 and 1.5 s.
+		// Skills 1 and 2 share hittime, so either one, or an attack press, delays both by 1.5 s.
 		if ((ThirdPersonController.isControllable ) && alljoy.skill1Button && hittime+1.5f<Time.time && Status.nuqi>=25 && !Joysticks.funk && !tuifan.bb)
-		{	hittime = (int)Time.time;
+		{	hittime = Time.time;
 			animation.CrossFade("shupi");
 			SendMessage("CallAnimation2", "shupi");
 			// While changecolor.nq is set the cost is halved; the check above still requires the
@@ -89,7 +88,7 @@ public class Attack_Dajian : MonoBehaviour
 			StartCoroutine(SecondPunch());
 		}
 		if ((ThirdPersonController.isControllable ) && alljoy.skill2Button && Status.nuqi>=20 && hittime+1.5f<Time.time)
-		{	hittime = (int)Time.time;
+		{	hittime = Time.time;
 		SendMessage("AddFury",-20);
 		SendMessage("Effect",11);
 			animation.Play("tuci", PlayMode.StopAll);
@@ -108,7 +107,7 @@ public class Attack_Dajian : MonoBehaviour
 		}
 		
 		// While no combo is running, ht follows the clock so a new first hit starts fresh.
-		if (hn ==0) ht = (int)Time.time;
+		if (hn ==0) ht = Time.time;
 		if((ThirdPersonController.isControllable ) && !busy && !bigdamege && hittime +0.2f <Time.time && alljoy.attackButton &&!Joysticks.funk)
 		{
 			busy = true;
@@ -138,8 +137,8 @@ public class Attack_Dajian : MonoBehaviour
 				StartCoroutine(DidPunch(hn));}
 				}
 				
-				hittime = (int)Time.time;
-				ht = (int)Time.time;
+				hittime = Time.time;
+				ht = Time.time;
 			}
 		}
 	}
@@ -189,7 +188,7 @@ public class Attack_Dajian : MonoBehaviour
 		}
 		// wlasttime gates the spin with a 2 s cooldown and is set even when the spin did not
 		// start.
-		wlasttime = (int)Time.time;
+		wlasttime = Time.time;
 		}
 
 	/// <summary>

@@ -17,9 +17,9 @@ public class Attack_Dajian1 : MonoBehaviour
     private float punchRadius;
     private int punchHitPoints;
     private int Hitstime;
-    private int ht;
+    private float ht;
     private int hn;
-    public int hittime;
+    public float hittime;
     public float hitrepeat;
     public AudioClip impact;
     private bool busy;
@@ -28,7 +28,7 @@ public class Attack_Dajian1 : MonoBehaviour
     private int duntime;
     private PrivateStatus Status;
     private bool bigdamege;
-    private int wlasttime;
+    private float wlasttime;
     private FollowerAI AI;
     public int[] stp;
     public Attack_Dajian1()
@@ -67,11 +67,10 @@ public class Attack_Dajian1 : MonoBehaviour
     }
     public virtual void Update()
     {
-        // hittime is stored truncated to whole seconds, so the 1.5 s gate actually allows a recast
-        // between 0.5 and 1.5 s after the last one.
+        // Skills 1 and 2 share hittime, so either one, or an attack press, delays both by 1.5 s.
         if (AI.skill1Button && !(hittime + 1.5f >= Time.time))
         {
-            hittime = (int)Time.time;
+            hittime = Time.time;
             animation.CrossFade("shupi");
             SendMessage("Effect", (object)6);
             StartCoroutine_Auto(DidPunch(10));
@@ -79,7 +78,7 @@ public class Attack_Dajian1 : MonoBehaviour
         }
         if (AI.skill2Button && !(hittime + 1.5f >= Time.time))
         {
-            hittime = (int)Time.time;
+            hittime = Time.time;
             SendMessage("Effect", (object)11);
             animation.Play("tuci", PlayMode.StopAll);
             audio.PlayOneShot(impact, 0.5f);
@@ -96,7 +95,7 @@ public class Attack_Dajian1 : MonoBehaviour
         }
         // While the combo is idle, ht tracks the current second so the first press is never
         // treated as a late follow-up.
-        if (hn == 0) ht = (int)Time.time;
+        if (hn == 0) ht = Time.time;
         if (!(hittime + 0.2f >= Time.time) && AI.attackButton)
         {
             busy = true;
@@ -121,8 +120,8 @@ public class Attack_Dajian1 : MonoBehaviour
                 hn = 1;
                 StartCoroutine_Auto(DidPunch(hn));
             }
-            hittime = (int)Time.time;
-            ht = (int)Time.time;
+            hittime = Time.time;
+            ht = Time.time;
         }
     }
     /// <summary>
@@ -190,7 +189,7 @@ public class Attack_Dajian1 : MonoBehaviour
         // Set when the coroutine ends, so the 2 s skill3 cooldown counts from the end of the spin,
         // not its start; until then repeated presses can start more Round coroutines that fall
         // through to here.
-        wlasttime = (int)Time.time;
+        wlasttime = Time.time;
     }
     public virtual IEnumerator DidPunch(int h)
     {

@@ -13,9 +13,9 @@ public class Attack_Hammer  : MonoBehaviour
 	private int punchHitPoints = 10;
 	private int Hitstime = 4;
 
-	private int ht = -1;
+	private float ht = -1;
 	private int hn = 0;
-	public int hittime;//计算时间
+	public float hittime;//计算时间
 	public float hitrepeat = 1.2f;
 
 	public AudioClip impact;
@@ -23,7 +23,7 @@ public class Attack_Hammer  : MonoBehaviour
 	private bool busy = false;
 	private Vector3 moveDirection = Vector3.zero;
 	private tuifan1 tuifan; 
-	private int duntime =0;
+	private float duntime =0;
 
 	private Transform cc;
 	private CharacterController controllers;
@@ -33,7 +33,7 @@ public class Attack_Hammer  : MonoBehaviour
 
 	private bool bigdamege =false;
 	private SpringFollowCamera2 camerap;
-	private int wlasttime = 0;
+	private float wlasttime = 0;
 	
 	private bool aa= true;//技能
 
@@ -72,11 +72,9 @@ public class Attack_Hammer  : MonoBehaviour
 	void  Update (){ 
 
 		if( ThirdPersonController.isControllable && alljoy.skill1Button ){
-						// Stun slam needs 2 s since the last slam or charge start and 25 fury;
-						// duntime is truncated to whole seconds, so the real cooldown can be up to
-						// one second shorter.
+						// Stun slam needs 2 s since the last slam or charge start and 25 fury.
 						if( duntime + 2 < Time.time && Status.nuqi >= 25 && !Joysticks.funk && !tuifan.bb){	
-				duntime = (int)Time.time;	
+				duntime = Time.time;	
 				StartCoroutine(DidPunch(10));
 				// With changecolor.nq set, every skill costs half fury.
 				if(changecolor.nq)	SendMessage("AddFury", -12);  
@@ -92,7 +90,7 @@ public class Attack_Hammer  : MonoBehaviour
 			if( hittime + 1 < Time.time)  
 			{
 				//动态伤害
-				hittime = (int)Time.time;
+				hittime = Time.time;
 				addhit += Status.Alldamage *0.8f;
          		SendMessage("Effect", 10);   
 
@@ -101,7 +99,7 @@ public class Attack_Hammer  : MonoBehaviour
 			// true only after the release swing.
 			if( aa){
 				if( duntime + 1.5 <  Time.time){ 
-					duntime = (int)Time.time; 
+					duntime = Time.time; 
 					animation["xuli"].layer = 9; 
 					animation["xuli"].wrapMode = WrapMode.ClampForever;
 					animation.Play("xuli", PlayMode.StopAll );  
@@ -157,7 +155,7 @@ public class Attack_Hammer  : MonoBehaviour
 		// While no combo is running, ht tracks the current time so the 3 s combo window starts
 		// from the first hit.
 		if (hn == 0)
-			ht = (int)Time.time;
+			ht = Time.time;
  
 			
 		// bigdamege blocks normal attacks for the whole spin; hittime also gates attacks for 0.6 s
@@ -200,8 +198,8 @@ public class Attack_Hammer  : MonoBehaviour
 								hn = 1;
 								StartCoroutine( DidPunch(hn)) ;  
 							} 
-						hittime = (int)Time.time;
-						ht = (int)Time.time;  
+						hittime = Time.time;
+						ht = Time.time;  
 						 
 					}
   
@@ -254,7 +252,7 @@ public class Attack_Hammer  : MonoBehaviour
 			bigdamege = false;
 		} 
 		
- 		wlasttime = (int) Time.time; 
+ 		wlasttime = Time.time; 
 	}
 
 	IEnumerator  SecondPunch(){

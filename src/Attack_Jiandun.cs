@@ -15,12 +15,12 @@ public class Attack_Jiandun : MonoBehaviour {
 	private int punchHitPoints=10;
 	private int Hitstime = 6;
 
-	private int ht=-1;
+	private float ht=-1;
 	private int hn;
 	
 	
 	
-	public int hittime=-1;
+	public float hittime=-1;
 	
 	public float hitrepeat=0.8f;
 	
@@ -31,7 +31,7 @@ public class Attack_Jiandun : MonoBehaviour {
 	private bool busy;
 	
 	private Vector3 moveDirection = Vector3.zero;
-	private int duntime;
+	private float duntime;
 	
 	
 	
@@ -93,12 +93,11 @@ public class Attack_Jiandun : MonoBehaviour {
 	void Update () {
 		
 		
-		// hittime holds a whole-second timestamp, so the one-second skill cooldown really lasts
-		// between one and two seconds depending on where in the second the last use fell.
+		// Skills 1 and 2 share hittime, so either one, or an attack press, delays both by 1 s.
 		if (ThirdPersonController.isControllable && alljoy.skill1Button && Status.nuqi>=20 && !(hittime+1>=Time.time))
 		{
 		
-		hittime = (int)Time.time;
+		hittime = Time.time;
 		
 		SendMessage("AddFury", -20);
 		SendMessage("Effect", (object)0);
@@ -121,7 +120,7 @@ public class Attack_Jiandun : MonoBehaviour {
 		if (ThirdPersonController.isControllable && alljoy.skill2Button && Status.nuqi>=20 && !(hittime+1>=Time.time))
 		{
 		
-		hittime = (int)Time.time;
+		hittime = Time.time;
 		SendMessage("AddFury", -20);
 		GetComponent<Animation>().Play("cisha",PlayMode.StopAll);
 			SendMessage("CallAnimation2","cisha");
@@ -152,7 +151,7 @@ public class Attack_Jiandun : MonoBehaviour {
 			else
 			SendMessage("AddFury", -20);
 			
-			duntime = (int)Time.time;}
+			duntime = Time.time;}
 			// aa is true while the shield is down; defence is saved in hhh before it is raised so
 			// both release paths can restore it.
 			if(aa)
@@ -227,7 +226,7 @@ public class Attack_Jiandun : MonoBehaviour {
 		// While no combo is running, ht keeps following the clock, so the two-second window is
 		// measured from the last press only once a combo has begun.
 		if (hn==0)
-			ht =(int)Time.time;
+			ht =Time.time;
 		
 		// busy is cleared only at the end of DidPunch, so a press arriving mid-swing is dropped
 		// instead of queued.
@@ -259,8 +258,8 @@ public class Attack_Jiandun : MonoBehaviour {
 				
 				
 
-				hittime = (int)Time.time;
-				ht =(int)Time.time;
+				hittime = Time.time;
+				ht =Time.time;
 			
 			}
 		

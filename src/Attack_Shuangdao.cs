@@ -16,9 +16,9 @@ public class Attack_Shuangdao : MonoBehaviour {
     private int Hitstime = 4;
 	
 
-	int ht=-1;
+	float ht=-1;
 	int hn;
-	public int hittime;
+	public float hittime;
 	public float hitrepeat = 1.2f;
 	public AudioClip impact;
 	
@@ -66,9 +66,8 @@ public class Attack_Shuangdao : MonoBehaviour {
 		if(ThirdPersonController.isControllable)
 		 if (alljoy.skill1Button && (Time.time - hittime> 1) &&  Status.nuqi>=15  && !Joysticks.funk  && !tuifan.bb)
 			{
-				// hittime is truncated to whole seconds, so cooldowns of 1 or 1.5s can be up to a
-				// second shorter in practice.
-				hittime = (int)Time.time;
+				// Skills and attack presses share hittime, so each one delays the skills.
+				hittime = Time.time;
 				StartCoroutine( DidPunch(5) );
 				
 				// With changecolor.nq set skills cost 8 fury instead of 15, though the gate still
@@ -83,7 +82,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		if(ThirdPersonController.isControllable)
 			if (alljoy.skill2Button && Status.nuqi>=20 && (Time.time - hittime > 1.5) )
 			{
-				hittime = (int)Time.time;
+				hittime = Time.time;
 				SendMessage("AddFury",-20 );
 	            animation.Play("cisha",PlayMode.StopAll);
 				SendMessage("CallAnimation2", "cisha");
@@ -105,7 +104,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 			
 			    SendMessage("Effect",19 );
 				
-				hittime = (int)Time.time;
+				hittime = Time.time;
 				StartCoroutine( DidPunch(10) );
 				animation.CrossFade("zhaojia");
 				SendMessage("CallAnimation2", "zhaojia");
@@ -126,7 +125,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		// While no combo is running the window start tracks the current time.
 		if(hn==0)
 		{
-			ht = (int)(Time.time);
+			ht = Time.time;
 			
 		}
 		
@@ -157,8 +156,8 @@ public class Attack_Shuangdao : MonoBehaviour {
 				StartCoroutine( DidPunch(hn));
 			}
 			
-			hittime = (int)Time.time;
-			ht = (int)Time.time;
+			hittime = Time.time;
+			ht = Time.time;
 		
 		}
 		

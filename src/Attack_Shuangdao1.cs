@@ -18,11 +18,11 @@ public class Attack_Shuangdao1 : MonoBehaviour
 
 	private int Hitstime;
 
-	private int ht;
+	private float ht;
 
 	private int hn;
 
-	public int hittime;
+	public float hittime;
 
 	public float hitrepeat;
 
@@ -87,16 +87,15 @@ public class Attack_Shuangdao1 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// hittime is stored truncated to whole seconds, so the 1 s lockout really lasts between 1
-		// and 2 s.
+		// Skills and attack presses share hittime, so each one delays the skills.
 		if (AI.skill1Button && !(hittime + 1 >= Time.time))
 		{
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			StartCoroutine(DidPunch(5));
 		}
 		if (AI.skill2Button && !(hittime + 1.5f >= Time.time))
 		{
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			animation.Play("cisha", PlayMode.StopAll);
 			audio.PlayOneShot(impact, 0.5f);
 			tuifan.qianjin = 7;
@@ -108,7 +107,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		if (AI.skill3Button && !(hittime + 1 >= Time.time))
 		{
 			SendMessage("Effect", 19);
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			StartCoroutine(DidPunch(10));
 			animation.CrossFade("zhaojia");
 			StartCoroutine(SecondPunch());
@@ -117,7 +116,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		// as a late one.
 		if (hn == 0)
 		{
-			ht = (int)Time.time;
+			ht = Time.time;
 		}
 		if (!(hittime + 0.2f >= Time.time) && AI.attackButton)
 		{
@@ -146,8 +145,8 @@ public class Attack_Shuangdao1 : MonoBehaviour
 				StartCoroutine(DidPunch(hn));
 			}
 			// Each attack press also locks the skills for their cooldown.
-			hittime = (int)Time.time;
-			ht = (int)Time.time;
+			hittime = Time.time;
+			ht = Time.time;
 		}
 	}
 

@@ -11,9 +11,9 @@ public class Attack_Dajian2 : MonoBehaviour {
 	private int punchHitPoints = 10;
 	private int Hitstime = 7;
 	
-	private int ht = -1;
+	private float ht = -1;
 	private int hn ;
-	public int hittime ;
+	public float hittime ;
 
 	public float hitrepeat = 1.2f;
 	public AudioClip attackSound;
@@ -26,7 +26,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 	private tuifan1 tuifan;
 	private int duntime;
 	private bool bigdamege;
-	private int wlasttime;
+	private float wlasttime;
 	private EnemyBoss1 AI;
 	private Vector3 move;
 	private CharacterController controller;
@@ -44,10 +44,9 @@ public class Attack_Dajian2 : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		// hittime holds a whole-second value, so this cooldown lasts between 0.5 and 1.5 seconds
-		// of real time depending on the fraction truncated away.
+		// Skills 1 and 2 share hittime, so either one, or an attack press, delays both by 1.5 s.
 		if(AI.skill1Button == true && !(hittime+1.5f>=Time.time)){//砸地
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			animation.CrossFade("shupi");
 			SendMessage("SyncAnimation","shupi");
 				networkView.RPC("Effectp",RPCMode.All, 6);
@@ -57,7 +56,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 			StartCoroutine(SecondPunch());
 		}
 		if(AI.skill2Button == true && !(hittime+1.5f>=Time.time) ){//冲刺
-			hittime = (int)Time.time;
+			hittime = Time.time;
 				networkView.RPC("Effectp",RPCMode.All, 11);
 			animation.Play("tuci",PlayMode.StopAll);
 			SendMessage("SyncAnimation","tuci");
@@ -77,7 +76,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 		// further down is measured from the last strike.
 		if(hn == 0)//计时出发时间
 			{
-				ht = (int)Time.time;
+				ht = Time.time;
 			}
 		
 		//攻击function
@@ -100,10 +99,8 @@ public class Attack_Dajian2 : MonoBehaviour {
 				} else{ StartCoroutine(DidPunch(hn)); }//普通attack
 			}
 
-			// Both stamps are truncated to whole seconds, so the 0.2 s gap above effectively
-			// blocks for the rest of the current second.
-			hittime = (int)Time.time;
-			ht = (int)Time.time;
+			hittime = Time.time;
+			ht = Time.time;
 		}
 		
 	}
@@ -165,7 +162,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 		}//结束
 		// This is set only when the coroutine finishes, so the skill3 cooldown counts from the end
 		// of the spin, not from its start.
-		wlasttime = (int)Time.time;
+		wlasttime = Time.time;
 	}
 	
 	public virtual IEnumerator DidPunch(int h)

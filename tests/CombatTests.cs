@@ -319,4 +319,54 @@ public class CombatTests : GameTest
 		Assert.All(near.hits, x => Assert.InRange(x[1], (int)(f * ps.Alldamage), (int)(f * (ps.Alldamage + 19))));
 		NoErrors();
 	}
+
+	// The twin blades' combo goes on for a press 1.2 s after the last, however late in its second
+	// that one fell.
+	[Fact]
+	public void TwinBladesComboGoesOnLateInASecond()
+	{
+		PlayerPrefs.SetInt("PE21", 121234);
+		PlayerPrefs.SetInt("1shuangjian0", 1);
+		Level();
+		Host.RunUntil(() => Time.time % 1 > 0.8f, 1f);
+		Press("Joystick Attack"); Host.Run(1f);
+		Press("Joystick Attack");
+		Assert.True(hero.animation.IsPlaying("shuang02"));
+		NoErrors();
+	}
+
+	// The companion's attack scripts (here on the hero, its FollowerAI's buttons set as that AI
+	// sets them) and the greatsword boss's (EnemyBoss1's): the attack button held late in a second
+	// strikes once, as the 0.2 s lock holds; a skill's hit keeps its own reach when an attack
+	// starts while it waits.
+	[Theory]
+	[InlineData(typeof(Attack_Box1), 0.4f, 2.5f, "setyun")]
+	[InlineData(typeof(Attack_Dajian1), 0.6f, 8f, "jitui jitui")]
+	[InlineData(typeof(Attack_Shuangdao1), 0.2f, 4.5f, "setyun")]
+	[InlineData(typeof(Attack_Dajian2), 0.6f, 6.5f, "jitui jitui")]
+	public void AiAttacksStrikeOncePerLockAndSkillsKeepTheirReach(Type attack, float gap, float ahead, string sent)
+	{
+		Level();
+		var near = Enemy(Vector3.zero);
+		var body = hero;
+		if (attack == typeof(Attack_Dajian2))
+		{
+			body = Off("boss", typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(NetworkSyncAnimation), typeof(EnemyBoss1), attack);
+			body.transform.position = new Vector3(0, 0, 40); near.tag = "Player";
+			body.GetComponent<EnemyBoss1>().enabled = false; On(body);
+		}
+		else { body.AddComponent<FollowerAI>().enabled = false; body.AddComponent(attack); }
+		dynamic ai = body.GetComponent(attack == typeof(Attack_Dajian2) ? typeof(EnemyBoss1) : typeof(FollowerAI));
+		near.face = body.transform;
+		Host.RunUntil(() => Time.time % 1 > 0.6f, 1f);
+		ai.attackButton = true; Host.Run(0.15f); ai.attackButton = false;
+		Host.Run(2f);
+		Assert.Single(near.hits);
+		Host.Run(2f);
+		near.sent.Clear(); near.ahead = ahead;
+		ai.skill1Button = true; Host.Frame(); ai.skill1Button = false; Host.Run(gap);
+		ai.attackButton = true; Host.Frame(); ai.attackButton = false; Host.Run(2f);
+		Assert.Equal(sent, string.Join(" ", near.sent));
+		NoErrors();
+	}
 }
