@@ -99,7 +99,7 @@ public class Attack_Dajian : MonoBehaviour
 			SendMessage("Effect",4);
 			SendMessage("Effect", 21);
 		}
-		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && wlasttime+2f<Time.time)
+		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && !bigdamege && wlasttime+2f<Time.time)
 		{
 			SendMessage("Effect",4);
 			StartCoroutine(Round());

@@ -140,7 +140,7 @@ public class Attack_Hammer  : MonoBehaviour
 			}
 		}
 
-		if( ThirdPersonController.isControllable && alljoy.skill3Button && Status.nuqi >= 60)
+		if( ThirdPersonController.isControllable && alljoy.skill3Button && Status.nuqi >= 60 && !bigdamege)
 		{
 			//动态减怒气
 			if( wlasttime + 2f < Time.time){	

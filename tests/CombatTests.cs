@@ -335,6 +335,22 @@ public class CombatTests : GameTest
 		NoErrors();
 	}
 
+	// The hammer's spin, its button held, takes its rage once.
+	[Fact]
+	public void HammerSpinHeldTakesItsRageOnce()
+	{
+		PlayerPrefs.SetInt("PE21", 141234);
+		PlayerPrefs.SetInt("1juchui0", 1); PlayerPrefs.SetInt("1juchui3", 1);
+		Level();
+		Host.Run(1f);
+		changecolor.nq = true;  // in rage the spin costs 30
+		hero.SendMessage("AddFury", 100);
+		Host.Frame();
+		Press("Joystick Skill3", 0.3f);
+		Assert.Equal(70, ps.nuqi);
+		NoErrors();
+	}
+
 	// The companion's attack scripts (here on the hero, its FollowerAI's buttons set as that AI
 	// sets them) and the greatsword boss's (EnemyBoss1's): the attack button held late in a second
 	// strikes once, as the 0.2 s lock holds; a skill's hit keeps its own reach when an attack
