@@ -19,11 +19,11 @@ public class Attack_Box
 	
 	private int Hitstime = 4;
 	
-	private int ht = -1;
+	private float ht = -1;
 	
 	private int hn;
 	
-	public int hittime;
+	public float hittime;
 	
 	public float hitrepeat = 1.2f;
 	
@@ -75,9 +75,8 @@ public class Attack_Box
 	{
 		if (ThirdPersonController.isControllable && alljoy.skill1Button && Status.nuqi >= 10 && !(hittime + 1.5f >= UnityEngine.Time.time))
 		{
-			// hittime keeps whole seconds only. A skill used at 3.7 s stores 3, so skill 1 is
-			// ready again after 4.5 s, not 5.2 s.
-			hittime = (int)UnityEngine.Time.time;
+			// A skill used at 3.7 s makes skill 1 ready again after 5.2 s.
+			hittime = UnityEngine.Time.time;
 			SendMessage("AddFury", -10);
 			SendMessage("Effect", (object)0);
 			animation.Play("chong", UnityEngine.PlayMode.StopAll);
@@ -88,7 +87,7 @@ public class Attack_Box
 		}
 		if (ThirdPersonController.isControllable && alljoy.skill2Button && Status.nuqi >= 10 && !Joysticks.funk && !(hittime + 1 >= UnityEngine.Time.time))
 		{
-			hittime = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
 			StartCoroutine(DidPunch(20));
 			animation.CrossFade("jiaoti");
 			SendMessage("CallAnimation2", "jiaoti");
@@ -105,7 +104,7 @@ public class Attack_Box
 		}
 		if (ThirdPersonController.isControllable && alljoy.skill3Button && !(hittime + 2 >= UnityEngine.Time.time) && Status.nuqi >= 8 && !Joysticks.funk && !tuifan.bb)
 		{
-			hittime = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
 			StartCoroutine(DidPunch(21));
 			animation.CrossFade("dunji");
 			SendMessage("CallAnimation2", "dunji");
@@ -122,7 +121,7 @@ public class Attack_Box
 		// from now.
 		if (hn == 0)
 		{
-			ht = (int)UnityEngine.Time.time;
+			ht = UnityEngine.Time.time;
 		}
 		// busy stays set until DidPunch finishes, so a new basic attack cannot start while one is
 		// in progress.
@@ -159,8 +158,8 @@ public class Attack_Box
 					StartCoroutine(DidPunch(hn));
 				}
 			}
-			hittime = (int)UnityEngine.Time.time;
-			ht = (int)UnityEngine.Time.time;
+			hittime = UnityEngine.Time.time;
+			ht = UnityEngine.Time.time;
 		}
 	}
 	
@@ -172,6 +171,9 @@ public class Attack_Box
 	
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each punch keeps its own copy of the punch fields, so a punch started while this one waits
+		// cannot change where, how hard or how long it hits.
+		UnityEngine.Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is rerolled on every call. Random.Range with ints excludes the top value, so
 		// the bonus is 0 to 19.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
@@ -331,7 +333,7 @@ public class Attack_Box
 		ThirdPersonController.yun2 = true;
 		StartCoroutine(stop());
 		// The remaining time of punchTime after the hit. A branch that does not set punchTime
-		// keeps the value left by the previous punch.
+		// keeps the field's value.
 		yield return new UnityEngine.WaitForSeconds(punchTime - punchHitTime);
 		busy = false;
 	}
@@ -339,8 +341,7 @@ public class Attack_Box
 	public virtual void OnDrawGizmosSelected()
 	{
 		UnityEngine.Gizmos.color = UnityEngine.Color.yellow;
-		// The sphere shows the last punch's position and radius. Before any punch it shows the
-		// field defaults.
+		// The sphere shows the fields' position and radius, which each punch starts from.
 		UnityEngine.Gizmos.DrawWireSphere(transform.TransformPoint(punchPosition), punchRadius);
 	}
 	

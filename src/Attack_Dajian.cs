@@ -16,9 +16,9 @@ public class Attack_Dajian : MonoBehaviour
 	private float punchRadius = 5.3f;
 	private int punchHitPoints = 10;
 	private int Hitstime = 7;
-	private int ht = -1;
+	private float ht = -1;
 	private int hn;
-	public int hittime;
+	public float hittime;
 	public float hitrepeat = 1.2f ;
 	public AudioClip impact;
 	public AudioClip zhuanquan;
@@ -33,7 +33,7 @@ public class Attack_Dajian : MonoBehaviour
 	private ThirdPersonController playerController;
 	private PrivateStatus Status;
 	private bool bigdamege;
-	private int wlasttime;
+	private float wlasttime;
 	private SpringFollowCamera2 camerap;
 	public int[] stp;
 	
@@ -74,10 +74,9 @@ public class Attack_Dajian : MonoBehaviour
 	}
 
 	public void Update () {
-		// hittime is stored truncated to whole seconds, so the 1.5 s cooldown really lasts between
-		// 0.5 and 1.5 s.
+		// Skills 1 and 2 share hittime, so either one, or an attack press, delays both by 1.5 s.
 		if ((ThirdPersonController.isControllable ) && alljoy.skill1Button && hittime+1.5f<Time.time && Status.nuqi>=25 && !Joysticks.funk && !tuifan.bb)
-		{	hittime = (int)Time.time;
+		{	hittime = Time.time;
 			animation.CrossFade("shupi");
 			SendMessage("CallAnimation2", "shupi");
 			// While changecolor.nq is set the cost is halved; the check above still requires the
@@ -89,7 +88,7 @@ public class Attack_Dajian : MonoBehaviour
 			StartCoroutine(SecondPunch());
 		}
 		if ((ThirdPersonController.isControllable ) && alljoy.skill2Button && Status.nuqi>=20 && hittime+1.5f<Time.time)
-		{	hittime = (int)Time.time;
+		{	hittime = Time.time;
 		SendMessage("AddFury",-20);
 		SendMessage("Effect",11);
 			animation.Play("tuci", PlayMode.StopAll);
@@ -100,7 +99,7 @@ public class Attack_Dajian : MonoBehaviour
 			SendMessage("Effect",4);
 			SendMessage("Effect", 21);
 		}
-		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && wlasttime+2f<Time.time)
+		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && !bigdamege && wlasttime+2f<Time.time)
 		{
 			SendMessage("Effect",4);
 			StartCoroutine(Round());
@@ -108,7 +107,7 @@ public class Attack_Dajian : MonoBehaviour
 		}
 		
 		// While no combo is running, ht follows the clock so a new first hit starts fresh.
-		if (hn ==0) ht = (int)Time.time;
+		if (hn ==0) ht = Time.time;
 		if((ThirdPersonController.isControllable ) && !busy && !bigdamege && hittime +0.2f <Time.time && alljoy.attackButton &&!Joysticks.funk)
 		{
 			busy = true;
@@ -138,8 +137,8 @@ public class Attack_Dajian : MonoBehaviour
 				StartCoroutine(DidPunch(hn));}
 				}
 				
-				hittime = (int)Time.time;
-				ht = (int)Time.time;
+				hittime = Time.time;
+				ht = Time.time;
 			}
 		}
 	}
@@ -189,15 +188,16 @@ public class Attack_Dajian : MonoBehaviour
 		}
 		// wlasttime gates the spin with a 2 s cooldown and is set even when the spin did not
 		// start.
-		wlasttime = (int)Time.time;
+		wlasttime = Time.time;
 		}
 
 	/// <summary>
-	/// Shared fields punchPosition, punchRadius, punchHitPoints, punchHitTime and punchTime are
-	/// overwritten per call, so overlapping coroutines use whichever values were set last.
+	/// Each call works on its own copies of punchPosition, punchRadius, punchHitPoints, punchHitTime
+	/// and punchTime, starting from the fields, so overlapping coroutines keep their own values.
 	/// </summary>
 	public IEnumerator DidPunch (int h)
 	{
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is rolled fresh each hit, then scaled per id by the skill level in stp.
 		// Example: Alldamage 100, roll 10, stp[0]=3 on hit 1 gives (int)(1.2*110*1.3) = 171.
 		punchHitPoints = Status.Alldamage+Random.Range(0, 20);

@@ -16,9 +16,9 @@ public class Attack_Shuangdao : MonoBehaviour {
     private int Hitstime = 4;
 	
 
-	int ht=-1;
+	float ht=-1;
 	int hn;
-	public int hittime;
+	public float hittime;
 	public float hitrepeat = 1.2f;
 	public AudioClip impact;
 	
@@ -66,9 +66,8 @@ public class Attack_Shuangdao : MonoBehaviour {
 		if(ThirdPersonController.isControllable)
 		 if (alljoy.skill1Button && (Time.time - hittime> 1) &&  Status.nuqi>=15  && !Joysticks.funk  && !tuifan.bb)
 			{
-				// hittime is truncated to whole seconds, so cooldowns of 1 or 1.5s can be up to a
-				// second shorter in practice.
-				hittime = (int)Time.time;
+				// Skills and attack presses share hittime, so each one delays the skills.
+				hittime = Time.time;
 				StartCoroutine( DidPunch(5) );
 				
 				// With changecolor.nq set skills cost 8 fury instead of 15, though the gate still
@@ -83,7 +82,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		if(ThirdPersonController.isControllable)
 			if (alljoy.skill2Button && Status.nuqi>=20 && (Time.time - hittime > 1.5) )
 			{
-				hittime = (int)Time.time;
+				hittime = Time.time;
 				SendMessage("AddFury",-20 );
 	            animation.Play("cisha",PlayMode.StopAll);
 				SendMessage("CallAnimation2", "cisha");
@@ -105,7 +104,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 			
 			    SendMessage("Effect",19 );
 				
-				hittime = (int)Time.time;
+				hittime = Time.time;
 				StartCoroutine( DidPunch(10) );
 				animation.CrossFade("zhaojia");
 				SendMessage("CallAnimation2", "zhaojia");
@@ -126,7 +125,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		// While no combo is running the window start tracks the current time.
 		if(hn==0)
 		{
-			ht = (int)(Time.time);
+			ht = Time.time;
 			
 		}
 		
@@ -157,8 +156,8 @@ public class Attack_Shuangdao : MonoBehaviour {
 				StartCoroutine( DidPunch(hn));
 			}
 			
-			hittime = (int)Time.time;
-			ht = (int)Time.time;
+			hittime = Time.time;
+			ht = Time.time;
 		
 		}
 		
@@ -197,7 +196,9 @@ public class Attack_Shuangdao : MonoBehaviour {
 	/// (int)(50*1.6*1.3)=104.
 	/// </summary>
 	IEnumerator DidPunch(int h){
-			
+		// Each call keeps its own copy of the punch fields, so a swing started while this one waits
+		// cannot change where, how hard or how long it hits.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		
 		punchHitPoints = Status.Alldamage+Random.Range(0,20);
 		
@@ -286,7 +287,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 		{
 			punchPosition = new Vector3(0,0.5f,0.5f);
 			punchRadius = 5;
-			punchHitPoints  = (int)(2 * punchHitPoints * ( stp[0]*0.1f+1));
+			punchHitPoints  = (int)(2 * punchHitPoints * ( stp[1]*0.1f+1));
 			animation.CrossFade("duan05",0.2f);
 			SendMessage("CallAnimation2", "duan05");
 			punchTime = 1.0f;
@@ -393,7 +394,7 @@ public class Attack_Shuangdao : MonoBehaviour {
 
   
 	/// <summary>
-	/// Shows the last used hit sphere in the editor.
+	/// Shows the fields' hit sphere, which each swing starts from, in the editor.
 	/// </summary>
 	void OnDrawGizmosSelected (){
 		Gizmos.color = Color.yellow;

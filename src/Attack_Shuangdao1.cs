@@ -18,11 +18,11 @@ public class Attack_Shuangdao1 : MonoBehaviour
 
 	private int Hitstime;
 
-	private int ht;
+	private float ht;
 
 	private int hn;
 
-	public int hittime;
+	public float hittime;
 
 	public float hitrepeat;
 
@@ -39,8 +39,8 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	private FollowerAI AI;
 
 	/// <summary>
-	/// Four skill upgrade levels; stp[0] scales the combo and skill 1, stp[2] skill 2, stp[3] skill
-	/// 3.
+	/// Four skill upgrade levels; stp[0] scales the combo, stp[1] skill 1, stp[2] skill 2, stp[3]
+	/// skill 3.
 	/// </summary>
 	public int[] stp;
 
@@ -87,16 +87,15 @@ public class Attack_Shuangdao1 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// hittime is stored truncated to whole seconds, so the 1 s lockout really lasts between 1
-		// and 2 s.
+		// Skills and attack presses share hittime, so each one delays the skills.
 		if (AI.skill1Button && !(hittime + 1 >= Time.time))
 		{
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			StartCoroutine(DidPunch(5));
 		}
 		if (AI.skill2Button && !(hittime + 1.5f >= Time.time))
 		{
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			animation.Play("cisha", PlayMode.StopAll);
 			audio.PlayOneShot(impact, 0.5f);
 			tuifan.qianjin = 7;
@@ -108,7 +107,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		if (AI.skill3Button && !(hittime + 1 >= Time.time))
 		{
 			SendMessage("Effect", 19);
-			hittime = (int)Time.time;
+			hittime = Time.time;
 			StartCoroutine(DidPunch(10));
 			animation.CrossFade("zhaojia");
 			StartCoroutine(SecondPunch());
@@ -117,7 +116,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		// as a late one.
 		if (hn == 0)
 		{
-			ht = (int)Time.time;
+			ht = Time.time;
 		}
 		if (!(hittime + 0.2f >= Time.time) && AI.attackButton)
 		{
@@ -146,8 +145,8 @@ public class Attack_Shuangdao1 : MonoBehaviour
 				StartCoroutine(DidPunch(hn));
 			}
 			// Each attack press also locks the skills for their cooldown.
-			hittime = (int)Time.time;
-			ht = (int)Time.time;
+			hittime = Time.time;
+			ht = Time.time;
 		}
 	}
 
@@ -175,11 +174,14 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DidPunch(int h)
 	{
+		// Each strike keeps its own copy of the punch fields, so a strike started while this one
+		// waits cannot change what it hits with.
+		Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
 		// Base damage is Alldamage plus 0 to 19; each kind then scales it, e.g. 100 with stp[0]=3
 		// on hit 2 gives (int)(1.2*100*1.3) = 156.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
 		SendMessage("Playsounds", (object)0);
-		// Reset on every call because kind 5 raises it to 0.5 s for its own wait.
+		// Kind 5 raises it to 0.5 s for its own wait; every other kind waits 0.2 s.
 		punchHitTime = 0.2f;
 		if (h == 1)
 		{
@@ -224,7 +226,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		{
 			punchPosition = new Vector3(0f, 0.5f, 0.5f);
 			punchRadius = 5f;
-			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[1] * 0.1f + 1f));
 			animation.CrossFade("duan05", 0.3f);
 			punchTime = 1f;
 			yield return (object)new WaitForSeconds(0.3f);
@@ -256,8 +258,6 @@ public class Attack_Shuangdao1 : MonoBehaviour
 			punchRadius = 3f;
 			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[3] * 0.1f + 1f));
 		}
-		// punchPosition, punchRadius and punchHitPoints are fields shared by every running strike,
-		// so a strike started during this wait can change what this one hits with.
 		yield return (object)new WaitForSeconds(punchHitTime);
 		if (h == 5)
 		{

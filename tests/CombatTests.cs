@@ -7,14 +7,15 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// What an enemy is sent, as the attack scripts send it; with `face` set it keeps in front of that
-// hero, as an enemy in melee does (the stand-in's hero walks through bodies).
+// What an enemy is sent, as the attack scripts send it; with `face` set it keeps `ahead` in front
+// of that hero, as an enemy in melee does (the stand-in's hero walks through bodies).
 public class Struck : MonoBehaviour
 {
 	public List<int[]> hits = new List<int[]>();
 	public List<string> sent = new List<string>();
 	public Transform face;
-	public void Update() { if (face) transform.position = face.position + face.forward * 1.5f; }
+	public float ahead = 1.5f;
+	public void Update() { if (face) transform.position = face.position + face.forward * ahead; }
 	public void ApplyDamage(int[] info) { hits.Add(info); }
 	public void jitui() { sent.Add("jitui"); }
 	public void jifei(bool dd) { sent.Add("jifei " + dd); }
@@ -325,6 +326,96 @@ public class CombatTests : GameTest
 		Press("Joystick Skill1"); Host.Run(1.5f);
 		Assert.Equal(new[] { "setyun" }, near.sent);
 		Assert.Equal(20, ps.nuqi);
+		NoErrors();
+	}
+
+	// A skill's hit keeps its own reach and damage when an attack starts while it waits: the
+	// fists' charge, the greatsword's cleave (its wave 6 ahead) and the twin blades' lunge strike
+	// an enemy standing where only the skill reaches, with the damage of skill 1's level (5).
+	[Theory]
+	[InlineData(0, "jiandun", 0.4f, 2.5f, "setyun", 1.5f)]
+	[InlineData(131234, "dajian", 0.5f, 8f, "jitui jitui", 1.5f)]
+	[InlineData(121234, "shuangjian", 0f, 4.5f, "setyun", 3f)]
+	public void ASkillHitKeepsItsReachWhenAnAttackStartsMeanwhile(int item, string skill, float gap, float ahead, string sent, float f)
+	{
+		PlayerPrefs.SetInt("PE21", item);
+		PlayerPrefs.SetInt("1" + skill + "0", 1);
+		PlayerPrefs.SetInt("1" + skill + "1", 5);
+		PlayerPrefs.SetInt("1Chada", 100);
+		Level();
+		var near = Enemy(Vector3.zero); near.face = hero.transform; near.ahead = ahead;
+		hero.SendMessage("AddFury", 100);
+		Host.Frame();
+		Press("Joystick Skill1"); Host.Run(gap);
+		Press("Joystick Attack"); Host.Run(2f);
+		Assert.Equal(sent, string.Join(" ", near.sent));
+		Assert.All(near.hits, x => Assert.InRange(x[1], (int)(f * ps.Alldamage), (int)(f * (ps.Alldamage + 19))));
+		NoErrors();
+	}
+
+	// The twin blades' combo goes on for a press 1.2 s after the last, however late in its second
+	// that one fell.
+	[Fact]
+	public void TwinBladesComboGoesOnLateInASecond()
+	{
+		PlayerPrefs.SetInt("PE21", 121234);
+		PlayerPrefs.SetInt("1shuangjian0", 1);
+		Level();
+		Host.RunUntil(() => Time.time % 1 > 0.8f, 1f);
+		Press("Joystick Attack"); Host.Run(1f);
+		Press("Joystick Attack");
+		Assert.True(hero.animation.IsPlaying("shuang02"));
+		NoErrors();
+	}
+
+	// The hammer's spin, its button held, takes its rage once.
+	[Fact]
+	public void HammerSpinHeldTakesItsRageOnce()
+	{
+		PlayerPrefs.SetInt("PE21", 141234);
+		PlayerPrefs.SetInt("1juchui0", 1); PlayerPrefs.SetInt("1juchui3", 1);
+		Level();
+		Host.Run(1f);
+		changecolor.nq = true;  // in rage the spin costs 30
+		hero.SendMessage("AddFury", 100);
+		Host.Frame();
+		Press("Joystick Skill3", 0.3f);
+		Assert.Equal(70, ps.nuqi);
+		NoErrors();
+	}
+
+	// The companion's attack scripts (here on the hero, its FollowerAI's buttons set as that AI
+	// sets them) and the greatsword boss's (EnemyBoss1's): the attack button held late in a second
+	// strikes once, as the 0.2 s lock holds; a skill's hit keeps its own reach when an attack
+	// starts while it waits.
+	[Theory]
+	[InlineData(typeof(Attack_Box1), 0.4f, 2.5f, "setyun")]
+	[InlineData(typeof(Attack_Dajian1), 0.6f, 8f, "jitui jitui")]
+	[InlineData(typeof(Attack_Shuangdao1), 0.2f, 4.5f, "setyun")]
+	[InlineData(typeof(Attack_Dajian2), 0.6f, 6.5f, "jitui jitui")]
+	public void AiAttacksStrikeOncePerLockAndSkillsKeepTheirReach(Type attack, float gap, float ahead, string sent)
+	{
+		Level();
+		var near = Enemy(Vector3.zero);
+		var body = hero;
+		if (attack == typeof(Attack_Dajian2))
+		{
+			body = Off("boss", typeof(NetworkView), typeof(CharacterController), typeof(Animation), typeof(NetworkSyncAnimation), typeof(EnemyBoss1), attack);
+			body.transform.position = new Vector3(0, 0, 40); near.tag = "Player";
+			body.GetComponent<EnemyBoss1>().enabled = false; On(body);
+		}
+		else { body.AddComponent<FollowerAI>().enabled = false; body.AddComponent(attack); }
+		dynamic ai = body.GetComponent(attack == typeof(Attack_Dajian2) ? typeof(EnemyBoss1) : typeof(FollowerAI));
+		near.face = body.transform;
+		Host.RunUntil(() => Time.time % 1 > 0.6f, 1f);
+		ai.attackButton = true; Host.Run(0.15f); ai.attackButton = false;
+		Host.Run(2f);
+		Assert.Single(near.hits);
+		Host.Run(2f);
+		near.sent.Clear(); near.ahead = ahead;
+		ai.skill1Button = true; Host.Frame(); ai.skill1Button = false; Host.Run(gap);
+		ai.attackButton = true; Host.Frame(); ai.attackButton = false; Host.Run(2f);
+		Assert.Equal(sent, string.Join(" ", near.sent));
 		NoErrors();
 	}
 }
