@@ -2109,7 +2109,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 	//加格子
 	public bool ChangeItemUp(InventoryItem item,int Up)
 	{
-		Destroy(Invpre[Up]);
+		DestroyImmediate(Invpre[Up]);
 		if(Invpre[Up] == null)
 		{
 			Invpre[Up] = Instantiate(item.EZicon) as GameObject;

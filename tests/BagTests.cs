@@ -219,6 +219,20 @@ public class BagTests : GameTest
 	}
 
 	[Fact]
+	public void AnItemPutIntoAFilledSlotTakesItsIcon()
+	{
+		Scene(131234);
+		var old = bag.Invpre[0];
+		bag.InvpreNUM = 161034;
+		var maker = (Inventorymaker)UnityEngine.Object.FindObjectOfType(typeof(Inventorymaker));
+		Assert.True(bag.ChangeItemUp(maker.FindItem(161034, null), 0));
+		Host.Frame();
+		Assert.True(old == null);
+		Assert.Equal(161034, bag.Invpre[0].GetComponent<iconfollow>().num);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void TheUpgradePreviewLeavesTheOtherIconsWearable()
 	{
 		PlayerPrefs.SetInt("1Chalv", 12);
