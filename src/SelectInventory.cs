@@ -725,21 +725,17 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 	{
 		for(int i = 0;i<4;i++)
 		{
-			if(i == 0 )
+			if(picinv[i]!=null)
 			{
-				if(picinv[i]!=null)
-				{
-					//已经有一个
-					picinv[i] = null;
-					//身上的头像等预制
-					Destroy(picpre[i]);
-					//选中头像等预制
-					if(pickxinxi!=null)
-					pickxinxi.Text = string.Empty;
-				}
+				//已经有一个
+				picinv[i] = null;
+				//身上的头像等预制
+				Destroy(picpre[i]);
+				//选中头像等预制
+				if(pickxinxi!=null)
+				pickxinxi.Text = string.Empty;
 			}
-			// pic may be shorter than four or contain nulls. Those slots are skipped and keep
-			// their previous state.
+			// pic may be shorter than four or contain nulls. Those slots are left empty.
 			if(i<pic.Length)
 			{
 				if(pic[i]!=null)

@@ -245,6 +245,21 @@ public class LootTests : GameTest
 	}
 
 	[Fact]
+	public void TheLootPanelShowsOnlyTheLatestContents()
+	{
+		Level();
+		for (int n = 0; n < 2; n++)
+			bag.SendMessage("GetPick", new[] { maker.FindItem(110730, null), maker.FindItem(150730, null) });
+		Host.Frame();
+		Assert.Equal(1, bag.PiciconPos[1].childCount);
+		bag.SendMessage("GetPick", new[] { maker.FindItem(110730, null) });
+		Host.Frame();
+		Assert.Null(bag.picinv[1]);
+		Assert.Equal(0, bag.PiciconPos[1].childCount);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void LootTableMakesCodesForTheHeroLevelAndTheMakerReadsThem()
 	{
 		Level();
