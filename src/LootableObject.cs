@@ -52,6 +52,7 @@ bool only;
                 animation.Play("idle0"); //receive a distance warning!
                 lootWindowOpen = false;
 				can=false;
+				only=true;
 				UIPM.MoveBack();
 				cantGet=false;
 				}
@@ -86,7 +87,8 @@ bool only;
 	print (cantGet);
 	
 	 // Loot() starts TestDistance, and its body runs synchronously up to the first yield. That
-	 // sets can before the check below, so a player standing too far away gets no panel.
+	 // sets can before the check below, so a player standing too far away gets no panel, and
+	 // only is re-armed so that a later opening sends the contents again.
 	 if(!cantGet)
 	 {
 		// First test if there is a lootTable to loot from
@@ -107,6 +109,8 @@ bool only;
 	 cantGet=true;
 		 		 
 		 }
+		 else
+		 only=true;
 
 	 }
 	}

@@ -231,8 +231,8 @@ public class Pickup : MonoBehaviour {
 			}
 			else contentArray = lootTable.NewPickContentHelp(id);
 		}
-		// Contents go to MoveControl once until guanbi resets only. If MoveControl is absent, the
-		// next Loot tries again.
+		// Contents go to MoveControl once until the panel closes (guanbi or TestDistance) and
+		// resets only. If MoveControl is absent, the next Loot tries again.
 		if (only) {
 			mc = GameObject.Find("MoveControl");
 			if (mc != null) {
@@ -276,6 +276,7 @@ public class Pickup : MonoBehaviour {
 						Debug.Log("Player has left the building!");
 						lootWindowOpen = false;
 						can = false;
+						only = true;
 						UIPM.MoveBack();
 						LootableObject.cantGet = false;
 					}

@@ -215,6 +215,7 @@ if(can)
 				animation.Play("idle0");
 				lootWindowOpen = false; //We don't need to loop anymore
 				can=false;
+				only=true;
 			UIPM.MoveBack(); 
 				LootableObject.cantGet=false;
 				}

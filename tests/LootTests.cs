@@ -241,6 +241,20 @@ public class LootTests : GameTest
 		Assert.False(lootPanel.active);
 		Host.TriggerEnter(chest, hero.collider);
 		Assert.Same(item, bag.picinv[0]);
+		// Walking away closes the chest; a gear pickup's panel shows meanwhile; the chest opened
+		// again shows its own contents.
+		hero.transform.position = new Vector3(9, 0, 0);
+		Host.Run(1.1f);
+		Assert.False(lootPanel.active);
+		var gear = Drop(11, new Vector3(9, 0, 0));
+		Host.Frame();
+		Host.TriggerEnter(gear, hero.collider);
+		Assert.NotSame(item, bag.picinv[0]);
+		hero.transform.position = Vector3.zero;
+		Host.Run(1.1f);
+		Host.TriggerEnter(chest, hero.collider);
+		Assert.True(lootPanel.active);
+		Assert.Same(item, bag.picinv[0]);
 		Assert.Empty(Host.Errors);
 	}
 
