@@ -65,7 +65,8 @@ int stp=PlayerPrefs.GetInt("SelectP");
 	{
 	
 		// tempamount is never assigned here, so every re-enable from the pool resets amount to 0.
-		amount = tempamount;
+		// A reuse from the pool rolls and sends its loot anew.
+		amount = tempamount; clicked = false; only = true;
 		if (sound)
 			AudioSource.PlayClipAtPoint(sound,transform.position,1);
 	}
@@ -157,8 +158,7 @@ if(can)
 	{
 		
 		
-		// Loot is rolled once per instance; clicked is never reset, so a pooled pickup keeps its
-		// first roll.
+		// Loot is rolled once per spawn: clicked is cleared in Start and OnEnable.
 		if(!clicked)
 		{	
 			clicked=true;
@@ -166,7 +166,7 @@ if(can)
 		}
 		
 		
-		// Content goes to MoveControl once; only stays true until that object exists.
+		// Content goes to MoveControl once per spawn; only stays true until that object exists.
 		if(only)
 		{	
 			mc=GameObject.Find("MoveControl");

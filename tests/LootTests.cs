@@ -308,6 +308,17 @@ public class LootTests : GameTest
 	public void GearPickupReusedByThePoolRollsANewItem()
 	{
 		Level();
+		var box = Drop(9, new Vector3(1, 0, 1));
+		Host.Frame();
+		Host.TriggerEnter(box, hero.collider);
+		var roll = bag.picinv[0];
+		Take(bag.picpre[0]);
+		Drop(12, new Vector3(3, 0, 0));
+		Assert.Same(box, Drop(9, new Vector3(1, 0, 1)));
+		Host.Frame();
+		Host.TriggerEnter(box, hero.collider);
+		Assert.NotNull(bag.picinv[0]);
+		Assert.NotSame(roll, bag.picinv[0]);
 		var gear = Drop(11, new Vector3(1, 0, 0));
 		Host.Frame();
 		Host.TriggerEnter(gear, hero.collider);
