@@ -1780,10 +1780,10 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		InventoryItem[] newInventory = inventory;
 		inventory = new InventoryItem[Convert.ToInt32(newInventoryLength)];
 		var i = 0;
-		for(; i < newInventory.Length; i++)
+		for(; i < newInventory.Length && i < inventory.Length; i++)
 		inventory[i] = newInventory[i];
 		for(var j = newInventory.Length; j < inventory.Length; j++)
-		inventory[i] = null;
+		inventory[j] = null;
 	}
 	//选中加装备
 	public void GetItem()

@@ -926,9 +926,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				}
 				else if (slot == SlotType.Expendable)
 				{
-					// Expendables are priced at level × 120 with no quality term, and this price
-					// appears only in the tooltip, because ItemProperties does not cover this
-					// slot.
+					// Expendables are priced at level × 120 with no quality term.
 					this.rem = item.itemLevel * 120;
 					this.num = item.itemLevel * 18;
 					this.Attack = Convert.ToString((object)this.num);
@@ -1005,15 +1003,16 @@ public class SellInventory : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the full gold value of an item and caches it in rem. A null item, an Empty or
-	/// Expendable slot, or any other slot type returns whatever rem held from the previous call.
-	/// Information does price Empty-slot items as weapons; this method does not.
+	/// Returns the full gold value of an item and caches it in rem, priced as Information prices
+	/// it (Empty-slot items as weapons). A null item returns whatever rem held from the previous
+	/// call; an item of no priced slot or weapon type is worth 0.
 	/// </summary>
 	public virtual int ItemProperties(InventoryItem item)
 	{
 		if (!RuntimeServices.EqualityOperator(item, null))
 		{
-			if (item.slotType == SlotType.Hand)
+			this.rem = 0;
+			if (item.slotType == SlotType.Hand || item.slotType == SlotType.Empty)
 			{
 				WeaponType weapon = item.weaponType;
 				if (weapon == WeaponType.jiandun)
@@ -1047,6 +1046,10 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				else if (slot == SlotType.Wrist)
 				{
 					this.rem = item.itemLevel * 40 + item.itemQuality * item.itemLevel * 10;
+				}
+				else if (slot == SlotType.Expendable)
+				{
+					this.rem = item.itemLevel * 120;
 				}
 			}
 		}

@@ -313,6 +313,7 @@ public class LootTests : GameTest
 		Host.TriggerEnter(box, hero.collider);
 		var roll = bag.picinv[0];
 		Take(bag.picpre[0]);
+		// A new drop's Start frees the loot panel's guard, which the box's own panel leaves set.
 		Drop(12, new Vector3(3, 0, 0));
 		Assert.Same(box, Drop(9, new Vector3(1, 0, 1)));
 		Host.Frame();
