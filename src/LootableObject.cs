@@ -101,6 +101,7 @@ bool only;
 		 if(si==null)	
 		si=(SelectInventory)UnityEngine.Object.FindObjectOfType(typeof(SelectInventory));		
 		 si.lootpick=this;
+		 si.PU=null;
 		 UICont.LTabelEQ=this;
 		
         animation.Play("idle");

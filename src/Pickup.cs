@@ -170,7 +170,7 @@ public class Pickup : MonoBehaviour {
 				Loot(id);
 				if (can) {
 					if (si == null) si = (SelectInventory)FindObjectOfType(typeof(SelectInventory));
-					si.PU = this;
+					si.PU = this; si.lootpick = null;
 					UICont.LTabel = this;
 					UIPM.BringIn(0, UIPanelManager.MENU_DIRECTION.Forwards);
 					// help stays true, so the help coroutine runs at most once per pickup.

@@ -105,6 +105,7 @@ else
 if(can)
 {if(si==null)
  si=(SelectInventory)FindObjectOfType(typeof(SelectInventory));
+ si.PU=null; si.lootpick=null;
 		animation.Play("idle");
 		UIPM.BringIn(0,UIPanelManager.MENU_DIRECTION.LEFT); 
 		SendMessage("GetInv",SendMessageOptions.DontRequireReceiver);

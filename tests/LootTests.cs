@@ -241,7 +241,7 @@ public class LootTests : GameTest
 		Assert.False(lootPanel.active);
 		Host.TriggerEnter(chest, hero.collider);
 		Assert.Same(item, bag.picinv[0]);
-		// Walking away closes the chest; a gear pickup's panel shows meanwhile; the chest opened
+		// Walking away closes the chest; a gear pickup's item is taken meanwhile; the chest opened
 		// again shows its own contents.
 		hero.transform.position = new Vector3(9, 0, 0);
 		Host.Run(1.1f);
@@ -250,6 +250,7 @@ public class LootTests : GameTest
 		Host.Frame();
 		Host.TriggerEnter(gear, hero.collider);
 		Assert.NotSame(item, bag.picinv[0]);
+		Take(bag.picpre[0]);
 		hero.transform.position = Vector3.zero;
 		Host.Run(1.1f);
 		Host.TriggerEnter(chest, hero.collider);
