@@ -65,7 +65,8 @@ int stp=PlayerPrefs.GetInt("SelectP");
 	{
 	
 		// tempamount is never assigned here, so every re-enable from the pool resets amount to 0.
-		amount = tempamount;
+		// A reuse from the pool rolls and sends its loot anew.
+		amount = tempamount; clicked = false; only = true;
 		if (sound)
 			AudioSource.PlayClipAtPoint(sound,transform.position,1);
 	}
@@ -104,6 +105,7 @@ else
 if(can)
 {if(si==null)
  si=(SelectInventory)FindObjectOfType(typeof(SelectInventory));
+ si.PU=null; si.lootpick=null;
 		animation.Play("idle");
 		UIPM.BringIn(0,UIPanelManager.MENU_DIRECTION.LEFT); 
 		SendMessage("GetInv",SendMessageOptions.DontRequireReceiver);
@@ -157,8 +159,7 @@ if(can)
 	{
 		
 		
-		// Loot is rolled once per instance; clicked is never reset, so a pooled pickup keeps its
-		// first roll.
+		// Loot is rolled once per spawn: clicked is cleared in Start and OnEnable.
 		if(!clicked)
 		{	
 			clicked=true;
@@ -166,7 +167,7 @@ if(can)
 		}
 		
 		
-		// Content goes to MoveControl once; only stays true until that object exists.
+		// Content goes to MoveControl once per spawn; only stays true until that object exists.
 		if(only)
 		{	
 			mc=GameObject.Find("MoveControl");
@@ -215,6 +216,7 @@ if(can)
 				animation.Play("idle0");
 				lootWindowOpen = false; //We don't need to loop anymore
 				can=false;
+				only=true;
 			UIPM.MoveBack(); 
 				LootableObject.cantGet=false;
 				}

@@ -725,21 +725,17 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 	{
 		for(int i = 0;i<4;i++)
 		{
-			if(i == 0 )
+			if(picinv[i]!=null)
 			{
-				if(picinv[i]!=null)
-				{
-					//已经有一个
-					picinv[i] = null;
-					//身上的头像等预制
-					Destroy(picpre[i]);
-					//选中头像等预制
-					if(pickxinxi!=null)
-					pickxinxi.Text = string.Empty;
-				}
+				//已经有一个
+				picinv[i] = null;
+				//身上的头像等预制
+				Destroy(picpre[i]);
+				//选中头像等预制
+				if(pickxinxi!=null)
+				pickxinxi.Text = string.Empty;
 			}
-			// pic may be shorter than four or contain nulls. Those slots are skipped and keep
-			// their previous state.
+			// pic may be shorter than four or contain nulls. Those slots are left empty.
 			if(i<pic.Length)
 			{
 				if(pic[i]!=null)
@@ -1784,10 +1780,10 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		InventoryItem[] newInventory = inventory;
 		inventory = new InventoryItem[Convert.ToInt32(newInventoryLength)];
 		var i = 0;
-		for(; i < newInventory.Length; i++)
+		for(; i < newInventory.Length && i < inventory.Length; i++)
 		inventory[i] = newInventory[i];
 		for(var j = newInventory.Length; j < inventory.Length; j++)
-		inventory[i] = null;
+		inventory[j] = null;
 	}
 	//选中加装备
 	public void GetItem()
@@ -2109,7 +2105,7 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 	//加格子
 	public bool ChangeItemUp(InventoryItem item,int Up)
 	{
-		Destroy(Invpre[Up]);
+		DestroyImmediate(Invpre[Up]);
 		if(Invpre[Up] == null)
 		{
 			Invpre[Up] = Instantiate(item.EZicon) as GameObject;

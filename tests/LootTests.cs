@@ -241,6 +241,36 @@ public class LootTests : GameTest
 		Assert.False(lootPanel.active);
 		Host.TriggerEnter(chest, hero.collider);
 		Assert.Same(item, bag.picinv[0]);
+		// Walking away closes the chest; a gear pickup's item is taken meanwhile; the chest opened
+		// again shows its own contents.
+		hero.transform.position = new Vector3(9, 0, 0);
+		Host.Run(1.1f);
+		Assert.False(lootPanel.active);
+		var gear = Drop(11, new Vector3(9, 0, 0));
+		Host.Frame();
+		Host.TriggerEnter(gear, hero.collider);
+		Assert.NotSame(item, bag.picinv[0]);
+		Take(bag.picpre[0]);
+		hero.transform.position = Vector3.zero;
+		Host.Run(1.1f);
+		Host.TriggerEnter(chest, hero.collider);
+		Assert.True(lootPanel.active);
+		Assert.Same(item, bag.picinv[0]);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TheLootPanelShowsOnlyTheLatestContents()
+	{
+		Level();
+		for (int n = 0; n < 2; n++)
+			bag.SendMessage("GetPick", new[] { maker.FindItem(110730, null), maker.FindItem(150730, null) });
+		Host.Frame();
+		Assert.Equal(1, bag.PiciconPos[1].childCount);
+		bag.SendMessage("GetPick", new[] { maker.FindItem(110730, null) });
+		Host.Frame();
+		Assert.Null(bag.picinv[1]);
+		Assert.Equal(0, bag.PiciconPos[1].childCount);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -279,6 +309,18 @@ public class LootTests : GameTest
 	public void GearPickupReusedByThePoolRollsANewItem()
 	{
 		Level();
+		var box = Drop(9, new Vector3(1, 0, 1));
+		Host.Frame();
+		Host.TriggerEnter(box, hero.collider);
+		var roll = bag.picinv[0];
+		Take(bag.picpre[0]);
+		// A new drop's Start frees the loot panel's guard, which the box's own panel leaves set.
+		Drop(12, new Vector3(3, 0, 0));
+		Assert.Same(box, Drop(9, new Vector3(1, 0, 1)));
+		Host.Frame();
+		Host.TriggerEnter(box, hero.collider);
+		Assert.NotNull(bag.picinv[0]);
+		Assert.NotSame(roll, bag.picinv[0]);
 		var gear = Drop(11, new Vector3(1, 0, 0));
 		Host.Frame();
 		Host.TriggerEnter(gear, hero.collider);
