@@ -389,7 +389,7 @@ public class Attack_Jiandun1 : MonoBehaviour
             if (Time.time > hittime + 1.5f)
             {
                 hittime = (int)Time.time;
-                SendMessage("Effect", 0);
+                SendMessage("Effect", (object)0);
                 animation.Play("chong", PlayMode.StopAll);
                 tuifan.qianjin = 6;
                 StartCoroutine(DidPunch(10));
