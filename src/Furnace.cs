@@ -20,6 +20,7 @@ public class Furnace : MonoBehaviour
 	{
 		if (!isGetSoul) {
 			isGetSoul = true;
+			canfei = false;
 			ZCmon = PS.Soul;
 			quedingkuang.SetActiveRecursively (false);
 			while (isGetSoul) {

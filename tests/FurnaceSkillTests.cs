@@ -98,6 +98,9 @@ public class FurnaceSkillTests : GameTest
 		Assert.Equal("100", furn.Soulnum.Text);
 		Press(ui, "FZzhuan2"); Host.Run(1f);
 		Assert.True(furn.quedingkuang.active);
+		Press(furn, "close"); // the player cancels once, then chooses the circle again
+		Assert.False(furn.quedingkuang.active);
+		Press(ui, "FZzhuan2"); Host.Run(1f);
 		Press(ui, "zhuanhuan"); Host.Frame(); Host.Frame();
 		Assert.Equal(furn.kuloupos[2], furn.kulouObj.target);
 		Host.Run(2f);
