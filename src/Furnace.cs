@@ -333,18 +333,17 @@ public class Furnace : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns true when at least stime hours have passed since the time saved under "24hour". Both
-	/// dates are parsed from DateTime.ToString() at fixed positions: month at 0-1, day at 3-4, year
-	/// at 6-9 and hour at 11-12. Any date format that moves these fields changes the result. Both
-	/// stime values read the same key.
+	/// Returns true when at least stime hours have passed since the time saved under "24hour". The
+	/// saved date is written in the invariant culture and read at fixed positions: month at 0-1, day
+	/// at 3-4, year at 6-9, hour at 11-12 and minute at 14-15. Both stime values read the same key.
 	/// </summary>
 	public bool JianCe(int stime){
 		startDate=DateTime.Now;
 		day=startDate.Day;
 		hour=startDate.Hour;
 		minute=startDate.Minute;
-		year=UnityBuiltins.parseInt(startDate.ToString().Substring(6,4));
-		Month=UnityBuiltins.parseInt(startDate.ToString().Substring(0,2));
+		year=startDate.Year;
+		Month=startDate.Month;
 		int b;
 		string saveStr2 = null;
 		 if(stime==1){
@@ -353,22 +352,22 @@ public class Furnace : MonoBehaviour
 			saveStr2=PlayerPrefs.GetString( "24hour" );
 		}
 	// Any later year or month counts as enough time without comparing hours. The day and hour
-	// checks only compare forward within the same month and year.
+	// checks compare hours and minutes forward within the same month and year.
 	if(year>UnityBuiltins.parseInt(saveStr2.Substring(6,4))){
 		
 		return true;
 	}else if(Month>UnityBuiltins.parseInt(saveStr2.Substring(0,2))){
 		return true;
 	}else if(day>UnityBuiltins.parseInt(saveStr2.Substring(3,2))){
-			// Hours counted only from the saved hour up to today, so the current hour is ignored.
-			// Example: saved day 5 at hour 20, now day 6, gives (6-5)*24-20 = 4 hours.
-			b = (day-UnityBuiltins.parseInt (saveStr2.Substring(3,2)))*24-UnityBuiltins.parseInt (saveStr2.Substring(11,2));
-		if(b>=stime){
+			// Minutes from the saved time to now. Example: saved day 5 at 23:59, now day 6 at 00:30,
+			// gives ((6-5)*24+0-23)*60+30-59 = 31 minutes, less than one hour.
+			b = ((day-UnityBuiltins.parseInt (saveStr2.Substring(3,2)))*24+hour-UnityBuiltins.parseInt (saveStr2.Substring(11,2)))*60+minute-UnityBuiltins.parseInt (saveStr2.Substring(14,2));
+		if(b>=stime*60){
 			return true;
 		}else{
 			return false;
 		}
-	}else if(hour-UnityBuiltins.parseInt (saveStr2.Substring(11,2))>=stime){
+	}else if((hour-UnityBuiltins.parseInt (saveStr2.Substring(11,2)))*60+minute-UnityBuiltins.parseInt (saveStr2.Substring(14,2))>=stime*60){
 		return true;
 	}else{
 		return false;
@@ -648,9 +647,9 @@ public class Furnace : MonoBehaviour
 			yield return  new WaitForSeconds(wtime);
 			StartCoroutine (Yesfazhen3());
 			yield return  new WaitForSeconds(wtime);
-			// startDate is the time of Start or of the last JianCe call, not the moment of this
-			// save. So the one-hour wait is measured from that earlier point.
-			saveStr = startDate.ToString();
+			// The moment of this save, in the invariant culture, so JianCe reads its fields at fixed
+			// positions on any device.
+			saveStr = DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			print(saveStr);
 			usuNum = PS.Soul;
 			PlayerPrefs.SetInt("LJfen2",1);

@@ -229,16 +229,28 @@ public class FurnaceSkillTests : GameTest
 	[Fact]
 	public void CircleThreeShowsItsRewardsOnlyOnceAnHourHasPassed()
 	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; // the device's date format
+		CultureInfo.CurrentCulture = new CultureInfo("zh-CN"); // the device writes "2026/1/5 09:05:00"
 		Host.Scene(5, "town", Town);
 		PlayerPrefs.SetInt("1ChaSoul", 250);
 		Host.LoadLevel(5); Host.Run(1f);
 		Press(ui, "FZzhuan3"); Host.Run(1f);
+		System.Threading.Thread.Sleep(1100); // the player stays on the screen a while before pouring
+		var poured = DateTime.Now;
 		Press(ui, "zhuanhuan"); Host.Run(3f);
 		Assert.Equal(250, PlayerPrefs.GetInt("24hourfen"));
+		var saved = DateTime.ParseExact(PlayerPrefs.GetString("24hour"), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
+		Assert.True(saved > poured.AddSeconds(-1));
 		Host.LoadLevel(5); Host.Run(1f);
 		Assert.False(furn.bloodXS24.active || furn.XS24.active);
-		PlayerPrefs.SetString("24hour", DateTime.Now.AddHours(-2).ToString());
+		// Saved a minute before this hour began: under an hour ago (kept off an hour's last minutes and a month's first hour).
+		var now = DateTime.Now;
+		if (now.Minute < 58 && (now.Day > 1 || now.Hour > 0))
+		{
+			PlayerPrefs.SetString("24hour", now.Date.AddHours(now.Hour).AddMinutes(-1).ToString(CultureInfo.InvariantCulture));
+			Host.LoadLevel(5); Host.Run(1f);
+			Assert.False(furn.bloodXS24.active || furn.XS24.active);
+		}
+		PlayerPrefs.SetString("24hour", DateTime.Now.AddHours(-2).ToString(CultureInfo.InvariantCulture));
 		Host.LoadLevel(5); Host.Run(1f);
 		Assert.True(furn.bloodXS24.active && furn.XS24.active);
 		Press(ui, "Furnacejia24");
