@@ -169,12 +169,11 @@ public class Inventorymaker : MonoBehaviour {
 						Materials = Materials2;
 						EZicon = EZicondoubsword;
 						loot.weaponType = WeaponType.shuangdao;
-						// These formulas differ from the ones in FindItem for types 2 to 7, so the
-						// same code can give a different amount depending on which method built
-						// it. Type 1 uses the same formula in both.
-						loot.itemAmmont = (int)((float)(level * 0.5f) + level * color * 0.05f);
+						// The amounts of every type are those of FindItem, which the bag, the gear
+						// and the merchant read, so a code gives the same amount from both.
+						loot.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
 						inv.weaponType = WeaponType.shuangdao;
-						inv.itemAmmont = (int)((float)(level * 0.5f) + level * color * 0.05f);
+						inv.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
 						break;
 					case 3:
 						ModleMeshs1 = LongswordModleMeshs;
@@ -182,9 +181,9 @@ public class Inventorymaker : MonoBehaviour {
 						Materials = Materials2;
 						EZicon = EZiconLongsword;
 						loot.weaponType = WeaponType.dajian;
-						loot.itemAmmont = (int)(level + color * level * 0.1f);
+						loot.itemAmmont = (int)(level + color * level * 0.05f);
 						inv.weaponType = WeaponType.dajian;
-						inv.itemAmmont = (int)(level + color * level * 0.1f);
+						inv.itemAmmont = (int)(level + color * level * 0.05f);
 						break;
 					case 4:
 						ModleMeshs1 = hammerModleMeshs;
@@ -192,9 +191,9 @@ public class Inventorymaker : MonoBehaviour {
 						Materials = Materials1;
 						EZicon = EZiconhammer;
 						loot.weaponType = WeaponType.hammer;
-						loot.itemAmmont = (int)(level * 0.1f + color * level * 0.01f);
+						loot.itemAmmont = (int)(level * 0.15f + color * level * 0.005f);
 						inv.weaponType = WeaponType.hammer;
-						inv.itemAmmont = (int)(level * 0.1f + color * level * 0.01f);
+						inv.itemAmmont = (int)(level * 0.15f + color * level * 0.005f);
 						break;
 					
 					case 5:
@@ -204,10 +203,10 @@ public class Inventorymaker : MonoBehaviour {
 						EZicon = EZiconhelmet;
 						loot.slotType = SlotType.Helmet;
 						loot.weaponType = WeaponType.Empty;
-						loot.itemAmmont = (int)(level * 0.25f + level * color * 0.04f);
+						loot.itemAmmont = (int)(level * 0.4f + level * color * 0.02f);
 						inv.slotType = SlotType.Helmet;
 						inv.weaponType = WeaponType.Empty;
-						inv.itemAmmont = (int)(level * 0.25f + level * color * 0.04f);
+						inv.itemAmmont = (int)(level * 0.4f + level * color * 0.02f);
 						break;
 					case 6:
 						ModleMeshs1 = shoudleModleMeshsL;
@@ -216,10 +215,10 @@ public class Inventorymaker : MonoBehaviour {
 						EZicon = EZiconshoudle;
 						loot.slotType = SlotType.Chest;
 						loot.weaponType = WeaponType.Empty;
-						loot.itemAmmont = (int)(level * 30 + level * color * 2);
+						loot.itemAmmont = (int)(level * 34 + level * color * 0.6f);
 						inv.slotType = SlotType.Chest;
 						inv.weaponType = WeaponType.Empty;
-						inv.itemAmmont = (int)(level * 30 + level * color * 2);
+						inv.itemAmmont = (int)(level * 34 + level * color * 0.6f);
 						break;
 					case 7:
 						ModleMeshs1 = wristModleMeshsL;
@@ -228,10 +227,10 @@ public class Inventorymaker : MonoBehaviour {
 						EZicon = EZiconwrist;
 						loot.slotType = SlotType.Wrist;
 						loot.weaponType = WeaponType.Empty;
-						loot.itemAmmont = (int)(level * 0.4f + level * color * 0.03f + 0.1f);
+						loot.itemAmmont = (int)(level * 0.5f + level * color * 0.01f + 0.93f);
 						inv.slotType = SlotType.Wrist;
 						inv.weaponType = WeaponType.Empty;
-						inv.itemAmmont = (int)(level * 0.4f + level * color * 0.03f + 0.1f);
+						inv.itemAmmont = (int)(level * 0.5f + level * color * 0.01f + 0.93f);
 						break;
 					// Type 8 items get only an ID, an icon and Empty slots, and no models. The
 					// icon index is digit 2, the first digit of the level, so EZiconyShuiJing

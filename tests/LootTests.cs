@@ -259,6 +259,8 @@ public class LootTests : GameTest
 		Assert.Equal(found.itemName, made.itemName);
 		Assert.Equal("makeditem1110730", made.itemmodle1.name);
 		Assert.False(made.itemmodle1.active);
+		foreach (var code in new[] { 124099, 134099, 145009, 154099, 164099, 174099 })
+			Assert.Equal(maker.FindItem(code, null).itemAmmont, maker.MakeItem(code, null).itemAmmont);
 		Assert.Empty(Host.Errors);
 	}
 
