@@ -33,10 +33,10 @@ if(!string.IsNullOrEmpty(www2.error)) {
 } 
       str= www2.text;
 
-// Substring throws if the link text is shorter than 39 characters, ending the coroutine before any
-// picture loads.
-print(str.Substring(30,9));
-if(str.Substring(30,9)=="XXXXXXXXX")
+// The marker is characters 30 to 38; a link text shorter than 39 characters has none.
+string mark=str.Length>=39?str.Substring(30,9):string.Empty;
+print(mark);
+if(mark=="XXXXXXXXX")
 	{
 	// This marker switches to the second advert set; the first set's remaining fetches are
 	// skipped.

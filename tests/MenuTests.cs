@@ -261,6 +261,15 @@ public class MenuTests : GameTest
             Host.SetMouse(new Vector2(60, 40)); Host.SetMouseButton(0, true); Host.Frame();
             Assert.Equal(new[] { link }, Application.openedURLs);
 
+            // A link text too short to hold the second set's marker loads the advert as well.
+            UnityEngine.Object.Destroy(ad.gameObject);
+            server.Serve("/ad/Adurl.htm", "http://s.example/a");
+            var shortLink = Banner();
+            RunUntil(() => shortLink.wenzi.Text != "");
+            Assert.Equal("", shortLink.Loading.Text);
+            Host.SetMouseButton(0, false); Host.Frame(); Host.SetMouseButton(0, true); Host.Frame();
+            Assert.Equal(new[] { link, "http://s.example/a" }, Application.openedURLs);
+
             // The picture is missing: the chain stops there.
             lock (server.files) server.files.Remove("/ad/biao.png");
             var failed = Banner();
