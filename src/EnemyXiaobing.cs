@@ -61,7 +61,9 @@ public class EnemyXiaobing : MonoBehaviour
 		[RPC]
 		public virtual void showbody(bool bb)
 		{
-				Component[] jj = GetComponentsInChildren(typeof(SkinnedMeshRenderer) ?? typeof(MeshRenderer));
+				// The skinned renderers, or the plain mesh renderers of a minion that has none.
+				Component[] jj = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+				if(jj.Length == 0) jj = GetComponentsInChildren(typeof(MeshRenderer));
 				int zz=0;
 				Component[] list = jj as Component[];
 				int length = list.Length;
@@ -87,7 +89,7 @@ public class EnemyXiaobing : MonoBehaviour
 					GameObject go = FindClosestEnemy();
 					if(go) 
 							targetp = go.transform;
-					target=targetp.position;
+					if(targetp) target=targetp.position;
 
 			}
 
@@ -162,7 +164,7 @@ public class EnemyXiaobing : MonoBehaviour
 						// offset is measured to the last known target position. Attack also reads
 						// it and bails out beyond 50.
 						offset = transform.position-target;
-						if(offset.magnitude > 50)
+						if(offset.magnitude > 50 && FindClosestEnemy())
 						{
 								targetp = FindClosestEnemy().transform;
 						}
@@ -409,8 +411,9 @@ public class EnemyXiaobing : MonoBehaviour
 						if(targetp==null)
 						{
 								targets=GameObject.FindGameObjectsWithTag("Player");
-								targetp=FindClosestEnemy().transform;	
-								target=targetp.position;
+								// No player left: the minion keeps its last target point.
+								if(FindClosestEnemy()) targetp=FindClosestEnemy().transform;	
+								if(targetp) target=targetp.position;
 						}else{
 								target=targetp.position;
 						}

@@ -53,7 +53,7 @@ public class SoldierWalk : MonoBehaviour
 		direction.y = 0;
 		if (direction.magnitude < 0.5f)
 		{
-			SendMessage ("SetSpeed", 0.0f);
+			SendMessage ("SetSpeed", (object)0.0f);
 			return;
 		}
 

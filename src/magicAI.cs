@@ -59,9 +59,8 @@ public class magicAI : MonoBehaviour {
 		
 		enemydamage.canAtk=true;
 		
-		// The first call needs at least one Player-tagged object, because FindClosestEnemy returns
-		// null otherwise.
-		if (!targetp) //if target not reset
+		// FindClosestEnemy returns null while no object is tagged Player; targetp then stays empty.
+		if (!targetp && FindClosestEnemy()) //if target not reset
 				targetp = FindClosestEnemy().transform; //find near player
 
 		animation.wrapMode = WrapMode.Loop;
@@ -132,16 +131,18 @@ public class magicAI : MonoBehaviour {
 	//- check if target (player) on attack range 
 	//- linecast from enemy position to player position
 	public bool  CanSeeTarget (){
-		if (!targetp) //if target not reset
+		if (!targetp && FindClosestEnemy()) //if target not reset
 				targetp = FindClosestEnemy().transform; //find near player
+		if (!targetp) //no player left to see
+			return false;
 		
 		if (Vector3.Distance(transform.position, targetp.position) <= attackRange) {
 			RaycastHit hit;
-			//Make linecast between enemy and player
+			//Make linecast between enemy and player; the first thing it meets must be the target
 			if (Physics.Linecast(new Vector3(transform.position.x,transform.position.y+3,transform.position.z),
 									new Vector3(targetp.position.x,targetp.position.y+3,targetp.position.z), out hit))
-				return true;
-			return false;
+				return hit.transform == targetp;
+			return true;
 		}
 		return false;
 	}	
@@ -251,7 +252,7 @@ public class magicAI : MonoBehaviour {
 			distance = Vector3.Distance(transform.position, targetp.position); 
 			
 			// sc counts frames spent within 4 units of the target. Every 101st such frame, the
-			// enemy turns until the target is within shootAngle.
+			// enemy turns, a step each frame, until the target is within shootAngle.
 			if (distance<4){			//if enough close
 				sc++;		//count 0-100
 				if (sc>100)	//time circle on 100
@@ -267,6 +268,7 @@ public class magicAI : MonoBehaviour {
 						angle = Vector3.Angle(targetDirection, forward);
 					
 						jixu=false;
+						yield return null;
 					}
 				}
 			}
@@ -417,7 +419,7 @@ public class magicAI : MonoBehaviour {
 		
 		// Within 0.5 units the position counts as reached, and the animation is set to idle.
 		if (direction.magnitude < 0.5)	{
-			SendMessage("SetSpeed", (float)0); //stop animation for sync
+			SendMessage("SetSpeed", (object)0f); //stop animation for sync (boxed, or a zero is taken as SendMessageOptions)
 			return;
 		}else	//if not stop, fix rotation
 		{	
@@ -493,7 +495,7 @@ public class magicAI : MonoBehaviour {
 		}
 		
 		//action for jixu
-		if (jixu){ //if this script checked
+		if (jixu && targetp){ //if this script checked and the target is still there
 		
 			Transform player = targetp;
 			//trun and stand by, player get away will turn back, and if out of range will come back

@@ -57,6 +57,17 @@ public class EnemyTests : GameTest
         return Host.Prefab(g);
     }
 
+    // A caster (magicAI) with its bolt (`shot`) and two waypoints, 35 and 25 units ahead.
+    static GameObject Caster(Type shot)
+    {
+        var prefab = Enemy(typeof(magicAI));
+        var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
+        w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
+        w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
+        prefab.GetComponent<magicAI>().projectile = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), shot).rigidbody;
+        return prefab;
+    }
+
     // On the server (BuildServer), a spawn trigger 10 units ahead with its sphere (SpawnSub), its
     // spawn point (SpawnObjDes), a minion prefab and levelcontrol.
     static SpawnMonster Spawner()
@@ -167,16 +178,8 @@ public class EnemyTests : GameTest
     public void EnemiesComeAtTheHeroAndHitIt(Type ai, Type more, float z, float near, float far)
     {
         Level();
-        var prefab = Enemy(ai);
-        if (ai == typeof(magicAI))
-        {
-            var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
-            w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
-            w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
-            var shot = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), more);
-            prefab.GetComponent<magicAI>().projectile = shot.rigidbody;
-        }
-        else if (more != null) prefab.AddComponent(more);
+        var prefab = ai == typeof(magicAI) ? Caster(more) : Enemy(ai);
+        if (ai != typeof(magicAI) && more != null) prefab.AddComponent(more);
         var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, z), Quaternion.identity);
         Host.RunUntil(() =>
         {
@@ -186,6 +189,45 @@ public class EnemyTests : GameTest
         }, 20f);
         Assert.InRange(hero.hp, 1, 251);
         Assert.InRange(e.transform.position.z, near, far);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, what the enemies see: a wall between the caster and the hero hides the hero, so the
+    // caster keeps to its waypoints and shoots nothing; once the hero is gone, a minion and a
+    // caster wait for the next one without errors.
+    [Fact]
+    public void AWallHidesTheHeroAndEnemiesOutliveTheirTarget()
+    {
+        Level();
+        var wall = Make("wall", typeof(BoxCollider));
+        wall.transform.position = new Vector3(0, 0, 10); ((BoxCollider)wall.collider).size = new Vector3(100, 20, 1);
+        var caster = (GameObject)UnityEngine.Object.Instantiate(Caster(typeof(magicdamage)), new Vector3(0, 0, 20), Quaternion.identity);
+        Host.Run(10f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(magicdamage)));
+        Assert.Equal(252, hero.hp);
+        Assert.InRange(caster.transform.position.z, 15, 40);
+
+        UnityEngine.Object.Destroy(wall);
+        UnityEngine.Object.Instantiate(Enemy(typeof(EnemyXiaobing)), new Vector3(0, 0, 12), Quaternion.identity);
+        Host.Run(2f);
+        UnityEngine.Object.Destroy(hero.gameObject);
+        Host.Run(5f);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, paused: a caster circling within 4 units of the hero turns to it a step each frame,
+    // so frames go on while the game is paused (time scale 0) and, once it runs again, it shoots.
+    [Fact]
+    public void ACasterCloseToTheHeroLetsThePausedGameRun()
+    {
+        Level();
+        var caster = (GameObject)UnityEngine.Object.Instantiate(Caster(typeof(magicdamage)), new Vector3(0, 0, 2), Quaternion.identity);
+        Host.RunUntil(() => caster.transform.position.z > 2, 2f);
+        Time.timeScale = 0;
+        Assert.True(System.Threading.Tasks.Task.Run(() => { for (int i = 0; i < 120; i++) Host.Frame(); }).Wait(10000));
+        Time.timeScale = 1;
+        Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(magicdamage)), 4f);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(magicdamage)));
         Assert.Empty(Host.Errors);
     }
 
