@@ -224,13 +224,14 @@ public class EnemyDamage : MonoBehaviour {
 	public virtual void Die(int rtt) {
 		gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(17, transform));
 		// rtt is rolled once by the sender and passed to every peer, so all peers take the same
-		// branch. For types 1 and 2, a roll of 40 to 70 falls through to the corpse.
+		// branch, and each peer makes its own model here. For types 1 and 2, a roll of 40 to 70
+		// falls through to the corpse.
 		if ((monsterType == 1 || monsterType == 2) && rtt > 70) {
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(33, transform));
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(15, transform));
 		} else if ((monsterType == 1 || monsterType == 2) && rtt < 40) {
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(33, transform));
-			Transform paModel = (Transform)UnityEngine.Network.Instantiate(PaModelPrefab, this.transform.position, this.transform.rotation, 0);
+			Transform paModel = (Transform)UnityEngine.Object.Instantiate(PaModelPrefab, this.transform.position, this.transform.rotation);
 			CopyTransformsRecurse(this.transform, paModel);
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(15, this.transform));
 		} else if ((monsterType == 3 || monsterType == 4) && rtt > 60) {

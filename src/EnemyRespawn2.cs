@@ -40,9 +40,10 @@ public class EnemyRespawn2 : MonoBehaviour {
 		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
 			qq--;
 			// The enemy is removed only when the last player leaves. This also clears the
-			// cooldown, so the next entry spawns at once.
+			// cooldown, stopping it, so the next entry spawns at once and starts a full one.
 			if ((bool)currentEnemy && !wasOutside && qq == 0) {
 				UnityEngine.Object.Destroy(currentEnemy);
+				StopAllCoroutines();
 				pp = true;
 			}
 			wasOutside = true;

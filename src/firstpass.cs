@@ -235,10 +235,11 @@ public class bossRespawn : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(reloadtime);
-            // An EffectPrefab of 0 means no effect is spawned.
-            if (EffectPrefab != 0)
+            // Only the server runs the cycle; its RPCs reach every peer. An EffectPrefab of 0
+            // means no effect is spawned.
+            if (EffectPrefab != 0 && Network.isServer)
                 yield return StartCoroutine(Reload());
-            if (EnemyPrefab)
+            if (EnemyPrefab && Network.isServer)
                 yield return StartCoroutine(Rebuld());
         }
     }
@@ -267,7 +268,8 @@ public class bossRespawn : MonoBehaviour
         if (bb)
         {
             bb = false;
-            networkView.RPC("Rebulds", RPCMode.All);
+            // The server's Network.Instantiate brings the pair to every peer.
+            networkView.RPC("Rebulds", RPCMode.Server);
             yield return new WaitForSeconds(2);
             bb = true;
             yield break;

@@ -15,6 +15,13 @@ public class EnemyTests : GameTest
         public void Frezz(float s) { frezz = s; }
     }
 
+    // Marks a copy that Network.Instantiate made, which every peer receives.
+    public class Sent : MonoBehaviour
+    {
+        public bool toAll;
+        public void OnNetworkInstantiate(NetworkMessageInfo info) { toAll = true; }
+    }
+
     PrivateStatus hero; HeroAvatar hud; DieBack die; DebugText deb;
 
     static T UI<T>(string name = "ui") where T : Component { return new GameObject(name).AddComponent<T>(); }
@@ -154,6 +161,10 @@ public class EnemyTests : GameTest
         Assert.False(e);
         Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(EnemyBoss)), 7f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
+        // On a client the spawner brings none itself: the server's pair reaches every peer.
+        Network.Disconnect(); Network.Connect(Host.OpenRoom("Big Sword", "room", "", 4));
+        Host.Run(7f);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
         var r = Make("respawn", typeof(EnemyRespawn2)).GetComponent<EnemyRespawn2>();
         r.ObjectPrefab = new[] { Enemy(typeof(EnemyXiaobing)) };
         Host.TriggerEnter(r.gameObject, hero.collider);
@@ -228,6 +239,25 @@ public class EnemyTests : GameTest
         Time.timeScale = 1;
         Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(magicdamage)), 4f);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(magicdamage)));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, the kill: Die reaches every peer, and each makes its own crawling model of a type 1
+    // enemy (a roll below 40), so no peer sends one to the others.
+    [Fact]
+    public void AKilledEnemyLeavesOneCrawlingModelOnEachPeer()
+    {
+        Level();
+        Network.InitializeServer(32, 25002, false);
+        var prefab = Enemy(typeof(EnemyXiaobing));
+        prefab.GetComponent<EnemyDamage>().monsterType = 1;
+        prefab.GetComponent<EnemyDamage>().PaModelPrefab = Prefab("pa", typeof(Sent)).transform;
+        var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, 12), Quaternion.identity);
+        Host.Frame();
+        e.networkView.RPC("Die", RPCMode.All, 10);
+        var pa = (Sent)UnityEngine.Object.FindObjectOfType(typeof(Sent));
+        Assert.Equal(new Vector3(0, 0, 12), pa.transform.position);
+        Assert.False(pa.toAll);
         Assert.Empty(Host.Errors);
     }
 
