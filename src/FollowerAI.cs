@@ -160,8 +160,8 @@ public class FollowerAI : MonoBehaviour
             if (lostSight)
                 timer += Time.deltaTime;
             animation.CrossFade("battle" , 0.3f);
-            // offset is captured once in Patrol before Attack starts and never refreshed here, so
-            // this run-in uses the distance from when the attack began.
+            // The run-in uses the distance to the target as it is now.
+            offset = transform.position - target.position;
             if (offset.magnitude > punchRadius + 3)
             {
                 animation.CrossFade("run", 0.3f);

@@ -229,8 +229,9 @@ public class FollowerAIPet : MonoBehaviour
         Vector3 direction = position - transform.position;
         direction.y = 0;//Horizontal direction only
 
-        // From 4 to 8 units the pet walks at speed 3. Under 4 units it stops and does not turn.
-        if ((direction.magnitude >= 4 && direction.magnitude < 8) || Status.dead)
+        // From 4 to 8 units the pet walks at speed 3. Under 4 units, or dead, it stops and does
+        // not turn.
+        if (direction.magnitude >= 4 && direction.magnitude < 8 && !Status.dead)
             SendMessage("SetSpeed", 3f);
         else
         {

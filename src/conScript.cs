@@ -13,8 +13,8 @@ public class conScript : MonoBehaviour
         deb = FindObjectOfType(typeof(DebugText)) as DebugText;
     }
     /// <summary>
-    /// Coroutine that walks the companion and then the pet toward the player until each is within 5
-    /// units and no longer flagged to follow.
+    /// Coroutine that walks the companion and then the pet toward the player for as long as each is
+    /// flagged to follow.
     /// </summary>
     public IEnumerator followme ()
     {
@@ -26,9 +26,10 @@ public class conScript : MonoBehaviour
             var direction = followAI.transform.position - zhu.transform.position;
             while (followAI) {
                 if (!((PrivateStatus)followAI.GetComponent(typeof(PrivateStatus))).dead) {
-                    // The loop continues while flt is true or the gap exceeds 5. It only ends once
-                    // flt is false and the gap is 5 or less, or when the follower is destroyed or dead.
-                    if (!(!followAI.flt && direction.magnitude <= 5)) {
+                    // The loop continues while flt is true (MoveTowards stops the follower within 4
+                    // units). It ends once attack() clears flt, or when the follower is destroyed
+                    // or dead.
+                    if (followAI.flt) {
                         followAI.SendMessage("SetSpeed", 6);
                         followAI.MoveTowards(zhu.transform.position);
                         direction = followAI.transform.position - zhu.transform.position;
@@ -46,15 +47,15 @@ public class conScript : MonoBehaviour
             deb.StartCoroutine_Auto(deb.Deb("你的搭档已经死亡。"));
         }
         // The pet is handled only after the companion loop has finished, so the two never move at
-        // the same time.
+        // the same time, and not at all once attack() has cleared the companion's flag.
         followAIPet = FindObjectOfType(typeof(FollowerAIPet)) as FollowerAIPet;
-        if (followAIPet) {
+        if (followAIPet && (!followAI || followAI.flt)) {
             followAIPet.flt = true;
             followAIPet.Ftarget = zhu.transform;
             var direction1 = followAIPet.transform.position - zhu.transform.position;
             while (followAIPet) {
                 if (!((PrivateStatusPet)followAIPet.GetComponent(typeof(PrivateStatusPet))).dead) {
-                    if (!(!followAIPet.flt && direction1.magnitude <= 5)) {
+                    if (followAIPet.flt) {
                         followAIPet.SendMessage("SetSpeed", 6);
                         followAIPet.MoveTowards(zhu.transform.position);
                         direction1 = followAIPet.transform.position - zhu.transform.position;

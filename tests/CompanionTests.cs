@@ -247,7 +247,12 @@ public class CompanionTests : GameTest
         Assert.Equal(Id(pet), foe.pnumber);
         Assert.InRange(foe.hitPoints, 1, 999);
 
+        // Killed as it runs at the enemy again, 4 to 8 units from the hero, the pet walks no more.
+        foe.transform.position = hero.transform.position + new Vector3(0, 0, 12);
+        Host.Run(1.3f);
         pet.SendMessage("ApplyDamage", new[] { foe.playerID, 100000, 4 });
+        Host.Frame();
+        Assert.False(pet.animation.IsPlaying("walk"));
         Assert.Equal(0, SpawnPrefab2.PetSelect);
         Click(pause.FLobj[1]);
         Host.Frame();
@@ -276,6 +281,11 @@ public class CompanionTests : GameTest
         Assert.InRange(Gap(mate, hero), 0, 5);
         Assert.Equal(1000, foe.hitPoints);
 
+        // The hero has run on, out of the companion's 5 units, when the attack is ordered: the
+        // companion stops following and fights the enemy.
+        hero.transform.position = new Vector3(0, 0, -40);
+        foe.transform.position = mate.transform.position + new Vector3(0, 0, 3);
+        Host.Run(0.1f);
         Host.TriggerStay(hero.transform.Find("qiuai").gameObject, foe.collider);
         Click(pause.FLobj[0]);
         Assert.Same(foe.transform, mate.target);
