@@ -307,7 +307,7 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 				{
 					hostInfo = hostInfo + ips[j] + ":" + tempHostData[i].port + " ";
 				}
-				UnityEngine.GUILayout.Label("[" + tempHostData[i].ip + ":" + tempHostData[i].port + "]", new UnityEngine.GUILayoutOption[0]);
+				UnityEngine.GUILayout.Label("[" + string.Join(" ", ips) + ":" + tempHostData[i].port + "]", new UnityEngine.GUILayoutOption[0]);
 				UnityEngine.GUILayout.Label(hostInfo, new UnityEngine.GUILayoutOption[0]);
 				UnityEngine.GUILayout.Space((float)5);
 				UnityEngine.GUILayout.Label(tempHostData[i].comment, new UnityEngine.GUILayoutOption[0]);

@@ -251,10 +251,12 @@ public class WeaponSelectNet : MonoBehaviour
 		SendMessage("updateStatus", addSTA);
 		
 		
-		networkView.RPC("ShowTrail",RPCMode.All,weaponType);
+		// Both are buffered like ShowWeapons, so a player who joins later also gets the weapon
+		// type and the models mounted.
+		networkView.RPC("ShowTrail",RPCMode.AllBuffered,weaponType);
 		// ShowWeapons creates the weapon models without parenting them. This call moves them onto
 		// the hands or the back to match the current combat state.
-		networkView.RPC("BattleWeapons",RPCMode.All,Status.battlemod);
+		networkView.RPC("BattleWeapons",RPCMode.AllBuffered,Status.battlemod);
 		
 	}
 
@@ -487,7 +489,9 @@ public class WeaponSelectNet : MonoBehaviour
 	[RPC]
 	public  void ShowTrail (int weaponType)
 	{
-		// Each weapon type sets the trail width and offset along the blade.
+		// Each weapon type sets the trail width and offset along the blade. The type is kept for
+		// Back on every copy, as only the owner's ApplyEquip sets it otherwise.
+		this.weaponType = weaponType;
 		int ssss = weaponType;
 		switch(ssss){
 			case 0:
