@@ -16,5 +16,5 @@ public class Sceneiphone : MonoBehaviour {
  	iPhoneSettings.screenOrientation=iPhoneScreenOrientation.LandscapeRight;
 }
 	
-	public virtual void Main () {DontDestroyOnLoad (this);}
+	public virtual void Awake () {DontDestroyOnLoad (this);}
 }

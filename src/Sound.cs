@@ -6,8 +6,8 @@ public class Sound : MonoBehaviour
     [System.NonSerialized]
     public static bool b = false;
     public AudioClip[] buttons;
-    private int shijian = 0;
-    private int audiotime = 0;
+    private float shijian = 0;
+    private float audiotime = 0;
     public virtual void p(int i)
     {
         // A click plays only when the static flag b is false and at least half a second has passed
@@ -16,9 +16,8 @@ public class Sound : MonoBehaviour
         {
             PlayAudioClip(buttons[i], this.transform.position, 0.5f);
             b = false;
-            // The next allowed time is truncated to whole seconds, so at Time.time 3.7 the gate
-            // reopens at 4, not 4.2.
-            shijian = (int)(Time.time + 0.5f);
+            // The next click is allowed half a second later: at Time.time 3.7 the gate reopens at 4.2.
+            shijian = Time.time + 0.5f;
         }
     }
 
@@ -36,7 +35,7 @@ public class Sound : MonoBehaviour
             audioSource2.Play();
             // The temporary object removes itself once the clip has finished playing.
             Destroy(audioGameObject2, clip.length);
-            audiotime = (int)(Time.time + 0.5f);
+            audiotime = Time.time + 0.5f;
         }
         // When the throttle blocks playback, this returns null.
         return audioSource2;
