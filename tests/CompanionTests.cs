@@ -253,7 +253,12 @@ public class CompanionTests : GameTest
         Assert.Equal(Id(pet), foe.pnumber);
         Assert.InRange(foe.hitPoints, 1, 999);
 
+        // Killed as it runs at the enemy again, 4 to 8 units from the hero, the pet walks no more.
+        foe.transform.position = hero.transform.position + new Vector3(0, 0, 12);
+        Host.Run(1.3f);
         pet.SendMessage("ApplyDamage", new[] { foe.playerID, 100000, 4 });
+        Host.Frame();
+        Assert.False(pet.animation.IsPlaying("walk"));
         Assert.Equal(0, SpawnPrefab2.PetSelect);
         Click(pause.FLobj[1]);
         Host.Frame();
@@ -285,6 +290,11 @@ public class CompanionTests : GameTest
         var eye = hero.transform.Find("qiuai").gameObject;
         Host.TriggerStay(eye, foe.collider); Host.TriggerExit(eye, foe.collider); Host.Frame();
         Assert.Equal(-1000, GameObject.Find("biao(Clone)").transform.position.y);  // a foe that walks out loses the marker
+        // The hero has run on, out of the companion's 5 units, when the attack is ordered: the
+        // companion stops following and fights the enemy.
+        hero.transform.position = new Vector3(0, 0, -40);
+        foe.transform.position = mate.transform.position + new Vector3(0, 0, 3);
+        Host.Run(0.1f);
         Host.TriggerStay(eye, foe.collider);
         Click(pause.FLobj[0]);
         Assert.Same(foe.transform, mate.target);

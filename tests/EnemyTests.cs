@@ -15,6 +15,13 @@ public class EnemyTests : GameTest
         public void Frezz(float s) { frezz = s; }
     }
 
+    // Marks a copy that Network.Instantiate made, which every peer receives.
+    public class Sent : MonoBehaviour
+    {
+        public bool toAll;
+        public void OnNetworkInstantiate(NetworkMessageInfo info) { toAll = true; }
+    }
+
     PrivateStatus hero; HeroAvatar hud; DieBack die; DebugText deb;
 
     static T UI<T>(string name = "ui") where T : Component { return new GameObject(name).AddComponent<T>(); }
@@ -55,6 +62,17 @@ public class EnemyTests : GameTest
         g.AddComponent<EnemyDamage>().hpObj = new classHP();
         foreach (var t in ai) g.AddComponent(t);
         return Host.Prefab(g);
+    }
+
+    // A caster (magicAI) with its bolt (`shot`) and two waypoints, 35 and 25 units ahead.
+    static GameObject Caster(Type shot)
+    {
+        var prefab = Enemy(typeof(magicAI));
+        var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
+        w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
+        w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
+        prefab.GetComponent<magicAI>().projectile = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), shot).rigidbody;
+        return prefab;
     }
 
     // On the server (BuildServer), a spawn trigger 10 units ahead with its sphere (SpawnSub), its
@@ -143,6 +161,10 @@ public class EnemyTests : GameTest
         Assert.False(e);
         Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(EnemyBoss)), 7f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
+        // On a client the spawner brings none itself: the server's pair reaches every peer.
+        Network.Disconnect(); Network.Connect(Host.OpenRoom("Big Sword", "room", "", 4));
+        Host.Run(7f);
+        Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(EnemyBoss)).Length);
         var r = Make("respawn", typeof(EnemyRespawn2)).GetComponent<EnemyRespawn2>();
         r.ObjectPrefab = new[] { Enemy(typeof(EnemyXiaobing)) };
         Host.TriggerEnter(r.gameObject, hero.collider);
@@ -167,16 +189,8 @@ public class EnemyTests : GameTest
     public void EnemiesComeAtTheHeroAndHitIt(Type ai, Type more, float z, float near, float far)
     {
         Level();
-        var prefab = Enemy(ai);
-        if (ai == typeof(magicAI))
-        {
-            var w = new[] { 35, 25 }.Select(k => Make("waypoint", typeof(AutoWayPoint)).GetComponent<AutoWayPoint>()).ToArray();
-            w[0].transform.position = new Vector3(0, 0, 35); w[1].transform.position = new Vector3(0, 0, 25);
-            w[0].connected = new[] { w[1] }; w[1].connected = new[] { w[0] };
-            var shot = Prefab("shot", typeof(SphereCollider), typeof(Rigidbody), more);
-            prefab.GetComponent<magicAI>().projectile = shot.rigidbody;
-        }
-        else if (more != null) prefab.AddComponent(more);
+        var prefab = ai == typeof(magicAI) ? Caster(more) : Enemy(ai);
+        if (ai != typeof(magicAI) && more != null) prefab.AddComponent(more);
         var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, z), Quaternion.identity);
         Host.RunUntil(() =>
         {
@@ -186,6 +200,64 @@ public class EnemyTests : GameTest
         }, 20f);
         Assert.InRange(hero.hp, 1, 251);
         Assert.InRange(e.transform.position.z, near, far);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, what the enemies see: a wall between the caster and the hero hides the hero, so the
+    // caster keeps to its waypoints and shoots nothing; once the hero is gone, a minion and a
+    // caster wait for the next one without errors.
+    [Fact]
+    public void AWallHidesTheHeroAndEnemiesOutliveTheirTarget()
+    {
+        Level();
+        var wall = Make("wall", typeof(BoxCollider));
+        wall.transform.position = new Vector3(0, 0, 10); ((BoxCollider)wall.collider).size = new Vector3(100, 20, 1);
+        var caster = (GameObject)UnityEngine.Object.Instantiate(Caster(typeof(magicdamage)), new Vector3(0, 0, 20), Quaternion.identity);
+        Host.Run(10f);
+        Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(magicdamage)));
+        Assert.Equal(252, hero.hp);
+        Assert.InRange(caster.transform.position.z, 15, 40);
+
+        UnityEngine.Object.Destroy(wall);
+        UnityEngine.Object.Instantiate(Enemy(typeof(EnemyXiaobing)), new Vector3(0, 0, 12), Quaternion.identity);
+        Host.Run(2f);
+        UnityEngine.Object.Destroy(hero.gameObject);
+        Host.Run(5f);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, paused: a caster circling within 4 units of the hero turns to it a step each frame,
+    // so frames go on while the game is paused (time scale 0) and, once it runs again, it shoots.
+    [Fact]
+    public void ACasterCloseToTheHeroLetsThePausedGameRun()
+    {
+        Level();
+        var caster = (GameObject)UnityEngine.Object.Instantiate(Caster(typeof(magicdamage)), new Vector3(0, 0, 2), Quaternion.identity);
+        Host.RunUntil(() => caster.transform.position.z > 2, 2f);
+        Time.timeScale = 0;
+        Assert.True(System.Threading.Tasks.Task.Run(() => { for (int i = 0; i < 120; i++) Host.Frame(); }).Wait(10000));
+        Time.timeScale = 1;
+        Host.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(magicdamage)), 4f);
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(magicdamage)));
+        Assert.Empty(Host.Errors);
+    }
+
+    // Job 2, the kill: Die reaches every peer, and each makes its own crawling model of a type 1
+    // enemy (a roll below 40), so no peer sends one to the others.
+    [Fact]
+    public void AKilledEnemyLeavesOneCrawlingModelOnEachPeer()
+    {
+        Level();
+        Network.InitializeServer(32, 25002, false);
+        var prefab = Enemy(typeof(EnemyXiaobing));
+        prefab.GetComponent<EnemyDamage>().monsterType = 1;
+        prefab.GetComponent<EnemyDamage>().PaModelPrefab = Prefab("pa", typeof(Sent)).transform;
+        var e = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0, 0, 12), Quaternion.identity);
+        Host.Frame();
+        e.networkView.RPC("Die", RPCMode.All, 10);
+        var pa = (Sent)UnityEngine.Object.FindObjectOfType(typeof(Sent));
+        Assert.Equal(new Vector3(0, 0, 12), pa.transform.position);
+        Assert.False(pa.toAll);
         Assert.Empty(Host.Errors);
     }
 
