@@ -10,8 +10,8 @@ public class tuifan1 : MonoBehaviour
 	public bool bb;
 	public bool cc;
 	private bool aa = true;
-	public int qianjin;
-	public int houtui;
+	public float qianjin;
+	public float houtui;
 	public int sudu = 15;
 	private Vector3 move;
 	private CharacterController controller;
@@ -28,17 +28,16 @@ public class tuifan1 : MonoBehaviour
 	{
 		if (qianjin > 0)
 		{
-			// qianjin and houtui are distances; each tick moves sudu*deltaTime and subtracts it,
-			// truncated to int.
+			// qianjin and houtui are distances; each tick moves sudu*deltaTime and subtracts it.
 			move = ((Transform)((Component)this).transform).TransformDirection(0, 0, 1) * sudu * Time.deltaTime;
 			controller.Move(move);
-			qianjin = (int)(qianjin - (sudu * Time.deltaTime));
+			qianjin = qianjin - (sudu * Time.deltaTime);
 		}
 		if (houtui > 0)
 		{
 			move = ((Transform)((Component)this).transform).TransformDirection(0, 0, -1) * sudu * Time.deltaTime;
 			controller.Move(move);
-			houtui = (int)(houtui - (sudu * Time.deltaTime));
+			houtui = houtui - (sudu * Time.deltaTime);
 		}
 		if (bb)
 		{

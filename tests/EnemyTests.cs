@@ -278,7 +278,7 @@ public class EnemyTests : GameTest
         Assert.Equal(19, hero.nuqi);
         hero.SendMessage("jitui");
         Host.Run(0.2f);
-        Assert.InRange(hero.transform.position.z, -1.1f, -0.9f);
+        Assert.InRange(hero.transform.position.z, -2.2f, -1.9f);
         hero.SendMessage("setyun");
         Assert.True(hero.GetComponent<Held>().yun);
         Assert.Empty(Host.Errors);
