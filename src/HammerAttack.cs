@@ -12,18 +12,18 @@ public class Attack_Hammer1 : MonoBehaviour
     private float punchRadius = 5.3f;
     private int punchHitPoints = 10;
     private int Hitstime= 4;
-    private int ht=-1;
+    private float ht=-1;
     private int hn ;
-    public int hittime;
+    public float hittime;
     public float hitrepeat = 1.2f;
     public AudioClip impact;
     private bool busy;
     private Vector3 moveDirection = Vector3.zero;
     private tuifan1 tuifan;
-    private int duntime;
+    private float duntime;
     private PrivateStatus Status;
     private bool bigdamege;
-    private int wlasttime;
+    private float wlasttime;
     private FollowerAI AI;
     private bool aa=true;
     private float addhit;
@@ -55,11 +55,10 @@ public class Attack_Hammer1 : MonoBehaviour
     {
         if (AI.skill1Button) //震击
         {
-            // duntime is truncated to an int. A press at 5.8 s stores 5, so the next stun is
-            // allowed just after 7 s.
+            // A press at 5.8 s allows the next stun just after 7.8 s.
             if (Time.time > duntime + 2)
             {
-                duntime = (int)Time.time;
+                duntime = Time.time;
                 StartCoroutine(DidPunch(10));
             }
         }
@@ -68,9 +67,9 @@ public class Attack_Hammer1 : MonoBehaviour
         {
             if (Time.time > hittime + 1)
             {
-                hittime = (int)Time.time;
-                // hittime is stored as a whole second, so the bonus grows about once per second
-                // while the button is held. The same field also gates the basic combo below.
+                hittime = Time.time;
+                // The bonus grows about once per second while the button is held. The same field
+                // also gates the basic combo below.
                 addhit += Status.Alldamage*0.5f;
                 SendMessage("Effect", 10);
                
@@ -81,7 +80,7 @@ public class Attack_Hammer1 : MonoBehaviour
             {
                 if (Time.time > duntime + 1.5f)
                 {
-                    duntime = (int)Time.time;
+                    duntime = Time.time;
                     animation.Play("xuli", PlayMode.StopAll);
                     SendMessage("Effect", 9);
                     Status.hitw = 0.1f;
@@ -116,7 +115,7 @@ public class Attack_Hammer1 : MonoBehaviour
 
         if (AI.skill3Button)//旋风斩
         {
-            if (Status.nuqi >= 60)
+            if (Status.nuqi >= 60 && !bigdamege)
             {
                 if (Time.time > wlasttime + 2f)
                 {
@@ -129,7 +128,7 @@ public class Attack_Hammer1 : MonoBehaviour
 
         // While no combo is in progress, ht follows the clock so the first press always starts a
         // fresh chain.
-        if (hn == 0) ht = (int) Time.time;
+        if (hn == 0) ht = Time.time;
         if (Time.time > hittime + 0.2f)
         {
             if (AI.attackButton)
@@ -158,8 +157,8 @@ public class Attack_Hammer1 : MonoBehaviour
                     StartCoroutine(DidPunch(hn));
                 }
 
-                hittime = (int) Time.time;
-                ht = (int) Time.time;
+                hittime = Time.time;
+                ht = Time.time;
             }
         }
     }
@@ -207,13 +206,13 @@ public class Attack_Hammer1 : MonoBehaviour
             bigdamege = false;
         }
         // Set when the spin ends, so the 2 s cooldown is counted from the finish, not the start.
-        wlasttime = (int)Time.time;
+        wlasttime = Time.time;
     }
     public IEnumerator DidPunch(int h)
     {
-        // Rolls base damage again on every call. The fields set below are shared by every running
-        // DidPunch, so a later call overwrites values that an earlier one still reads after its
-        // yields.
+        // Rolls base damage again on every call. Each punch keeps its own copy of the punch fields,
+        // so a punch started while this one waits cannot change where, how hard or how long it hits.
+        Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
         punchHitPoints = Status.Alldamage + Random.Range(0, 20);
         SendMessage("Playsounds", (object)0);     //音效
         if (h == 1)
@@ -284,8 +283,8 @@ public class Attack_Hammer1 : MonoBehaviour
             punchHitPoints = (int)((1.5f) * punchHitPoints * (stp[3] * 0.1f + 1f));
         }
      
-        // Each branch above waits out its own wind-up first. punchHitTime keeps the last value
-        // set, so branches that do not set it reuse the previous one.
+        // Each branch above waits out its own wind-up first. Branches that do not set punchHitTime
+        // use the field's value.
         yield return new WaitForSeconds(punchHitTime);
         if (h == 10)
         {
@@ -345,9 +344,9 @@ public class Attack_Jiandun1 : MonoBehaviour
     private float punchRadius = 5.3f;
     private int punchHitPoints = 10;
     private int Hitstime = 6;
-    private int ht = -1;
+    private float ht = -1;
     private int hn;
-    public int hittime;
+    public float hittime;
     public float hitrepeat = 1.2f;
     private tuifan1 tuifan;
     public AudioClip impact;
@@ -388,7 +387,7 @@ public class Attack_Jiandun1 : MonoBehaviour
             // basic combo.
             if (Time.time > hittime + 1.5f)
             {
-                hittime = (int)Time.time;
+                hittime = Time.time;
                 SendMessage("Effect", (object)0);
                 animation.Play("chong", PlayMode.StopAll);
                 tuifan.qianjin = 6;
@@ -402,7 +401,7 @@ public class Attack_Jiandun1 : MonoBehaviour
         {
             if (Time.time > hittime + 1.5f)
             {
-                hittime = (int)Time.time;
+                hittime = Time.time;
                 animation.Play("cisha", PlayMode.StopAll);
                 audio.PlayOneShot(impact, 0.5f);
                 tuifan.qianjin = 4;
@@ -444,7 +443,7 @@ public class Attack_Jiandun1 : MonoBehaviour
                 StartCoroutine(DidPunch(30));
             }
         }
-        if (hn == 0) ht = (int)Time.time;
+        if (hn == 0) ht = Time.time;
         if (Time.time > hittime + 0.2f)
         {
             if (AI.attackButton)
@@ -472,8 +471,8 @@ public class Attack_Jiandun1 : MonoBehaviour
                     StartCoroutine(DidPunch(hn));
                 }
 
-                hittime = (int)Time.time;
-                ht = (int)Time.time;
+                hittime = Time.time;
+                ht = Time.time;
             }
         }
     }
@@ -487,6 +486,7 @@ public class Attack_Jiandun1 : MonoBehaviour
 
     public IEnumerator DidPunch(int h)
     {
+        Vector3 punchPosition = this.punchPosition; float punchRadius = this.punchRadius, punchHitTime = this.punchHitTime, punchTime = this.punchTime; int punchHitPoints;
         punchHitPoints = Status.Alldamage + Random.Range(0, 20);
         SendMessage("Playsounds", (object)0);//音效
         if (h == 1)
