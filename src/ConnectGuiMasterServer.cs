@@ -81,23 +81,23 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 		UnityEngine.MasterServer.UnregisterHost();
 	}
 	/// <summary>
-	/// An empty pass leaves Network.incomingPassword at whatever value it already had. num is
-	/// passed as the connection limit.
+	/// An empty pass leaves Network.incomingPassword at whatever value it already had.
+	/// maxConnections is passed as the connection limit.
 	/// </summary>
-	public virtual void GoLan(int num, string Name, string pass)
+	public virtual void GoLan(int maxConnections, string Name, string pass)
 	{
 		if (pass != string.Empty)
 		{
 			UnityEngine.Network.incomingPassword = pass;
 		}
-		UnityEngine.MonoBehaviour.print(num + " ren ");
+		UnityEngine.MonoBehaviour.print(maxConnections + " ren ");
 		// The master server address and port are set before RegisterHost, which registers with
 		// whatever MasterServer.ipAddress and port hold at that moment.
 		UnityEngine.MasterServer.ipAddress = "203.0.113.10";
 		UnityEngine.MasterServer.port = 23568;
 		// useNat comes from TestConnection, so it reflects how far the test has got when this
 		// runs.
-		UnityEngine.Network.InitializeServer(num, this.serverPort, this.useNat);
+		UnityEngine.Network.InitializeServer(maxConnections, this.serverPort, this.useNat);
 		UnityEngine.MasterServer.RegisterHost(this.gameName, Name, "l33t game for all");
 	}
 	/// <summary>
@@ -105,17 +105,16 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 	/// request is answered asynchronously, so the returned list can date from an earlier request.
 	/// The argument comes back unchanged when this peer is connected or when no hosts are held.
 	/// </summary>
-	public virtual UnityEngine.HostData[] shuaxin(UnityEngine.HostData[] NetWorkObj)
+	public virtual UnityEngine.HostData[] shuaxin(UnityEngine.HostData[] hosts)
 	{
 		this.isSX = true;
 		UnityEngine.MasterServer.RequestHostList(this.gameName);
 		this.lastHostListRequest = UnityEngine.Time.realtimeSinceStartup;
 		if (UnityEngine.Network.peerType == UnityEngine.NetworkPeerType.Disconnected && (UnityEngine.MasterServer.PollHostList().Length > 0))
 		{
-			UnityEngine.HostData[] hostList = UnityEngine.MasterServer.PollHostList();
-			NetWorkObj = hostList;
+			hosts = UnityEngine.MasterServer.PollHostList();
 		}
-		return NetWorkObj;
+		return hosts;
 	}
 	public virtual void Awake()
 	{
@@ -125,8 +124,8 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 		{
 			UnityEngine.Network.InitializeServer(32, this.serverPort, false);
 		}
-		this.windowRect = new UnityEngine.Rect((float)((UnityEngine.Screen.width + 200)), (float)(-300), (float)200, (float)60);
-		this.serverListRect = new UnityEngine.Rect((float)0, (float)0, (float)((UnityEngine.Screen.width - 300)), (float)100);
+		this.windowRect = new UnityEngine.Rect(UnityEngine.Screen.width + 200, -300, 200, 60);
+		this.serverListRect = new UnityEngine.Rect(0, 0, UnityEngine.Screen.width - 300, 100);
 		// The first call starts the test. Later calls from Update poll the same test until it
 		// reports a final status.
 		this.connectionTestResult = UnityEngine.Network.TestConnection();
@@ -245,7 +244,7 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 		if (UnityEngine.Network.peerType == UnityEngine.NetworkPeerType.Disconnected)
 		{
 			UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-			UnityEngine.GUILayout.Space((float)10);
+			UnityEngine.GUILayout.Space(10);
 			if (UnityEngine.GUILayout.Button("Start Server", new UnityEngine.GUILayoutOption[0]))
 			{
 				UnityEngine.Network.InitializeServer(32, this.serverPort, this.useNat);
@@ -279,43 +278,42 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void MakeClientWindow(int id)
 	{
-		UnityEngine.GUILayout.Space((float)5);
+		UnityEngine.GUILayout.Space(5);
 		UnityEngine.HostData[] hostData = UnityEngine.MasterServer.PollHostList();
-		UnityEngine.HostData[] tempHostData = hostData;
-		int hostCount = tempHostData.Length;
+		int hostCount = hostData.Length;
 		for (int i = 0; i < hostCount; ++i)
 		{
 			UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-			if ((this.filterNATHosts == false) || !tempHostData[i].useNat)
+			if ((this.filterNATHosts == false) || !hostData[i].useNat)
 			{
-				string connections = tempHostData[i].connectedPlayers + "/" + tempHostData[i].playerLimit;
-				UnityEngine.GUILayout.Label(tempHostData[i].gameName, new UnityEngine.GUILayoutOption[0]);
-				UnityEngine.GUILayout.Space((float)5);
+				string connections = hostData[i].connectedPlayers + "/" + hostData[i].playerLimit;
+				UnityEngine.GUILayout.Label(hostData[i].gameName, new UnityEngine.GUILayoutOption[0]);
+				UnityEngine.GUILayout.Space(5);
 				UnityEngine.GUILayout.Label(connections, new UnityEngine.GUILayoutOption[0]);
-				UnityEngine.GUILayout.Space((float)5);
+				UnityEngine.GUILayout.Space(5);
 				string hostInfo = string.Empty;
-				if (tempHostData[i].useNat)
+				if (hostData[i].useNat)
 				{
 					UnityEngine.GUILayout.Label("NAT", new UnityEngine.GUILayoutOption[0]);
-					UnityEngine.GUILayout.Space((float)5);
+					UnityEngine.GUILayout.Space(5);
 				}
-				string[] ips = tempHostData[i].ip;
+				string[] ips = hostData[i].ip;
 				int ipCount = ips.Length;
 				// Joins each address of the host with the shared port. For example, addresses A
 				// and B with port 25002 give "A:25002 B:25002 ".
 				for (int j = 0; j < ipCount; ++j)
 				{
-					hostInfo = hostInfo + ips[j] + ":" + tempHostData[i].port + " ";
+					hostInfo = hostInfo + ips[j] + ":" + hostData[i].port + " ";
 				}
-				UnityEngine.GUILayout.Label("[" + string.Join(" ", ips) + ":" + tempHostData[i].port + "]", new UnityEngine.GUILayoutOption[0]);
+				UnityEngine.GUILayout.Label("[" + string.Join(" ", ips) + ":" + hostData[i].port + "]", new UnityEngine.GUILayoutOption[0]);
 				UnityEngine.GUILayout.Label(hostInfo, new UnityEngine.GUILayoutOption[0]);
-				UnityEngine.GUILayout.Space((float)5);
-				UnityEngine.GUILayout.Label(tempHostData[i].comment, new UnityEngine.GUILayoutOption[0]);
-				UnityEngine.GUILayout.Space((float)5);
+				UnityEngine.GUILayout.Space(5);
+				UnityEngine.GUILayout.Label(hostData[i].comment, new UnityEngine.GUILayoutOption[0]);
+				UnityEngine.GUILayout.Space(5);
 				UnityEngine.GUILayout.FlexibleSpace();
 				if (UnityEngine.GUILayout.Button("Connect", new UnityEngine.GUILayoutOption[0]))
 				{
-					UnityEngine.Network.Connect(tempHostData[i]);
+					UnityEngine.Network.Connect(hostData[i]);
 				}
 			}
 			UnityEngine.GUILayout.EndHorizontal();
@@ -325,16 +323,16 @@ public class ConnectGuiMasterServer : UnityEngine.MonoBehaviour
 	/// With a password, the host is reached by its address array and port so the password can be
 	/// passed. Without one, the whole HostData is handed to Connect.
 	/// </summary>
-	public virtual void JoinLevel(UnityEngine.HostData elet, string pass)
+	public virtual void JoinLevel(UnityEngine.HostData host, string pass)
 	{
-		UnityEngine.MonoBehaviour.print(elet.gameName + "--" + elet.ip + "--" + elet.port);
+		UnityEngine.MonoBehaviour.print(host.gameName + "--" + host.ip + "--" + host.port);
 		if (pass != string.Empty)
 		{
-			UnityEngine.Network.Connect(elet.ip, elet.port, pass);
+			UnityEngine.Network.Connect(host.ip, host.port, pass);
 		}
 		else
 		{
-			UnityEngine.Network.Connect(elet);
+			UnityEngine.Network.Connect(host);
 		}
 	}
 	public virtual void Main()
