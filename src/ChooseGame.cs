@@ -35,8 +35,7 @@ public class ChooseGame : MonoBehaviour
         SpawnPrefab2.cooper = false;
         // Clears the saved level points for keys 5 through 27 so a new run starts fresh.
         for (int i = 5; i < 28; i++) {
-            var Npc = i + "LevelPoint";
-            PlayerPrefs.DeleteKey(Npc);
+            PlayerPrefs.DeleteKey(i + "LevelPoint");
         }
         PlayerPrefs.SetInt("Loaded", Loaded01);
         Application.LoadLevel(Levelnum);
@@ -49,8 +48,7 @@ public class ChooseGame : MonoBehaviour
         SpawnPrefab2.cooper = true;
         SpawnPrefab2.PetSelect = 0;
         for (int i = 5; i < 28; i++) {
-            var Npc = i + "LevelPoint";
-            PlayerPrefs.DeleteKey(Npc);
+            PlayerPrefs.DeleteKey(i + "LevelPoint");
         }
         PlayerPrefs.SetInt("Loaded", Loaded01);
         Application.LoadLevel(Levelnum);

@@ -16,17 +16,17 @@ public class LogoJS : MonoBehaviour
     public virtual IEnumerator  Start()
     {
 		bianda1 =true;
-		var ran = mm;
+		var alpha = mm;
         //加载开始动画
 		while(bianda1)
 		{
 			// Alpha rises from mm at mm1 per second; with mm 0 and mm1 0.5 it reaches 1 after
 			// about 2 seconds.
-			ran +=mm1 * Time.deltaTime;
-			color1.a = ran;
+			alpha +=mm1 * Time.deltaTime;
+			color1.a = alpha;
 			GetComponent<Renderer>().material.SetColor("_TintColor",color1);
 			// The loop stops once alpha reaches 1, then after 0.1 seconds it loads "loader".
-			if(ran>=1)
+			if(alpha>=1)
 				bianda1 = false;
 				yield return null;
 		}

@@ -23,21 +23,21 @@ public class Sound : MonoBehaviour
 
     public virtual AudioSource PlayAudioClip(AudioClip clip, Vector3 position, float volume)
     {
-        GameObject audioGameObject2 = default(GameObject);
-        AudioSource audioSource2 = default(AudioSource);
+        GameObject audioGameObject = default(GameObject);
+        AudioSource audioSource = default(AudioSource);
         if (!(audiotime >= Time.time))
         {
-            audioGameObject2 = new GameObject("One shot audio");
-            audioGameObject2.transform.position = position;
-            audioSource2 = (AudioSource)audioGameObject2.AddComponent(typeof(AudioSource));
-            audioSource2.clip = clip;
-            audioSource2.volume = volume;
-            audioSource2.Play();
+            audioGameObject = new GameObject("One shot audio");
+            audioGameObject.transform.position = position;
+            audioSource = (AudioSource)audioGameObject.AddComponent(typeof(AudioSource));
+            audioSource.clip = clip;
+            audioSource.volume = volume;
+            audioSource.Play();
             // The temporary object removes itself once the clip has finished playing.
-            Destroy(audioGameObject2, clip.length);
+            Destroy(audioGameObject, clip.length);
             audiotime = Time.time + 0.5f;
         }
         // When the throttle blocks playback, this returns null.
-        return audioSource2;
+        return audioSource;
     }
 }

@@ -10,7 +10,7 @@ public class WWWTexture : MonoBehaviour
     public SpriteText wenzi;
     public SpriteText wenzi1;
     public SpriteText Loading;
-    bool mm;
+    bool started;
     public void Start() 
     { 
         StartCoroutine(getTexture()); 
@@ -18,8 +18,8 @@ public class WWWTexture : MonoBehaviour
 IEnumerator getTexture() 
     { 
     // Guard so a second Start call cannot run the fetch chain twice.
-    if(mm)yield break;
-    mm=true;
+    if(started)yield break;
+    started=true;
     print("33333");
 	Loading.Text="Loading...";
 	GetComponent<GUITexture>().enabled=false;
@@ -56,7 +56,7 @@ if(!string.IsNullOrEmpty(www.error)) {
 
 
    
-   ((GUITexture)guiTexture).texture= www.texture; 
+   guiTexture.texture= www.texture; 
 
 
 
@@ -126,7 +126,7 @@ if(!string.IsNullOrEmpty(www.error)) {
 
 
    
-   ((GUITexture)guiTexture).texture= www.texture; 
+   guiTexture.texture= www.texture; 
 
 
 
