@@ -8,9 +8,9 @@ public class AutoPlay : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		if (!((Component)this).animation.IsPlaying("idle"))
+		if (!animation.IsPlaying("idle"))
 		{
-			((Component)this).animation.Play("idle");
+			animation.Play("idle");
 		}
 	}
 	public virtual void Main()

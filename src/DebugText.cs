@@ -14,7 +14,7 @@ public class DebugText : MonoBehaviour
 	public float yanchangtime;
 	public string Str;
 	public bool can = false;
-	private int Mid;
+	private int tombFloor;
 	public float ptime;
 	
 	public DebugText ()
@@ -38,8 +38,8 @@ public class DebugText : MonoBehaviour
 		
 		if (Application.loadedLevel >= 32 && Application.loadedLevel <= 36) {
 			// Levels 32 to 36 map to floors 3 to 7; for example level 34 gives floor 5.
-			var a = Application.loadedLevel - 29;
-			StartCoroutine (Map ("废弃坟墓地下 " + a + " 层"));
+			var graveFloor = Application.loadedLevel - 29;
+			StartCoroutine (Map ("废弃坟墓地下 " + graveFloor + " 层"));
 		}
 		
 		if (Application.loadedLevel == 9)
@@ -68,8 +68,8 @@ public class DebugText : MonoBehaviour
 		
 		if (Application.loadedLevel >= 37 && Application.loadedLevel <= 43) {
 			// Levels 37 to 43 map to floors 3 to 9; for example level 40 gives floor 6.
-			Mid = Application.loadedLevel - 34;
-			StartCoroutine (Map ("帝王陵墓地下 " + Mid + " 层"));
+			tombFloor = Application.loadedLevel - 34;
+			StartCoroutine (Map ("帝王陵墓地下 " + tombFloor + " 层"));
 		}
 		
 		if (Application.loadedLevel == 27)

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Empty behaviour; Start and Main do nothing, so attaching it has no effect.
 /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -88,8 +87,7 @@ public class HelpPic : MonoBehaviour
 	public virtual System.Collections.IEnumerator Select(int i)
 	{
 		// Picture index i maps to key help(i+1), e.g. index 2 reads help3.
-		string t = "help" + (i + 1);
-		if (PlayerPrefs.GetInt(t, 0) == 0)
+		if (PlayerPrefs.GetInt("help" + (i + 1), 0) == 0)
 		{
 			while (!isSelect && moveshow.show)
 			{
@@ -113,8 +111,7 @@ public class HelpPic : MonoBehaviour
 	{
 		print(i);
 		isSelect = true;
-		string t = "help" + i;
-		PlayerPrefs.SetInt(t, 1);
+		PlayerPrefs.SetInt("help" + i, 1);
 		yield return new WaitForSeconds(2);
 		// After help1 is acknowledged, chains straight into help3, which Select reads as index 2.
 		if (i == 1)

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using Boo.Lang.Runtime;
-
 [Serializable]
 public class HelpScreenGUI : MonoBehaviour
 {
@@ -30,7 +28,7 @@ public class HelpScreenGUI : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (ziwuti && (UnityEngine.Object)HSG != (UnityEngine.Object)null)
+		if (ziwuti && HSG != null)
 		{
 			xianshi = HSG.xianshi;
 		}
@@ -55,7 +53,7 @@ public class HelpScreenGUI : MonoBehaviour
 			m = 0;
 			color1.a = m;
 		}
-		if ((UnityEngine.Object)tex != (UnityEngine.Object)null)
+		if (tex != null)
 		{
 			// With a SpriteText present, only the material alpha is changed; otherwise the
 			// shader's _TintColor takes the whole colour.

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -29,7 +28,7 @@ public class HelpScreenGUITexture : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if ((UnityEngine.Object)HSC != (UnityEngine.Object)null && !help)
+		if (HSC != null && !help)
 		{
 			pos = Input.mousePosition;
 			if (Input.GetMouseButtonDown(0))
@@ -39,9 +38,9 @@ public class HelpScreenGUITexture : MonoBehaviour
 					// Set before the task check, so an icon responds to at most one click even
 					// when no help opens.
 					help = true;
-					int a = PlayerPrefs.GetInt(t, 0);
-					print(a + "oo");
-					if (a == 903001)
+					int mainTask = PlayerPrefs.GetInt(t, 0);
+					print(mainTask + "oo");
+					if (mainTask == 903001)
 					{
 						HSC.StartCoroutine(HSC.help(num, JoyBool));
 					}

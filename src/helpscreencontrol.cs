@@ -54,17 +54,17 @@ public class helpscreencontrol : MonoBehaviour {
 	/// Hides every hint, then after a further second shows hint i only when the flag is set and i
 	/// is zero or more; a negative i just clears all hints.
 	/// </summary>
-	public IEnumerator help(int i , bool @bool){
+	public IEnumerator help(int i , bool show){
        yield return new WaitForSeconds (0.5f);
-       print(i+" bang zhu "+@bool);
+       print(i+" bang zhu "+show);
        for (var j = 0; j < helpicon.Length; j++) {
 			if (helpicon [j] != null) {
 				helpicon [j].SetActiveRecursively (false);
 			}
        }
            	yield return new WaitForSeconds (1);
-				if (@bool && i >= 0) {
-					print (i + " -------- " + @bool);
+				if (show && i >= 0) {
+					print (i + " -------- " + show);
 					num = i;
 					helpicon [i].SetActiveRecursively (true);
 				}
@@ -73,17 +73,17 @@ public class helpscreencontrol : MonoBehaviour {
 	/// Same as help but with no check on i, so a negative or out-of-range index throws once the
 	/// flag is true; bo is not read.
 	/// </summary>
-	public IEnumerator help(int i , bool @bool, bool bo){
+	public IEnumerator help(int i , bool show, bool bo){
        yield return new WaitForSeconds (0.5f);
-       print(i+" bang zhu "+@bool);
+       print(i+" bang zhu "+show);
        for (var j = 0; j < helpicon.Length; j++) {
 			if (helpicon [j] != null) {
 				helpicon [j].SetActiveRecursively (false);
 			}
        }
            	yield return new WaitForSeconds (1);
-				if (@bool) {
-					print (i + " -------- " + @bool);
+				if (show) {
+					print (i + " -------- " + show);
 					helpicon [i].SetActiveRecursively (true);
 				}
 	}
@@ -91,10 +91,10 @@ public class helpscreencontrol : MonoBehaviour {
 	/// Sets the shared move flag, then keeps calling MoveForward every 1.2 s until some other code
 	/// clears move; index 11 also starts the plain help coroutine.
 	/// </summary>
-	public IEnumerator helpmove(int i , bool @bool){
+	public IEnumerator helpmove(int i , bool show){
        yield return new WaitForSeconds (0.5f);
        print(i+" bang zhu ");
-      move = @bool;
+      move = show;
        for (var j = 0; j < helpicon.Length; j++) {
 			if (helpicon [j] != null) {
 				helpicon [j].SetActiveRecursively (false);
@@ -104,7 +104,7 @@ public class helpscreencontrol : MonoBehaviour {
        	StartCoroutine(help(11, true));
        }
            	yield return new WaitForSeconds (1);
-				    if (@bool) {
+				    if (show) {
 					    num = i;
 					    helpicon [i].SetActiveRecursively (true);
 				    }
@@ -117,7 +117,7 @@ public class helpscreencontrol : MonoBehaviour {
 	/// Runs at once rather than as a coroutine: time scale is reset to 1 and only set to scale when
 	/// a hint is shown, so hiding always leaves normal speed.
 	/// </summary>
-	public void helpboss(int i , bool @bool , float scale){
+	public void helpboss(int i , bool show , float scale){
 		print (i + " bang zhu " + Time.timeScale);
 		if (Time.timeScale != 1)
 			Time.timeScale = 1;
@@ -126,7 +126,7 @@ public class helpscreencontrol : MonoBehaviour {
 				helpicon [j].SetActiveRecursively (false);
 			}
 		}
-			if (@bool) {
+			if (show) {
 				Time.timeScale = scale;
 				helpicon [i].SetActiveRecursively (true);
 			}
