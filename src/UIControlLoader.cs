@@ -59,7 +59,7 @@ public class UIControlLoader : MonoBehaviour
     bool canxp3;
     public SpriteText bloodnum;
     public SpriteText EZmoney;
-    int stp;
+    int passiveLevel;
     public Pickup LTabel;
     public LootableObject LTabelEQ;
     public GameObject jiadiantishi;
@@ -94,8 +94,7 @@ public class UIControlLoader : MonoBehaviour
         // Builds the key as the hero id followed by "beidong1", so hero 2 reads "2beidong1"; an
         // unset key gives 0, meaning no potion bonus.
         int SelectP = PlayerPrefs.GetInt("SelectP");
-        string przbeidong = SelectP + "beidong" + 1;
-        stp = PlayerPrefs.GetInt(przbeidong, 0);
+        passiveLevel = PlayerPrefs.GetInt(SelectP + "beidong" + 1, 0);
         // The panel anchors are saved here, before Start moves them off screen, so that OpenBag
         // can put the bag back at its authored spot. The other three objects are not null-checked
         // here and must be assigned whenever the bag and storage objects are.
@@ -120,7 +119,6 @@ public class UIControlLoader : MonoBehaviour
         isAd = false;
         
         
-        int Selid0 = PlayerPrefs.GetInt("SelectP");
         string przt0 = "MainTask" + 1;
         string przt1 = "MainTask" + 2;
         // Seeds both main-task slots with 901001 the first time, since 0 stands for an unset key.
@@ -350,9 +348,9 @@ public class UIControlLoader : MonoBehaviour
                         // blocks every other kind until xpCD3 finishes.
                         canxp3 = false;
                         // Heal scales by 10% per point of the stored "beidong" value for the
-                        // selected hero, read once in Awake; with stp = 3 this heals (int)(500 *
+                        // selected hero, read once in Awake; with passiveLevel = 3 this heals (int)(500 *
                         // 1.3) = 650.
-                        PS.AddHealth((int)(500 * (1 + stp * 0.1f)));
+                        PS.AddHealth((int)(500 * (1 + passiveLevel * 0.1f)));
                         CDobj3.gameObject.SetActiveRecursively(true);
                         CDobj3.Value = 1 ;
                         StartCoroutine(xpCD3());
@@ -373,9 +371,9 @@ public class UIControlLoader : MonoBehaviour
                         PotM.AddHPotion(-1);
                         XPnum.Text = PotM.HealthPotion.ToString();
                         canxp3 = false;
-                        // Same scaling as the minor potion: with stp = 3 this heals (int)(2000 *
+                        // Same scaling as the minor potion: with passiveLevel = 3 this heals (int)(2000 *
                         // 1.3) = 2600.
-                        PS.AddHealth((int)(2000 *(1+stp*0.1f)));
+                        PS.AddHealth((int)(2000 *(1+passiveLevel*0.1f)));
                         CDobj3.gameObject.SetActiveRecursively(true);
                         CDobj3.Value = 1;
                         StartCoroutine(xpCD3());
@@ -391,9 +389,9 @@ public class UIControlLoader : MonoBehaviour
                         PotM.AddRPotion(-1);
                         XPnum.Text = PotM.RagePotion.ToString();
                         canxp3 = false;
-                        // Fury scales by only 5% per point; with stp = 4 this adds (int)(100 *
+                        // Fury scales by only 5% per point; with passiveLevel = 4 this adds (int)(100 *
                         // 1.2) = 120.
-                        PS.AddFury((int)(100 *(1+stp*0.05f)));
+                        PS.AddFury((int)(100 *(1+passiveLevel*0.05f)));
                         CDobj3.gameObject.SetActiveRecursively(true);
                         CDobj3.Value = 1 ;
                         StartCoroutine(xpCD3());

@@ -6,7 +6,7 @@ public class WWWTexture : MonoBehaviour
 { 
     bool can; 
     Vector3 pos; 
-    string str; 
+    string adLink; 
     public SpriteText wenzi;
     public SpriteText wenzi1;
     public SpriteText Loading;
@@ -31,10 +31,10 @@ if(!string.IsNullOrEmpty(www2.error)) {
   yield break; 
   // something didn't work 
 } 
-      str= www2.text;
+      adLink= www2.text;
 
 // The marker is characters 30 to 38; a link text shorter than 39 characters has none.
-string mark=str.Length>=39?str.Substring(30,9):string.Empty;
+string mark=adLink.Length>=39?adLink.Substring(30,9):string.Empty;
 print(mark);
 if(mark=="XXXXXXXXX")
 	{
@@ -109,7 +109,7 @@ if(!string.IsNullOrEmpty(www2.error)) {
   yield break; 
   // something didn't work 
 } 
-      str= www2.text;
+      adLink= www2.text;
 
 
 
@@ -172,10 +172,10 @@ public void Update()
         // GetScreenRect and mousePosition are both in screen pixels, so they compare directly.
         if(guiTexture.GetScreenRect().Contains(pos)) 
         { 
-          print(str); 
+          print(adLink); 
         // Only absolute http or https links are opened; the server text is trimmed before parsing.
-        if(IsWebLink(str))
-        Application.OpenURL(str);
+        if(IsWebLink(adLink))
+        Application.OpenURL(adLink);
         } 
         } 
         } 
