@@ -11,7 +11,7 @@ public class Attack_Box
 	
 	public float punchTime = 0.4f;
 	
-	private UnityEngine.Vector3 punchPosition = new UnityEngine.Vector3((float)0, 0.02f, 0.02f);
+	private UnityEngine.Vector3 punchPosition = new UnityEngine.Vector3(0, 0.02f, 0.02f);
 	
 	private float punchRadius = 5.3f;
 	
@@ -52,14 +52,14 @@ public class Attack_Box
 		controllers = (UnityEngine.CharacterController)GetComponent(typeof(UnityEngine.CharacterController));
 		playerController = (ThirdPersonController)GetComponent(typeof(ThirdPersonController));
 		Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
-		int a = Status.SelectID;
+		int id = Status.SelectID;
 		// Four saved upgrade levels are read under the key SelectID + "jiandun" + index. A missing
 		// key reads as 0, which gives a damage multiplier of 1.
-		stp = (int[])new UnityScript.Lang.Array(4).ToBuiltin(typeof(int));
-		for (int b = 0; b < 4; b++)
+		stp = new int[4];
+		for (int i = 0; i < 4; i++)
 		{
-			string c = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)a, "jiandun"), (object)(int)b);
-			stp[(int)b] = UnityEngine.PlayerPrefs.GetInt(c, 0);
+			string key = id + "jiandun" + i;
+			stp[i] = UnityEngine.PlayerPrefs.GetInt(key, 0);
 		}
 	}
 	
@@ -137,7 +137,7 @@ public class Attack_Box
 			{
 				// A press continues the chain only within 2 seconds of the previous press.
 				// Otherwise the chain restarts at hit 1.
-				if (!(UnityEngine.Time.time - ht >= (int)2))
+				if (!(UnityEngine.Time.time - ht >= 2))
 				{
 					hn++;
 					// A press after the fourth hit starts no punch and only returns the chain to
@@ -178,9 +178,9 @@ public class Attack_Box
 		// the bonus is 0 to 19.
 		punchHitPoints = Status.Alldamage + UnityEngine.Random.Range(0, 20);
 		SendMessage("Playsounds", (object)0);
-		if (h == (int)1)
+		if (h == 1)
 		{
-			if (!(playerController.GetSpeed() >= (int)2))
+			if (!(playerController.GetSpeed() >= 2))
 			{
 				tuifan.qianjin = 5;
 				animation.CrossFade("duan01", 0.2f);
@@ -188,52 +188,52 @@ public class Attack_Box
 			}
 			else
 			{
-				if (!(playerController.GetSpeed() >= (int)3))
+				if (!(playerController.GetSpeed() >= 3))
 				{
 					tuifan.qianjin = 4;
-					animation["walk"].normalizedTime = (float)0;
+					animation["walk"].normalizedTime = 0;
 					animation.Blend("duan01", 0.9f, 0.1f);
 					SendMessage("CallAnimation2", "duan01");
 				}
 				else
 				{
-					animation["run"].normalizedTime = (float)0;
+					animation["run"].normalizedTime = 0;
 					animation.Blend("chong", 0.8f, 0.1f);
 					SendMessage("CallAnimation2", "chong");
 				}
 			}
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 2;
 			// Example: Alldamage 50 plus a roll of 10 gives 60. With stp[0] = 3 the hit deals
 			// (int)(0.5 * 60 * 1.3) = 39.
-			punchHitPoints = (int)((float)0.5f * punchHitPoints * (stp[0] * 0.1f + 1));
+			punchHitPoints = (int)(0.5f * punchHitPoints * (stp[0] * 0.1f + 1));
 			punchTime = 0.6f;
 		}
-		if (h == (int)2)
+		if (h == 2)
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 2;
-			punchHitPoints = (int)((float)0.5f * punchHitPoints * (stp[0] * 0.1f + 1));
+			punchHitPoints = (int)(0.5f * punchHitPoints * (stp[0] * 0.1f + 1));
 			punchTime = 0.2f;
 			yield return new UnityEngine.WaitForSeconds(0.3f);
 			animation.CrossFade("duan02", 0.1f);
 			SendMessage("CallAnimation2", "duan02");
 			tuifan.qianjin = 4;
 		}
-		if (h == (int)3)
+		if (h == 3)
 		{
 			animation.CrossFade("duan03", 0.1f);
 			SendMessage("CallAnimation2", "duan03");
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 3;
-			punchHitPoints = (int)((float)0.6f * punchHitPoints * (stp[0] * 0.1f + 1));
+			punchHitPoints = (int)(0.6f * punchHitPoints * (stp[0] * 0.1f + 1));
 			punchTime = 0.4f;
 			yield return new UnityEngine.WaitForSeconds(0.2f);
 			tuifan.qianjin = 5;
 		}
-		if (h == (int)4)
+		if (h == 4)
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 3;
 			punchHitPoints = (int)(punchHitPoints * (stp[0] * 0.1f + 1));
 			animation.CrossFade("duan04", 0.2f);
@@ -241,9 +241,9 @@ public class Attack_Box
 			yield return new UnityEngine.WaitForSeconds(0.2f);
 			tuifan.qianjin = 4;
 		}
-		if (h == (int)5)
+		if (h == 5)
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 4;
 			punchHitPoints = (int)(punchHitPoints * (stp[0] * 0.1f + 1));
 			animation.CrossFade("duan05", 0.3f);
@@ -257,29 +257,29 @@ public class Attack_Box
 		// also multiplies damage that was already scaled, for example 39 * 2 * 1.3 = 101.
 		if (playerController.IsJumping())
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)-1, 0.5f);
+			punchPosition = new UnityEngine.Vector3(0, -1, 0.5f);
 			punchRadius = 5f;
 			punchHitPoints = (int)(2 * punchHitPoints * (stp[0] * 0.1f + 1));
 			animation.Blend("duan01", 0.9f, 0.1f);
 			SendMessage("CallAnimation2", "duan01");
 		}
-		if (h == (int)10)
+		if (h == 10)
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 3;
 			punchHitPoints = (int)(punchHitPoints * (stp[1] * 0.1f + 1));
 			yield return new UnityEngine.WaitForSeconds(0.5f);
 		}
-		if (h == (int)20)
+		if (h == 20)
 		{
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 4;
 			punchHitPoints = (int)(punchHitPoints * (stp[2] * 0.1f + 1));
 		}
-		if (h == (int)21)
+		if (h == 21)
 		{
 			tuifan.qianjin = 4;
-			punchPosition = new UnityEngine.Vector3((float)0, (float)0, (float)0);
+			punchPosition = new UnityEngine.Vector3(0, 0, 0);
 			punchRadius = 4;
 			punchHitPoints = (int)(punchHitPoints * (stp[3] * 0.1f + 1));
 		}
@@ -288,35 +288,33 @@ public class Attack_Box
 		yield return new UnityEngine.WaitForSeconds(punchHitTime);
 		UnityEngine.Vector3 pos = transform.TransformPoint(punchPosition);
 		UnityEngine.GameObject[] enemies = UnityEngine.GameObject.FindGameObjectsWithTag("Enemy");
-		int a = 0;
-		UnityEngine.GameObject[] b = enemies;
-		for (int c = b.Length; a < c; a++)
+		for (int i = 0; i < enemies.Length; i++)
 		{
 			// Only enemies strictly closer than punchRadius to the punch point are affected. The
 			// search covers every object tagged "Enemy" in the scene.
-			if (!(UnityEngine.Vector3.Distance(b[(int)a].transform.position, pos) >= punchRadius))
+			if (!(UnityEngine.Vector3.Distance(enemies[i].transform.position, pos) >= punchRadius))
 			{
-				if (h == (int)10)
+				if (h == 10)
 				{
 					camerap.huantime = UnityEngine.Time.time;
-					b[(int)a].SendMessage("setyun", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("setyun", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
 				// Combo and jump hits knock each enemy back and grant 3 fury per enemy hit, so
 				// hitting several enemies gains more fury.
 				if (h < 6)
 				{
-					b[(int)a].SendMessage("jitui", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jitui", null, UnityEngine.SendMessageOptions.DontRequireReceiver);
 					SendMessage("AddFury", 3, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
-				if (h == (int)20)
+				if (h == 20)
 				{
 					// Skill 2 launches enemies with false and skill 3 with true, and each skill
 					// uses its own upgrade level.
-					b[(int)a].SendMessage("jifei", false, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jifei", false, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
-				if (h == (int)21)
+				if (h == 21)
 				{
-					b[(int)a].SendMessage("jifei", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jifei", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
 				// Receivers of ApplyDamage expect the array in this order: player ID, damage, then
 				// Hitstime.
@@ -324,7 +322,7 @@ public class Attack_Box
 				settingsArray[0] = ((PrivateStatus)GetComponent(typeof(PrivateStatus))).playerID;
 				settingsArray[1] = punchHitPoints;
 				settingsArray[2] = Hitstime;
-				b[(int)a].SendMessage("ApplyDamage", settingsArray, UnityEngine.SendMessageOptions.DontRequireReceiver);
+				enemies[i].SendMessage("ApplyDamage", settingsArray, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				SendMessage("Playsounds", 1);
 			}
 		}

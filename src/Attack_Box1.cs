@@ -50,7 +50,7 @@ public class Attack_Box1 : MonoBehaviour
 		punchRadius = 5.3F;
 		punchHitPoints = 10;
 		Hitstime = 4;
-		ht = (0 - 1);
+		ht = -1;
 		hitrepeat = 1.2F;
 		moveDirection = Vector3.zero;
 	}
@@ -61,14 +61,13 @@ public class Attack_Box1 : MonoBehaviour
 		int id = Status.SelectID;
 		// Four upgrade levels, all starting at zero: stp[0] scales the combo hits, and stp[1] to
 		// stp[3] scale skills 10, 20 and 21.
-		stp = ((int[])new UnityScript.Lang.Array(4).ToBuiltin(typeof(int)));
+		stp = new int[4];
 		for (int i = 0; i < 4; i++)
 		{
 			// The key is the SelectID, then "jiandun", then the slot index, so 7 gives "7jiandun0"
 			// to "7jiandun3".
-			string key = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(id, "jiandun"), i);
-			int value = PlayerPrefs.GetInt(key, 0);
-			stp[i] = value;
+			string key = id + "jiandun" + i;
+			stp[i] = PlayerPrefs.GetInt(key, 0);
 		}
 	}
 	
@@ -248,10 +247,9 @@ public class Attack_Box1 : MonoBehaviour
 		yield return new WaitForSeconds(punchHitTime);
 		Vector3 pos = transform.TransformPoint(punchPosition);
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		GameObject[] ups = ((GameObject[])enemies);
-		for (int i = 0; i < ups.Length; i++)
+		for (int i = 0; i < enemies.Length; i++)
 		{
-			GameObject go = ups[i];
+			GameObject go = enemies[i];
 			if (!(Vector3.Distance(go.transform.position, pos) >= punchRadius))
 			{
 				if (h == 10)
