@@ -45,11 +45,11 @@ public class Attack_Dajian : MonoBehaviour
 	// One skill level per slot, read from PlayerPrefs under "<SelectID>dajian<k>"; missing keys
 	// give level 0.
 	stp = new int[4];
-	int giId = Status.SelectID;
+	int id = Status.SelectID;
 	for(int k =0;k<4;k++)
 	{
-		string uameid1 = giId +"dajian" + k;
-		stp[k] = PlayerPrefs.GetInt(uameid1,0);
+		string key = id +"dajian" + k;
+		stp[k] = PlayerPrefs.GetInt(key,0);
 	}
 	}
 	

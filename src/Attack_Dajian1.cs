@@ -1,5 +1,3 @@
-using Boo.Lang.Runtime;
-
 using System;
 
 using System.Collections;
@@ -35,7 +33,7 @@ public class Attack_Dajian1 : MonoBehaviour
     {
         punchHitTime = 0.2f;
         punchTime = 0.4f;
-        punchPosition = new Vector3((float)0, 0.02f, 0.02f);
+        punchPosition = new Vector3(0, 0.02f, 0.02f);
         punchRadius = 5.3f;
         punchHitPoints = 10;
         Hitstime = 7;
@@ -46,16 +44,16 @@ public class Attack_Dajian1 : MonoBehaviour
     public virtual void Awake()
     {
         Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
-        int a = Status.SelectID;
+        int id = Status.SelectID;
         // Four slots, one per skill level: index 0 basic combo, 1 cleave, 2 thrust, 3 spin, as
         // used in DidPunch.
-        stp = (int[])new global::UnityScript.Lang.Array(4).ToBuiltin(typeof(int));
-        for (int b = 0; b < 4; b++)
+        stp = new int[4];
+        for (int i = 0; i < 4; i++)
         {
             // Key is the selected character ID followed by "dajian" and the slot index, e.g. ID 2,
             // slot 1 gives "2dajian1"; missing keys read as level 0.
-            string c = RuntimeServices.op_Addition(RuntimeServices.op_Addition((object)a, "dajian"), (object)b);
-            stp[b] = PlayerPrefs.GetInt(c, 0);
+            string key = id + "dajian" + i;
+            stp[i] = PlayerPrefs.GetInt(key, 0);
         }
     }
     public virtual void Start()
@@ -72,26 +70,26 @@ public class Attack_Dajian1 : MonoBehaviour
         {
             hittime = Time.time;
             animation.CrossFade("shupi");
-            SendMessage("Effect", (object)6);
+            SendMessage("Effect", 6);
             StartCoroutine_Auto(DidPunch(10));
             StartCoroutine_Auto(SecondPunch());
         }
         if (AI.skill2Button && !(hittime + 1.5f >= Time.time))
         {
             hittime = Time.time;
-            SendMessage("Effect", (object)11);
+            SendMessage("Effect", 11);
             animation.Play("tuci", PlayMode.StopAll);
             audio.PlayOneShot(impact, 0.5f);
             tuifan.qianjin = 3;
             StartCoroutine_Auto(DidPunch(20));
-            SendMessage("Effect", (object)4);
-            SendMessage("Effect", (object)21);
+            SendMessage("Effect", 4);
+            SendMessage("Effect", 21);
         }
         if (AI.skill3Button && !(wlasttime + 2f >= Time.time))
         {
-            SendMessage("Effect", (object)4);
+            SendMessage("Effect", 4);
             StartCoroutine_Auto(Round());
-            SendMessage("Effect", (object)19);
+            SendMessage("Effect", 19);
         }
         // While the combo is idle, ht tracks the current second so the first press is never
         // treated as a late follow-up.
@@ -149,40 +147,40 @@ public class Attack_Dajian1 : MonoBehaviour
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
-                SendMessage("Effect", (object)23);
+                SendMessage("Effect", 4);
+                SendMessage("Effect", 23);
             }
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
+                SendMessage("Effect", 4);
             }
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
-                SendMessage("Effect", (object)23);
+                SendMessage("Effect", 4);
+                SendMessage("Effect", 23);
             }
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
+                SendMessage("Effect", 4);
             }
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
-                SendMessage("Effect", (object)23);
+                SendMessage("Effect", 4);
+                SendMessage("Effect", 23);
             }
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
             {
                 StartCoroutine_Auto(DidPunch(30));
-                SendMessage("Effect", (object)4);
+                SendMessage("Effect", 4);
             }
             bigdamege = false;
         }
@@ -203,7 +201,7 @@ public class Attack_Dajian1 : MonoBehaviour
         {
             tuifan.qianjin = 2;
             animation.CrossFade("chang01", 0.1f);
-            punchPosition = new Vector3((float)0, (float)1, 1.5f);
+            punchPosition = new Vector3(0, 1, 1.5f);
             punchRadius = 3.5f;
             // Skill level scales damage by 10% per level: with base 100 and stp[0] = 3, 1.2 * 100
             // * 1.3 = 156 after truncation to int.
@@ -213,7 +211,7 @@ public class Attack_Dajian1 : MonoBehaviour
         }
         if (h == 2)
         {
-            punchPosition = new Vector3((float)0, (float)1, 1.5f);
+            punchPosition = new Vector3(0, 1, 1.5f);
             punchRadius = 4;
             punchHitPoints = (int)(1.2f * punchHitPoints * (stp[0] * 0.1f + 1));
             punchTime = 0.4f;
@@ -224,7 +222,7 @@ public class Attack_Dajian1 : MonoBehaviour
         if (h == 3)
         {
             animation.CrossFade("chang03", 0.1f);
-            punchPosition = new Vector3((float)0, (float)1, 2f);
+            punchPosition = new Vector3(0, 1, 2f);
             punchRadius = 5;
             punchHitPoints = (int)(2 * punchHitPoints * (stp[0] * 0.1f + 1));
             punchHitTime = 0.6f;
@@ -234,41 +232,41 @@ public class Attack_Dajian1 : MonoBehaviour
         }
         if (h == 8)
         {
-            punchPosition = new Vector3((float)0, (float) - 1, (float)1);
+            punchPosition = new Vector3(0, -1, 1);
             punchRadius = 5f;
             punchHitPoints = (int)(2 * punchHitPoints * (stp[0] * 0.1f + 1));
             animation.CrossFade("shupi", 0.3f);
         }
         if (h == 10)
         {
-            punchPosition = new Vector3((float)0, (float)0, 2f);
+            punchPosition = new Vector3(0, 0, 2f);
             punchRadius = 4;
             punchHitPoints = (int)(1.5f * punchHitPoints * (stp[1] * 0.1f + 1));
             punchHitTime = 0.3f;
         }
         if (h == 11)
         {
-            punchPosition = new Vector3((float)0, (float)0, 6f);
+            punchPosition = new Vector3(0, 0, 6f);
             punchRadius = 4;
             punchHitPoints = (int)(punchHitPoints * (stp[1] * 0.1f + 1));
             punchHitTime = 0.3f;
         }
         if (h == 12)
         {
-            punchPosition = new Vector3((float)0, (float)0, (float)10);
+            punchPosition = new Vector3(0, 0, 10);
             punchRadius = 4;
             punchHitPoints = (int)(punchHitPoints * (stp[1] * 0.1f + 1));
             punchHitTime = 0.3f;
         }
         if (h == 20)
         {
-            punchPosition = new Vector3((float)0, (float)1, (float)2);
+            punchPosition = new Vector3(0, 1, 2);
             punchRadius = 4;
             punchHitPoints = (int)(3 * punchHitPoints * (stp[2] * 0.1f + 1));
         }
         if (h == 30)
         {
-            punchPosition = new Vector3((float)0, (float)0, (float)0);
+            punchPosition = new Vector3(0, 0, 0);
             // Spin hits centred on the fighter with the widest radius, reaching all enemies within
             // 9 units.
             punchRadius = 9;
@@ -277,28 +275,26 @@ public class Attack_Dajian1 : MonoBehaviour
         // Setup above runs at once, but the hit test waits punchHitTime; cases that do not set it
         // use the field's value.
         yield return new WaitForSeconds(punchHitTime);
-        if (h == 10) SendMessage("Effect", (object)2);
+        if (h == 10) SendMessage("Effect", 2);
         if (h == 3) tuifan.qianjin = 4;
         // punchPosition is local, so hit centres follow the fighter's facing and scale.
         Vector3 pos = transform.TransformPoint(punchPosition);
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-        int a = 0;
-        GameObject[] b = enemies;
-        for (int c = ((System.Array)b).Length; a < c; a++) if (!(Vector3.Distance(b[a].transform.position, pos) >= punchRadius))
+        for (int i = 0; i < enemies.Length; i++) if (!(Vector3.Distance(enemies[i].transform.position, pos) >= punchRadius))
             {
-                if (h == 10) b[a].SendMessage("setyun", null, SendMessageOptions.DontRequireReceiver);
+                if (h == 10) enemies[i].SendMessage("setyun", null, SendMessageOptions.DontRequireReceiver);
                 // h < 3 covers combo hits 1 and 2; hit 3 and the thrust launch instead of knocking
                 // back.
-                if (h < 3 || h == 30 || h == 10 || h == 11 || h == 12) b[a].SendMessage("jitui", null, SendMessageOptions.DontRequireReceiver);
-                if (h == 3) b[a].SendMessage("jifei", (object)false, SendMessageOptions.DontRequireReceiver);
-                if (h == 20) b[a].SendMessage("jifei", (object)true, SendMessageOptions.DontRequireReceiver);
+                if (h < 3 || h == 30 || h == 10 || h == 11 || h == 12) enemies[i].SendMessage("jitui", null, SendMessageOptions.DontRequireReceiver);
+                if (h == 3) enemies[i].SendMessage("jifei", false, SendMessageOptions.DontRequireReceiver);
+                if (h == 20) enemies[i].SendMessage("jifei", true, SendMessageOptions.DontRequireReceiver);
                 // ApplyDamage expects attacker player ID, damage, then Hitstime, in that order.
                 int[] settingsArray = new int[3];
                 settingsArray[0] = ((PrivateStatus)GetComponent(typeof(PrivateStatus))).playerID;
                 settingsArray[1] = punchHitPoints;
                 settingsArray[2] = Hitstime;
-                b[a].SendMessage("ApplyDamage", (object)settingsArray, SendMessageOptions.DontRequireReceiver);
-                SendMessage("Playsounds", (object)2);
+                enemies[i].SendMessage("ApplyDamage", settingsArray, SendMessageOptions.DontRequireReceiver);
+                SendMessage("Playsounds", 2);
             }
         // busy is cleared only after the recovery time, and by any finishing coroutine, not just
         // the one that set it.
