@@ -35,7 +35,7 @@ public class Attack_Hammer  : MonoBehaviour
 	private SpringFollowCamera2 camerap;
 	private float wlasttime = 0;
 	
-	private bool aa= true;//技能
+	private bool notCharging= true;//技能
 
 	private float addhit;
  
@@ -51,11 +51,11 @@ public class Attack_Hammer  : MonoBehaviour
 		stp = new int[4];
 		// Upgrade levels are stored per character as "<SelectID>juchui<i>"; missing keys read as
 		// level 0, giving a x1.0 factor.
-		int a = Status.SelectID;
+		int id = Status.SelectID;
 		for(int i =0; i<4; i++)
 		{
-			var b = a + "juchui" + i;
-			stp[i] = PlayerPrefs.GetInt(b,0);
+			var key = id + "juchui" + i;
+			stp[i] = PlayerPrefs.GetInt(key,0);
 		}
 
 	}
@@ -95,9 +95,9 @@ public class Attack_Hammer  : MonoBehaviour
          		SendMessage("Effect", 10);   
 
 			}
-			// aa is true while not charging; it goes false when the charge pose starts and back to
+			// notCharging goes false when the charge pose starts and back to
 			// true only after the release swing.
-			if( aa){
+			if( notCharging){
 				if( duntime + 1.5 <  Time.time){ 
 					duntime = Time.time; 
 					animation["xuli"].layer = 9; 
@@ -109,7 +109,7 @@ public class Attack_Hammer  : MonoBehaviour
 					else	SendMessage("AddFury", -30); 
 					ThirdPersonController.yun2 = true; //无法小跳
 					Status.hitw = 0.1f;
-					aa = false;
+					notCharging = false;
 				}
 			}
 
@@ -119,7 +119,7 @@ public class Attack_Hammer  : MonoBehaviour
 
 
 		}
-		else if(!aa){
+		else if(!notCharging){
 			// Releasing before 1.5 s after charge start delays the swing until that time passes;
 			// the bonus is reset even when the player has lost control and no swing is made.
 			if( duntime + 1.5 <  Time.time){
@@ -136,7 +136,7 @@ public class Attack_Hammer  : MonoBehaviour
 				animation["xuli"].layer = 0; 
 				Status.hitw = 0.5f;
 				 
-				aa = true;
+				notCharging = true;
 			}
 		}
 

@@ -25,21 +25,21 @@ public class Attack_Hammer1 : MonoBehaviour
     private bool bigdamege;
     private float wlasttime;
     private FollowerAI AI;
-    private bool aa=true;
+    private bool notCharging=true;
     private float addhit;
     public int[] stp;
 
     public void Awake()
     {
         Status = (PrivateStatus) GetComponent(typeof(PrivateStatus));
-        var playerNub = Status.SelectID;
+        var id = Status.SelectID;
         stp = new[] { 0, 0, 0, 0 };
         for (int i = 0; i < 4; i++)
         {
             // Upgrade levels per skill slot are read from keys of the form SelectID + "juchui" +
             // slot. A missing key means level 0, and each level adds 10% damage.
-            string callStr = playerNub + "juchui" + i;
-            stp[i] = PlayerPrefs.GetInt(callStr, 0);
+            string key = id + "juchui" + i;
+            stp[i] = PlayerPrefs.GetInt(key, 0);
         }
     }
 
@@ -76,7 +76,7 @@ public class Attack_Hammer1 : MonoBehaviour
             }
 
 
-            if (aa)
+            if (notCharging)
             {
                 if (Time.time > duntime + 1.5f)
                 {
@@ -84,7 +84,7 @@ public class Attack_Hammer1 : MonoBehaviour
                     animation.Play("xuli", PlayMode.StopAll);
                     SendMessage("Effect", 9);
                     Status.hitw = 0.1f;
-                    aa = false;
+                    notCharging = false;
                 }
             
             }
@@ -94,7 +94,7 @@ public class Attack_Hammer1 : MonoBehaviour
         }
         else
         {
-            if (!aa)
+            if (!notCharging)
             {
                 if (Time.time > duntime + 1.5f)
                 {
@@ -106,7 +106,7 @@ public class Attack_Hammer1 : MonoBehaviour
                     SendMessage("Effect", 4);
                     SendMessage("Effect", 5);
                     Status.hitw = 0.5f;
-                    aa = true;
+                    notCharging = true;
                     
                 }
             }
@@ -354,20 +354,20 @@ public class Attack_Jiandun1 : MonoBehaviour
     private Vector3 moveDirection = Vector3.zero;
     private PrivateStatus Status;
     private FollowerAI AI;
-    private bool aa=true;
-    private int old;
+    private bool shieldDown=true;
+    private int savedDefense;
     public int[] stp;
 
     public void Awake()
     {
         Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
-        var playerNub = Status.SelectID;
+        var id = Status.SelectID;
         stp = new[] { 0, 0, 0, 0 };
         for (int i = 0; i < 4; i++)
         {
             // Same scheme as the hammer fighter, with the "jiandun" key.
-            string callStr = playerNub + "jiandun" + i;
-            stp[i] = PlayerPrefs.GetInt(callStr, 0);
+            string key = id + "jiandun" + i;
+            stp[i] = PlayerPrefs.GetInt(key, 0);
         }
     }
 
@@ -415,30 +415,30 @@ public class Attack_Jiandun1 : MonoBehaviour
         if (AI.skill3Button)//盾反
         {
 
-            if (aa)
+            if (shieldDown)
             {
                 // Puts the block animation on a higher layer so it plays over the movement
                 // animations while held.
                 animation["dundang"].layer = 9;
                 animation.CrossFade("dundang");
                 // Saves the current defence so it can be put back when the button is released.
-                old = Status.Alldefense;
+                savedDefense = Status.Alldefense;
                 SendMessage("Updefence", 90);
                 Status.hitw = 0.1f;
-                aa = false;
+                shieldDown = false;
             }
         }
         else
         {
-            if (!aa)
+            if (!shieldDown)
             {
                 // Releasing the shield restores layer, defence and hitw, then counter-strikes with
                 // DidPunch(30).
                 animation["dundang"].layer = 0;
-                Status.Alldefense = old;
-                SendMessage("Updefence", old);
+                Status.Alldefense = savedDefense;
+                SendMessage("Updefence", savedDefense);
                 Status.hitw = 0.5f;
-                aa = true;
+                shieldDown = true;
                 animation.CrossFade("dunji");
                 StartCoroutine(DidPunch(30));
             }
