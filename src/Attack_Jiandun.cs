@@ -54,13 +54,12 @@ public class Attack_Jiandun : MonoBehaviour {
 		stp = new int[4];
 		
 		
-		int go1 = Status.SelectID;
+		int id = Status.SelectID;
 		
-		for(int i1=0;i1<4;i1++)
+		for(int i=0;i<4;i++)
 		{
-			string st1 = "jiandun"+i1;
-			string st = go1 + st1;
-			stp[i1] = PlayerPrefs.GetInt(st, 0);
+			string key = id + "jiandun" + i;
+			stp[i] = PlayerPrefs.GetInt(key, 0);
 		}
 		
 	}
@@ -85,9 +84,9 @@ public class Attack_Jiandun : MonoBehaviour {
 			
 	}
 	
-	private bool aa = true;
+	private bool shieldDown = true;
 	public int[] stp;
-	private int hhh;
+	private int savedDefense;
 
 	
 	void Update () {
@@ -152,16 +151,16 @@ public class Attack_Jiandun : MonoBehaviour {
 			SendMessage("AddFury", -20);
 			
 			duntime = Time.time;}
-			// aa is true while the shield is down; defence is saved in hhh before it is raised so
-			// both release paths can restore it.
-			if(aa)
+			// shieldDown is true while the shield is down; defence is saved in savedDefense before it
+			// is raised so both release paths can restore it.
+			if(shieldDown)
 			{GetComponent<Animation>()["dundang"].layer=9;
 				
 			GetComponent<Animation>().CrossFade("dundang");
 			
 			SendMessage("CallAnimation2","dundang");
 			
-			hhh=Status.Alldefense;
+			savedDefense=Status.Alldefense;
 			
 			SendMessage("Updefence", 90);
 			
@@ -169,28 +168,28 @@ public class Attack_Jiandun : MonoBehaviour {
 			
 			Status.hitw=0.02f;
 			
-			aa=false;
+			shieldDown=false;
 			}
 		}
 				    
 		      else 
-		if (!aa)						       
+		if (!shieldDown)						       
 		{GetComponent<Animation>()["dundang"].layer=0;
 		
 		
 		
 			
 
-			Status.Alldefense = hhh ;
+			Status.Alldefense = savedDefense ;
 			
 
-			SendMessage("Updefence", hhh);
+			SendMessage("Updefence", savedDefense);
 		
 		ThirdPersonController.yun2=false;
 		
 		Status.hitw=0.5f;
 		
-		aa=true;
+		shieldDown=true;
 		
 		// Letting go of the shield while still controllable turns into the counter bash,
 		// DidPunch(30).
@@ -205,20 +204,20 @@ public class Attack_Jiandun : MonoBehaviour {
 		
 		// The shield also drops without a bash when control is lost or relativePosition.z is
 		// negative.
-		if (!aa)
+		if (!shieldDown)
 		if (!ThirdPersonController.isControllable || Status.relativePosition.z<0)
 {GetComponent<Animation>()["dundang"].layer=0;
 
-			Status.Alldefense = hhh ;
+			Status.Alldefense = savedDefense ;
 			
 
-			SendMessage("Updefence", hhh);
+			SendMessage("Updefence", savedDefense);
 		
 		ThirdPersonController.yun2=false;
 		
 		Status.hitw=0.5f;
 		
-		aa=true;}
+		shieldDown=true;}
 		
 		
 		
