@@ -10,8 +10,8 @@ public class Attack_Shuangdao : MonoBehaviour {
 	public float punchHitTime = 0.2f;
 	public float punchTime = 0.4f;
 	
-	private Vector3 punchPosition  = new Vector3( 0 , (float) 0.02 , (float) 0.02 );
-	private float punchRadius = (float) 5.3;
+	private Vector3 punchPosition  = new Vector3( 0 , 0.02f , 0.02f );
+	private float punchRadius = 5.3f;
 	private int punchHitPoints = 10;
     private int Hitstime = 4;
 	
@@ -40,15 +40,14 @@ public class Attack_Shuangdao : MonoBehaviour {
 	Status =  (PrivateStatus)GetComponent(typeof(PrivateStatus));
 		// Upgrade levels are read per character as SelectID + "shuangjian" + index; a missing key
 		// reads as 0, giving multiplier 1.
-		int i= Status.SelectID;
+		int id= Status.SelectID;
 	stp = new int[4];
-		for(int t=0;t<4;t++)
+		for(int i=0;i<4;i++)
 		{
 		
-			string ss="shuangjian"+t;
-			ss = i + ss;
+			string key = id + "shuangjian" + i;
 			
-			stp[t] = PlayerPrefs.GetInt(ss);
+			stp[i] = PlayerPrefs.GetInt(key);
 		}
 	}
 	 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -72,8 +71,8 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		{
 			// Key is selectID, then "shuangjian", then the index, e.g. ID 3 gives "3shuangjian0"
 			// to "3shuangjian3"; a missing key reads as level 0.
-			object key = RuntimeServices.op_Addition(RuntimeServices.op_Addition(selectID, "shuangjian"), i);
-			stp[i] = PlayerPrefs.GetInt((string)key, 0);
+			string key = selectID + "shuangjian" + i;
+			stp[i] = PlayerPrefs.GetInt(key, 0);
 		}
 	}
 
@@ -126,7 +125,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 				hn++;
 				StartCoroutine(DidPunch(1));
 			}
-			else if (!(Time.time - (float)ht >= 1.8f))
+			else if (!(Time.time - ht >= 1.8f))
 			{
 				hn++;
 				if (hn > 4)
@@ -155,7 +154,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator SecondPunch()
 	{
-		yield return (object)new WaitForSeconds(0.7f);
+		yield return new WaitForSeconds(0.7f);
 		StartCoroutine(DidPunch(21));
 	}
 
@@ -164,7 +163,7 @@ public class Attack_Shuangdao1 : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator ThridPunch()
 	{
-		yield return (object)new WaitForSeconds(0.3f);
+		yield return new WaitForSeconds(0.3f);
 		StartCoroutine(DidPunch(20));
 	}
 
@@ -189,16 +188,16 @@ public class Attack_Shuangdao1 : MonoBehaviour
 			animation.CrossFade("shuang01", 0.2f);
 			punchPosition = new Vector3(0f, 1f, 1f);
 			punchRadius = 3f;
-			punchHitPoints = (int)(punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(punchHitPoints * (stp[0] * 0.1f + 1f));
 			punchTime = 0.3f;
 		}
 		if (h == 2)
 		{
 			punchPosition = new Vector3(0f, 1f, 1f);
 			punchRadius = 3f;
-			punchHitPoints = (int)(1.2f * (float)punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(1.2f * punchHitPoints * (stp[0] * 0.1f + 1f));
 			punchTime = 0.2f;
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			animation.CrossFade("shuang02", 0.1f);
 			tuifan.qianjin = 1;
 		}
@@ -207,29 +206,29 @@ public class Attack_Shuangdao1 : MonoBehaviour
 			animation.CrossFade("shuang03", 0.1f);
 			punchPosition = new Vector3(0f, 1f, 1.5f);
 			punchRadius = 3.5f;
-			punchHitPoints = (int)(1.2f * (float)punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(1.2f * punchHitPoints * (stp[0] * 0.1f + 1f));
 			punchTime = 0.2f;
-			yield return (object)new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(0.2f);
 			tuifan.qianjin = 1;
 		}
 		if (h == 4)
 		{
 			punchPosition = new Vector3(0f, 1f, 1.5f);
 			punchRadius = 3.5f;
-			punchHitPoints = (int)(1.2f * (float)punchHitPoints * ((float)stp[0] * 0.1f + 1f));
+			punchHitPoints = (int)(1.2f * punchHitPoints * (stp[0] * 0.1f + 1f));
 			animation.CrossFade("shuang04", 0.2f);
 			punchTime = 0.5f;
-			yield return (object)new WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 			tuifan.qianjin = 2;
 		}
 		if (h == 5)
 		{
 			punchPosition = new Vector3(0f, 0.5f, 0.5f);
 			punchRadius = 5f;
-			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[1] * 0.1f + 1f));
+			punchHitPoints = (int)(2f * punchHitPoints * (stp[1] * 0.1f + 1f));
 			animation.CrossFade("duan05", 0.3f);
 			punchTime = 1f;
-			yield return (object)new WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 			tuifan.qianjin = 3;
 			punchHitTime = 0.5f;
 		}
@@ -237,62 +236,61 @@ public class Attack_Shuangdao1 : MonoBehaviour
 		{
 			punchPosition = new Vector3(0f, 1f, 1f);
 			punchRadius = 2.5f;
-			punchHitPoints = (int)(1.2f * (float)punchHitPoints * ((float)stp[2] * 0.1f + 1f));
+			punchHitPoints = (int)(1.2f * punchHitPoints * (stp[2] * 0.1f + 1f));
 		}
 		if (h == 10)
 		{
 			tuifan.qianjin = 1;
 			punchPosition = new Vector3(0f, 1f, 1f);
 			punchRadius = 4f;
-			punchHitPoints = (int)(1.5f * (float)punchHitPoints * ((float)stp[3] * 0.1f + 1f));
+			punchHitPoints = (int)(1.5f * punchHitPoints * (stp[3] * 0.1f + 1f));
 		}
 		if (h == 20)
 		{
 			punchPosition = new Vector3(0f, 0f, 1f);
 			punchRadius = 3.5f;
-			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[2] * 0.1f + 1f));
+			punchHitPoints = (int)(2f * punchHitPoints * (stp[2] * 0.1f + 1f));
 		}
 		if (h == 21)
 		{
 			punchPosition = new Vector3(0f, 0f, 1f);
 			punchRadius = 3f;
-			punchHitPoints = (int)(2f * (float)punchHitPoints * ((float)stp[3] * 0.1f + 1f));
+			punchHitPoints = (int)(2f * punchHitPoints * (stp[3] * 0.1f + 1f));
 		}
-		yield return (object)new WaitForSeconds(punchHitTime);
+		yield return new WaitForSeconds(punchHitTime);
 		if (h == 5)
 		{
 			SendMessage("Effect", 1);
 			audio.PlayOneShot(impact);
 		}
 		Vector3 pos = transform.TransformPoint(punchPosition);
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
-		int num = 0;
-		GameObject[] array2 = array;
-		int num2 = array2.Length;
-		while (num < num2)
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		int i = 0;
+		int count = enemies.Length;
+		while (i < count)
 		{
-			if (!(Vector3.Distance(array2[num].transform.position, pos) >= punchRadius))
+			if (!(Vector3.Distance(enemies[i].transform.position, pos) >= punchRadius))
 			{
 				if (h == 5)
 				{
-					array2[num].SendMessage("setyun", null, SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("setyun", null, SendMessageOptions.DontRequireReceiver);
 				}
 				// Combo hits 1 to 4, skill 2's first strike and skill 3 push enemies back; kind 5
 				// stuns instead.
 				if (h < 5 || h == 6 || h == 10)
 				{
-					array2[num].SendMessage("jitui", null, SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jitui", null, SendMessageOptions.DontRequireReceiver);
 				}
 				if (h == 20)
 				{
-					array2[num].SendMessage("jifei", false, SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jifei", false, SendMessageOptions.DontRequireReceiver);
 				}
 				if (h == 21)
 				{
-					array2[num].SendMessage("jifei", true, SendMessageOptions.DontRequireReceiver);
-					array2[num].SendMessage("slow", 50, SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("jifei", true, SendMessageOptions.DontRequireReceiver);
+					enemies[i].SendMessage("slow", 50, SendMessageOptions.DontRequireReceiver);
 				}
-				array2[num].SendMessage("ApplyDamage", new int[3]
+				enemies[i].SendMessage("ApplyDamage", new int[3]
 				{
 					((PrivateStatus)GetComponent(typeof(PrivateStatus))).playerID,
 					punchHitPoints,
@@ -302,10 +300,10 @@ public class Attack_Shuangdao1 : MonoBehaviour
 				SendMessage("AddHealth", Status.Rhpt);
 				SendMessage("Playsounds", 5);
 			}
-			num++;
+			i++;
 		}
 		// punchTime below punchHitTime gives a negative wait, which ends at once.
-		yield return (object)new WaitForSeconds(punchTime - punchHitTime);
+		yield return new WaitForSeconds(punchTime - punchHitTime);
 		busy = false;
 	}
 }
