@@ -7,15 +7,15 @@ using System.Collections;
 public class jifeilong : MonoBehaviour
 {
     public bool bb;
-    private bool aa;
-    private bool cc;
+    private bool firstTick;
+    private bool knockdown;
     private Vector3 move;
     public int ups;
     private CharacterController controller;
     private EffectGamepool gamePool;
     public jifeilong()
     {
-        aa = true;
+        firstTick = true;
     }
 
     public virtual void Awake()
@@ -28,15 +28,15 @@ public class jifeilong : MonoBehaviour
     {
         if (bb)
         {
-            // aa makes the launch effect spawn once per flight and keeps the landing check from
+            // firstTick makes the launch effect spawn once per flight and keeps the landing check from
             // firing on the first frame.
-            if (aa)
+            if (firstTick)
             {
-                if (cc)
+                if (knockdown)
                 {
                     gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(14, transform));
                 }
-                aa = false;
+                firstTick = false;
             }
             move = -transform.TransformDirection(Vector3.forward) * 10;
             // ups is vertical speed; it drops by 2 each physics step, so from 15 the character
@@ -45,30 +45,30 @@ public class jifeilong : MonoBehaviour
             move *= Time.deltaTime;
             controller.Move(move);
             ups -= 2;
-            // Landing ends the flight and resets aa so the next launch spawns its effect again.
-            if (controller.isGrounded && !(aa))
+            // Landing ends the flight and resets firstTick so the next launch spawns its effect again.
+            if (controller.isGrounded && !(firstTick))
             {
                 bb = false;
-                if (cc)
+                if (knockdown)
                 {
                     StartCoroutine_Auto(Ground());
                 }
-                aa = true;
+                firstTick = true;
             }
         }
     }
 
     /// <summary>
-    /// dd true is a knockdown (higher launch, fall animation, stand-up); false is a smaller hop
+    /// down true is a knockdown (higher launch, fall animation, stand-up); false is a smaller hop
     /// with no animation or effect.
     /// </summary>
-    public virtual void jifei(bool dd)
+    public virtual void jifei(bool down)
     {
-        if (dd)
+        if (down)
         {
             ups = 15;
             bb = true;
-            cc = true;
+            knockdown = true;
             SendMessage("setground", true);
             if (this.animation["hitfei"] != null)
             {
@@ -91,8 +91,8 @@ public class jifeilong : MonoBehaviour
     public virtual IEnumerator Ground()
     {
         // Cleared first so a landing during this wait doesn't start a second stand-up.
-        cc = false;
-        yield return new WaitForSeconds((float)1);
+        knockdown = false;
+        yield return new WaitForSeconds(1);
         if (this.animation["standup"] != null)
         {
             this.animation["standup"].wrapMode = WrapMode.Once;

@@ -2,7 +2,7 @@ using UnityEngine;
 public class jituishot : MonoBehaviour
 {
 
-    private Vector3 move2 = new Vector3(); //向量＋速度
+    private Vector3 move = new Vector3(); //向量＋速度
     public float bb = 0f;
     private CharacterController controller; //角色控制器
     public virtual void Awake()
@@ -16,8 +16,8 @@ public class jituishot : MonoBehaviour
         {
             // Pushes backward along local -Z at 10 units/s; since bb drops by 10/s from 1, the
             // shove lasts about 0.1 s, roughly 1 unit of travel.
-            move2 = -transform.TransformDirection(Vector3.forward) * 10 * Time.deltaTime;
-            controller.Move(move2);//角色控制器的移动
+            move = -transform.TransformDirection(Vector3.forward) * 10 * Time.deltaTime;
+            controller.Move(move);//角色控制器的移动
 
 
             bb -= 10 * Time.deltaTime;

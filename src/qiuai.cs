@@ -9,31 +9,31 @@ public class qiuai : MonoBehaviour
 	public Transform biao;
 	[NonSerialized()]
 	public static Transform objs;
-	private Transform c;
+	private Transform marker;
 	[NonSerialized()]
 	public static int oang = 180;
 	public PrivateStatus Status;
 	public virtual void Start()
 	{
 		// The marker is parked far below the world while no target is held.
-		c = (Transform)UnityEngine.Object.Instantiate(biao, new Vector3(0, -1000, 0), Quaternion.identity);
+		marker = (Transform)UnityEngine.Object.Instantiate(biao, new Vector3(0, -1000, 0), Quaternion.identity);
 	}
 	public virtual void OnTriggerStay(Collider other)
 	{
 		// Only enemies without a rigidbody count as targets.
-		if ((((Component)other).tag == "Enemy") && !(bool)other.attachedRigidbody)
+		if ((other.tag == "Enemy") && !(bool)other.attachedRigidbody)
 		{
 			Status.battlemod = true;
 			Status.battletime = (int)Time.time;
-			Vector3 pos = ((Transform)((Component)this).transform).InverseTransformPoint(((Component)other).transform.position);
+			Vector3 pos = transform.InverseTransformPoint(other.transform.position);
 			// Angle off forward, in degrees, from -180 to 180; 0 means straight ahead.
-			float dot = Mathf.Atan2(pos.x, pos.z) * Mathf.Rad2Deg;
+			float angle = Mathf.Atan2(pos.x, pos.z) * Mathf.Rad2Deg;
 			// A target is replaced only by one at a smaller angle, so the smallest angle seen
 			// wins.
-			if (!(Mathf.Abs(dot) >= oang))
+			if (!(Mathf.Abs(angle) >= oang))
 			{
-				objs = ((Component)other).transform;
-				oang = (int)Mathf.Abs(dot);
+				objs = other.transform;
+				oang = (int)Mathf.Abs(angle);
 			}
 		}
 		if (objs == null)
@@ -45,7 +45,7 @@ public class qiuai : MonoBehaviour
 	public virtual void OnTriggerExit(Collider other)
 	{
 		// A target that walks out is let go, so the next enemy can take over.
-		if (objs == ((Component)other).transform)
+		if (objs == other.transform)
 		{
 			objs = null;
 			oang = 180;
@@ -55,11 +55,11 @@ public class qiuai : MonoBehaviour
 	{
 		if (objs != null)
 		{
-			((Transform)((Component)c).transform).position = ((Transform)((Component)objs).transform).position + ((Transform)((Component)objs).transform).up * 0.2f;
+			marker.position = objs.position + objs.up * 0.2f;
 		}
 		else
 		{
-			((Transform)((Component)c).transform).position = new Vector3(0, -1000, 0);
+			marker.position = new Vector3(0, -1000, 0);
 		}
 	}
 	public virtual void Main()
