@@ -25,10 +25,10 @@ public class attackshow : MonoBehaviour
 	public GUITexture quan;
 	public moveshow ms;
 
-	private float xx;
-	private float yy;
-	private float ww;
-	private float hh;
+	private float insetX;
+	private float insetY;
+	private float insetWidth;
+	private float insetHeight;
 
 	public virtual void Awake(){
 		gui = GetComponent<GUITexture>();
@@ -68,14 +68,14 @@ public class attackshow : MonoBehaviour
 	public virtual void guiwei(){
 
 		gui = GetComponent<GUITexture>();
-		xx = gui.pixelInset.x *0.0015625f*Screen.height;
-		yy = gui.pixelInset.y *0.0015625f*Screen.height;
-		ww = gui.pixelInset.width *0.0015625f*Screen.height;
-		hh = gui.pixelInset.height *0.0015625f*Screen.height;
-		gui.pixelInset = new Rect(xx , yy,ww,hh);
+		insetX = gui.pixelInset.x *0.0015625f*Screen.height;
+		insetY = gui.pixelInset.y *0.0015625f*Screen.height;
+		insetWidth = gui.pixelInset.width *0.0015625f*Screen.height;
+		insetHeight = gui.pixelInset.height *0.0015625f*Screen.height;
+		gui.pixelInset = new Rect(insetX , insetY,insetWidth,insetHeight);
 
 		// 1024-wide screens get an extra 75-pixel shift left after scaling.
 		if(Screen.width ==1024)
-		gui.pixelInset = new Rect(xx-75 , yy,ww,hh);
+		gui.pixelInset = new Rect(insetX-75 , insetY,insetWidth,insetHeight);
 	}
 }

@@ -40,10 +40,10 @@ public class chongshow : MonoBehaviour
 	public int aa;
 	public int bb;
 
-	private float xx;
-	private float yy;
-	private float ww;
-	private float hh;
+	private float insetX;
+	private float insetY;
+	private float insetWidth;
+	private float insetHeight;
 
 	public int aa1;
 	public int bb1;
@@ -216,10 +216,10 @@ public class chongshow : MonoBehaviour
 	gui = GetComponent<GUITexture>();
 		// Anchors to the right edge: the gap from the 960 edge is scaled, e.g. x 750 at 1136 by
 		// 640 gives 1136 - 210 = 926.
-		xx = Screen.width - (960 - gui.pixelInset.x) *0.0015625f*Screen.height;
-		yy = gui.pixelInset.y *0.0015625f*Screen.height;
-		ww = gui.pixelInset.width *0.0015625f*Screen.height;
-		hh = gui.pixelInset.height *0.0015625f*Screen.height;
-		gui.pixelInset = new Rect(xx , yy,ww,hh);
+		insetX = Screen.width - (960 - gui.pixelInset.x) *0.0015625f*Screen.height;
+		insetY = gui.pixelInset.y *0.0015625f*Screen.height;
+		insetWidth = gui.pixelInset.width *0.0015625f*Screen.height;
+		insetHeight = gui.pixelInset.height *0.0015625f*Screen.height;
+		gui.pixelInset = new Rect(insetX , insetY,insetWidth,insetHeight);
 	}
 }

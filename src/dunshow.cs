@@ -52,10 +52,10 @@ public class dunshow : MonoBehaviour
     public bool help1;
     int stime;
     //屏幕适配后的位置与大小
-    float xx;
-    float yy;
-    float ww;
-    float hh;
+    float insetX;
+    float insetY;
+    float insetWidth;
+    float insetHeight;
     public int aa;
     public int bb;
     public int aa1;
@@ -254,11 +254,11 @@ public class dunshow : MonoBehaviour
         // Inset is authored for a 960-wide layout anchored to the right edge and scaled by
         // Screen.height/640 (0.0015625 = 1/640); on a 1280x720 screen, x=703.1 becomes 1280 -
         // 256.9*1.125 ≈ 991.
-        xx = Screen.width - ((960 - gui.pixelInset.x) * 0.0015625f) * Screen.height;
-        yy = gui.pixelInset.y * 0.0015625f * Screen.height;
-        ww = gui.pixelInset.width * 0.0015625f * Screen.height;
-        hh = gui.pixelInset.height * 0.0015625f * Screen.height;
+        insetX = Screen.width - ((960 - gui.pixelInset.x) * 0.0015625f) * Screen.height;
+        insetY = gui.pixelInset.y * 0.0015625f * Screen.height;
+        insetWidth = gui.pixelInset.width * 0.0015625f * Screen.height;
+        insetHeight = gui.pixelInset.height * 0.0015625f * Screen.height;
         //重新定义空间
-        gui.pixelInset = new Rect(xx, yy, ww, hh);
+        gui.pixelInset = new Rect(insetX, insetY, insetWidth, insetHeight);
     }
 }

@@ -30,22 +30,22 @@ public class zhuanshow : MonoBehaviour
 	public int[] dajianLevel;
 	public int[] juchuiLevel;
 	public int[] beidongLevel;
-	private float xx;
-	private float yy;
-	private float ww;
-	private float hh;
+	private float insetX;
+	private float insetY;
+	private float insetWidth;
+	private float insetHeight;
 	public int aa;
 	public int bb;
 	public int aa1;
 	public int bb1;
 	public virtual void Awake()
 	{
-		ms = (moveshow)((Component)this).GetComponent(typeof(moveshow));
-		((Behaviour)ms).enabled = false;
-		gui = (GUITexture)((Component)this).GetComponent(typeof(GUITexture));
+		ms = (moveshow)GetComponent(typeof(moveshow));
+		ms.enabled = false;
+		gui = (GUITexture)GetComponent(typeof(GUITexture));
 		ST = (SelectInventory)UnityEngine.Object.FindObjectOfType(typeof(SelectInventory));
 		SS = (SkillsStats)UnityEngine.Object.FindObjectOfType(typeof(SkillsStats));
-		js = (Joysticks)((Component)this).GetComponent(typeof(Joysticks));
+		js = (Joysticks)GetComponent(typeof(Joysticks));
 		// ST must already exist in the scene when Awake runs, or this line throws.
 		GUIPic = ST.iconhand[0];
 		StartCoroutine_Auto(GetPic());
@@ -85,20 +85,20 @@ public class zhuanshow : MonoBehaviour
 		// moveshow allows it.
 		if ((PS.nuqi >= nuqi) && xianshi && moveshow.show)
 		{
-			if (!((Behaviour)((Component)this).guiTexture).enabled)
+			if (!guiTexture.enabled)
 			{
-				((Behaviour)((Component)this).guiTexture).enabled = true;
-				((Behaviour)((Component)quan).guiTexture).enabled = true;
-				((Behaviour)js).enabled = true;
+				guiTexture.enabled = true;
+				quan.guiTexture.enabled = true;
+				js.enabled = true;
 			}
 		}
-		else if (((Behaviour)((Component)this).guiTexture).enabled)
+		else if (guiTexture.enabled)
 		{
-			((Behaviour)((Component)this).guiTexture).enabled = false;
-			((Behaviour)((Component)quan).guiTexture).enabled = false;
+			guiTexture.enabled = false;
+			quan.guiTexture.enabled = false;
 			// The joystick is reset before it is disabled so it holds no input while hidden.
 			js.ResetJoystick();
-			((Behaviour)js).enabled = false;
+			js.enabled = false;
 		}
 	}
 	public virtual IEnumerator GetPic()
@@ -118,10 +118,10 @@ public class zhuanshow : MonoBehaviour
 				{
 					xianshi = false;
 				}
-				((Component)this).guiTexture.texture = icon[0];
+				guiTexture.texture = icon[0];
 				js.can = true;
 				js.ResetJoystick();
-				((Component)this).guiTexture.pixelInset = new Rect(853.5767f, 173.5654f, 58.47195f, 73.26467f);
+				guiTexture.pixelInset = new Rect(853.5767f, 173.5654f, 58.47195f, 73.26467f);
 				js.huan();
 				js.can = false;
 				nuqi = 20;
@@ -136,10 +136,10 @@ public class zhuanshow : MonoBehaviour
 				{
 					xianshi = false;
 				}
-				((Component)this).guiTexture.texture = icon[1];
+				guiTexture.texture = icon[1];
 				js.can = true;
 				js.ResetJoystick();
-				((Component)this).guiTexture.pixelInset = new Rect(854.4741f, 176.1949f, 65.98138f, 73.26467f);
+				guiTexture.pixelInset = new Rect(854.4741f, 176.1949f, 65.98138f, 73.26467f);
 				js.huan();
 				js.can = false;
 				nuqi = 15;
@@ -154,11 +154,11 @@ public class zhuanshow : MonoBehaviour
 				{
 					xianshi = false;
 				}
-				((Component)this).guiTexture.texture = icon[2];
+				guiTexture.texture = icon[2];
 				js.huan();
 				js.can = true;
 				js.ResetJoystick();
-				((Component)this).guiTexture.pixelInset = new Rect(843.2971f, 187.0097f, 86.07108f, 61.03472f);
+				guiTexture.pixelInset = new Rect(843.2971f, 187.0097f, 86.07108f, 61.03472f);
 				js.can = false;
 				nuqi = 50;
 			}
@@ -172,10 +172,10 @@ public class zhuanshow : MonoBehaviour
 				{
 					xianshi = false;
 				}
-				((Component)this).guiTexture.texture = icon[3];
+				guiTexture.texture = icon[3];
 				js.can = true;
 				js.ResetJoystick();
-				((Component)this).guiTexture.pixelInset = new Rect(843.2971f, 187.0097f, 86.07108f, 61.03472f);
+				guiTexture.pixelInset = new Rect(843.2971f, 187.0097f, 86.07108f, 61.03472f);
 				js.huan();
 				js.can = false;
 				nuqi = 60;
@@ -191,10 +191,10 @@ public class zhuanshow : MonoBehaviour
 			{
 				xianshi = false;
 			}
-			((Component)this).guiTexture.texture = icon[0];
+			guiTexture.texture = icon[0];
 			js.can = true;
 			js.ResetJoystick();
-			((Component)this).guiTexture.pixelInset = new Rect(853.5767f, 173.5654f, 58.47195f, 73.26467f);
+			guiTexture.pixelInset = new Rect(853.5767f, 173.5654f, 58.47195f, 73.26467f);
 			js.huan();
 			js.can = false;
 			// With nothing equipped the icon is jiandun's, but the cost is 5.
@@ -202,19 +202,19 @@ public class zhuanshow : MonoBehaviour
 		}
 		guiwei();
 		// The joystick's rest rect takes the scaled inset.
-		js.defaultRect = ((Component)this).guiTexture.pixelInset;
+		js.defaultRect = guiTexture.pixelInset;
 		js.huan();
 	}
 	public virtual void guiwei()
 	{
-		gui = (GUITexture)((Component)this).GetComponent(typeof(GUITexture));
+		gui = (GUITexture)GetComponent(typeof(GUITexture));
 		// 0.0015625 is 1/640, so sizes scale with screen height and x is measured from the right
 		// edge. At 1280x720 and x=853.5767: 1280 - 106.42*1.125 ≈ 1160.3.
-		xx = UnityEngine.Screen.width - ((960 - gui.pixelInset.x) * 0.0015625f * UnityEngine.Screen.height);
-		yy = (gui.pixelInset.y * 0.0015625f) * UnityEngine.Screen.height;
-		ww = (gui.pixelInset.width * 0.0015625f) * UnityEngine.Screen.height;
-		hh = (gui.pixelInset.height * 0.0015625f) * UnityEngine.Screen.height;
-		gui.pixelInset = new Rect(xx, yy, ww, hh);
+		insetX = UnityEngine.Screen.width - ((960 - gui.pixelInset.x) * 0.0015625f * UnityEngine.Screen.height);
+		insetY = (gui.pixelInset.y * 0.0015625f) * UnityEngine.Screen.height;
+		insetWidth = (gui.pixelInset.width * 0.0015625f) * UnityEngine.Screen.height;
+		insetHeight = (gui.pixelInset.height * 0.0015625f) * UnityEngine.Screen.height;
+		gui.pixelInset = new Rect(insetX, insetY, insetWidth, insetHeight);
 	}
 	public virtual void Main()
 	{
