@@ -53,7 +53,7 @@ public class SkillsStats : MonoBehaviour
 	
 	public Transform Listpos ;
 	
-	private string str ;
+	private string stoneKey ;
 	public string xinxiStr ;
 	public string str1 ;
 	
@@ -125,9 +125,9 @@ public class SkillsStats : MonoBehaviour
 		Selid = PlayerPrefs.GetInt("SelectP") ;
 		
 		// Key example: character 2 stores its points under "2ChaSP".
-		string str1 = Selid + "ChaSP" ;
+		string pointsKey = Selid + "ChaSP" ;
 		
-		SkillPoints = PlayerPrefs.GetInt(str1,0) ;
+		SkillPoints = PlayerPrefs.GetInt(pointsKey,0) ;
 	
 		if( EZSp != null ){
 			
@@ -144,24 +144,24 @@ public class SkillsStats : MonoBehaviour
 		}
 	
 	 
-		string str2 = Selid + "jiandun" + 0 ;
+		string key = Selid + "jiandun" + 0 ;
 		
 		
 		
 		// The first two jiandun skills are set to level 1 when they read as 0, so a new character
 		// starts with them. Because a reset to 0 is undone by this check, those two skills never
 		// read below 1.
-		if( PlayerPrefs.GetInt(str2) == 0 ){
+		if( PlayerPrefs.GetInt(key) == 0 ){
 			
-			PlayerPrefs.SetInt(str2,1) ;
+			PlayerPrefs.SetInt(key,1) ;
 			
 	
 		}
 		
-		str2 = Selid + "jiandun" + 1 ;
-		if( PlayerPrefs.GetInt(str2) == 0 ){
+		key = Selid + "jiandun" + 1 ;
+		if( PlayerPrefs.GetInt(key) == 0 ){
 			
-			PlayerPrefs.SetInt(str2,1) ;
+			PlayerPrefs.SetInt(key,1) ;
 			
 	
 		}
@@ -343,9 +343,9 @@ public class SkillsStats : MonoBehaviour
 			PlayerPrefs.SetInt(UpingName,skillbeidong[i].SkillLevel) ;
 		}
 		
-		string str1 = Selid + "ChaSP" ;
+		string pointsKey = Selid + "ChaSP" ;
 		
-		PlayerPrefs.SetInt(str1,SkillPoints) ;
+		PlayerPrefs.SetInt(pointsKey,SkillPoints) ;
 		
 		GetSkills() ;
 		ischange = false ;
@@ -378,8 +378,8 @@ public class SkillsStats : MonoBehaviour
 	/// are the stored level minus 1, for example level 8 gives 7.
 	/// </summary>
 	public virtual void xidian(){
-		str = "ChaBStone" ;
-		int a = PlayerPrefs.GetInt(str,0) ;
+		stoneKey = "ChaBStone" ;
+		int stones = PlayerPrefs.GetInt(stoneKey,0) ;
 		
 			if( Selid == 1 ){
 				
@@ -393,7 +393,7 @@ public class SkillsStats : MonoBehaviour
 			}
 		// When the weapon check fails, its message is shown ahead of the stone check, so only one
 		// message appears.
-		if( ST.equipped[2] == null && a >= 10 ){
+		if( ST.equipped[2] == null && stones >= 10 ){
 			
 			
 			for( i = 0 ;i < 4; i++ ){
@@ -420,16 +420,16 @@ public class SkillsStats : MonoBehaviour
 			
 			PS.AddBloodStone(-10) ;
 		
-			string str1 = Selid + "Chalv" ;
+			string key = Selid + "Chalv" ;
 		
 			// A missing level key counts as level 1, which gives 0 points.
-			int lv = PlayerPrefs.GetInt(str1,1) ;
+			int lv = PlayerPrefs.GetInt(key,1) ;
 		
 			SkillPoints = lv -1 ;
 		
-			str1 = Selid + "ChaSP" ;
+			key = Selid + "ChaSP" ;
 		
-			PlayerPrefs.SetInt(str1,SkillPoints) ;
+			PlayerPrefs.SetInt(key,SkillPoints) ;
 			
 			
 			GetSkills() ;
@@ -445,7 +445,7 @@ public class SkillsStats : MonoBehaviour
 			deb.StartCoroutine(deb.Deb("你必须先移除武器。")) ;
 
 		}
-		else if( a < 10 ){
+		else if( stones < 10 ){
 			
 			deb.StartCoroutine(deb.Deb("没有足够的血石!")) ;
 			
@@ -458,7 +458,7 @@ public class SkillsStats : MonoBehaviour
 	/// Rebuilds the list object and then waits one frame before looking up the text object. The
 	/// lookup by name may only find it after the new instance exists. id must be 0 to 3.
 	/// </summary>
-	public virtual IEnumerator SkillInformation(string str,int id){
+	public virtual IEnumerator SkillInformation(string school,int id){
 		
 		if(Listobj != null )
 		{
@@ -475,9 +475,9 @@ public class SkillsStats : MonoBehaviour
 				Information = xinxi.GetComponent(typeof(SpriteText)) as SpriteText ;
 				
 			}
-		print(str + id) ;
+		print(school + id) ;
 
-		if( str == "jiandun" ){
+		if( school == "jiandun" ){
 			
 			biankuang.position = skilljiandun[id].pos.position ;
 		
@@ -507,7 +507,7 @@ public class SkillsStats : MonoBehaviour
 		}
 		
 		
-		if( str == "shuangjian" ){
+		if( school == "shuangjian" ){
 			
 			biankuang.position = skillshuangjian[id].pos.position ;
 		
@@ -536,7 +536,7 @@ public class SkillsStats : MonoBehaviour
 			
 		}
 		
-		if( str == "dajian" ){
+		if( school == "dajian" ){
 			
 			biankuang.position = skilldajian[id].pos.position ;
 		
@@ -565,7 +565,7 @@ public class SkillsStats : MonoBehaviour
 			
 		}
 		
-		if( str == "juchui" ){
+		if( school == "juchui" ){
 			
 			biankuang.position = skilljuchui[id].pos.position ;
 		
@@ -593,7 +593,7 @@ public class SkillsStats : MonoBehaviour
 			Information.Text = xinxiStr ;
 			
 		}
-		if( str == "beidong" ){
+		if( school == "beidong" ){
 			
 			biankuang.position = skillbeidong[id].pos.position ;
 		
@@ -629,14 +629,14 @@ public class SkillsStats : MonoBehaviour
 	/// needs the skill before it learned. beidong skills have no such order. The point count is not
 	/// checked, so SkillPoints can go below zero. Returns false when nothing changed.
 	/// </summary>
-	public virtual bool UpgradeSkills(string str,int id){
+	public virtual bool UpgradeSkills(string school,int id){
 		
 		Vector3 iconPos ;
 		
 		// The result is kept in the field str1, not a local.
-		str1 = "" + str + id ;
+		str1 = "" + school + id ;
 		
-		if( str == "jiandun" && skilljiandun[id].SkillLevel < 10 ){
+		if( school == "jiandun" && skilljiandun[id].SkillLevel < 10 ){
 			
 			if( id > 0 && skilljiandun[id -1].SkillLevel > 0 ){
 				
@@ -676,7 +676,7 @@ public class SkillsStats : MonoBehaviour
 				
 			}
 		}
-		else if( str == "shuangjian" && skillshuangjian[id].SkillLevel < 10 ){
+		else if( school == "shuangjian" && skillshuangjian[id].SkillLevel < 10 ){
 			
 			
 			if( id > 0 && skillshuangjian[id -1].SkillLevel > 0 ){
@@ -717,7 +717,7 @@ public class SkillsStats : MonoBehaviour
 			}
 			
 		}
-		else if( str == "dajian" && skilldajian[id].SkillLevel < 10 ){
+		else if( school == "dajian" && skilldajian[id].SkillLevel < 10 ){
 			
 			
 			// For dajian and juchui, any id outside 1 to 3 goes to the else branch with no
@@ -764,7 +764,7 @@ public class SkillsStats : MonoBehaviour
 			}
 			
 		}
-		else if( str == "juchui" && skilljuchui[id].SkillLevel < 10 ){
+		else if( school == "juchui" && skilljuchui[id].SkillLevel < 10 ){
 			
 			
 			if( id > 0 && id < 4 ){
@@ -806,7 +806,7 @@ public class SkillsStats : MonoBehaviour
 				return true ;
 			}
 		}
-		else if( str == "beidong" && skillbeidong[id].SkillLevel < 10 ){
+		else if( school == "beidong" && skillbeidong[id].SkillLevel < 10 ){
 			
 			ischange = true ;
 			
