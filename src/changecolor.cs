@@ -72,13 +72,13 @@ public class changecolor : MonoBehaviour
 	public virtual void HandEffect(){
 
 
-		Transform gg = Instantiate (shixueffect,handl.transform.position,handl.transform.rotation) as Transform;
-		gg.parent = handl.transform;
-		Destroy(gg.gameObject,20);
+		Transform leftEffect = Instantiate (shixueffect,handl.transform.position,handl.transform.rotation) as Transform;
+		leftEffect.parent = handl.transform;
+		Destroy(leftEffect.gameObject,20);
 
-		Transform hh = Instantiate (shixueffect,handr.transform.position,handr.transform.rotation) as Transform;
-		hh.parent = handr.transform;
-		Destroy(hh.gameObject,20);
+		Transform rightEffect = Instantiate (shixueffect,handr.transform.position,handr.transform.rotation) as Transform;
+		rightEffect.parent = handr.transform;
+		Destroy(rightEffect.gameObject,20);
 
 		}
 

@@ -20,9 +20,9 @@ public class destroyw : MonoBehaviour
 	public virtual void Update () {
 		if (!renderer)
 			return;
-		Color cc = renderer.material.color;
-		cc.a=dalpha;
-		renderer.material.color=cc;
+		Color color = renderer.material.color;
+		color.a=dalpha;
+		renderer.material.color=color;
 		dalpha = dalpha - db * Time.deltaTime;
 		dalpha = Mathf.Clamp01(dalpha);
 

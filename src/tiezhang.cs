@@ -6,15 +6,15 @@ using UnityEngine;
 public class tiezhang : MonoBehaviour {
 
 	 public AudioClip tSound;
-	 private GameObject bbn;
+	 private GameObject particleObject;
 	 private ParticleEmitter tiezhangp;
 
 	 private bool aa = true;
 	
 	 public virtual void Awake ()
 	{
-		bbn = GameObject.Find("tiezhanParticle");
-		tiezhangp= (ParticleEmitter) bbn.GetComponent(typeof(ParticleEmitter));
+		particleObject = GameObject.Find("tiezhanParticle");
+		tiezhangp= (ParticleEmitter) particleObject.GetComponent(typeof(ParticleEmitter));
 	}
 	
 	 public virtual IEnumerator Start ()

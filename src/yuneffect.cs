@@ -4,7 +4,7 @@ using System.Collections;
 public class yuneffect : MonoBehaviour {
 
 	private float alpha = 1;
-	private bool aa;
+	private bool fading;
 
 	 public virtual void OnEnable ()
 	{
@@ -17,13 +17,13 @@ public class yuneffect : MonoBehaviour {
 	 public virtual void Update ()
 	{
 	  
-	  	Component[] emmc = GetComponentsInChildren(typeof(MeshRenderer));
-		for (int i=0; i < System.Linq.Enumerable.Count(emmc); i++) {
-			Color color=((MeshRenderer) emmc[i]).renderer.material.color;
+	  	Component[] renderers = GetComponentsInChildren(typeof(MeshRenderer));
+		for (int i=0; i < renderers.Length; i++) {
+			Color color=renderers[i].renderer.material.color;
 			color.a = alpha;
-			((MeshRenderer) emmc[i]).renderer.material.color = color;
+			renderers[i].renderer.material.color = color;
 		
-			if (aa) {
+			if (fading) {
 				// Alpha drops by 0.2 per second for each child renderer visited, and the clamp
 				// keeps it within 0 to 1.
 				alpha -= 0.2f * Time.deltaTime;
@@ -35,8 +35,8 @@ public class yuneffect : MonoBehaviour {
 	 public virtual IEnumerator TimeOut ()
 	{
 		yield return new WaitForSeconds (2);
-		aa = true;
+		fading = true;
 		yield return new WaitForSeconds (2);
-		aa = false;
+		fading = false;
 	}
 }
