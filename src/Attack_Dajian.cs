@@ -32,7 +32,7 @@ public class Attack_Dajian : MonoBehaviour
 	private CharacterController controllers;
 	private ThirdPersonController playerController;
 	private PrivateStatus Status;
-	private bool bigdamege;
+	private bool spinning;
 	private float wlasttime;
 	private SpringFollowCamera2 camerap;
 	public int[] stp;
@@ -99,7 +99,7 @@ public class Attack_Dajian : MonoBehaviour
 			SendMessage("Effect",4);
 			SendMessage("Effect", 21);
 		}
-		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && !bigdamege && wlasttime+2f<Time.time)
+		if ((ThirdPersonController.isControllable ) && alljoy.skill3Button && Status.nuqi>=50 && !spinning && wlasttime+2f<Time.time)
 		{
 			SendMessage("Effect",4);
 			StartCoroutine(Round());
@@ -108,7 +108,7 @@ public class Attack_Dajian : MonoBehaviour
 		
 		// While no combo is running, ht follows the clock so a new first hit starts fresh.
 		if (hn ==0) ht = Time.time;
-		if((ThirdPersonController.isControllable ) && !busy && !bigdamege && hittime +0.2f <Time.time && alljoy.attackButton &&!Joysticks.funk)
+		if((ThirdPersonController.isControllable ) && !busy && !spinning && hittime +0.2f <Time.time && alljoy.attackButton &&!Joysticks.funk)
 		{
 			busy = true;
 			// Jumping always uses the jump attack and sets hn to 8, so the next ground press falls
@@ -145,7 +145,7 @@ public class Attack_Dajian : MonoBehaviour
 		
 		/// <summary>
 		/// Spin skill: up to six hits 0.5 s apart, each only while "changzhuan" still plays.
-		/// bigdamege blocks normal attacks and a second spin meanwhile.
+		/// spinning blocks normal attacks and a second spin meanwhile.
 		/// </summary>
 		public IEnumerator Round()
 		{
@@ -153,9 +153,9 @@ public class Attack_Dajian : MonoBehaviour
 		animation.CrossFade("changzhuan");
 		SendMessage("CallAnimation2","changzhuan");
 		audio.PlayOneShot(zhuanquan,0.6f);
-		if(!bigdamege && animation.IsPlaying("changzhuan"))
+		if(!spinning && animation.IsPlaying("changzhuan"))
 		{
-		bigdamege=true;
+		spinning=true;
 			StartCoroutine(DidPunch(30));
 		yield return new WaitForSeconds(0.5f);
 			if(animation.IsPlaying("changzhuan")){
@@ -184,7 +184,7 @@ public class Attack_Dajian : MonoBehaviour
 			if(animation.IsPlaying("changzhuan")){
 			StartCoroutine(DidPunch(30));
 			SendMessage("Effect",4);}
-		bigdamege=false;
+		spinning=false;
 		}
 		// wlasttime gates the spin with a 2 s cooldown and is set even when the spin did not
 		// start.

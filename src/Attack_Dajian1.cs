@@ -25,7 +25,7 @@ public class Attack_Dajian1 : MonoBehaviour
     private tuifan1 tuifan;
     private int duntime;
     private PrivateStatus Status;
-    private bool bigdamege;
+    private bool spinning;
     private float wlasttime;
     private FollowerAI AI;
     public int[] stp;
@@ -136,12 +136,12 @@ public class Attack_Dajian1 : MonoBehaviour
     public virtual IEnumerator Round()
     {
         animation.CrossFade("changzhuan");
-        // bigdamege blocks a second Round from stacking ticks while one is running; each tick only
+        // spinning blocks a second Round from stacking ticks while one is running; each tick only
         // fires if the spin animation is still playing, so an interrupted spin stops dealing
         // damage.
-        if (!bigdamege && animation.IsPlaying("changzhuan"))
+        if (!spinning && animation.IsPlaying("changzhuan"))
         {
-            bigdamege = true;
+            spinning = true;
             StartCoroutine_Auto(DidPunch(30));
             yield return new WaitForSeconds(0.5f);
             if (animation.IsPlaying("changzhuan"))
@@ -182,7 +182,7 @@ public class Attack_Dajian1 : MonoBehaviour
                 StartCoroutine_Auto(DidPunch(30));
                 SendMessage("Effect", 4);
             }
-            bigdamege = false;
+            spinning = false;
         }
         // Set when the coroutine ends, so the 2 s skill3 cooldown counts from the end of the spin,
         // not its start; until then repeated presses can start more Round coroutines that fall

@@ -31,7 +31,7 @@ public class Attack_Hammer  : MonoBehaviour
 	private ThirdPersonController playerController;
 	private PrivateStatus Status;
 
-	private bool bigdamege =false;
+	private bool spinning =false;
 	private SpringFollowCamera2 camerap;
 	private float wlasttime = 0;
 	
@@ -140,7 +140,7 @@ public class Attack_Hammer  : MonoBehaviour
 			}
 		}
 
-		if( ThirdPersonController.isControllable && alljoy.skill3Button && Status.nuqi >= 60 && !bigdamege)
+		if( ThirdPersonController.isControllable && alljoy.skill3Button && Status.nuqi >= 60 && !spinning)
 		{
 			//动态减怒气
 			if( wlasttime + 2f < Time.time){	
@@ -158,9 +158,9 @@ public class Attack_Hammer  : MonoBehaviour
 			ht = Time.time;
  
 			
-		// bigdamege blocks normal attacks for the whole spin; hittime also gates attacks for 0.6 s
+		// spinning blocks normal attacks for the whole spin; hittime also gates attacks for 0.6 s
 		// after each press or charge tick.
-		if (!busy && !bigdamege && hittime + 0.6f < Time.time ) {
+		if (!busy && !spinning && hittime + 0.6f < Time.time ) {
 
 		 		if (alljoy.attackButton && !Joysticks.funk) {
 
@@ -219,9 +219,9 @@ public class Attack_Hammer  : MonoBehaviour
 
 		// The spin does damage only while its animation still plays, so an interrupted animation
 		// stops the remaining ticks; five ticks at 0.7 s spacing.
-		if(!bigdamege && animation.IsPlaying("changzhuan") )
+		if(!spinning && animation.IsPlaying("changzhuan") )
 		{ 
-			bigdamege = true;
+			spinning = true;
 			StartCoroutine(DidPunch(30));  
 			yield return new WaitForSeconds(0.7f);
 			if( animation.IsPlaying("changzhuan")) {
@@ -249,7 +249,7 @@ public class Attack_Hammer  : MonoBehaviour
 				SendMessage("Effect", 4);  
 			}
  
-			bigdamege = false;
+			spinning = false;
 		} 
 		
  		wlasttime = Time.time; 

@@ -22,7 +22,7 @@ public class Attack_Hammer1 : MonoBehaviour
     private tuifan1 tuifan;
     private float duntime;
     private PrivateStatus Status;
-    private bool bigdamege;
+    private bool spinning;
     private float wlasttime;
     private FollowerAI AI;
     private bool notCharging=true;
@@ -115,7 +115,7 @@ public class Attack_Hammer1 : MonoBehaviour
 
         if (AI.skill3Button)//旋风斩
         {
-            if (Status.nuqi >= 60 && !bigdamege)
+            if (Status.nuqi >= 60 && !spinning)
             {
                 if (Time.time > wlasttime + 2f)
                 {
@@ -166,10 +166,10 @@ public class Attack_Hammer1 : MonoBehaviour
     public IEnumerator Round()
     {
         animation.Play("changzhuan", PlayMode.StopAll);
-        // bigdamege stops a second spin from starting while one is already dealing damage.
-        if (!bigdamege && animation.IsPlaying("changzhuan"))
+        // spinning stops a second spin from starting while one is already dealing damage.
+        if (!spinning && animation.IsPlaying("changzhuan"))
         {
-            bigdamege = true;
+            spinning = true;
             StartCoroutine(DidPunch(30));
             // After the opening hit, up to four more follow at 0.7 s intervals. Each one lands
             // only if the spin animation is still playing, so an interrupted spin stops dealing
@@ -203,7 +203,7 @@ public class Attack_Hammer1 : MonoBehaviour
 
             }
         
-            bigdamege = false;
+            spinning = false;
         }
         // Set when the spin ends, so the 2 s cooldown is counted from the finish, not the start.
         wlasttime = Time.time;

@@ -25,7 +25,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 	
 	private tuifan1 tuifan;
 	private int duntime;
-	private bool bigdamege;
+	private bool spinning;
 	private float wlasttime;
 	private EnemyBoss1 AI;
 	private Vector3 move;
@@ -117,11 +117,11 @@ public class Attack_Dajian2 : MonoBehaviour {
 	public virtual IEnumerator Round () {
 		animation.CrossFade("changzhuan");
 		SendMessage("SyncAnimation","changzhuan");
-		// bigdamege blocks a second spin from overlapping this one while it runs; every follow-up
+		// spinning blocks a second spin from overlapping this one while it runs; every follow-up
 		// hit needs changzhuan to still be playing.
-		if(!bigdamege && animation.IsPlaying("changzhuan"))//过程中
+		if(!spinning && animation.IsPlaying("changzhuan"))//过程中
 		{	audio.PlayOneShot(impact,0.5f);		
-			bigdamege = true;
+			spinning = true;
             StartCoroutine(DidPunch(30));
 			yield return new WaitForSeconds (.5f);
 			if (animation.IsPlaying("changzhuan")){
@@ -158,7 +158,7 @@ public class Attack_Dajian2 : MonoBehaviour {
 			}
 			
 			
-			bigdamege = false;
+			spinning = false;
 		}//结束
 		// This is set only when the coroutine finishes, so the skill3 cooldown counts from the end
 		// of the spin, not from its start.
