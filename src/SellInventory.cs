@@ -263,15 +263,15 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				}
 				this.@using = "wuqi";
 				// Copies the rolled items into a fresh array. Null rolls leave their slot empty.
-				for (int I = 0; I < Extensions.get_length(this.contentArray); I += 1)
+				for (int I = 0; I < this.contentArray.Length; I += 1)
 				{
-					if (!RuntimeServices.EqualityOperator(this.contentArray[I], null))
+					if (this.contentArray[I] != null)
 					{
 						this.inventory[I] = this.contentArray[I];
 					}
 				}
 				this.p = 0;
-				while (this.p < Extensions.get_length(this.inventory))
+				while (this.p < this.inventory.Length)
 				{
 					// Invpre, InviconPos and yaoshuiPre must have as many entries as inventory,
 					// because the same index is used for all of them.
@@ -279,7 +279,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						Destroy(this.Invpre[this.p]);
 					}
-					if (!RuntimeServices.EqualityOperator(this.inventory[this.p], null))
+					if (this.inventory[this.p] != null)
 					{
 						this.Invpre[this.p] = (UnityEngine.GameObject)Instantiate(this.inventory[this.p].EZicon);
 						this.Invpre[this.p].transform.parent = this.InviconPos[this.p];
@@ -327,7 +327,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 						Destroy(this.Invpre[this.p]);
 					}
 					this.inventory[this.p] = this.Sellinventory[this.p];
-					if (!RuntimeServices.EqualityOperator(this.inventory[this.p], null))
+					if (this.inventory[this.p] != null)
 					{
 						this.Invpre[this.p] = (UnityEngine.GameObject)Instantiate(this.inventory[this.p].EZicon);
 						this.Invpre[this.p].transform.parent = this.InviconPos[this.p];
@@ -378,7 +378,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					this.YSxinxi.Text = "传送卷轴:\n制造一个传送门，通过传送门能使你快速回到营地，你也可以通过营地的传送门回到初始地点。\n金币 : 200";
 				}
 				this.p = 0;
-				while (this.p < Extensions.get_length(this.inventory))
+				while (this.p < this.inventory.Length)
 				{
 					if (this.Invpre[this.p] != null)
 					{
@@ -393,7 +393,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 						this.UIbutton.scriptWithMethodToInvoke = this.srans;
 						// Shop icons call Type0 to Type5 by name, so the slot index has to match
 						// one of those method names.
-						this.UIbutton.methodToInvoke = RuntimeServices.op_Addition("Type", this.p);
+						this.UIbutton.methodToInvoke = "Type" + this.p;
 					}
 					this.p += 1;
 				}
@@ -791,7 +791,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		string infor;
 		infor = null;
 		int grade;
-		if (!RuntimeServices.EqualityOperator(item, null))
+		if (item != null)
 		{
 			this.Location = Convert.ToString((object)item.slotType);
 			this.Name = item.itemName;
@@ -931,7 +931,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					this.num = item.itemLevel * 18;
 					this.Attack = Convert.ToString((object)this.num);
 					this.num = item.itemAmmont;
-					this.Special = RuntimeServices.op_Addition(Convert.ToString((object)this.num), " HP");
+					this.Special = Convert.ToString((object)this.num) + " HP";
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -944,44 +944,44 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			// name.
 			if (global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 1 && global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 3)
 			{
-				infor = RuntimeServices.op_Addition(" 损坏的 ", infor);
+				infor = " 损坏的 " + infor;
 			}
-			int i;
-			i = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
+			int stoneGrade;
+			stoneGrade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
 			// Bloodstone line by grade, with a level-12 item as the example. Grade 14 or 15 shows
 			// 12/4+1 = 4, or 12/8+1 = 2 when chu2 is set. Grade 16 or 17 shows 12/2+1 = 7, or 4.
 			// Grade 18 shows 13, or 7. Integer division truncates before the +1.
-			if (i == 14 || i == 15)
+			if (stoneGrade == 14 || stoneGrade == 15)
 			{
 				if (!this.chu2)
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel / 4 + 1);
+					infor = infor + "血石 : " + (item.itemLevel / 4 + 1);
 				}
 				else
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel / 8 + 1);
+					infor = infor + "血石 : " + (item.itemLevel / 8 + 1);
 				}
 			}
-			if (i == 16 || i == 17)
+			if (stoneGrade == 16 || stoneGrade == 17)
 			{
 				if (!this.chu2)
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel / 2 + 1);
+					infor = infor + "血石 : " + (item.itemLevel / 2 + 1);
 				}
 				else
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel / 4 + 1);
+					infor = infor + "血石 : " + (item.itemLevel / 4 + 1);
 				}
 			}
-			if (i == 18)
+			if (stoneGrade == 18)
 			{
 				if (!this.chu2)
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel + 1);
+					infor = infor + "血石 : " + (item.itemLevel + 1);
 				}
 				else
 				{
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(infor, "血石 : "), item.itemLevel / 2 + 1);
+					infor = infor + "血石 : " + (item.itemLevel / 2 + 1);
 				}
 			}
 			// When the first digit is 5 or 6, the whole tooltip is replaced by a MainTaskText
@@ -990,7 +990,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			// IDs.
 			if (global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 5 || global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 6)
 			{
-				infor = this.MainTaskText[global::UnityScript.Lang.UnityBuiltins.parseInt(RuntimeServices.op_Addition(Convert.ToString(item.itemID).Substring(0, 1), Convert.ToString(item.itemID).Substring(2, 1)))];
+				infor = this.MainTaskText[global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1) + Convert.ToString(item.itemID).Substring(2, 1))];
 			}
 			// When the first digit is 9, the tooltip is replaced by a fixed text, discarding
 			// everything built above.
@@ -1009,7 +1009,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual int ItemProperties(InventoryItem item)
 	{
-		if (!RuntimeServices.EqualityOperator(item, null))
+		if (item != null)
 		{
 			this.rem = 0;
 			if (item.slotType == SlotType.Hand || item.slotType == SlotType.Empty)
@@ -1076,7 +1076,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			item = null;
 			item = this.InvMake.FindItem(this.InvpreNUM, item);
 			int I = 0;
-			while (I < Extensions.get_length(this.TaskObjID))
+			while (I < this.TaskObjID.Length)
 			{
 				if (item.itemID == this.TaskObjID[I])
 				{
@@ -1109,7 +1109,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		this.p = 0;
 		while (this.p < 9)
 		{
-			if (RuntimeServices.EqualityOperator(this.Sellinventory[this.p], null))
+			if (this.Sellinventory[this.p] == null)
 			{
 				this.Sellinventory[this.p] = item;
 				// The player receives a quarter of the ItemProperties price. For a level-10,
@@ -1189,7 +1189,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		InventoryItem[] newContentArray;
 		newContentArray = new InventoryItem[9];
 		int I = 0;
-		while (I < Extensions.get_length(newContentArray))
+		while (I < newContentArray.Length)
 		{
 			// The LootTable is looked up again on every pass, so a table that appears during the
 			// loop is still found.
@@ -1218,7 +1218,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		InventoryItem[] newContentArray;
 		newContentArray = new InventoryItem[9];
 		int I = 0;
-		while (I < Extensions.get_length(newContentArray))
+		while (I < newContentArray.Length)
 		{
 			this.lootArray = (LootTable)UnityEngine.Object.FindObjectOfType(typeof(LootTable));
 			int id;
