@@ -58,10 +58,10 @@ public class Inventorymaker : MonoBehaviour {
 		public virtual int GetID (int ItemID){
 				SS = (SkillsStats) UnityEngine.Object.FindObjectOfType(typeof(SkillsStats));
 				String temp = ItemID.ToString();
-				wei = (int)System.Int32.Parse(temp.Substring(1, 1));
+				wei = int.Parse(temp.Substring(1, 1));
 				// This takes digits 1 to 5, so the result is the whole code without its first
 				// digit. For 132510, typ is 32510.
-				typ = (int)System.Int32.Parse(temp.Substring(1, 5));
+				typ = int.Parse(temp.Substring(1, 5));
 				if (wei == 2)
 				{
 					if (SS.shuangjianLevel[0] == 0)
@@ -69,11 +69,11 @@ public class Inventorymaker : MonoBehaviour {
 						// Skill level 0 gives leading digit 2 and any other level gives 1. Because
 						// MakeItem treats only 1 and 3 as hand items, a code starting with 2
 						// builds with an Empty slot. Example: 132510 becomes 232510.
-						ItemID = (int)System.Int32.Parse("2" + typ);
+						ItemID = int.Parse("2" + typ);
 					}
 					else
 					{
-						ItemID = (int)System.Int32.Parse("1" + typ);
+						ItemID = int.Parse("1" + typ);
 					}
 				}
 				else
@@ -82,11 +82,11 @@ public class Inventorymaker : MonoBehaviour {
 					{
 						if (SS.dajianLevel[0] == 0)
 						{
-							ItemID = (int)System.Int32.Parse("2" + typ);
+							ItemID = int.Parse("2" + typ);
 						}
 						else
 						{
-							ItemID = (int)System.Int32.Parse("1" + typ);
+							ItemID = int.Parse("1" + typ);
 						}
 					}
 					else
@@ -95,11 +95,11 @@ public class Inventorymaker : MonoBehaviour {
 						{
 							if (SS.juchuiLevel[0] == 0)
 							{
-								ItemID = (int)System.Int32.Parse("2" + typ);
+								ItemID = int.Parse("2" + typ);
 							}
 							else
 							{
-								ItemID = (int)System.Int32.Parse("1" + typ);
+								ItemID = int.Parse("1" + typ);
 							}
 						}
 					}
@@ -125,21 +125,21 @@ public class Inventorymaker : MonoBehaviour {
 				int effectmodel2 = 0;
 				int iconmodel;
 				int itemNamemodel;
-				int level = (int)System.Int32.Parse(ItemID.ToString().Substring(2, 2));
-				int color = (int)System.Int32.Parse(ItemID.ToString().Substring(4, 1));
-				int quality = (int)System.Int32.Parse(ItemID.ToString().Substring(5, 1));
+				int level = int.Parse(ItemID.ToString().Substring(2, 2));
+				int color = int.Parse(ItemID.ToString().Substring(4, 1));
+				int quality = int.Parse(ItemID.ToString().Substring(5, 1));
 				// A 9 in digit 1 gives make type 0, which matches no case. ModleMeshs1 and the
 				// other arrays then keep whatever the previous call set, and on the first call
 				// they are null.
-				if ((int)System.Int32.Parse(ItemID.ToString().Substring(1, 1)) <= 8)
+				if (int.Parse(ItemID.ToString().Substring(1, 1)) <= 8)
 				{
-					maketype = (int)System.Int32.Parse(ItemID.ToString().Substring(1, 1));
+					maketype = int.Parse(ItemID.ToString().Substring(1, 1));
 				}
 				else
 				{
 					maketype = 0;
 				}
-				if ((int)System.Int32.Parse(ItemID.ToString().Substring(0, 1)) == 1 || (int)System.Int32.Parse(ItemID.ToString().Substring(0, 1)) == 3)
+				if (int.Parse(ItemID.ToString().Substring(0, 1)) == 1 || int.Parse(ItemID.ToString().Substring(0, 1)) == 3)
 				{
 					loot.slotType = SlotType.Hand;
 					inv.slotType = SlotType.Hand;
@@ -159,9 +159,9 @@ public class Inventorymaker : MonoBehaviour {
 						loot.weaponType = WeaponType.jiandun;
 						// Worked example for level 32 and colour 5: (int)(4.8 + 1.5) + 1 gives 7.
 						// Here the amount depends on colour but not on level times colour.
-						loot.itemAmmont = (int)((float)(level * 0.15f) + color * 0.3f) + 1;
+						loot.itemAmmont = (int)(level * 0.15f + color * 0.3f) + 1;
 						inv.weaponType = WeaponType.jiandun;
-						inv.itemAmmont = (int)((float)(level * 0.15f) + color * 0.3f) + 1;
+						inv.itemAmmont = (int)(level * 0.15f + color * 0.3f) + 1;
 						break;
 					case 2:
 						ModleMeshs1 = shortswordModleMeshs;
@@ -171,9 +171,9 @@ public class Inventorymaker : MonoBehaviour {
 						loot.weaponType = WeaponType.shuangdao;
 						// The amounts of every type are those of FindItem, which the bag, the gear
 						// and the merchant read, so a code gives the same amount from both.
-						loot.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
+						loot.itemAmmont = (int)(level * 0.7f + level * color * 0.01f);
 						inv.weaponType = WeaponType.shuangdao;
-						inv.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
+						inv.itemAmmont = (int)(level * 0.7f + level * color * 0.01f);
 						break;
 					case 3:
 						ModleMeshs1 = LongswordModleMeshs;
@@ -237,7 +237,7 @@ public class Inventorymaker : MonoBehaviour {
 					// needs an entry for each value that digit can take.
 					case 8:
 						inv.itemID = ItemID;
-						inv.EZicon = EZiconyShuiJing[(int)System.Int32.Parse(ItemID.ToString().Substring(2, 1))];
+						inv.EZicon = EZiconyShuiJing[int.Parse(ItemID.ToString().Substring(2, 1))];
 						inv.slotType = SlotType.Empty;
 						loot.slotType = SlotType.Empty;
 						inv.weaponType = WeaponType.Empty;
@@ -251,13 +251,13 @@ public class Inventorymaker : MonoBehaviour {
 					// For levels 0 to 19 this is 0, and level 20 gives 1. Above 20, quality 0-4
 					// gives 1 and quality 5-9 gives 2, so Materials must have at least three
 					// entries.
-					coldmodel = (int)(level / 20);
+					coldmodel = level / 20;
 				}
 				else
 				{
-					coldmodel = (int)(quality / 5 + 1);
+					coldmodel = quality / 5 + 1;
 				}
-				itemNamemodel = (int)(level / 3) + (int)(color * 0.35f);
+				itemNamemodel = level / 3 + (int)(color * 0.35f);
 				if (itemNamemodel > midlName.Length - 1)
 				{
 					itemNamemodel = midlName.Length - 1;
@@ -517,18 +517,18 @@ public class Inventorymaker : MonoBehaviour {
 				int itemNamemodel;
 				if (ItemID != 0)
 				{
-					int level = (int)System.Int32.Parse(ItemID.ToString().Substring(2, 2));
-					int color = (int)System.Int32.Parse(ItemID.ToString().Substring(4, 1));
-					int quality = (int)System.Int32.Parse(ItemID.ToString().Substring(5, 1));
-					if ((int)System.Int32.Parse(ItemID.ToString().Substring(1, 1)) <= 8)
+					int level = int.Parse(ItemID.ToString().Substring(2, 2));
+					int color = int.Parse(ItemID.ToString().Substring(4, 1));
+					int quality = int.Parse(ItemID.ToString().Substring(5, 1));
+					if (int.Parse(ItemID.ToString().Substring(1, 1)) <= 8)
 					{
-						maketype = (int)System.Int32.Parse(ItemID.ToString().Substring(1, 1));
+						maketype = int.Parse(ItemID.ToString().Substring(1, 1));
 					}
 					else
 					{
 						maketype = 0;
 					}
-					if ((int)System.Int32.Parse(ItemID.ToString().Substring(0, 1)) == 1 || (int)System.Int32.Parse(ItemID.ToString().Substring(0, 1)) == 3)
+					if (int.Parse(ItemID.ToString().Substring(0, 1)) == 1 || int.Parse(ItemID.ToString().Substring(0, 1)) == 3)
 					{
 						loot.slotType = SlotType.Hand;
 						inv.slotType = SlotType.Hand;
@@ -546,9 +546,9 @@ public class Inventorymaker : MonoBehaviour {
 							Materials = Materials2;
 							EZicon = EZiconjiandun;
 							loot.weaponType = WeaponType.jiandun;
-							loot.itemAmmont = (int)((float)(level * 0.15f) + color * 0.3f) + 1;
+							loot.itemAmmont = (int)(level * 0.15f + color * 0.3f) + 1;
 							inv.weaponType = WeaponType.jiandun;
-							inv.itemAmmont = (int)((float)(level * 0.15f) + color * 0.3f) + 1;
+							inv.itemAmmont = (int)(level * 0.15f + color * 0.3f) + 1;
 							break;
 						case 2:
 							ModleMeshs1 = shortswordModleMeshs;
@@ -556,9 +556,9 @@ public class Inventorymaker : MonoBehaviour {
 							Materials = Materials2;
 							EZicon = EZicondoubsword;
 							loot.weaponType = WeaponType.shuangdao;
-							loot.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
+							loot.itemAmmont = (int)(level * 0.7f + level * color * 0.01f);
 							inv.weaponType = WeaponType.shuangdao;
-							inv.itemAmmont = (int)((float)(level * 0.7f) + level * color * 0.01f);
+							inv.itemAmmont = (int)(level * 0.7f + level * color * 0.01f);
 							break;
 						case 3:
 							ModleMeshs1 = LongswordModleMeshs;
@@ -619,7 +619,7 @@ public class Inventorymaker : MonoBehaviour {
 							break;
 						case 8:
 							inv.itemID = ItemID;
-							inv.EZicon = EZiconyShuiJing[(int)System.Int32.Parse(ItemID.ToString().Substring(2, 1))];
+							inv.EZicon = EZiconyShuiJing[int.Parse(ItemID.ToString().Substring(2, 1))];
 							inv.slotType = SlotType.Empty;
 							loot.slotType = SlotType.Empty;
 							inv.weaponType = WeaponType.Empty;
@@ -631,7 +631,7 @@ public class Inventorymaker : MonoBehaviour {
 					}
 					inv.itemID = ItemID;
 					loot.itemID = ItemID;
-					itemNamemodel = (int)(level / 3) + (int)(color * 0.35f);
+					itemNamemodel = level / 3 + (int)(color * 0.35f);
 					if (itemNamemodel > midlName.Length - 1)
 					{
 						itemNamemodel = midlName.Length - 1;
