@@ -23,15 +23,15 @@ public class Pickup : MonoBehaviour {
 	private PickupGamepool PickPool;
 	private PotionManage Potion;
 	public virtual void Awake() {
-		PickPool = (PickupGamepool)FindObjectOfType(typeof(PickupGamepool)) as PickupGamepool;
+		PickPool = (PickupGamepool)FindObjectOfType(typeof(PickupGamepool));
 		Potion = (PotionManage)FindObjectOfType(typeof(PotionManage));
-		gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
-		FontPool = (EffectFontpool)FindObjectOfType(typeof(EffectFontpool)) as EffectFontpool;
+		gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool));
+		FontPool = (EffectFontpool)FindObjectOfType(typeof(EffectFontpool));
 		// Saved before any OnEnable rescaling, as the base for every later spawn.
 		tempamount = amount;
-		int a = PlayerPrefs.GetInt("SelectP");
-		string b = a + "beidong" + 3;
-		stp = PlayerPrefs.GetInt(b, 0);
+		int hero = PlayerPrefs.GetInt("SelectP");
+		string key = hero + "beidong" + 3;
+		stp = PlayerPrefs.GetInt(key, 0);
 	}
 	
 	private int stp;
@@ -84,7 +84,7 @@ public class Pickup : MonoBehaviour {
 		// Int Random.Range excludes its upper bound, so the roll is 0 to leve+2. Example: leve 2,
 		// amount 3, stp 4, roll 1 gives (1 + 6) * 1.2 = 8.4, truncated to 8.
 		if (pickupType == PickupType.Money) amount = (int)((UnityEngine.Random.Range(0, LevelStatus.leve + 3) + amount * LevelStatus.leve) * (1 + stp * 0.05f));
-		if ( (bool)sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
+		if (sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
 	}
 	
 	public virtual void OnDisable() {
@@ -92,8 +92,7 @@ public class Pickup : MonoBehaviour {
 	}
 	
 	public virtual bool ApplyPickup(PrivateStatus playerStatus) {
-		PickupType a = pickupType;
-		switch (a) {
+		switch (pickupType) {
 			case PickupType.Health:
 				playerStatus.AddHealth(amount);
 				break;
@@ -123,41 +122,41 @@ public class Pickup : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerEnter(Collider col) {
-		PrivateStatus a = (PrivateStatus)col.GetComponent(typeof(PrivateStatus));
+		PrivateStatus status = (PrivateStatus)col.GetComponent(typeof(PrivateStatus));
 		// Only the locally owned player collects, so other clients' copies ignore the touch.
-		if (a == null || !col.networkView.isMine) return;
+		if (status == null || !col.networkView.isMine) return;
 		// Looked up again on each touch, so UIPM is the panel present now rather than at Start.
 		mmobj = GameObject.Find(PanaelName);
 		if (mmobj != null) UIPM = (UIPanelManager)mmobj.GetComponent(typeof(UIPanelManager));
-		if (!ApplyPickup(a)) return;
-		int b = 26;
+		if (!ApplyPickup(status)) return;
+		int effect = 26;
 		if (pickupType == PickupType.Health) {
 			FontPool.StartCoroutine(FontPool.SpawnEffect(2, transform, "+" + amount.ToString() + "Health"));
-			b = 26;
+			effect = 26;
 		}
-		if (pickupType == PickupType.Money) b = 29;
+		if (pickupType == PickupType.Money) effect = 29;
 		if (pickupType == PickupType.MinorHealthPotion) {
 			FontPool.StartCoroutine(FontPool.SpawnEffect(3, transform, "+" + amount.ToString() + "Minor Health Potion"));
-			b = 29;
+			effect = 29;
 		}
 		if (pickupType == PickupType.HealthPotion) {
 			FontPool.StartCoroutine(FontPool.SpawnEffect(3, transform, "+" + amount.ToString() + "Health Potion"));
-			b = 29;
+			effect = 29;
 		}
 		if (pickupType == PickupType.RagePotion) {
 			FontPool.StartCoroutine(FontPool.SpawnEffect(3, transform, "+" + amount.ToString() + "Rage Potion"));
-			b = 29;
+			effect = 29;
 		}
-		if (pickupType == PickupType.BloodStone) b = 29;
+		if (pickupType == PickupType.BloodStone) effect = 29;
 		else if (pickupType == PickupType.TransferRoll) {
 			FontPool.StartCoroutine(FontPool.SpawnEffect(3, transform, "+" + amount.ToString() + "Scroll of Town Portal"));
-			b = 29;
+			effect = 29;
 		}
-		if ( (bool)sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
-		if (gp == null) gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
+		if (sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
+		if (gp == null) gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool));
 		// Gear pickups are not unspawned here; they stay in place while the loot panel is open.
 		if (pickupType != PickupType.equit) {
-			gp.StartCoroutine(gp.SpawnEffect(b, transform));
+			gp.StartCoroutine(gp.SpawnEffect(effect, transform));
 			PickPool.UnspawnPickup(xx, gameObject);
 		}
 	}
@@ -165,7 +164,7 @@ public class Pickup : MonoBehaviour {
 	public virtual void Equit(int id) {
 		if (!LootableObject.cantGet) {
 			lootTable = (LootTable)FindObjectOfType(typeof(LootTable));
-			if (!(bool)lootTable) Debug.Log("InventoryLootableItem.Start(): No link to LootTable");
+			if (!lootTable) Debug.Log("InventoryLootableItem.Start(): No link to LootTable");
 			else {
 				Loot(id);
 				if (can) {
@@ -184,11 +183,11 @@ public class Pickup : MonoBehaviour {
 				}
 			}
 		}
-		if ( (bool)sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
+		if (sound) AudioSource.PlayClipAtPoint(sound, transform.position, 1);
 	}
 	
 	public virtual void Des() {
-		if (PickPool == null) PickPool = (PickupGamepool)FindObjectOfType(typeof(PickupGamepool)) as PickupGamepool;
+		if (PickPool == null) PickPool = (PickupGamepool)FindObjectOfType(typeof(PickupGamepool));
 		PickPool.UnspawnPickup(xx, gameObject);
 	}
 	
@@ -256,13 +255,13 @@ public class Pickup : MonoBehaviour {
 	
 	public virtual IEnumerator TestDistance() {
 		players = GameObject.FindGameObjectsWithTag("Player");
-		int a = 0;
-		GameObject[] b = players;
-		int c = b.Length;
+		int i = 0;
+		GameObject[] found = players;
+		int count = found.Length;
 		// If several Player objects are locally owned, the last one found is used.
-		while (a < c) {
-			if (b[a].networkView.isMine) playerTransform = b[a].transform;
-			a++;
+		while (i < count) {
+			if (found[i].networkView.isMine) playerTransform = found[i].transform;
+			i++;
 		}
 		if (playerTransform != null) {
 			// Polls once per second until lootWindowOpen turns false. That flag is static and

@@ -42,9 +42,9 @@ public class PickupEquip : MonoBehaviour
 	
 	void Awake()
 	{
-		PickPool =(PickupGamepool)FindObjectOfType(typeof(PickupGamepool))as PickupGamepool;
-		gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool))as EffectGamepool;
-		FontPool=(EffectFontpool)FindObjectOfType(typeof(EffectFontpool))as EffectFontpool;
+		PickPool =(PickupGamepool)FindObjectOfType(typeof(PickupGamepool));
+		gp = (EffectGamepool)FindObjectOfType(typeof(EffectGamepool));
+		FontPool=(EffectFontpool)FindObjectOfType(typeof(EffectFontpool));
 // This declares a local that shadows the field, so the field stp stays 0.
 int stp=PlayerPrefs.GetInt("SelectP");
 	}
@@ -85,7 +85,7 @@ int stp=PlayerPrefs.GetInt("SelectP");
 		if(!ApplyPickup(playerStatus))
 			return;
 		// Effect index passed to the effect pool's SpawnEffect.
-		int i=26;
+		int effect=26;
 print(cantGet);
 		// Static flag shared by every loot panel, read before any loot is drawn.
 		if(!LootableObject.cantGet)
@@ -116,7 +116,7 @@ if(can)
 		if(sound)
 			AudioSource.PlayClipAtPoint(sound,this.transform.position,1);
 		// The effect and unspawn run even when no loot table exists or the pickup is blocked.
-		gp.StartCoroutine(gp.SpawnEffect(i,this.transform));
+		gp.StartCoroutine(gp.SpawnEffect(effect,this.transform));
 		// Returns this object to the pool, which is what fires OnEnable again on reuse.
 		PickPool.UnspawnPickup(xx,gameObject);
 	}
