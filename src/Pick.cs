@@ -7,11 +7,11 @@ Transform dropped;
 
 	
 EffectGamepool gp;
-bool aa;
+bool ready;
 	
 PickupGamepool	PickPool;
 
-public Pick(){aa=true;}
+public Pick(){ready=true;}
 
 
 public virtual void Start () {
@@ -29,10 +29,10 @@ public virtual void OnMouseDown () {
 
 public virtual IEnumerator ApplyDamage(){
 	
-	if(aa)
+	if(ready)
 	{	
 	// Set before the delay so repeated taps start no second drop.
-	aa=false;
+	ready=false;
 	
 	yield return new WaitForSeconds(0.3f);
 	
@@ -44,8 +44,8 @@ public virtual IEnumerator ApplyDamage(){
 	collider.enabled=false;
 
 	// Rolls of 0 to 39 (40%) and 71 to 99 (29%) drop an item, and 40 to 70 drops nothing.
-	int ttt=Random.Range(0,100);
-	if(ttt<40)
+	int roll=Random.Range(0,100);
+	if(roll<40)
 	if(Random.Range(0,70)>LevelStatus.leve)
 	PickPool.StartCoroutine(PickPool.SpawnPickup(Random.Range(1,3),
 	transform));
@@ -53,7 +53,7 @@ public virtual IEnumerator ApplyDamage(){
 	PickPool.StartCoroutine(PickPool.SpawnPickup(Random.Range(4,6),
 	transform));
 	
-if(ttt>70)
+if(roll>70)
 	if(Random.Range(0,70)>LevelStatus.leve)
 	PickPool.StartCoroutine(PickPool.SpawnPickup(4,
 	transform));
@@ -64,7 +64,7 @@ if(ttt>70)
 	transform.tag=null;
 	
 	yield return new WaitForSeconds(5);
-		aa=true;
+		ready=true;
 	Destroy(gameObject);
 	}
 	}

@@ -1630,52 +1630,52 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 		selectpeople = PlayerPrefs.GetInt("SelectP");
 		Head = selectpeople;
 		int getvalue = 0;
-		string ify12 = null;
+		string key = null;
 		if(Head == 1)
 		{
 			if(equipped[0]!=null)
 			{
 				getvalue = equipped[0].itemID;
-				ify12 = "PE"+0+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+0+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+0+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+0+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[1]!=null)
 			{
 				getvalue = equipped[1].itemID;
-				ify12 = "PE"+1+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+1+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+1+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+1+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[2]!=null)
 			{
 				getvalue = equipped[2].itemID;
-				ify12 = "PE"+2+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+2+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+2+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+2+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[3]!=null)
 			{
 				getvalue = equipped[3].itemID;
-				ify12 = "PE"+3+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+3+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+3+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+3+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			//先不从档案取，而是改变武器本身再存到档案
 			GameObject pl = null;
@@ -1698,46 +1698,46 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 			if(equipped[0]!=null)
 			{
 				getvalue = equipped[0].itemID;
-				ify12 = "PE"+1+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+1+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+1+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+1+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[1]!=null)
 			{
 				getvalue = equipped[1].itemID;
-				ify12 = "PE"+2+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+2+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+2+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+2+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[2]!=null)
 			{
 				getvalue = equipped[2].itemID;
-				ify12 = "PE"+3+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+3+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+3+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+3+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			if(equipped[3]!=null)
 			{
 				getvalue = equipped[3].itemID;
-				ify12 = "PE"+4+Head;
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PE"+4+Head;
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			else
 			{
-				ify12 = "PE"+4+Head;
-				PlayerPrefs.SetInt(ify12,0);
+				key = "PE"+4+Head;
+				PlayerPrefs.SetInt(key,0);
 			}
 			//先不从档案取，而是改变武器本身再存到档案
 			GameObject pl = null;
@@ -1761,16 +1761,16 @@ HCpre = Instantiate(item.EZicon) as GameObject;
 			if(inventory[j]!=null)
 			{
 				int getvalue = 0;
-				string ify12 = null;			
+				string key = null;			
 				getvalue =inventory[j].itemID;
-				ify12 = "PI"+j;	
-				PlayerPrefs.SetInt(ify12,getvalue);
+				key = "PI"+j;	
+				PlayerPrefs.SetInt(key,getvalue);
 			}
 			if(inventory[j]==null)
 			{
-				string ify12 = null;
-				ify12 = "PI"+j;
-				PlayerPrefs.SetInt(ify12,0);
+				string key = null;
+				key = "PI"+j;
+				PlayerPrefs.SetInt(key,0);
 			}
 		}
 	}

@@ -10,8 +10,8 @@ public class SoulGhost : MonoBehaviour
 
 	public Transform target;
 	public Transform from;
-	private float ttr;
-	private bool aa =false ;
+	private float startTime;
+	private bool moving =false ;
 	public int soulnum = 1 ;
 	
 	
@@ -39,8 +39,8 @@ public class SoulGhost : MonoBehaviour
 	public virtual IEnumerator  Timeout ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		ttr = Time.time ;
-		aa = true ;
+		startTime = Time.time ;
+		moving = true ;
 	}
 	
 
@@ -52,14 +52,14 @@ public class SoulGhost : MonoBehaviour
 			
 		}
 
-		if( aa == true ){
+		if( moving == true ){
 			
 			// The lerp t grows by tt per second, so the orb arrives at 1/tt seconds. For example,
 			// tt = 2 means it arrives in 0.5 s. The start point is moved along up by yt times 50,
 			// which spreads orbs apart.
 			transform.position = 
 			Vector3.Lerp(new Vector3((from.position + transform.up * yt * 50).x,(from.position + transform.up * yt * 50).y,target.position.z -20),target.position, 
-				(Time.time - ttr) * tt) ; 
+				(Time.time - startTime) * tt) ; 
 			
 		}
 	}
@@ -72,12 +72,12 @@ public class SoulGhost : MonoBehaviour
 		if( col.tag == "Player" ){
 			
 			
-			// AddSoul is sent on every Player trigger entry until aa is cleared 0.3 s later.
+			// AddSoul is sent on every Player trigger entry until moving is cleared 0.3 s later.
 			col.SendMessage("AddSoul",soulnum) ;
 			
 			yield return new WaitForSeconds (0.3f);
 			 
-			aa = false ;
+			moving = false ;
 			
 		}
 		
