@@ -67,7 +67,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 
 	private bool isSelled;
 
-	private int p;
+	private int slotIndex;
 
 	private string @using;
 
@@ -270,37 +270,37 @@ public class SellInventory : UnityEngine.MonoBehaviour
 						this.inventory[I] = this.contentArray[I];
 					}
 				}
-				this.p = 0;
-				while (this.p < this.inventory.Length)
+				this.slotIndex = 0;
+				while (this.slotIndex < this.inventory.Length)
 				{
 					// Invpre, InviconPos and yaoshuiPre must have as many entries as inventory,
 					// because the same index is used for all of them.
-					if (this.Invpre[this.p] != null)
+					if (this.Invpre[this.slotIndex] != null)
 					{
-						Destroy(this.Invpre[this.p]);
+						Destroy(this.Invpre[this.slotIndex]);
 					}
-					if (this.inventory[this.p] != null)
+					if (this.inventory[this.slotIndex] != null)
 					{
-						this.Invpre[this.p] = (UnityEngine.GameObject)Instantiate(this.inventory[this.p].EZicon);
-						this.Invpre[this.p].transform.parent = this.InviconPos[this.p];
-						this.Invpre[this.p].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
+						this.Invpre[this.slotIndex] = (UnityEngine.GameObject)Instantiate(this.inventory[this.slotIndex].EZicon);
+						this.Invpre[this.slotIndex].transform.parent = this.InviconPos[this.slotIndex];
+						this.Invpre[this.slotIndex].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
 						// Every icon reports clicks to GetItem on srans, with its slot index in
 						// invOn.ID. Belong is set to "sale" so that other screens can tell where
 						// the icon came from.
-						this.UIbutton = (UIButton)this.Invpre[this.p].GetComponent(typeof(UIButton));
+						this.UIbutton = (UIButton)this.Invpre[this.slotIndex].GetComponent(typeof(UIButton));
 						this.UIbutton.scriptWithMethodToInvoke = this.srans;
 						this.UIbutton.methodToInvoke = "GetItem";
-						this.invOn = (iconfollow)this.Invpre[this.p].GetComponent(typeof(iconfollow));
+						this.invOn = (iconfollow)this.Invpre[this.slotIndex].GetComponent(typeof(iconfollow));
 						this.invOn.cangkupre = this.crans;
 						this.invOn.Selectpre = this.trans;
 						this.invOn.salepre = this.srans;
 						this.invOn.mairu = this.mairu;
-						this.invOn.ID = this.p;
+						this.invOn.ID = this.slotIndex;
 						this.invOn.myname = "sel";
 						this.invOn.Belong = "sale";
-						this.invOn.num = this.inventory[this.p].itemID;
+						this.invOn.num = this.inventory[this.slotIndex].itemID;
 					}
-					this.p += 1;
+					this.slotIndex += 1;
 				}
 				if (this.YSui != null && this.YSui.active)
 				{
@@ -317,35 +317,35 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				}
 				this.EZProperty.Text = string.Empty;
 				this.@using = "maichu";
-				this.p = 0;
+				this.slotIndex = 0;
 				// The bag tab always walks exactly nine slots, whatever inventoryLength is, and
 				// mirrors the bag into inventory so that DesInved can read it.
-				while (this.p < 9)
+				while (this.slotIndex < 9)
 				{
-					if (this.Invpre[this.p] != null)
+					if (this.Invpre[this.slotIndex] != null)
 					{
-						Destroy(this.Invpre[this.p]);
+						Destroy(this.Invpre[this.slotIndex]);
 					}
-					this.inventory[this.p] = this.Sellinventory[this.p];
-					if (this.inventory[this.p] != null)
+					this.inventory[this.slotIndex] = this.Sellinventory[this.slotIndex];
+					if (this.inventory[this.slotIndex] != null)
 					{
-						this.Invpre[this.p] = (UnityEngine.GameObject)Instantiate(this.inventory[this.p].EZicon);
-						this.Invpre[this.p].transform.parent = this.InviconPos[this.p];
-						this.Invpre[this.p].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
-						this.UIbutton = (UIButton)this.Invpre[this.p].GetComponent(typeof(UIButton));
+						this.Invpre[this.slotIndex] = (UnityEngine.GameObject)Instantiate(this.inventory[this.slotIndex].EZicon);
+						this.Invpre[this.slotIndex].transform.parent = this.InviconPos[this.slotIndex];
+						this.Invpre[this.slotIndex].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
+						this.UIbutton = (UIButton)this.Invpre[this.slotIndex].GetComponent(typeof(UIButton));
 						this.UIbutton.scriptWithMethodToInvoke = this.srans;
 						this.UIbutton.methodToInvoke = "GetItem";
-						this.invOn = (iconfollow)this.Invpre[this.p].GetComponent(typeof(iconfollow));
+						this.invOn = (iconfollow)this.Invpre[this.slotIndex].GetComponent(typeof(iconfollow));
 						this.invOn.cangkupre = this.crans;
 						this.invOn.Selectpre = this.trans;
 						this.invOn.salepre = this.srans;
 						this.invOn.mairu = this.mairu;
-						this.invOn.ID = this.p;
+						this.invOn.ID = this.slotIndex;
 						this.invOn.myname = "sel";
 						this.invOn.Belong = "sale";
-						this.invOn.num = this.inventory[this.p].itemID;
+						this.invOn.num = this.inventory[this.slotIndex].itemID;
 					}
-					this.p += 1;
+					this.slotIndex += 1;
 				}
 				if (this.YSui.active)
 				{
@@ -377,25 +377,25 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.YSxinxi.Text = "传送卷轴:\n制造一个传送门，通过传送门能使你快速回到营地，你也可以通过营地的传送门回到初始地点。\n金币 : 200";
 				}
-				this.p = 0;
-				while (this.p < this.inventory.Length)
+				this.slotIndex = 0;
+				while (this.slotIndex < this.inventory.Length)
 				{
-					if (this.Invpre[this.p] != null)
+					if (this.Invpre[this.slotIndex] != null)
 					{
-						Destroy(this.Invpre[this.p]);
+						Destroy(this.Invpre[this.slotIndex]);
 					}
-					if (this.yaoshuiPre[this.p] != null)
+					if (this.yaoshuiPre[this.slotIndex] != null)
 					{
-						this.Invpre[this.p] = (UnityEngine.GameObject)Instantiate(this.yaoshuiPre[this.p]);
-						this.Invpre[this.p].transform.parent = this.InviconPos[this.p];
-						this.Invpre[this.p].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
-						this.UIbutton = (UIButton)this.Invpre[this.p].GetComponent(typeof(UIButton));
+						this.Invpre[this.slotIndex] = (UnityEngine.GameObject)Instantiate(this.yaoshuiPre[this.slotIndex]);
+						this.Invpre[this.slotIndex].transform.parent = this.InviconPos[this.slotIndex];
+						this.Invpre[this.slotIndex].transform.localPosition = new UnityEngine.Vector3(0, 0, -1);
+						this.UIbutton = (UIButton)this.Invpre[this.slotIndex].GetComponent(typeof(UIButton));
 						this.UIbutton.scriptWithMethodToInvoke = this.srans;
 						// Shop icons call Type0 to Type5 by name, so the slot index has to match
 						// one of those method names.
-						this.UIbutton.methodToInvoke = "Type" + this.p;
+						this.UIbutton.methodToInvoke = "Type" + this.slotIndex;
 					}
-					this.p += 1;
+					this.slotIndex += 1;
 				}
 				if (!this.YSui.active)
 				{
@@ -793,7 +793,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		int grade;
 		if (item != null)
 		{
-			this.Location = Convert.ToString((object)item.slotType);
+			this.Location = Convert.ToString(item.slotType);
 			this.Name = item.itemName;
 			// Same grade rule as in GetProperty. 16 and 17 use cozi, 18 uses cocheng, 11 to 15 use
 			// colan, 6 to 10 use colv, and everything else, including 0 to 5, uses cobai.
@@ -829,9 +829,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					// 500 + 200 = 700 and the damage is 50 + 15 + 10 = 75.
 					this.rem = item.itemLevel * 50 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)(item.itemLevel * 5 + item.itemAmmont * 5 + item.itemQuality * item.itemLevel * 0.5f);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -844,9 +844,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.rem = item.itemLevel * 50 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)(item.itemLevel * 6 + item.itemQuality * item.itemLevel * 0.6f);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont + item.itemQuality;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -857,9 +857,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.rem = item.itemLevel * 60 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)(item.itemLevel * 7 + item.itemAmmont + item.itemQuality * item.itemLevel * 0.6f);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -870,9 +870,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.rem = item.itemLevel * 60 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)(item.itemLevel * 7 + item.itemQuality * item.itemLevel * 0.6f);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = (int)(item.itemAmmont + item.itemQuality * 0.5f);
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -889,9 +889,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					// Example for a level-10, quality-2 helmet: the defence is (3 + 1.6) × 10 =
 					// 46, truncated to an int.
 					this.num = (int)((item.itemLevel * 0.3f + item.itemQuality * 0.8f) * 10);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -902,9 +902,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.rem = item.itemLevel * 70 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)((item.itemLevel * 0.4f + item.itemQuality) * 10);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -915,9 +915,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				{
 					this.rem = item.itemLevel * 40 + item.itemQuality * item.itemLevel * 10;
 					this.num = (int)((item.itemLevel * 0.2f + item.itemQuality * 0.6f) * 10);
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num);
+					this.Special = Convert.ToString(this.num);
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -929,9 +929,9 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					// Expendables are priced at level × 120 with no quality term.
 					this.rem = item.itemLevel * 120;
 					this.num = item.itemLevel * 18;
-					this.Attack = Convert.ToString((object)this.num);
+					this.Attack = Convert.ToString(this.num);
 					this.num = item.itemAmmont;
-					this.Special = Convert.ToString((object)this.num) + " HP";
+					this.Special = Convert.ToString(this.num) + " HP";
 					if (this.chu2)
 					{
 						this.rem /= 4;
@@ -1106,34 +1106,34 @@ public class SellInventory : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual bool AddSelled(InventoryItem item)
 	{
-		this.p = 0;
-		while (this.p < 9)
+		this.slotIndex = 0;
+		while (this.slotIndex < 9)
 		{
-			if (this.Sellinventory[this.p] == null)
+			if (this.Sellinventory[this.slotIndex] == null)
 			{
-				this.Sellinventory[this.p] = item;
+				this.Sellinventory[this.slotIndex] = item;
 				// The player receives a quarter of the ItemProperties price. For a level-10,
 				// quality-2 jiandun that is (500 + 200) / 4 = 175 gold.
-				this.PS.AddMoney(this.ItemProperties(this.Sellinventory[this.p]) / 4);
+				this.PS.AddMoney(this.ItemProperties(this.Sellinventory[this.slotIndex]) / 4);
 				int grade;
-				grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.p].itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.p].itemID).Substring(5, 1));
+				grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(5, 1));
 				// Selling pays bloodstones with the chu2 divisors shown in the tooltip. A level-12
 				// grade-14 item pays 12/8+1 = 2.
 				if (grade == 14 || grade == 15)
 				{
-					this.PS.AddBloodStone(this.Sellinventory[this.p].itemLevel / 8 + 1);
+					this.PS.AddBloodStone(this.Sellinventory[this.slotIndex].itemLevel / 8 + 1);
 				}
 				else if (grade == 16 || grade == 17)
 				{
-					this.PS.AddBloodStone(this.Sellinventory[this.p].itemLevel / 4 + 1);
+					this.PS.AddBloodStone(this.Sellinventory[this.slotIndex].itemLevel / 4 + 1);
 				}
 				else if (grade == 18)
 				{
-					this.PS.AddBloodStone(this.Sellinventory[this.p].itemLevel / 2 + 1);
+					this.PS.AddBloodStone(this.Sellinventory[this.slotIndex].itemLevel / 2 + 1);
 				}
 				return true;
 			}
-			this.p += 1;
+			this.slotIndex += 1;
 		}
 		this.deb.StartCoroutine_Auto(this.deb.Deb("商人包裹已满。"));
 		return false;
