@@ -288,9 +288,9 @@ public class CangKuInventory : MonoBehaviour
     {
         for (int i = 0; i < inventory.Length; i++) {
             if (inventory[i] != null) {
-                int a = inventory[i].itemID;
+                int id = inventory[i].itemID;
                 string t = "CI" + i;
-                PlayerPrefs.SetInt(t, a);
+                PlayerPrefs.SetInt(t, id);
             } else {
                 string t = "CI" + i;
                 PlayerPrefs.SetInt(t, 0);

@@ -165,17 +165,17 @@ public class Furnace : MonoBehaviour
 		}
 	}
 	public void is1224(){
-		int a;
-		a=PlayerPrefs.GetInt ("0houris");
-			if(a==1){
+		int busy;
+		busy=PlayerPrefs.GetInt ("0houris");
+			if(busy==1){
 				is0=true;
 			}
-			a=PlayerPrefs.GetInt ("12houris");
-			if(a==1){
+			busy=PlayerPrefs.GetInt ("12houris");
+			if(busy==1){
 				is12=true;
 			}
-			a = PlayerPrefs.GetInt("24houris");
-			if(a==1)
+			busy = PlayerPrefs.GetInt("24houris");
+			if(busy==1)
 			{
 				is24= true;
 			}

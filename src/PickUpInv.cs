@@ -22,7 +22,7 @@ public SkillsStats Skillsp;
 
 private float distanceToPlayer;
 private bool bb;
-private Vector3 aa;
+private Vector3 restPoint;
 
 public moveshow MS;
 public bool can;
@@ -56,7 +56,7 @@ UIPanelM2 = GameObject.Find(PanaelName2).GetComponent<UIPanelManager>(); //与pi
  
 
  
-aa = transform.position + transform.forward; 
+restPoint = transform.position + transform.forward; 
 } 
 
 

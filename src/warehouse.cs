@@ -15,7 +15,7 @@ public class Warehouse : MonoBehaviour
 	public SkillsStats Skillsp;
     private float distanceToPlayer;
 	public bool bb ;
-	private Vector3 aa;
+	private Vector3 restPoint;
 	public moveshow MS;
 	public bool can;
 	public SelectInventory Selectinv;
@@ -48,7 +48,7 @@ public class Warehouse : MonoBehaviour
 	UIPanelM1= (UIPanelManager)GameObject.Find(PanaelName1).GetComponent(typeof(UIPanelManager));
 	UIPanelM2= (UIPanelManager)GameObject.Find(PanaelName2).GetComponent(typeof(UIPanelManager));
 	// One unit in front of the chest; it turns back to face this point after the player leaves.
-	aa=this.transform.position+this.transform.forward;
+	restPoint=this.transform.position+this.transform.forward;
 	animation["idle"].wrapMode= WrapMode.ClampForever;
 	animation.Stop();
 	
@@ -169,10 +169,10 @@ public  IEnumerator TestDistance()
 	
 	
             float angle = 180.0f;
-            // Turns back until within 5 degrees of aa before the loop ends.
+            // Turns back until within 5 degrees of restPoint before the loop ends.
             while(angle > 5)
             {
-                angle= Mathf.Abs(RotateTowardsPosition(aa));
+                angle= Mathf.Abs(RotateTowardsPosition(restPoint));
                 yield return null;
             }
             bb=false;
