@@ -45,65 +45,64 @@ public class EnemyDamage : MonoBehaviour {
 	private float hitm;
 	public classHP hpObj;
 	public virtual void Awake() {
-		// num is the level offset above the stage and num2 the stat multiplier. Both stay 0 and 1
+		// levelBonus is the level offset above the stage and statScale the stat multiplier. Both stay 0 and 1
 		// for any type not listed.
-		int num = 0;
-		int num2 = 1;
+		int levelBonus = 0;
+		int statScale = 1;
 		switch (enemyType) {
 		case EnemyType.Xiaobing:
-			num = 0;
-			num2 = 1;
+			levelBonus = 0;
+			statScale = 1;
 			break;
 		case EnemyType.Pet:
-			num = 0;
-			num2 = 1;
+			levelBonus = 0;
+			statScale = 1;
 			break;
 		case EnemyType.Boss:
 			if (LevelStatus.leve < 10) {
-				num = 3;
-				num2 = 4;
+				levelBonus = 3;
+				statScale = 4;
 			} else {
-				num = 4;
-				num2 = 5;
+				levelBonus = 4;
+				statScale = 5;
 			}
 			break;
 		case EnemyType.BigBoss:
 			if (LevelStatus.leve < 10) {
-				num = 5;
-				num2 = 5;
+				levelBonus = 5;
+				statScale = 5;
 			} else {
-				num = 9;
-				num2 = 9;
+				levelBonus = 9;
+				statScale = 9;
 			}
 			break;
 		}
 		Selid = PlayerPrefs.GetInt("SelectP");
-		string obj = Selid + "beidong" + 2;
-		int num3 = PlayerPrefs.GetInt(obj, 0);
+		int expBonus = PlayerPrefs.GetInt(Selid + "beidong" + 2, 0);
 		// Random.Range with ints excludes the upper bound, so Range(0, 3) yields 0 to 2. Only
 		// early stages subtract it, hence the clamp to level 1.
 		if (LevelStatus.leve <= 10) {
-			MonsterLevel = LevelStatus.leve + num - UnityEngine.Random.Range(0, 3);
+			MonsterLevel = LevelStatus.leve + levelBonus - UnityEngine.Random.Range(0, 3);
 			if (MonsterLevel < 1) {
 				MonsterLevel = 1;
 			}
 		} else if (LevelStatus.leve > 10 && LevelStatus.leve <= 40) {
-			MonsterLevel = LevelStatus.leve + num + UnityEngine.Random.Range(0, 3);
+			MonsterLevel = LevelStatus.leve + levelBonus + UnityEngine.Random.Range(0, 3);
 		} else {
-			MonsterLevel = LevelStatus.leve + num + UnityEngine.Random.Range(3, 7);
+			MonsterLevel = LevelStatus.leve + levelBonus + UnityEngine.Random.Range(3, 7);
 		}
-		// Worked example, a Boss on stage 5 (num 3, num2 4) rolling level 8: damage 1 + 32 + 64 +
+		// Worked example, a Boss on stage 5 (levelBonus 3, statScale 4) rolling level 8: damage 1 + 32 + 64 +
 		// (0..3)*3 = 97..106, hitPoints 10*4*8*5 = 1600, getExp 4*12*8 = 384 before the saved
 		// bonus of 3% per point.
-		damage = damage + num2 * MonsterLevel + 8 * MonsterLevel + UnityEngine.Random.Range(0, num2) * 3;
-		hitPoints = hitPoints * num2 * MonsterLevel * 5;
-		getExp = (int)((float)num2 * 12f * (float)MonsterLevel * (1f + (float)num3 * 0.03f));
+		damage = damage + statScale * MonsterLevel + 8 * MonsterLevel + UnityEngine.Random.Range(0, statScale) * 3;
+		hitPoints = hitPoints * statScale * MonsterLevel * 5;
+		getExp = (int)(statScale * 12f * MonsterLevel * (1f + expBonus * 0.03f));
 		MaxHP = hitPoints;
-		// Pads monsterType to two digits before num2, so type 3 with num2 1 gives "031".
+		// Pads monsterType to two digits before statScale, so type 3 with statScale 1 gives "031".
 		if (monsterType < 10) {
-			MonsterAtt = "0" + monsterType.ToString() + num2.ToString();
+			MonsterAtt = "0" + monsterType.ToString() + statScale.ToString();
 		} else {
-			MonsterAtt = monsterType.ToString() + num2.ToString();
+			MonsterAtt = monsterType.ToString() + statScale.ToString();
 		}
 		// Keeps the base defence so the cut for a hit from behind can be undone after the hit.
 		tempdefense = defense;
@@ -127,10 +126,10 @@ public class EnemyDamage : MonoBehaviour {
 			// Pets expire after 30 seconds. Setting dead blocks a second Die from ApplyDamage.
 			yield return new UnityEngine.WaitForSeconds(30f);
 			if (!dead) {
-				int i = UnityEngine.Random.Range(0, 100);
+				int roll = UnityEngine.Random.Range(0, 100);
 				networkView.RPC("Die", RPCMode.All, new object[]
 				{
-					i
+					roll
 				});
 				del();
 				dead = true;
@@ -142,26 +141,25 @@ public class EnemyDamage : MonoBehaviour {
 	}
 	public virtual void ApplyDamage(int[] info) {
 		pnumber = info[0];
-		int num = info[1];
+		int rawDamage = info[1];
 		// info holds the attacker id, the raw damage and a value scaled by 0.05 for ApplyD.
-		float num2 = (float)info[2] * 0.05f;
+		float stunTime = info[2] * 0.05f;
 		targets = GameObject.FindGameObjectsWithTag("Player");
-		GameObject[] array = targets;
 		int i = 0;
-		int num3 = array.Length;
+		int count = targets.Length;
 		// If no player matches pnumber, targetp and relativePlayerPosition keep their values from
 		// the previous hit.
-		while (i < num3) {
-			PrivateStatus privateStatus = (PrivateStatus)array[i].GetComponent(typeof(PrivateStatus));
+		while (i < count) {
+			PrivateStatus privateStatus = (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus));
 			if (privateStatus != null) {
 				if (pnumber == privateStatus.playerID) {
-					targetp = array[i].transform;
+					targetp = targets[i].transform;
 				}
 			}
-			PrivateStatusPet privateStatusPet = (PrivateStatusPet)array[i].GetComponent(typeof(PrivateStatusPet));
+			PrivateStatusPet privateStatusPet = (PrivateStatusPet)targets[i].GetComponent(typeof(PrivateStatusPet));
 			if (privateStatusPet != null) {
 				if (pnumber == privateStatusPet.playerID) {
-					targetp = array[i].transform;
+					targetp = targets[i].transform;
 				}
 			}
 			i++;
@@ -186,31 +184,31 @@ public class EnemyDamage : MonoBehaviour {
 			if (relativePlayerPosition.z < 0) {
 				defense = (int)((float)defense * 0.1f);
 			}
-			int num4 = (int)((float)num * (float)(100 - defense) * 0.01f);
-			hitPoints -= num4;
+			int dealt = (int)((float)rawDamage * (float)(100 - defense) * 0.01f);
+			hitPoints -= dealt;
 			networkView.RPC("setHPE", RPCMode.All, new object[]
 			{
 				hitPoints,
 				pnumber
 			});
-			SendMessage("ApplyD", num2);
+			SendMessage("ApplyD", stunTime);
 			canAtk = true;
 			if (defense < 80) {
 				networkView.RPC("BloodE", RPCMode.All, new object[0]);
 			} else if ((bool)audio && (bool)defSound && !audio.isPlaying) {
 				audio.PlayOneShot(defSound);
 			}
-			FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(1, transform, num4.ToString()));
+			FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(1, transform, dealt.ToString()));
 			// The dead flag makes sure experience and Die are sent only once.
 			if (!dead && hitPoints <= 0) {
 				if ((bool)targetp) {
 					targetp.SendMessage("AddExp", getExp, SendMessageOptions.DontRequireReceiver);
 					targetp.SendMessage("kills", MonsterAtt, SendMessageOptions.DontRequireReceiver);
 				}
-				int i2 = UnityEngine.Random.Range(0, 100);
+				int roll = UnityEngine.Random.Range(0, 100);
 				networkView.RPC("Die", RPCMode.All, new object[]
 				{
-					i2
+					roll
 				});
 				del();
 				dead = true;
@@ -238,9 +236,9 @@ public class EnemyDamage : MonoBehaviour {
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(37, transform));
 			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(15, transform));
 		} else {
-			Transform obj = (Transform)UnityEngine.Object.Instantiate(deadModelPrefab, this.transform.position, this.transform.rotation);
-			CopyTransformsRecurse(this.transform, obj);
-			Rigidbody rigidbody = obj.rigidbody;
+			Transform corpse = (Transform)UnityEngine.Object.Instantiate(deadModelPrefab, this.transform.position, this.transform.rotation);
+			CopyTransformsRecurse(this.transform, corpse);
+			Rigidbody rigidbody = corpse.rigidbody;
 			// Pushes the corpse away from the attacker: backward when the attacker was in front.
 			if (relativePlayerPosition.z > 0) {
 				if (rigidbody != null) {
@@ -271,19 +269,17 @@ public class EnemyDamage : MonoBehaviour {
 				CopyTransformsRecurse(srcChild, child);
 			}
 		}
-		Component[] componentsInChildren = src.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-		Component[] array = componentsInChildren;
+		Component[] srcRenderers = src.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 		int i = 0;
-		int num = array.Length;
-		while (i < num) {
-			Component[] componentsInChildren2 = dst.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-			Component[] array2 = componentsInChildren2;
+		int srcCount = srcRenderers.Length;
+		while (i < srcCount) {
+			Component[] dstRenderers = dst.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
 			int j = 0;
-			int num2 = array2.Length;
+			int dstCount = dstRenderers.Length;
 			// Every destination renderer takes each source material in turn, so the last source
 			// renderer's material wins.
-			while (j < num2) {
-				componentsInChildren2[j].renderer.material = componentsInChildren[i].renderer.material;
+			while (j < dstCount) {
+				dstRenderers[j].renderer.material = srcRenderers[i].renderer.material;
 				j++;
 			}
 			i++;

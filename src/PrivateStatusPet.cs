@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class PrivateStatusPet : MonoBehaviour
@@ -44,7 +43,7 @@ public class PrivateStatusPet : MonoBehaviour
     public GameObject[] targets;
     public Transform targetp;
     public Vector3 relativePosition = new Vector3(0, 0, 0);
-    private bool aa;
+    private bool isMine;
     private tuifanPet tuifan;
     private PrivateStatus PS;
     public SkillsStats SkillS;
@@ -56,7 +55,7 @@ public class PrivateStatusPet : MonoBehaviour
     private FollowerAI FollAI;
     private float shengao;
     public int usekiller;
-    private int stp;
+    private int passiveDefense;
     public DieBack DB;
     public Joystick js;
     public Taskwork Ts;
@@ -73,8 +72,8 @@ public class PrivateStatusPet : MonoBehaviour
 
     private float lastadd;
     public bool istongbu;
-    private EnemyDamage pp;
-    private PrivateStatus qq;
+    private EnemyDamage enemyDamage;
+    private PrivateStatus enemyStatus;
     private int damage;
     private float stime;
     private int damageT;
@@ -84,8 +83,7 @@ public class PrivateStatusPet : MonoBehaviour
     {
         FollAI = (FollowerAI)GetComponent(typeof(FollowerAI));
         Selid = PlayerPrefs.GetInt("SelectP");
-        string @public = RuntimeServices.op_Addition(RuntimeServices.op_Addition(SelectID, "beidong"), 0);
-        stp = PlayerPrefs.GetInt(@public, 0);
+        passiveDefense = PlayerPrefs.GetInt(SelectID + "beidong" + 0, 0);
         if (networkView.isMine)
         {
             HA = (HeroAvatar)UnityEngine.Object.FindObjectOfType(typeof(HeroAvatar));
@@ -154,36 +152,36 @@ public class PrivateStatusPet : MonoBehaviour
                 {
                 }
             }
-            aa = true;
+            isMine = true;
             hitsn = (hitsss)UnityEngine.Object.FindObjectOfType(typeof(hitsss));
-            string prefKey = RuntimeServices.op_Addition(Selid, "Chalv");
+            string prefKey = Selid + "Chalv";
             level = PlayerPrefs.GetInt(prefKey, 1);
             networkView.RPC("setLV", RPCMode.AllBuffered, level);
             maxHealth = level * 52 + 500;
             Staminaps = level * 10;
-            prefKey = RuntimeServices.op_Addition(SelectID, "Chada");
+            prefKey = SelectID + "Chada";
             Basedamage = PlayerPrefs.GetInt(prefKey, 10);
             Alldamage = Basedamage;
             networkView.RPC("setDa", RPCMode.AllBuffered, Alldamage);
-            prefKey = RuntimeServices.op_Addition(SelectID, "Chade");
-            defense = PlayerPrefs.GetInt(prefKey, 10) + stp;
+            prefKey = SelectID + "Chade";
+            defense = PlayerPrefs.GetInt(prefKey, 10) + passiveDefense;
             Alldefense = defense;
             networkView.RPC("setDe", RPCMode.AllBuffered, Alldefense);
             prefKey = "ChaMoney";
             money = PlayerPrefs.GetInt(prefKey, 0);
             prefKey = "ChaBStone";
             bloodstone = PlayerPrefs.GetInt(prefKey, 0);
-            prefKey = RuntimeServices.op_Addition(SelectID, "ChaSoul");
+            prefKey = SelectID + "ChaSoul";
             Soul = PlayerPrefs.GetInt(prefKey, 0);
-            prefKey = RuntimeServices.op_Addition(SelectID, "ChaRank");
+            prefKey = SelectID + "ChaRank";
             Rank = PlayerPrefs.GetInt(prefKey, 0);
-            prefKey = RuntimeServices.op_Addition(SelectID, "ChaRanknum");
+            prefKey = SelectID + "ChaRanknum";
             Ranknum = PlayerPrefs.GetInt(prefKey, 0);
             if (HA != null && Selid == SelectID) HA.ADsoul();
         }
         else
         {
-            aa = false;
+            isMine = false;
         }
         if (networkView.isMine)
         {
@@ -244,14 +242,13 @@ public class PrivateStatusPet : MonoBehaviour
         stime = info[2] * 0.05f;
         targets = GameObject.FindGameObjectsWithTag("Enemy");
         int i = 0;
-        GameObject[] array = targets;
-        for (int length = array.Length; i < length; i++)
-            if ((bool)(pp = (EnemyDamage)array[i].GetComponent(typeof(EnemyDamage))) && pnumber == pp.playerID)
-                targetp = array[i].transform;
-            else if ((bool)(qq = (PrivateStatus)array[i].GetComponent(typeof(PrivateStatus))) && pnumber == qq.playerID)
-                targetp = array[i].transform;
+        for (int length = targets.Length; i < length; i++)
+            if ((bool)(enemyDamage = (EnemyDamage)targets[i].GetComponent(typeof(EnemyDamage))) && pnumber == enemyDamage.playerID)
+                targetp = targets[i].transform;
+            else if ((bool)(enemyStatus = (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus))) && pnumber == enemyStatus.playerID)
+                targetp = targets[i].transform;
         if (dead) yield break;
-        if (!((Component)this).animation.IsPlaying("changzhuan")) networkView.RPC("HitAnimation", RPCMode.All, 1);
+        if (!animation.IsPlaying("changzhuan")) networkView.RPC("HitAnimation", RPCMode.All, 1);
         if (!(Alldefense >= 900) || !(relativePosition.z >= 0))
         {
             networkView.RPC("Blood", RPCMode.All);
@@ -267,7 +264,7 @@ public class PrivateStatusPet : MonoBehaviour
             SendMessage("AddFury", (int)(damageT * 0.1f));
         }
         UpNumber(damageT);
-        if (!aa && (bool)targetp) targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);
+        if (!isMine && (bool)targetp) targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);
         if (hp <= 0)
         {
             hp = 0;
@@ -281,7 +278,7 @@ public class PrivateStatusPet : MonoBehaviour
             {
             }
             if (networkView.isMine && Selid == SelectID) Loadlevel.canload = true;
-            if (!aa && (bool)targetp) targetp.SendMessage("kills", SendMessageOptions.DontRequireReceiver);
+            if (!isMine && (bool)targetp) targetp.SendMessage("kills", SendMessageOptions.DontRequireReceiver);
             networkView.RPC("HitAnimation", RPCMode.All, 2);
             if ((bool)deathSound) networkView.RPC("HitAudio", RPCMode.All, 3);
             yield return new WaitForSeconds(1.5f);
@@ -320,9 +317,9 @@ public class PrivateStatusPet : MonoBehaviour
     public virtual void UpNumber(int Num)
     {
         if (networkView.isMine)
-            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(0, transform, RuntimeServices.op_Addition("-", Num.ToString())));
+            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(0, transform, "-" + Num.ToString()));
         else
-            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(1, transform, RuntimeServices.op_Addition("-", Num.ToString())));
+            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(1, transform, "-" + Num.ToString()));
     }
 
     public virtual void setyun()
@@ -343,8 +340,7 @@ public class PrivateStatusPet : MonoBehaviour
     [RPC]
     public virtual void tuihou()
     {
-        float value = 2f;
-        if (networkView.isMine) tuifan.houtui = (int)value;
+        if (networkView.isMine) tuifan.houtui = 2;
     }
 
     [RPC]
@@ -391,7 +387,7 @@ public class PrivateStatusPet : MonoBehaviour
     {
         if (hitsound == 1)
         {
-            struckSound = struckSounds[UnityEngine.Random.Range(0, UnityScript.Lang.Extensions.get_length(struckSounds))];
+            struckSound = struckSounds[UnityEngine.Random.Range(0, struckSounds.Length)];
             audio.PlayOneShot(struckSound, UnityEngine.Random.Range(0.4f, 1.2f));
         }
         if (hitsound == 2) audio.PlayOneShot(dundangSound, UnityEngine.Random.Range(0.2f, 0.5f));
@@ -525,18 +521,17 @@ public class PrivateStatusPet : MonoBehaviour
         if (gamePool != null) gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(49, transform));
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         int i = 0;
-        GameObject[] array = enemies;
-        for (int length = array.Length; i < length; i++)
-            if (!(Vector3.Distance(array[i].transform.position, transform.position) >= 10))
+        for (int length = enemies.Length; i < length; i++)
+            if (!(Vector3.Distance(enemies[i].transform.position, transform.position) >= 10))
             {
-                array[i].SendMessage("jifei", true, SendMessageOptions.DontRequireReceiver);
+                enemies[i].SendMessage("jifei", true, SendMessageOptions.DontRequireReceiver);
                 int[] settingsArray = new[]
                 {
                     playerID,
                     level * 100,
                     4 + pstime
                 };
-                array[i].SendMessage("ApplyDamage", settingsArray, SendMessageOptions.DontRequireReceiver);
+                enemies[i].SendMessage("ApplyDamage", settingsArray, SendMessageOptions.DontRequireReceiver);
             }
     }
 
@@ -567,10 +562,9 @@ public class PrivateStatusPet : MonoBehaviour
         if (networkView.isMine)
         {
             money += i;
-            string @public = "ChaMoney";
-            PlayerPrefs.SetInt(@public, money);
-            if (i < 0) FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(3, transform, RuntimeServices.op_Addition(i.ToString(), "Gold")));
-            else FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(3, transform, RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", i.ToString()), "Gold")));
+            PlayerPrefs.SetInt("ChaMoney", money);
+            if (i < 0) FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(3, transform, i.ToString() + "Gold"));
+            else FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(3, transform, "+" + i.ToString() + "Gold"));
         }
     }
 
@@ -579,10 +573,9 @@ public class PrivateStatusPet : MonoBehaviour
         if (networkView.isMine)
         {
             bloodstone += i;
-            string @public = "ChaBStone";
-            PlayerPrefs.SetInt(@public, bloodstone);
-            if (i < 0) FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(5, transform, RuntimeServices.op_Addition(i.ToString(), "Blood Stone")));
-            else FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(5, transform, RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", i.ToString()), "Blood Stone")));
+            PlayerPrefs.SetInt("ChaBStone", bloodstone);
+            if (i < 0) FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(5, transform, i.ToString() + "Blood Stone"));
+            else FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(5, transform, "+" + i.ToString() + "Blood Stone"));
         }
     }
 
@@ -591,8 +584,7 @@ public class PrivateStatusPet : MonoBehaviour
         if (networkView.isMine)
         {
             Soul += i;
-            string @public = RuntimeServices.op_Addition(SelectID, "ChaSoul");
-            PlayerPrefs.SetInt(@public, Soul);
+            PlayerPrefs.SetInt(SelectID + "ChaSoul", Soul);
             if (HA != null && Selid == SelectID) HA.ADsoul();
         }
     }
@@ -602,7 +594,7 @@ public class PrivateStatusPet : MonoBehaviour
         if (networkView.isMine && Selid == SelectID)
         {
             SendMessage("adds", i);
-            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(4, transform, RuntimeServices.op_Addition(RuntimeServices.op_Addition("+", i.ToString()), "XP")));
+            FontPool.StartCoroutine_Auto(FontPool.SpawnEffect(4, transform, "+" + i.ToString() + "XP"));
         }
     }
 
@@ -612,10 +604,10 @@ public class PrivateStatusPet : MonoBehaviour
         {
             Rank += i;
             Ranknum++;
-            string @public = RuntimeServices.op_Addition(SelectID, "ChaRank");
-            PlayerPrefs.SetInt(@public, Rank);
-            @public = RuntimeServices.op_Addition(SelectID, "ChaRanknum");
-            PlayerPrefs.SetInt(@public, Ranknum);
+            string prefKey = SelectID + "ChaRank";
+            PlayerPrefs.SetInt(prefKey, Rank);
+            prefKey = SelectID + "ChaRanknum";
+            PlayerPrefs.SetInt(prefKey, Ranknum);
         }
     }
 
@@ -654,15 +646,15 @@ public class PrivateStatusPet : MonoBehaviour
     public virtual void Upgrade()
     {
         level++;
-        string @public = RuntimeServices.op_Addition(SelectID, "Chalv");
-        PlayerPrefs.SetInt(@public, level);
+        string prefKey = SelectID + "Chalv";
+        PlayerPrefs.SetInt(prefKey, level);
         Basedamage += 2;
-        @public = RuntimeServices.op_Addition(SelectID, "Chada");
-        PlayerPrefs.SetInt(@public, Basedamage);
-        @public = RuntimeServices.op_Addition(SelectID, "ChaSP");
-        msp = PlayerPrefs.GetInt(@public);
+        prefKey = SelectID + "Chada";
+        PlayerPrefs.SetInt(prefKey, Basedamage);
+        prefKey = SelectID + "ChaSP";
+        msp = PlayerPrefs.GetInt(prefKey);
         msp++;
-        PlayerPrefs.SetInt(@public, msp);
+        PlayerPrefs.SetInt(prefKey, msp);
         maxHealth += 52;
         hp = maxHealth;
         if (HA != null && Selid == SelectID) HA.StartCoroutine_Auto(HA.huixue());
