@@ -17,8 +17,8 @@ public class EnemyRespawn2 : MonoBehaviour {
 	private Transform player;
 	private GameObject currentEnemy;
 	private bool wasOutside = true;
-	private bool pp = true;
-	private int qq;
+	private bool ready = true;
+	private int playersInside;
 	/// <summary>
 	/// Spawns one random enemy when a player enters, if none exists and the cooldown is over.
 	/// Players with an attached rigidbody are ignored.
@@ -26,9 +26,9 @@ public class EnemyRespawn2 : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider other) {
 		int i = UnityEngine.Random.Range(0, ObjectPrefab.Length);
 		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
-			// qq counts the players inside.
-			qq++;
-			if (!(bool)currentEnemy && wasOutside && pp) {
+			// playersInside counts the players inside.
+			playersInside++;
+			if (!(bool)currentEnemy && wasOutside && ready) {
 				currentEnemy = (GameObject)UnityEngine.Object.Instantiate(ObjectPrefab[i], transform.position, transform.rotation);
 				currentEnemy.transform.eulerAngles = new Vector3(0f, UnityEngine.Random.Range(0, 360), 0f);
 				StartCoroutine_Auto(Cooldown());
@@ -38,21 +38,21 @@ public class EnemyRespawn2 : MonoBehaviour {
 	}
 	public virtual void OnTriggerExit(Collider other) {
 		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
-			qq--;
+			playersInside--;
 			// The enemy is removed only when the last player leaves. This also clears the
 			// cooldown, stopping it, so the next entry spawns at once and starts a full one.
-			if ((bool)currentEnemy && !wasOutside && qq == 0) {
+			if ((bool)currentEnemy && !wasOutside && playersInside == 0) {
 				UnityEngine.Object.Destroy(currentEnemy);
 				StopAllCoroutines();
-				pp = true;
+				ready = true;
 			}
 			wasOutside = true;
 		}
 	}
 	public virtual IEnumerator Cooldown() {
-		pp = false;
+		ready = false;
 		yield return new UnityEngine.WaitForSeconds(reloadtime);
-		pp = true;
+		ready = true;
 	}
 	public virtual void OnDrawGizmos() {
 		Gizmos.color = new Color(1f, 1f, 1f, 0.5f);

@@ -35,7 +35,7 @@ public class EnemyXiaobing : MonoBehaviour
     Vector3 target;
     CharacterController characterController;
 		LevelStatus levelStateMachine;
-		bool dd;
+		bool staggered;
 		bool yun;
     int yuntime;
     bool isground;
@@ -59,19 +59,18 @@ public class EnemyXiaobing : MonoBehaviour
 		}
 		
 		[RPC]
-		public virtual void showbody(bool bb)
+		public virtual void showbody(bool show)
 		{
 				// The skinned renderers, or the plain mesh renderers of a minion that has none.
-				Component[] jj = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-				if(jj.Length == 0) jj = GetComponentsInChildren(typeof(MeshRenderer));
-				int zz=0;
-				Component[] list = jj as Component[];
-				int length = list.Length;
-				for(;zz < length;zz++)
+				Component[] renderers = GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+				if(renderers.Length == 0) renderers = GetComponentsInChildren(typeof(MeshRenderer));
+				int i=0;
+				int length = renderers.Length;
+				for(;i < length;i++)
 				{
-						Component uu = list[zz];
+						Component r = renderers[i];
 						{
-								uu.renderer.enabled = bb;
+								r.renderer.enabled = show;
 						}
 				}
 		}
@@ -201,7 +200,7 @@ public class EnemyXiaobing : MonoBehaviour
 				if(offset.magnitude > 50) yield break;// targetp or player is too far
 				if(yun)
 				{
-						// While stunned, the clips are frozen at speed 0 instead of stopped.
+						// While staggered, the clips are frozen at speed 0 instead of stopped.
 						animation["battle"].speed=0;
 						animation["attack"].speed=0;
 						animation["run"].speed=0;
@@ -212,7 +211,7 @@ public class EnemyXiaobing : MonoBehaviour
 						animation["attack"].speed=1;
 						animation["run"].speed=1;
 				}
-				if(isground||dd||offset.magnitude>50)
+				if(isground||staggered||offset.magnitude>50)
 				{
 						yield break;
 				}
@@ -282,7 +281,7 @@ public class EnemyXiaobing : MonoBehaviour
 
             if (offset.magnitude > punchRadius)
             {
-                if (isground || dd)
+                if (isground || staggered)
                     yield break;
                 // Animation control
                 if (attackSpeed * move >= 4)
@@ -319,7 +318,7 @@ public class EnemyXiaobing : MonoBehaviour
 									animation["run"].speed=1;
 							}
 
-							if(isground||dd)
+							if(isground||staggered)
 							{
 									yield break;
 							}
@@ -479,24 +478,24 @@ public class EnemyXiaobing : MonoBehaviour
 				for(int arrayIndex = 0; arrayIndex<targets.Length; arrayIndex++)
 				{
 						int xnumber = 0;
-						PrivateStatus pp = (PrivateStatus)targets[arrayIndex].GetComponent(typeof(PrivateStatus));
-						if(pp!=null)
+						PrivateStatus status = (PrivateStatus)targets[arrayIndex].GetComponent(typeof(PrivateStatus));
+						if(status!=null)
 						{
-								xnumber=pp.playerID;
+								xnumber=status.playerID;
 								// Retargets to the player or pet whose playerID equals pnumber.
 								if(xnumber==((EnemyDamage)GetComponent(typeof(EnemyDamage))).pnumber)
 										targetp=targets[arrayIndex].transform;
 				}
-						PrivateStatusPet pp1 = (PrivateStatusPet)targets[arrayIndex].GetComponent(typeof(PrivateStatusPet));
-						if(pp1!=null)
+						PrivateStatusPet petStatus = (PrivateStatusPet)targets[arrayIndex].GetComponent(typeof(PrivateStatusPet));
+						if(petStatus!=null)
 						{
-								xnumber=pp1.playerID;
+								xnumber=petStatus.playerID;
 								if(xnumber==((EnemyDamage)GetComponent(typeof(EnemyDamage))).pnumber)
 										targetp=targets[arrayIndex].transform;
 						}
 			}
 
-			dd=true;
+			staggered=true;
 
 			animation["underfire"].wrapMode=WrapMode.Once;
 			animation["underfire"].layer=4;
@@ -506,9 +505,9 @@ public class EnemyXiaobing : MonoBehaviour
 					audio.PlayOneShot (hitSound, 1.3f);
 
 
-			  // dd stays set for stime less 0.1 s, and Attack exits while it is set.
+			  // staggered stays set for stime less 0.1 s, and Attack exits while it is set.
 			  yield return new WaitForSeconds(stime-0.1f);
-			  dd=false;
+			  staggered=false;
 		}
 
 
@@ -531,16 +530,16 @@ public class EnemyXiaobing : MonoBehaviour
 		}
 
 
-		public virtual void setground(bool gg)
+		public virtual void setground(bool grounded)
 		{
-				networkView.RPC ("grounding", RPCMode.All, gg);			
+				networkView.RPC ("grounding", RPCMode.All, grounded);			
 		}
 
 
 		[RPC]
-		public virtual void grounding (bool gg)
+		public virtual void grounding (bool grounded)
 		{
-				isground = gg;
+				isground = grounded;
 		}
 
 

@@ -34,11 +34,11 @@ public class magicAI : MonoBehaviour {
 	
 	/* state for enemy */
 	private bool turn; //trun state for RotateTowards
-	private bool dd;	//if caugh io state (hit damage)
+	private bool staggered;	//if caugh io state (hit damage)
 	private bool yun;	//yun stop move for few sec
 	private int yuntime;	//the yun move time set
 	private bool jixu=false;	//if in the range between 10 and 15, stop move 
-	private int sc=0;	//counter for trun enemy when close to the target
+	private int closeFrames=0;	//counter for trun enemy when close to the target
 	private EffectGamepool gamePool;
 	private Transform targetp;
 	private Vector3 target;
@@ -188,7 +188,7 @@ public class magicAI : MonoBehaviour {
 				if (distance>shootRange*3)
 					yield break;
 		
-				if (isground||dd)	//if caught or on ground
+				if (isground||staggered)	//if caught or on ground
 					yield break;	//stop action
 				
 				if(yun){	// if stop for some thing
@@ -251,13 +251,13 @@ public class magicAI : MonoBehaviour {
 			
 			distance = Vector3.Distance(transform.position, targetp.position); 
 			
-			// sc counts frames spent within 4 units of the target. Every 101st such frame, the
+			// closeFrames counts frames spent within 4 units of the target. Every 101st such frame, the
 			// enemy turns, a step each frame, until the target is within shootAngle.
 			if (distance<4){			//if enough close
-				sc++;		//count 0-100
-				if (sc>100)	//time circle on 100
+				closeFrames++;		//count 0-100
+				if (closeFrames>100)	//time circle on 100
 				{			
-					sc=0;
+					closeFrames=0;
 					while (angle > shootAngle) { //turn torward move place for the first
 						Vector3 direction = lastVisiblePlayerPosition - transform.position;
 						transform.rotation = Quaternion.Slerp(transform.rotation, 
@@ -274,7 +274,7 @@ public class magicAI : MonoBehaviour {
 			}
 			if (distance<shootRange && angle<shootAngle){
 	
-			if (isground||dd)	//if hit
+			if (isground||staggered)	//if hit
 					yield break;	
 				
 				if(yun){	// check yun
@@ -334,7 +334,7 @@ public class magicAI : MonoBehaviour {
 	public void RotateTowards (Vector3 position){
 		
 		
-		if (isground||dd)	//if hit
+		if (isground||staggered)	//if hit
 			return ;	
 				
 		if(yun){
@@ -397,7 +397,7 @@ public class magicAI : MonoBehaviour {
 	/*	 move towards the position	*/
 	public void MoveTowards (Vector3 position){
 		
-		if (isground||dd)	//if hit
+		if (isground||staggered)	//if hit
 			return ;	
 				
 		if(yun){
@@ -546,10 +546,10 @@ public class magicAI : MonoBehaviour {
 			GameObject[] targets = GameObject.FindGameObjectsWithTag("Player");		
 				for (int i = 0; i < targets.Length; i++) {
 			
-			PrivateStatus pp= (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus));
+			PrivateStatus status= (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus));
 			int xnumber;
-			if (pp!=null){
-				xnumber= pp.playerID;
+			if (status!=null){
+				xnumber= status.playerID;
 
 				// The enemy retargets to the player or pet whose playerID matches the EnemyDamage
 				// pnumber. If none match, targetp is left as it was.
@@ -558,9 +558,9 @@ public class magicAI : MonoBehaviour {
 				}
 			}
 		
-			PrivateStatusPet pp1= (PrivateStatusPet)targets[i].GetComponent(typeof(PrivateStatusPet));
-			if (pp1!=null){
-				xnumber= pp1.playerID;
+			PrivateStatusPet petStatus= (PrivateStatusPet)targets[i].GetComponent(typeof(PrivateStatusPet));
+			if (petStatus!=null){
+				xnumber= petStatus.playerID;
 
 				if(xnumber== ((EnemyDamage)GetComponent(typeof(EnemyDamage))).pnumber  ){
 					targetp=targets[i].transform;
@@ -569,7 +569,7 @@ public class magicAI : MonoBehaviour {
 		
 		}
 			
-				dd=true;
+				staggered=true;
 				hitm=Time.time;
 				animation.CrossFade("underfire");	// play underfire
 				SendMessage("SyncAnimation", "underfire", SendMessageOptions.DontRequireReceiver); //sync animation
@@ -577,11 +577,11 @@ public class magicAI : MonoBehaviour {
 				if (audio && hitSound && !audio.isPlaying)		//play sound
 					audio.PlayOneShot(hitSound);
 			
-					// dd stays true for stime minus 0.1 s. During that time MoveTowards,
+					// staggered stays true for stime minus 0.1 s. During that time MoveTowards,
 					// RotateTowards and AttackPlayer all return early.
 					yield return new WaitForSeconds(stime-0.1f); //time to under fire
 			
-					dd=false;
+					staggered=false;
 
 			}//end hitm
 	}
@@ -650,13 +650,13 @@ public class magicAI : MonoBehaviour {
 		
 	}
 
-	public void setground (bool gg){	//set if in the ground to other player
-	 networkView.RPC("grounding", RPCMode.All, gg);
+	public void setground (bool grounded){	//set if in the ground to other player
+	 networkView.RPC("grounding", RPCMode.All, grounded);
 	}
 	
 	[RPC]
-	public void grounding(bool gg){		//set if in the ground
-		isground=gg;
+	public void grounding(bool grounded){		//set if in the ground
+		isground=grounded;
 	}
 	
 		
