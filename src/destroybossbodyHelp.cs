@@ -29,11 +29,11 @@ public class destroybossbodyHelp : MonoBehaviour
         {
             Selid = PlayerPrefs.GetInt("SelectP"); //难度
             t = ("MainTask") + Selid;
-            int oo = PlayerPrefs.GetInt(t, 0);
+            int questStep = PlayerPrefs.GetInt(t, 0);
 
             // Quest step advances only from 902002, so reloading the scene will not push it
             // further.
-            if (oo == 902002)
+            if (questStep == 902002)
             {
                 PlayerPrefs.SetInt(t, 903001);
             }
@@ -57,7 +57,7 @@ public class destroybossbodyHelp : MonoBehaviour
         {
             Time.timeScale = 0.5f;
         }
-        yield return new WaitForSeconds((float)0.5f);
+        yield return new WaitForSeconds(0.5f);
         // Range(0,70) gives 0..69; higher levels lower the chance of pickups 1..3 and favour 4..7.
         // At level 1 the first group needs a roll above 26.
         if (UnityEngine.Random.Range(0, 70) > LevelStatus.leve + 25)
@@ -76,7 +76,7 @@ public class destroybossbodyHelp : MonoBehaviour
         PickPool.StartCoroutine_Auto(PickPool.SpawnPickup(5, transform));
         PickPool.StartCoroutine_Auto(PickPool.SpawnPickup(5, transform));
         PickPool.StartCoroutine_Auto(PickPool.SpawnPickup(13, transform));
-        yield return new WaitForSeconds((float)0.5f);
+        yield return new WaitForSeconds(0.5f);
         // help makes the prompt show only once.
         if (HSC != null && !(help))
         {
@@ -85,9 +85,9 @@ public class destroybossbodyHelp : MonoBehaviour
         }
         // Time returns to normal after 1 s of WaitForSeconds, which is scaled, so it is slower in
         // real time.
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         Time.timeScale = 1;
-        yield return new WaitForSeconds((float)5);
+        yield return new WaitForSeconds(5);
         int i = 0;
         // Ground collision is turned off so the body sinks before it is destroyed.
         GameObject[] grounds = GameObject.FindGameObjectsWithTag("ground");

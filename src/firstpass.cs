@@ -4,16 +4,16 @@ using UnityEngine;
 [Serializable]
 public class MonsterNetInit : MonoBehaviour
 {
-    private NetworkInterpolatedTransform oo1;
+    private NetworkInterpolatedTransform interpolation;
 
     public virtual void Start()
     {
-        oo1 = (NetworkInterpolatedTransform)GetComponent("NetworkInterpolatedTransform");
+        interpolation = (NetworkInterpolatedTransform)GetComponent("NetworkInterpolatedTransform");
         // The server runs the AI and does not interpolate. Clients switch the AI scripts off and
         // take position from the interpolated transform. With no network running, nothing is
         // changed.
         if (Network.isServer)
-            oo1.enabled = false;
+            interpolation.enabled = false;
         else if (Network.isClient)
         {
             if ((EnemyXiaobing)GetComponent(typeof(EnemyXiaobing)))
@@ -24,7 +24,7 @@ public class MonsterNetInit : MonoBehaviour
                 ((EnemyBoss)GetComponent(typeof(EnemyBoss))).enabled = false;
             if ((EnemyBoss1)GetComponent(typeof(EnemyBoss1)))
                 ((EnemyBoss1)GetComponent(typeof(EnemyBoss1))).enabled = false;
-            oo1.enabled = true;
+            interpolation.enabled = true;
         }
     }
 
@@ -122,7 +122,7 @@ public class SpawnMonster : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        Gizmos.DrawIcon(transform.position, (string)(gizmoName + ".psd"));
+        Gizmos.DrawIcon(transform.position, gizmoName + ".psd");
     }
 
     public virtual void Main()
@@ -219,12 +219,12 @@ public class bossRespawn : MonoBehaviour
     public int EffectPrefab;
     public Transform EnemyPrefab;
     private EffectGamepool gamePool;
-    private bool bb;
+    private bool ready;
 
     public bossRespawn()
     {
         reloadtime = 30;
-        bb = true;
+        ready = true;
     }
 
     public virtual IEnumerator Start()
@@ -246,13 +246,13 @@ public class bossRespawn : MonoBehaviour
 
     public virtual IEnumerator Reload()
     {
-        // bb blocks a second effect or rebuild for 2 s after one is sent.
-        if (bb)
+        // Clearing ready blocks a second effect or rebuild for 2 s after one is sent.
+        if (ready)
         {
-            bb = false;
+            ready = false;
             networkView.RPC("Reloads", RPCMode.All);
             yield return new WaitForSeconds(2);
-            bb = true;
+            ready = true;
             yield break;
         }
     }
@@ -265,13 +265,13 @@ public class bossRespawn : MonoBehaviour
 
     public virtual IEnumerator Rebuld()
     {
-        if (bb)
+        if (ready)
         {
-            bb = false;
+            ready = false;
             // The server's Network.Instantiate brings the pair to every peer.
             networkView.RPC("Rebulds", RPCMode.Server);
             yield return new WaitForSeconds(2);
-            bb = true;
+            ready = true;
             yield break;
         }
     }
@@ -292,23 +292,23 @@ public class bossRespawn : MonoBehaviour
 public class destroybody : MonoBehaviour
 {
     private Transform dropped;
-    private EffectGamepool gp;
+    private EffectGamepool gamePool;
     private PickupGamepool PickPool;
 
     public virtual IEnumerator Start()
     {
-        gp = UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
+        gamePool = UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
         PickPool = UnityEngine.Object.FindObjectOfType(typeof(PickupGamepool)) as PickupGamepool;
         yield return new WaitForSeconds(0.5f);
-        int ttt = UnityEngine.Random.Range(0, 100);
+        int roll = UnityEngine.Random.Range(0, 100);
         // The roll 0..99 gives a 30% band below 30 and a 9% band of 91..99. Each band then draws
         // 0..69 against LevelStatus.leve, so a higher leve makes the second branch likelier.
-        if (ttt < 30)
+        if (roll < 30)
             if (UnityEngine.Random.Range(0, 70) > LevelStatus.leve)
                 PickPool.StartCoroutine(PickPool.SpawnPickup(UnityEngine.Random.Range(1, 3), transform));
             else
                 PickPool.StartCoroutine(PickPool.SpawnPickup(UnityEngine.Random.Range(4, 6), transform));
-        if (ttt > 90)
+        if (roll > 90)
             if (UnityEngine.Random.Range(0, 70) > LevelStatus.leve)
                 PickPool.StartCoroutine(PickPool.SpawnPickup(4, transform));
             else
@@ -318,7 +318,7 @@ public class destroybody : MonoBehaviour
             PickPool.StartCoroutine(PickPool.SpawnPickup(8, transform));
         // Every body drops pickup 2 and effect 15, whatever the rolls.
         PickPool.StartCoroutine(PickPool.SpawnPickup(2, transform));
-        gp.StartCoroutine(gp.SpawnEffect(15, transform));
+        gamePool.StartCoroutine(gamePool.SpawnEffect(15, transform));
         if (UnityEngine.Random.Range(0, 100) > 95 && UnityEngine.Application.loadedLevel != 28 && UnityEngine.Application.loadedLevel != 29)
             PickPool.StartCoroutine(PickPool.SpawnPickup(UnityEngine.Random.Range(16, 21), transform));
         // After 5 s the body stops colliding with "ground", so it sinks for the 1 s before it is
