@@ -4,17 +4,17 @@ using System.Collections;
 [System.Serializable]
 public class Bombtong : MonoBehaviour {
 		private ParticleEmitter emitter;
-		private EffectGamepool gp;
+		private EffectGamepool gamePool;
 
 		
 		/// <summary>
 		/// Guards against repeated clicks, so only the first click starts the burn and explosion.
 		/// </summary>
-		private bool aa=true;
+		private bool ready=true;
 		
 		
 		public void Start () {
-						gp=(FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool);
+						gamePool=(FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool);
 						emitter = (ParticleEmitter)transform.Find("Particle").GetComponent(typeof(ParticleEmitter));
 						animation["idle"].wrapMode = WrapMode.ClampForever;
 						animation.Stop();
@@ -31,8 +31,8 @@ public class Bombtong : MonoBehaviour {
 		/// disable the collider, then destroy after 5 seconds.
 		/// </summary>
 		public IEnumerator ApplyDamage () {
-			if(aa){
-			aa=false;
+			if(ready){
+			ready=false;
 			emitter.emit = true;
 			yield return new WaitForSeconds (3);
 			
@@ -40,12 +40,12 @@ public class Bombtong : MonoBehaviour {
 			
 		    animation.Play("idle");
 		    
-		    gp.StartCoroutine(gp.SpawnEffect(27,transform));
+		    gamePool.StartCoroutine(gamePool.SpawnEffect(27,transform));
 			
 			if (collider) collider.enabled = false;
 				yield return new WaitForSeconds (5);
 				Destroy (gameObject);
-				aa=true;
+				ready=true;
 			}
 		}
 }

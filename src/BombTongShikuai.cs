@@ -5,7 +5,7 @@ using System.Collections;
 public class BombtongShikuai : MonoBehaviour {
 		
 		private ParticleEmitter emitter;
-		private EffectGamepool gp;
+		private EffectGamepool gamePool;
 
 		public int shitouID;
 		public GameObject pengzhuang;
@@ -13,12 +13,12 @@ public class BombtongShikuai : MonoBehaviour {
 		/// <summary>
 		/// Lets only the first SKbaozha call run the blast sequence.
 		/// </summary>
-		private bool aa=true;
+		private bool ready=true;
 		private ZhaYaoControl ZYC;
 		
 		public void Start () {
 				
-						gp=(FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool);
+						gamePool=(FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool);
 						ZYC=(ZhaYaoControl)FindObjectOfType(typeof(ZhaYaoControl));
 						{
 						emitter = (ParticleEmitter)transform.Find("Particle").GetComponent(typeof(ParticleEmitter));
@@ -40,9 +40,9 @@ public class BombtongShikuai : MonoBehaviour {
 		}
 		
 		public IEnumerator SKbaozha () {
-			if(aa){
+			if(ready){
 				boo = true;
-			aa=false;
+			ready=false;
 			emitter.emit = true;
 			yield return new WaitForSeconds (3);
 			
@@ -52,17 +52,16 @@ public class BombtongShikuai : MonoBehaviour {
 		    Destroy(pengzhuang);
 		    // Marks this rock as blasted in PlayerPrefs under "shitou" plus its ID, so IDs must be
 		    // unique per rock.
-		    string LLLL="shitou"+shitouID;
-		    PlayerPrefs.SetInt(LLLL,1);
+		    PlayerPrefs.SetInt("shitou"+shitouID,1);
 		    
-		    gp.StartCoroutine(gp.SpawnEffect(27,transform));
+		    gamePool.StartCoroutine(gamePool.SpawnEffect(27,transform));
 			
 			// The collider is disabled before the 5 second wait so the dying rock cannot be
 			// clicked or hit again.
 			if (collider) collider.enabled = false;
 				yield return new WaitForSeconds (5);
 				Destroy (gameObject);
-				aa=true;
+				ready=true;
 			}
 		}
 }

@@ -102,7 +102,6 @@ public class FollowAIAnimation : MonoBehaviour
 	/// </summary>
 	public virtual void SetSpeed(float speed)
 	{
-		bool flag = true;
 		// Exactly 4 matches none of the branches, so the current clip keeps playing.
 		if (speed > minimumRunSpeed)
 		{
@@ -110,7 +109,7 @@ public class FollowAIAnimation : MonoBehaviour
 		}
 		if (speed < minimumRunSpeed && !(speed <= minimumWalkSpeed))
 		{
-			if (follower.battlemod == flag)
+			if (follower.battlemod)
 			{
 				animation.CrossFade("walk", 0.2f);
 			}
@@ -121,7 +120,7 @@ public class FollowAIAnimation : MonoBehaviour
 		}
 		else if (speed < minimumRunSpeed && speed <= minimumWalkSpeed)
 		{
-			if (follower.battlemod == flag)
+			if (follower.battlemod)
 			{
 				animation.CrossFade("battle", 0.3f);
 			}

@@ -4,14 +4,14 @@ using UnityEngine;
 public class JushiDes :MonoBehaviour{
 
 public GameObject[]	shitou;
-private string str;
+private string key;
 
 public virtual void Start(){
 
 // Rocks 0 to 2 whose "shitou"+index key is 1 are hidden, so shitou needs at least three entries.
 for(int a=0;a<3;a++){
-	str="shitou"+a;
-	if(PlayerPrefs.GetInt(str,0)==1)
+	key="shitou"+a;
+	if(PlayerPrefs.GetInt(key,0)==1)
 	shitou[a].SetActiveRecursively(false);
 }
 	
