@@ -7,13 +7,13 @@ using System.Collections;
 /// </summary>
 public class BackHome : MonoBehaviour {
     
-    Transform pp;
+    Transform entryPoint;
     bool canplay = true;
     public lc mp;
     
     public void Awake()
     {
-        pp = transform.Find("intPiont");
+        entryPoint = transform.Find("intPiont");
     }
     
     public void Start() {
@@ -26,7 +26,7 @@ public class BackHome : MonoBehaviour {
         // saved return point.
         if(canplay)
         {
-            PlayerPre.SetVector3("TransmissionPoint",pp.transform.position);
+            PlayerPre.SetVector3("TransmissionPoint",entryPoint.transform.position);
             PlayerPrefs.SetInt("TransmissionLevel",Application.loadedLevel);
             canplay = false;
             StartCoroutine(timeout());

@@ -9,7 +9,7 @@ public class Loadlevel : MonoBehaviour {
         
     public int Level;
     
-    Transform pp;
+    Transform entryPoint;
     static public bool canload;
     public  bool waiyu;
     
@@ -20,7 +20,7 @@ public class Loadlevel : MonoBehaviour {
     {
         // Static flag, so every Awake clears it for all instances.
         canload=false;
-        pp = transform.Find("intPiont");
+        entryPoint = transform.Find("intPiont");
     }
     
     public IEnumerator OnTriggerEnter(Collider other) {
@@ -39,16 +39,16 @@ public class Loadlevel : MonoBehaviour {
         if((other.tag == "Player") && !other.attachedRigidbody && !canload )
         {
             other.SendMessage("GanBack", SendMessageOptions.DontRequireReceiver);
-            var t = Application.loadedLevel +"LevelPoint"; 
-            PlayerPre.SetVector3(t,pp.transform.position);
+            var key = Application.loadedLevel +"LevelPoint"; 
+            PlayerPre.SetVector3(key,entryPoint.transform.position);
             // Leaving scene 5 clears the saved spots for scenes 6 to 31 and starts again at random
             // floor 0.
             if(Application.loadedLevel==5)
             {
                 for(var i =6;i<32;i++)
                 {
-                    t=i+"LevelPoint";
-                    PlayerPrefs.DeleteKey(t);
+                    key=i+"LevelPoint";
+                    PlayerPrefs.DeleteKey(key);
                 }
                 PlayerPrefs.SetInt("RDnum",0);
                 PlayerPrefs.SetInt("RDxia",0);

@@ -133,7 +133,7 @@ public float zz;
         isMake = false;
         MapPosition();
         LevelName = "RandomMap"+PlayerPrefs.GetInt("RDnum") ; 
-        var leveln = PlayerPrefs.GetInt(LevelName);
+        var savedSeed = PlayerPrefs.GetInt(LevelName);
         while (true)
         {
             DestroyMaps();
@@ -143,9 +143,9 @@ public float zz;
             randomD = Random.Range(1, 10);
             // A saved seed of 0 is treated as none. isDate is never reset here, so the saved seed
             // is used only on the first try of this instance.
-            if(leveln != 0 && !isDate)
+            if(savedSeed != 0 && !isDate)
             {
-                randomNum = leveln;
+                randomNum = savedSeed;
                 isDate = true;
             }else
             randomNum = randomA * 1000 + randomB * 100 + randomC * 10 + randomD;
@@ -632,16 +632,16 @@ public float zz;
             }
             i++;
         }
-        var w = 0;
+        var topExits = 0;
         if(!unbent)
         {
             for(var h = 1;h<5;h++)
                 if(numArray[4,h]!=0)
-                    w++;
+                    topExits++;
             // The layout is accepted only when exactly one top-row tile in columns 1 to 4 is
             // reachable and GetNum never had to reseed. The seed is then saved under this floor's
             // key.
-            if (w == 1 && !row)
+            if (topExits == 1 && !row)
             {
                 stop = true;
             PlayerPrefs.SetInt(LevelName,randomNum);
@@ -658,14 +658,14 @@ public float zz;
     public int GetNum(int num) {
     numg=0;
         useNum=num;
-        int a;
+        int square;
         while(true)
         {
-            a = num*num;
-            if(a<9999999)
-            num = a%1000000/100000*1000+a%1000000%100000/10000*100+a%1000000%100000%10000/1000*10+a%1000000%100000%10000%1000/100;
+            square = num*num;
+            if(square<9999999)
+            num = square%1000000/100000*1000+square%1000000%100000/10000*100+square%1000000%100000%10000/1000*10+square%1000000%100000%10000%1000/100;
             else
-            num = a%10000000/1000000*1000+a%10000000%1000000/100000*100+a%10000000%1000000%100000/10000*10+a%10000000%1000000%100000%10000/1000;
+            num = square%10000000/1000000*1000+square%10000000%1000000/100000*100+square%10000000%1000000%100000/10000*10+square%10000000%1000000%100000%10000/1000;
             if(num <1000)
             {
                 randomA = Random.Range(1, 10);
@@ -702,96 +702,96 @@ public float zz;
     }
     
     /// <summary>
-    /// Maps a flag pattern to its prefab index (0 to 14). An all-zero pattern matches nothing and
+    /// Maps square flag pattern to its prefab index (0 to 14). An all-zero pattern matches nothing and
     /// leaves map.map null.
     /// </summary>
     public MapClass ToMaps(MapClass map , int aa, int bb, int cc, int dd) {
-        var r = aa+""+bb+""+cc+""+dd+"";
-        if(r == "1000")
+        var pattern = aa+""+bb+""+cc+""+dd+"";
+        if(pattern == "1000")
         {
             map.map = maps[0].map;
             map.aa = maps[0].aa;
         }
-        if(r == "0100")
+        if(pattern == "0100")
         {
             map.map = maps[1].map;
             map.bb = maps[1].bb;
         }
-        if(r == "0010")
+        if(pattern == "0010")
         {
             map.map = maps[2].map;
             map.cc = maps[2].cc;
         }
-        if(r == "0001")
+        if(pattern == "0001")
         {
             map.map = maps[3].map;
             map.dd = maps[3].dd;
         }
-        if(r == "1100")
+        if(pattern == "1100")
         {
             map.map = maps[4].map;
             map.aa = maps[4].aa;
             map.bb = maps[4].bb;
         }
-        if(r == "0011")
+        if(pattern == "0011")
         {
             map.map = maps[5].map;
             map.cc = maps[5].cc;
             map.dd = maps[5].dd;
         }
-        if(r == "1010")
+        if(pattern == "1010")
         {
             map.map = maps[6].map;
             map.aa = maps[6].aa;
             map.cc = maps[6].cc;
         }
-        if(r == "1001")
+        if(pattern == "1001")
         {
             map.map = maps[7].map;
             map.aa = maps[7].aa;
             map.dd = maps[7].dd;
         }
-        if(r == "0110")
+        if(pattern == "0110")
         {
             map.map = maps[8].map;
             map.bb = maps[8].bb;
             map.cc = maps[8].cc;
         }
-        if(r == "0101")
+        if(pattern == "0101")
         {
             map.map = maps[9].map;
             map.bb = maps[9].bb;
             map.dd = maps[9].dd;
         }
-        if(r == "0111")
+        if(pattern == "0111")
         {
             map.map = maps[10].map;
             map.bb = maps[10].bb;
             map.cc = maps[10].cc;
             map.dd = maps[10].dd;
         }
-        if(r == "1011")
+        if(pattern == "1011")
         {
             map.map = maps[11].map;
             map.aa = maps[11].aa;
             map.cc = maps[11].cc;
             map.dd = maps[11].dd;
         }
-        if(r == "1101")
+        if(pattern == "1101")
         {
             map.map = maps[12].map;
             map.aa = maps[12].aa;
             map.bb = maps[12].bb;
             map.dd = maps[12].dd;
         }
-        if(r == "1110")
+        if(pattern == "1110")
         {
             map.map = maps[13].map;
             map.aa = maps[13].aa;
             map.bb = maps[13].bb;
             map.cc = maps[13].cc;
         }
-        if(r == "1111")
+        if(pattern == "1111")
         {
             map.map = maps[14].map;
             map.aa = maps[14].aa;
