@@ -9,7 +9,7 @@ public class tuifanPet : MonoBehaviour
 {
 	public bool bb;
 	public bool cc;
-	private bool aa = true;
+	private bool firstTick = true;
 	public float qianjin;
 	public float houtui;
 	public int sudu = 15;
@@ -20,8 +20,8 @@ public class tuifanPet : MonoBehaviour
 	private int Selid;
 	public virtual void Awake()
 	{
-		controller = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
-		Status = (PrivateStatusPet)((Component)this).GetComponent(typeof(PrivateStatusPet));
+		controller = (CharacterController)GetComponent(typeof(CharacterController));
+		Status = (PrivateStatusPet)GetComponent(typeof(PrivateStatusPet));
 		Selid = UnityEngine.PlayerPrefs.GetInt("SelectP");
 	}
 	public virtual void FixedUpdate()
@@ -29,36 +29,36 @@ public class tuifanPet : MonoBehaviour
 		if (qianjin > 0)
 		{
 			// qianjin and houtui are distances; each tick moves sudu*deltaTime and subtracts it.
-			move = ((Transform)((Component)this).transform).TransformDirection(0, 0, 1) * sudu * Time.deltaTime;
+			move = transform.TransformDirection(0, 0, 1) * sudu * Time.deltaTime;
 			controller.Move(move);
 			qianjin = qianjin - (sudu * Time.deltaTime);
 		}
 		if (houtui > 0)
 		{
-			move = ((Transform)((Component)this).transform).TransformDirection(0, 0, -1) * sudu * Time.deltaTime;
+			move = transform.TransformDirection(0, 0, -1) * sudu * Time.deltaTime;
 			controller.Move(move);
 			houtui = houtui - (sudu * Time.deltaTime);
 		}
 		if (bb)
 		{
-			// aa lets down() run only once per knockback, on the first tick.
-			if (aa)
+			// firstTick lets down() run only once per knockback, on the first tick.
+			if (firstTick)
 			{
 				if (cc)
 				{
 					down();
 				}
-				aa = false;
+				firstTick = false;
 			}
 			// Pushes back at 10 units per second while ups, which drops by 2 each tick, gives an
 			// arc that rises then falls.
-			move = -((Transform)((Component)this).transform).TransformDirection(Vector3.forward) * 10;
-			move += ((Transform)((Component)this).transform).TransformDirection(new Vector3(0, ups, 0));
+			move = -transform.TransformDirection(Vector3.forward) * 10;
+			move += transform.TransformDirection(new Vector3(0, ups, 0));
 			move *= Time.deltaTime;
 			controller.Move(move);
 			ups -= 2;
-			// The !aa check makes landing count only after the first tick.
-			if (controller.isGrounded && !aa)
+			// The !firstTick check makes landing count only after the first tick.
+			if (controller.isGrounded && !firstTick)
 			{
 				bb = false;
 				// Stand-up runs only for a knockdown, and never when the pet is dead.
@@ -66,43 +66,43 @@ public class tuifanPet : MonoBehaviour
 				{
 					StartCoroutine_Auto(Ground());
 				}
-				aa = true;
+				firstTick = true;
 			}
 		}
 	}
 	public virtual void down()
 	{
 		// Player control is locked only when this is the local owner and the selected ID matches.
-		if (((Component)this).networkView.isMine && Selid == Status.SelectID)
+		if (networkView.isMine && Selid == Status.SelectID)
 		{
 			ThirdPersonController.isControllable = false;
 		}
-		if (!((AnimationState)((Component)this).animation["down"] == null))
+		if (!(animation["down"] == null))
 		{
-			((Component)this).animation["down"].wrapMode = UnityEngine.WrapMode.ClampForever;
-			((Component)this).animation["down"].layer = 9;
-			((Component)this).animation.Play("down", UnityEngine.PlayMode.StopAll);
-			((Component)this).SendMessage("CallAnimation2", "down", SendMessageOptions.DontRequireReceiver);
+			animation["down"].wrapMode = WrapMode.ClampForever;
+			animation["down"].layer = 9;
+			animation.Play("down", PlayMode.StopAll);
+			SendMessage("CallAnimation2", "down", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	public virtual System.Collections.IEnumerator Ground()
 	{
 		cc = false;
 		yield return new WaitForSeconds(1);
-		if (!((AnimationState)((Component)this).animation["standup"] == null))
+		if (!(animation["standup"] == null))
 		{
-			((Component)this).animation["standup"].wrapMode = UnityEngine.WrapMode.Once;
-			((Component)this).animation["standup"].layer = 9;
-			((Component)this).animation.Play("standup", UnityEngine.PlayMode.StopAll);
-			((Component)this).SendMessage("CallAnimation2", "standup", SendMessageOptions.DontRequireReceiver);
+			animation["standup"].wrapMode = WrapMode.Once;
+			animation["standup"].layer = 9;
+			animation.Play("standup", PlayMode.StopAll);
+			SendMessage("CallAnimation2", "standup", SendMessageOptions.DontRequireReceiver);
 			// Control returns 0.3 s before the stand-up clip ends.
-			yield return new WaitForSeconds(((Component)this).animation["standup"].length - 0.3f);
-			if (((Component)this).networkView.isMine && Selid == Status.SelectID)
+			yield return new WaitForSeconds(animation["standup"].length - 0.3f);
+			if (networkView.isMine && Selid == Status.SelectID)
 			{
 				ThirdPersonController.isControllable = true;
 			}
-			((Component)this).animation["down"].layer = 0;
-			((Component)this).animation["standup"].layer = 0;
+			animation["down"].layer = 0;
+			animation["standup"].layer = 0;
 		}
 	}
 	public virtual void Main()
