@@ -182,9 +182,9 @@ public class EnemyDamage : MonoBehaviour {
 			// A negative local z means the attacker is behind, and defence falls to 10%. With 200
 			// damage and defence 60, a hit from the front deals 80 and a hit from behind 188.
 			if (relativePlayerPosition.z < 0) {
-				defense = (int)((float)defense * 0.1f);
+				defense = (int)(defense * 0.1f);
 			}
-			int dealt = (int)((float)rawDamage * (float)(100 - defense) * 0.01f);
+			int dealt = (int)((float)rawDamage * (100 - defense) * 0.01f);
 			hitPoints -= dealt;
 			networkView.RPC("setHPE", RPCMode.All, new object[]
 			{
