@@ -26,7 +26,6 @@ public class EnemyRespawn2 : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider other) {
 		int i = UnityEngine.Random.Range(0, ObjectPrefab.Length);
 		if (other.tag == "Player" && !(bool)other.attachedRigidbody) {
-			// playersInside counts the players inside.
 			playersInside++;
 			if (!(bool)currentEnemy && wasOutside && ready) {
 				currentEnemy = (GameObject)UnityEngine.Object.Instantiate(ObjectPrefab[i], transform.position, transform.rotation);

@@ -77,7 +77,7 @@ public class PrivateStatusPet : MonoBehaviour
     private int damage;
     private float stime;
     private int damageT;
-    private int msp;
+    private int skillPoints;
 
     public virtual void Awake()
     {
@@ -652,9 +652,9 @@ public class PrivateStatusPet : MonoBehaviour
         prefKey = SelectID + "Chada";
         PlayerPrefs.SetInt(prefKey, Basedamage);
         prefKey = SelectID + "ChaSP";
-        msp = PlayerPrefs.GetInt(prefKey);
-        msp++;
-        PlayerPrefs.SetInt(prefKey, msp);
+        skillPoints = PlayerPrefs.GetInt(prefKey);
+        skillPoints++;
+        PlayerPrefs.SetInt(prefKey, skillPoints);
         maxHealth += 52;
         hp = maxHealth;
         if (HA != null && Selid == SelectID) HA.StartCoroutine_Auto(HA.huixue());
