@@ -82,12 +82,12 @@ public class SelectWeapon : MonoBehaviour
 
 	private bool can;
 
-	private bool aa;
+	private bool onBack;
 
 	public SelectWeapon()
 	{
 		getUserInput = true;
-		aa = true;
+		onBack = true;
 	}
 
 	public virtual void Awake()
@@ -99,7 +99,6 @@ public class SelectWeapon : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = PlayerPrefs.GetInt("SelectP");
 		for (int i = 0; i < 4; i++)
 		{
 			ApplyEquip(i);
@@ -109,18 +108,17 @@ public class SelectWeapon : MonoBehaviour
 
 	public virtual void Update()
 	{
-		// `aa` records whether the weapons are currently on the back. BattleWeapons runs only when
+		// `onBack` records whether the weapons are currently on the back. BattleWeapons runs only when
 		// battle mode changes, not every frame.
-		bool flag = true;
-		if (Status.battlemod == flag && aa == true)
+		if (Status.battlemod && onBack == true)
 		{
 			BattleWeapons(true);
-			aa = false;
+			onBack = false;
 		}
-		if (!Status.battlemod && aa == false)
+		if (!Status.battlemod && onBack == false)
 		{
 			BattleWeapons(false);
-			aa = true;
+			onBack = true;
 		}
 	}
 
@@ -131,8 +129,6 @@ public class SelectWeapon : MonoBehaviour
 	/// </summary>
 	public virtual void ApplyEquip(int i)
 	{
-		int num = 0;
-		int num2 = PlayerPrefs.GetInt("SelectP");
 		InvenObjectH = GameObject.Find("MoveControl");
 		// `can` is false during Start, so the first four calls use the `equipped` array already on
 		// this component. Later calls copy it from the SelectInventory on "MoveControl".
@@ -140,9 +136,8 @@ public class SelectWeapon : MonoBehaviour
 		{
 			equipped = ((SelectInventory)InvenObjectH.GetComponent(typeof(SelectInventory))).equipped;
 		}
-		InventoryItem inventoryItem = null;
-		inventoryItem = equipped[i];
-		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(inventoryItem, null))
+		InventoryItem inventoryItem = equipped[i];
+		if (inventoryItem != null)
 		{
 			if (inventoryItem.slotType == SlotType.Hand)
 			{
@@ -154,7 +149,7 @@ public class SelectWeapon : MonoBehaviour
 					Adddamage = (int)(inventoryItem.itemLevel * 5 + inventoryItem.itemAmmont * 5 + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.5f);
 					Adddefense1 = inventoryItem.itemAmmont;
 					Rhpt = 0;
-					Addstime = (int)num;
+					Addstime = 0;
 					this.weaponType = 1;
 				}
 				else if (weaponType == WeaponType.shuangdao)
@@ -164,7 +159,7 @@ public class SelectWeapon : MonoBehaviour
 					Adddamage = (int)(inventoryItem.itemLevel * 6 + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = inventoryItem.itemAmmont + inventoryItem.itemQuality;
-					Addstime = (int)num;
+					Addstime = 0;
 					this.weaponType = 2;
 				}
 				else if (weaponType == WeaponType.dajian)
@@ -172,7 +167,7 @@ public class SelectWeapon : MonoBehaviour
 					Adddamage = (int)(inventoryItem.itemLevel * 7 + inventoryItem.itemAmmont + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = 0;
-					Addstime = (int)num;
+					Addstime = 0;
 					this.weaponType = 3;
 				}
 				else if (weaponType == WeaponType.hammer)
@@ -181,7 +176,7 @@ public class SelectWeapon : MonoBehaviour
 					Adddefense1 = 0;
 					Rhpt = 0;
 					// For example, amount 5, quality 3 gives 5 + 1.5 = 6.5, which truncates to 6.
-					Addstime = (int)((float)inventoryItem.itemAmmont + (float)inventoryItem.itemQuality * 0.5f);
+					Addstime = (int)(inventoryItem.itemAmmont + inventoryItem.itemQuality * 0.5f);
 					this.weaponType = 4;
 				}
 				// A hand item whose weaponType matches none of the branches above keeps the stats
@@ -191,19 +186,19 @@ public class SelectWeapon : MonoBehaviour
 			if (inventoryItem.slotType == SlotType.Chest)
 			{
 				// For example, level 10, quality 3 gives 4 + 3 = 7.
-				Adddefense2 = (int)((float)inventoryItem.itemLevel * 0.4f + (float)inventoryItem.itemQuality);
+				Adddefense2 = (int)(inventoryItem.itemLevel * 0.4f + inventoryItem.itemQuality);
 				Addmaxhp = inventoryItem.itemAmmont;
 				ShowArmor(inventoryItem.itemID);
 			}
 			if (inventoryItem.slotType == SlotType.Wrist)
 			{
-				Adddefense3 = (int)((float)inventoryItem.itemLevel * 0.2f + (float)inventoryItem.itemQuality * 0.6f);
+				Adddefense3 = (int)(inventoryItem.itemLevel * 0.2f + inventoryItem.itemQuality * 0.6f);
 				Staminaps = inventoryItem.itemAmmont;
 				ShowWrist(inventoryItem.itemID);
 			}
 			if (inventoryItem.slotType == SlotType.Helmet)
 			{
-				Adddefense4 = (int)((float)inventoryItem.itemLevel * 0.3f + (float)inventoryItem.itemQuality * 0.8f);
+				Adddefense4 = (int)(inventoryItem.itemLevel * 0.3f + inventoryItem.itemQuality * 0.8f);
 				Addfury = inventoryItem.itemAmmont;
 				ShowHelmet(inventoryItem.itemID);
 			}
@@ -267,10 +262,9 @@ public class SelectWeapon : MonoBehaviour
 
 	public virtual void BattleWeapons(bool battlemod)
 	{
-		bool flag = true;
 		// In battle the trails are on and the weapons are in the hands. Out of battle the trails
 		// are off and the weapons are stowed.
-		if (battlemod == flag)
+		if (battlemod)
 		{
 			leftTrail.active = true;
 			rightTrail.active = true;
@@ -435,8 +429,7 @@ public class SelectWeapon : MonoBehaviour
 	/// </summary>
 	public virtual void ShowTrail(int weaponType)
 	{
-		int num = weaponType;
-		if (num == 0)
+		if (weaponType == 0)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -447,7 +440,7 @@ public class SelectWeapon : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 0.7f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.2f;
 		}
-		else if (num == 1)
+		else if (weaponType == 1)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -458,7 +451,7 @@ public class SelectWeapon : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 2f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.5f;
 		}
-		else if (num == 2)
+		else if (weaponType == 2)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -469,7 +462,7 @@ public class SelectWeapon : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 1.7f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.5f;
 		}
-		else if (num == 3)
+		else if (weaponType == 3)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = false;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -477,7 +470,7 @@ public class SelectWeapon : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 3f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 1f;
 		}
-		else if (num == 4)
+		else if (weaponType == 4)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = false;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class WeaponSelect : MonoBehaviour
@@ -17,11 +15,11 @@ public class WeaponSelect : MonoBehaviour
 	private GameObject Wrist1;
 	private GameObject Wrist2;
 	private GameObject Helmet;
-	private Attack_Box1 a0;
-	private Attack_Jiandun1 a1;
-	private Attack_Shuangdao1 a2;
-	private Attack_Dajian1 a3;
-	private Attack_Hammer1 a4;
+	private Attack_Box1 fistAttack;
+	private Attack_Jiandun1 swordShieldAttack;
+	private Attack_Shuangdao1 dualBladeAttack;
+	private Attack_Dajian1 greatswordAttack;
+	private Attack_Hammer1 hammerAttack;
 	public Transform LeftWeapon;
 	public Transform RightWeapon;
 	public Transform BackWeapon;
@@ -37,7 +35,7 @@ public class WeaponSelect : MonoBehaviour
 	public GameObject rightTrail;
 	private bool getUserInput = true;
 	private PrivateStatus Status;
-	private FollowerAI Status2;
+	private FollowerAI follower;
 	public InventoryItem[] equipped;
 	private GameObject InvenObjectH;
 	private Inventorymaker InvMake;
@@ -53,24 +51,23 @@ public class WeaponSelect : MonoBehaviour
 	private int Addmaxhp;
 	private int Staminaps;
 	private bool can;
-	private bool aa = true;
+	private bool onBack = true;
 
 	public virtual void Awake()
 	{
-		a0 = (Attack_Box1)GetComponent(typeof(Attack_Box1));
-		a1 = (Attack_Jiandun1)GetComponent(typeof(Attack_Jiandun1));
-		a2 = (Attack_Shuangdao1)GetComponent(typeof(Attack_Shuangdao1));
-		a3 = (Attack_Dajian1)GetComponent(typeof(Attack_Dajian1));
-		a4 = (Attack_Hammer1)GetComponent(typeof(Attack_Hammer1));
+		fistAttack = (Attack_Box1)GetComponent(typeof(Attack_Box1));
+		swordShieldAttack = (Attack_Jiandun1)GetComponent(typeof(Attack_Jiandun1));
+		dualBladeAttack = (Attack_Shuangdao1)GetComponent(typeof(Attack_Shuangdao1));
+		greatswordAttack = (Attack_Dajian1)GetComponent(typeof(Attack_Dajian1));
+		hammerAttack = (Attack_Hammer1)GetComponent(typeof(Attack_Hammer1));
 		Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
 		menType = Status.SelectID;
-		Status2 = (FollowerAI)GetComponent(typeof(FollowerAI));
+		follower = (FollowerAI)GetComponent(typeof(FollowerAI));
 		InvMake = (Inventorymaker)FindObjectOfType(typeof(Inventorymaker));
 	}
 
 	public virtual IEnumerator Start()
 	{
-		int Selid = PlayerPrefs.GetInt("SelectP");
 		yield return new WaitForSeconds(0.1f);
 		for (int i = 0; i < 4; i++)
 			ApplyEquip(i);
@@ -79,96 +76,92 @@ public class WeaponSelect : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool a = true;
-		// aa records whether the weapons were last sent to the back, so each change of battle mode
+		// onBack records whether the weapons were last sent to the back, so each change of battle mode
 		// moves them only once instead of every frame.
-		if (Status2.battlemod == a && aa)
+		if (follower.battlemod && onBack)
 		{
 			BattleWeapons(true);
-			aa = false;
+			onBack = false;
 		}
-		if (!Status2.battlemod && !aa)
+		if (!follower.battlemod && !onBack)
 		{
 			BattleWeapons(false);
-			aa = true;
+			onBack = true;
 		}
 	}
 
 	public virtual void ApplyEquip(int i)
 	{
-		int h = 0;
-		int a = PlayerPrefs.GetInt("SelectP");
 		InvenObjectH = GameObject.Find("MoveControl");
-		if ((bool)InvenObjectH && can)
+		if (InvenObjectH && can)
 			equipped = ((SelectInventory)InvenObjectH.GetComponent(typeof(SelectInventory))).equipped;
-		InventoryItem b = null;
-		b = equipped[i];
-		WeaponType c;
-		if (!RuntimeServices.EqualityOperator(b, null))
+		InventoryItem item = equipped[i];
+		WeaponType kind;
+		if (item != null)
 		{
-			if (b.slotType == SlotType.Hand)
+			if (item.slotType == SlotType.Hand)
 			{
-				c = b.weaponType;
-				if (c == WeaponType.jiandun)
+				kind = item.weaponType;
+				if (kind == WeaponType.jiandun)
 				{
 					// Example for level 10, amount 4, quality 2: 50 + 20 + 10 = 80 damage, and the
 					// amount 4 also becomes shield defence. The float sum is truncated toward zero
 					// by the int cast.
-					Adddamage = (int)(b.itemLevel * 5 + b.itemAmmont * 5 + b.itemQuality * b.itemLevel * 0.5f);
-					Adddefense1 = b.itemAmmont;
+					Adddamage = (int)(item.itemLevel * 5 + item.itemAmmont * 5 + item.itemQuality * item.itemLevel * 0.5f);
+					Adddefense1 = item.itemAmmont;
 					Rhpt = 0;
-					Addstime = (int)h;
+					Addstime = 0;
 					weaponType = 1;
 				}
-				else if (c == WeaponType.shuangdao)
+				else if (kind == WeaponType.shuangdao)
 				{
 					// Dual blades add no defence; amount plus quality becomes health regeneration
 					// instead.
-					Adddamage = (int)(b.itemLevel * 6 + b.itemQuality * b.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 6 + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
-					Rhpt = b.itemAmmont + b.itemQuality;
-					Addstime = (int)h;
+					Rhpt = item.itemAmmont + item.itemQuality;
+					Addstime = 0;
 					weaponType = 2;
 				}
-				else if (c == WeaponType.dajian)
+				else if (kind == WeaponType.dajian)
 				{
-					Adddamage = (int)(b.itemLevel * 7 + b.itemAmmont + b.itemQuality * b.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 7 + item.itemAmmont + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = 0;
-					Addstime = (int)h;
+					Addstime = 0;
 					weaponType = 3;
 				}
-				else if (c == WeaponType.hammer)
+				else if (kind == WeaponType.hammer)
 				{
-					Adddamage = (int)(b.itemLevel * 7 + b.itemQuality * b.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 7 + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = 0;
 					// Only the hammer gives stun time. Example: amount 3, quality 5 gives 3 + 2.5,
 					// truncated to 5.
-					Addstime = (int)(b.itemAmmont + b.itemQuality * 0.5f);
+					Addstime = (int)(item.itemAmmont + item.itemQuality * 0.5f);
 					weaponType = 4;
 				}
 				// Models are rebuilt even for weapon kinds matched by none of the branches above;
 				// in that case the earlier stat and weaponType values stay.
-				ShowWeapons(b.itemID);
+				ShowWeapons(item.itemID);
 			}
-			if (b.slotType == SlotType.Chest)
+			if (item.slotType == SlotType.Chest)
 			{
-				Adddefense2 = (int)(b.itemLevel * 0.4f + b.itemQuality);
-				Addmaxhp = b.itemAmmont;
-				ShowArmor(b.itemID);
+				Adddefense2 = (int)(item.itemLevel * 0.4f + item.itemQuality);
+				Addmaxhp = item.itemAmmont;
+				ShowArmor(item.itemID);
 			}
-			if (b.slotType == SlotType.Wrist)
+			if (item.slotType == SlotType.Wrist)
 			{
-				Adddefense3 = (int)(b.itemLevel * 0.2f + b.itemQuality * 0.6f);
-				Staminaps = b.itemAmmont;
-				ShowWrist(b.itemID);
+				Adddefense3 = (int)(item.itemLevel * 0.2f + item.itemQuality * 0.6f);
+				Staminaps = item.itemAmmont;
+				ShowWrist(item.itemID);
 			}
-			if (b.slotType == SlotType.Helmet)
+			if (item.slotType == SlotType.Helmet)
 			{
-				Adddefense4 = (int)(b.itemLevel * 0.3f + b.itemQuality * 0.8f);
-				Addfury = b.itemAmmont;
-				ShowHelmet(b.itemID);
+				Adddefense4 = (int)(item.itemLevel * 0.3f + item.itemQuality * 0.8f);
+				Addfury = item.itemAmmont;
+				ShowHelmet(item.itemID);
 			}
 		}
 		else
@@ -207,24 +200,24 @@ public class WeaponSelect : MonoBehaviour
 		// slot never drops the bonus of another. Example: shield amount 3, chest level 10 quality
 		// 2 gives 4 + 2 = 6, so the total is 9 before wrist and helmet.
 		Adddefense = Adddefense1 + Adddefense2 + Adddefense3 + Adddefense4;
-		int[] f = new int[7];
-		f[0] = Adddamage;
-		f[1] = Adddefense;
-		f[2] = Rhpt;
-		f[3] = Addstime;
-		f[4] = Addfury;
-		f[5] = Addmaxhp;
-		f[6] = Staminaps;
+		int[] bonuses = new int[7];
+		bonuses[0] = Adddamage;
+		bonuses[1] = Adddefense;
+		bonuses[2] = Rhpt;
+		bonuses[3] = Addstime;
+		bonuses[4] = Addfury;
+		bonuses[5] = Addmaxhp;
+		bonuses[6] = Staminaps;
 		// Receivers of updateStatus read the bonuses by position: damage, defence, regeneration,
 		// stun, fury, max health, stamina. Reordering this array breaks them.
-		SendMessage("updateStatus", f);
+		SendMessage("updateStatus", bonuses);
 		// The attack style, trail shape and weapon placement all depend on weaponType, so they run
 		// after it is set here.
 		ApplyWeapon();
 		ShowTrail(weaponType);
 		// Newly created weapon models are placed in the hands or on the back right away, matching
 		// the current combat state.
-		BattleWeapons(Status2.battlemod);
+		BattleWeapons(follower.battlemod);
 		Status.Alldamage = Status.Basedamage + Adddamage;
 		Status.Alldefense = Status.defense + Adddefense;
 	}
@@ -236,53 +229,51 @@ public class WeaponSelect : MonoBehaviour
 	/// </summary>
 	public virtual void ApplyWeapon()
 	{
-		int a = weaponType;
-		if (a == 0)
+		if (weaponType == 0)
 		{
-			a1.enabled = false;
-			a2.enabled = false;
-			a3.enabled = false;
-			a4.enabled = false;
-			a0.enabled = true;
+			swordShieldAttack.enabled = false;
+			dualBladeAttack.enabled = false;
+			greatswordAttack.enabled = false;
+			hammerAttack.enabled = false;
+			fistAttack.enabled = true;
 		}
-		else if (a == 1)
+		else if (weaponType == 1)
 		{
-			a0.enabled = false;
-			a2.enabled = false;
-			a3.enabled = false;
-			a4.enabled = false;
-			a1.enabled = true;
+			fistAttack.enabled = false;
+			dualBladeAttack.enabled = false;
+			greatswordAttack.enabled = false;
+			hammerAttack.enabled = false;
+			swordShieldAttack.enabled = true;
 		}
-		else if (a == 2)
+		else if (weaponType == 2)
 		{
-			a0.enabled = false;
-			a1.enabled = false;
-			a3.enabled = false;
-			a4.enabled = false;
-			a2.enabled = true;
+			fistAttack.enabled = false;
+			swordShieldAttack.enabled = false;
+			greatswordAttack.enabled = false;
+			hammerAttack.enabled = false;
+			dualBladeAttack.enabled = true;
 		}
-		else if (a == 3)
+		else if (weaponType == 3)
 		{
-			a0.enabled = false;
-			a1.enabled = false;
-			a2.enabled = false;
-			a4.enabled = false;
-			a3.enabled = true;
+			fistAttack.enabled = false;
+			swordShieldAttack.enabled = false;
+			dualBladeAttack.enabled = false;
+			hammerAttack.enabled = false;
+			greatswordAttack.enabled = true;
 		}
-		else if (a == 4)
+		else if (weaponType == 4)
 		{
-			a0.enabled = false;
-			a1.enabled = false;
-			a2.enabled = false;
-			a3.enabled = false;
-			a4.enabled = true;
+			fistAttack.enabled = false;
+			swordShieldAttack.enabled = false;
+			dualBladeAttack.enabled = false;
+			greatswordAttack.enabled = false;
+			hammerAttack.enabled = true;
 		}
 	}
 
 	public virtual void BattleWeapons(bool battlemod)
 	{
-		bool a = true;
-		if (battlemod == a)
+		if (battlemod)
 		{
 			leftTrail.active = true;
 			rightTrail.active = true;
@@ -313,17 +304,17 @@ public class WeaponSelect : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem a = null;
-			a = InvMake.MakeItem(m, a);
+			InventoryItem item = null;
+			item = InvMake.MakeItem(m, item);
 			if (Weapon1 != null)
 				Destroy(Weapon1);
 			// The weapon models are not parented here; Hand or Back does that, through the
 			// BattleWeapons call at the end of ApplyEquip.
-			Weapon1 = a.itemmodle1;
+			Weapon1 = item.itemmodle1;
 			Weapon1.SetActiveRecursively(true);
 			if (Weapon2 != null)
 				Destroy(Weapon2);
-			Weapon2 = a.itemmodle2;
+			Weapon2 = item.itemmodle2;
 			Weapon2.SetActiveRecursively(true);
 		}
 	}
@@ -341,11 +332,11 @@ public class WeaponSelect : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem a = null;
-			a = InvMake.MakeItem(m, a);
+			InventoryItem item = null;
+			item = InvMake.MakeItem(m, item);
 			if (Armor1 != null)
 				Destroy(Armor1);
-			Armor1 = a.itemmodle1;
+			Armor1 = item.itemmodle1;
 			// Each model copies the mount's world pose before being parented, so it lies on the
 			// attachment point; the local scale is then reset to 1 after parenting.
 			Armor1.transform.position = LeftJianjia.transform.position;
@@ -355,7 +346,7 @@ public class WeaponSelect : MonoBehaviour
 			Armor1.SetActiveRecursively(true);
 			if (Armor2 != null)
 				Destroy(Armor2);
-			Armor2 = a.itemmodle2;
+			Armor2 = item.itemmodle2;
 			Armor2.transform.position = RightJianjia.transform.position;
 			Armor2.transform.rotation = RightJianjia.transform.rotation;
 			Armor2.transform.parent = RightJianjia.transform;
@@ -377,11 +368,11 @@ public class WeaponSelect : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem a = null;
-			a = InvMake.MakeItem(m, a);
+			InventoryItem item = null;
+			item = InvMake.MakeItem(m, item);
 			if (Wrist1 != null)
 				Destroy(Wrist1);
-			Wrist1 = a.itemmodle1;
+			Wrist1 = item.itemmodle1;
 			Wrist1.transform.position = LeftWrist.transform.position;
 			Wrist1.transform.rotation = LeftWrist.transform.rotation;
 			Wrist1.transform.parent = LeftWrist.transform;
@@ -389,7 +380,7 @@ public class WeaponSelect : MonoBehaviour
 			Wrist1.SetActiveRecursively(true);
 			if (Wrist2 != null)
 				Destroy(Wrist2);
-			Wrist2 = a.itemmodle2;
+			Wrist2 = item.itemmodle2;
 			Wrist2.transform.position = RightWrist.transform.position;
 			Wrist2.transform.rotation = RightWrist.transform.rotation;
 			Wrist2.transform.parent = RightWrist.transform;
@@ -411,11 +402,11 @@ public class WeaponSelect : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem a = null;
-			a = InvMake.MakeItem(m, a);
+			InventoryItem item = null;
+			item = InvMake.MakeItem(m, item);
 			if (Helmet != null)
 				Destroy(Helmet);
-			Helmet = a.itemmodle1;
+			Helmet = item.itemmodle1;
 			Helmet.transform.position = Head.transform.position;
 			Helmet.transform.rotation = Head.transform.rotation;
 			Helmet.transform.parent = Head.transform;
@@ -431,8 +422,7 @@ public class WeaponSelect : MonoBehaviour
 	/// </summary>
 	public virtual void ShowTrail(int weaponType)
 	{
-		int a = weaponType;
-		if (a == 0)
+		if (weaponType == 0)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -443,7 +433,7 @@ public class WeaponSelect : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 0.7f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.2f;
 		}
-		else if (a == 1)
+		else if (weaponType == 1)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -454,7 +444,7 @@ public class WeaponSelect : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 2;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.5f;
 		}
-		else if (a == 2)
+		else if (weaponType == 2)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -465,7 +455,7 @@ public class WeaponSelect : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 1.7f;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 0.5f;
 		}
-		else if (a == 3)
+		else if (weaponType == 3)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = false;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
@@ -473,7 +463,7 @@ public class WeaponSelect : MonoBehaviour
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).startWidth = 3;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).endWidth = 1;
 		}
-		else if (a == 4)
+		else if (weaponType == 4)
 		{
 			((TrailRenderer)leftTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = false;
 			((TrailRenderer)rightTrail.GetComponent(typeof(TrailRenderer))).renderer.enabled = true;
