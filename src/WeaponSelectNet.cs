@@ -98,21 +98,20 @@ public class WeaponSelectNet : MonoBehaviour
 	/// Holds the battle state last sent, inverted: true means "not in battle" was sent last. Update
 	/// uses it so the BattleWeapons RPC goes out only when the mode changes, not every frame.
 	/// </summary>
-	bool aa = true;
+	bool onBack = true;
 	// Update is called once per frame
 	public  void Update ()
 	{
-		bool qq = true;
 	
-		if(Status.battlemod == qq && aa)
+		if(Status.battlemod && onBack)
 		{
-			networkView.RPC("BattleWeapons",RPCMode.All,qq);
-			aa = false;
+			networkView.RPC("BattleWeapons",RPCMode.All,true);
+			onBack = false;
 		}
-		if(!Status.battlemod && !aa)
+		if(!Status.battlemod && !onBack)
 		{
 			networkView.RPC("BattleWeapons",RPCMode.All,false);
-			aa = true;
+			onBack = true;
 		}	
 	}
 
@@ -123,48 +122,46 @@ public class WeaponSelectNet : MonoBehaviour
 	/// </summary>
 	public void ApplyEquip(int inveql)
 	{
-		int baaa = 0;
-		InventoryItem aCareq = null;
-		aCareq = equipped[inveql];
+		InventoryItem item = equipped[inveql];
 		//equip item
-		if(aCareq!=null)
+		if(item!=null)
 		{
-			if(aCareq.slotType==SlotType.Hand)
+			if(item.slotType==SlotType.Hand)
 			{		
 							// A hand item whose weaponType matches no case keeps the previous
 							// weapon's stats and attack style, but its model is still shown below.
-							switch(aCareq.weaponType)
+							switch(item.weaponType)
 							{
 								case WeaponType.jiandun:
 									// Example: level 10, amount 2, quality 3 gives 50 + 10 + 15 =
 									// 75 damage. The float result is truncated by the int cast.
-									Adddamage = (int)(aCareq.itemLevel*5+ aCareq.itemAmmont*5 + aCareq.itemQuality*aCareq.itemLevel*0.5f);
-									Adddefense1 =aCareq.itemAmmont;
+									Adddamage = (int)(item.itemLevel*5+ item.itemAmmont*5 + item.itemQuality*item.itemLevel*0.5f);
+									Adddefense1 =item.itemAmmont;
 									Rhpt = 0;
-									Addstime = (int)baaa;
+									Addstime = 0;
 									weaponType = 1;
 								break;
 								case WeaponType.shuangdao:
-									Adddamage = (int)(aCareq.itemLevel*6 + aCareq.itemQuality*aCareq.itemLevel*0.6f);
+									Adddamage = (int)(item.itemLevel*6 + item.itemQuality*item.itemLevel*0.6f);
 									Adddefense1 =0;
-									Rhpt =aCareq.itemAmmont+ aCareq.itemQuality;
-									Addstime = (int)baaa;
+									Rhpt =item.itemAmmont+ item.itemQuality;
+									Addstime = 0;
 									weaponType = 2;
 								break;
 								case WeaponType.dajian:
-									Adddamage = (int)(aCareq.itemLevel*7 + aCareq.itemAmmont + aCareq.itemQuality*aCareq.itemLevel*0.6f);
+									Adddamage = (int)(item.itemLevel*7 + item.itemAmmont + item.itemQuality*item.itemLevel*0.6f);
 									Adddefense1 =0;
 									Rhpt = 0;
-									Addstime = (int)baaa;
+									Addstime = 0;
 									weaponType = 3;
 								break;
 								case WeaponType.hammer:
-									Adddamage = (int)(aCareq.itemLevel*7 + aCareq.itemQuality*aCareq.itemLevel*0.6f);
+									Adddamage = (int)(item.itemLevel*7 + item.itemQuality*item.itemLevel*0.6f);
 									Adddefense1 =0;
 									Rhpt = 0;
 									// Example: amount 4, quality 3 gives 4 + 1.5 = 5.5, which is
 									// truncated to 5.
-									Addstime =(int)( aCareq.itemAmmont+ aCareq.itemQuality*0.5f);
+									Addstime =(int)( item.itemAmmont+ item.itemQuality*0.5f);
 									weaponType = 4;
 								break;
 								default :
@@ -172,26 +169,26 @@ public class WeaponSelectNet : MonoBehaviour
 							}
 				// Buffered, so players who join later still receive the current model. Each new
 				// call replaces the one before it on every client.
-				networkView.RPC("ShowWeapons",RPCMode.AllBuffered,(aCareq.itemID));
+				networkView.RPC("ShowWeapons",RPCMode.AllBuffered,(item.itemID));
 			}			
-			if(aCareq.slotType==SlotType.Chest)
+			if(item.slotType==SlotType.Chest)
 			{			
 				// Example: level 10, quality 3 gives 4 + 3 = 7 defence.
-				Adddefense2 =aCareq.itemLevel*0.4f +aCareq.itemQuality;
-				Addmaxhp = aCareq.itemAmmont;
-				networkView.RPC("ShowArmor",RPCMode.AllBuffered,(aCareq.itemID));
+				Adddefense2 =item.itemLevel*0.4f +item.itemQuality;
+				Addmaxhp = item.itemAmmont;
+				networkView.RPC("ShowArmor",RPCMode.AllBuffered,(item.itemID));
 			}	
-			if(aCareq.slotType==SlotType.Wrist)
+			if(item.slotType==SlotType.Wrist)
 			{			
-				Adddefense3 =aCareq.itemLevel*0.2f+ aCareq.itemQuality*0.6f;
-				Staminaps =aCareq.itemAmmont;
-				networkView.RPC("ShowWrist",RPCMode.AllBuffered,(aCareq.itemID));
+				Adddefense3 =item.itemLevel*0.2f+ item.itemQuality*0.6f;
+				Staminaps =item.itemAmmont;
+				networkView.RPC("ShowWrist",RPCMode.AllBuffered,(item.itemID));
 			}	
-			if(aCareq.slotType==SlotType.Helmet)
+			if(item.slotType==SlotType.Helmet)
 			{			
-				Adddefense4 =aCareq.itemLevel*0.3f+ aCareq.itemQuality*0.8f;
-				Addfury =aCareq.itemAmmont;
-				networkView.RPC("ShowHelmet",RPCMode.AllBuffered,(aCareq.itemID));
+				Adddefense4 =item.itemLevel*0.3f+ item.itemQuality*0.8f;
+				Addfury =item.itemAmmont;
+				networkView.RPC("ShowHelmet",RPCMode.AllBuffered,(item.itemID));
 			}
 		}
 		//unequip item
@@ -263,8 +260,7 @@ public class WeaponSelectNet : MonoBehaviour
 	public  void ApplyWeapon (){
 		
 		// Values outside 0 to 4 leave all the attack components as they were.
-		int qq = weaponType;
-		switch (qq){
+		switch (weaponType){
 		
 		case 0:
 			swordShieldAttack.enabled = false;
@@ -315,8 +311,7 @@ public class WeaponSelectNet : MonoBehaviour
 	[RPC]
 	public  void BattleWeapons (bool battlemod)
 	{
-		bool qq = true;
-		if(battlemod == qq)
+		if(battlemod)
 		{
 			// The trail objects are shown only in combat. ShowTrail separately sets their
 			// renderers and shape for the weapon.
@@ -350,19 +345,19 @@ public class WeaponSelectNet : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem thedata= null;
+			InventoryItem item= null;
 			// Without an Inventorymaker no model can be built, and the old model stays in place.
 			if(InvMake==null)
 				return;
-			thedata = InvMake.MakeItem(m,thedata);
+			item = InvMake.MakeItem(m,item);
 			
 			if(Weapon1!=null)
 			Object.Destroy(Weapon1);
-			Weapon1 = thedata.itemmodle1;
+			Weapon1 = item.itemmodle1;
 			Weapon1.SetActiveRecursively(true);
 			if(Weapon2!=null)
 			Object.Destroy(Weapon2);			
-			Weapon2 = thedata.itemmodle2;
+			Weapon2 = item.itemmodle2;
 			Weapon2.SetActiveRecursively(true);
 		}
 	}
@@ -382,14 +377,14 @@ public class WeaponSelectNet : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem thedata= null;
+			InventoryItem item= null;
 			if(InvMake==null)
 				return;
-			thedata = InvMake.MakeItem(m,thedata);
+			item = InvMake.MakeItem(m,item);
 			
 			if(Armor1!=null)
 			Object.Destroy(Armor1);
-			Armor1 = thedata.itemmodle1;
+			Armor1 = item.itemmodle1;
 			
 			// The model is placed at the bone's world pose before parenting, so it keeps that pose
 			// as a child. The scale is reset afterwards to undo any scale taken from the parent.
@@ -402,7 +397,7 @@ public class WeaponSelectNet : MonoBehaviour
 			
 			if(Armor2!=null)
 			Object.Destroy(Armor2);			
-			Armor2 = thedata.itemmodle2;
+			Armor2 = item.itemmodle2;
 			
 			Armor2.transform.position = RightJianjia.transform.position;
 			Armor2.transform.rotation = RightJianjia.transform.rotation;
@@ -428,14 +423,14 @@ public class WeaponSelectNet : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem thedata= null;
+			InventoryItem item= null;
 			if(InvMake==null)
 				return;
-			thedata = InvMake.MakeItem(m,thedata);
+			item = InvMake.MakeItem(m,item);
 			
 			if(Wrist1!=null)
 			Object.Destroy(Wrist1);
-			Wrist1 = thedata.itemmodle1;
+			Wrist1 = item.itemmodle1;
 			
 			Wrist1.transform.position = LeftWrist.transform.position;
 			Wrist1.transform.rotation = LeftWrist.transform.rotation;
@@ -446,7 +441,7 @@ public class WeaponSelectNet : MonoBehaviour
 			
 			if(Wrist2!=null)
 			Object.Destroy(Wrist2);			
-			Wrist2 = thedata.itemmodle2;
+			Wrist2 = item.itemmodle2;
 			Wrist2.transform.position = RightWrist.transform.position;
 			Wrist2.transform.rotation = RightWrist.transform.rotation;
 			Wrist2.transform.parent = RightWrist.transform;
@@ -468,14 +463,14 @@ public class WeaponSelectNet : MonoBehaviour
 		}
 		else
 		{
-			InventoryItem thedata= null;
+			InventoryItem item= null;
 			if(InvMake==null)
 				return;
-			thedata = InvMake.MakeItem(m,thedata);
+			item = InvMake.MakeItem(m,item);
 			
 			if(Helmet!=null)
 			Object.Destroy(Helmet);
-			Helmet = thedata.itemmodle1;
+			Helmet = item.itemmodle1;
 			
 			Helmet.transform.position = Head.transform.position;
 			Helmet.transform.rotation = Head.transform.rotation;
