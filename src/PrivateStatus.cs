@@ -52,7 +52,7 @@ public class PrivateStatus : MonoBehaviour
 	// Store position of target object
     public Vector3 relativePosition = new Vector3(0,0,0);
 
-    private bool aa = false;
+    private bool isLocal = false;
 	private tuifan1 tuifan;
     private PrivateStatus PS;
 	public SkillsStats SkillS;
@@ -86,8 +86,8 @@ public class PrivateStatus : MonoBehaviour
 
     private float lastadd;
     public bool istongbu;
-    private EnemyDamage pp;
-    private PrivateStatus qq;
+    private EnemyDamage targetDamage;
+    private PrivateStatus targetStatus;
     private int damage;
     private float stime;
     private int damageT;
@@ -197,7 +197,7 @@ public class PrivateStatus : MonoBehaviour
             }
             
 			
-            aa = true;
+            isLocal = true;
 			
 			hitsn = (hitsss)FindObjectOfType(typeof(hitsss));
 			
@@ -243,7 +243,7 @@ public class PrivateStatus : MonoBehaviour
 		}
 		
 		else
-			aa = false;
+			isLocal = false;
 		
 		
 		
@@ -283,8 +283,7 @@ if(GetComponent<NetworkView>().isMine){
 
             if (SelectID == Selid && Ranknum > 0)
             {
-                int dengji = 0;
-                dengji = Rank / Ranknum * 10;
+                int dengji = Rank / Ranknum * 10;
                 print(dengji);
 
 
@@ -348,11 +347,11 @@ if(GetComponent<NetworkView>().isMine){
 
         targets=GameObject.FindGameObjectsWithTag("Enemy");
 			foreach(GameObject tar in targets){
-             pp = tar.GetComponent(typeof(EnemyDamage)) as EnemyDamage;
-			if(pp&&pnumber==pp.playerID)
+             targetDamage = tar.GetComponent(typeof(EnemyDamage)) as EnemyDamage;
+			if(targetDamage&&pnumber==targetDamage.playerID)
 			targetp=tar.transform;
             else
-            { qq = tar.GetComponent(typeof(PrivateStatus)) as PrivateStatus; if (qq && pnumber == qq.playerID) targetp = tar.transform; }
+            { targetStatus = tar.GetComponent(typeof(PrivateStatus)) as PrivateStatus; if (targetStatus && pnumber == targetStatus.playerID) targetp = tar.transform; }
 			}
 			
         // Calculate and store the relative position between the attacker and our player
@@ -366,7 +365,7 @@ if(GetComponent<NetworkView>().isMine){
         if (!dead )
         {
 
-            if (hitsn != null&&!aa)
+            if (hitsn != null&&!isLocal)
             { hitsn.hitt = Time.time; hitsn.hitn += 1; hitsn.beng = true;hitsn.cx=0;hitsn.cy=0; if (hitsn.hitn == 1)hitsn.obj = transform; }
 			
                 if (Alldefense >= 900 && relativePosition.z > 0)//防御力大于900且人物在前
@@ -400,7 +399,7 @@ if(GetComponent<NetworkView>().isMine){
             }
 			
 		UpNumber(damageT);
-			if(!aa&&targetp)
+			if(!isLocal&&targetp)
                 targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);	 
             if (hp <= 0)
             {
@@ -422,7 +421,7 @@ if(GetComponent<NetworkView>().isMine){
                 if (GetComponent<NetworkView>().isMine&&Selid==SelectID)
                     Loadlevel.canload = true;
 
-				if(!aa&&targetp)
+				if(!isLocal&&targetp)
                     targetp.SendMessage("kills", SendMessageOptions.DontRequireReceiver);
                
                  GetComponent<NetworkView>().RPC("HitAnimation", RPCMode.All, 2);
@@ -505,10 +504,8 @@ if(GetComponent<NetworkView>().isMine){
 	[RPC]
      public void  tuihou (){
 		
-        float hou = 2;
-		
         if(GetComponent<NetworkView>().isMine)
-        tuifan.houtui = (int)hou;
+        tuifan.houtui = 2;
 		
 		
 	}
@@ -592,7 +589,7 @@ if(hitsound==3)
 	public void  HitAnimation ( int ani  ){
 		
 if(ani==1){
-			GetComponent<Animation>().Blend("hit", UnityEngine.Random.Range((float)0, hitw), 0.1f);
+			GetComponent<Animation>().Blend("hit", UnityEngine.Random.Range(0f, hitw), 0.1f);
 
             if (Alldefense < 900)
                 SendMessage("CallAnimation2", "hit", SendMessageOptions.DontRequireReceiver);
@@ -829,8 +826,8 @@ if(ani==2){
 		if(GetComponent<NetworkView>().isMine){
 			Soul+=i;
 			
-			string hp=SelectID+"ChaSoul";
-            PlayerPrefs.SetInt(hp, Soul);
+			string soul=SelectID+"ChaSoul";
+            PlayerPrefs.SetInt(soul, Soul);
 
             if (HA != null && Selid == SelectID) HA.ADsoul();
                

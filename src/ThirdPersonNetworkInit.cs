@@ -15,8 +15,7 @@ public class ThirdPersonNetworkInit : UnityEngine.MonoBehaviour
 		if (this.networkView.isMine)
 		{
 			UnityEngine.Camera.main.SendMessage("SetTarget", this.transform);
-			NetworkInterpolatedTransform nit = null;
-			nit = (NetworkInterpolatedTransform)this.GetComponent("NetworkInterpolatedTransform");
+			NetworkInterpolatedTransform nit = (NetworkInterpolatedTransform)this.GetComponent("NetworkInterpolatedTransform");
 			nit.enabled = false;
 			((tuifan1)this.GetComponent(typeof(tuifan1))).enabled = true;
 			((playai)this.GetComponent(typeof(playai))).enabled = true;
@@ -29,8 +28,7 @@ public class ThirdPersonNetworkInit : UnityEngine.MonoBehaviour
 			((ThirdPersonStatus)this.GetComponent(typeof(ThirdPersonStatus))).enabled = false;
 			((tuifan1)this.GetComponent(typeof(tuifan1))).enabled = false;
 			((playai)this.GetComponent(typeof(playai))).enabled = false;
-			NetworkInterpolatedTransform nit = null;
-			nit = (NetworkInterpolatedTransform)this.GetComponent("NetworkInterpolatedTransform");
+			NetworkInterpolatedTransform nit = (NetworkInterpolatedTransform)this.GetComponent("NetworkInterpolatedTransform");
 			nit.enabled = true;
 		}
 	}

@@ -151,12 +151,10 @@ public class ThirdPersonPlayerAnimation : MonoBehaviour
 	}
 
 	private PrivateStatus Status;
-	bool bb = true;
+	bool syncFree = true;
 	
 	void Update()
 	{
-	    bool a = true;
-
 		// 通过速度来播放动作
 		currentSpeed = playerController.GetSpeed();
 
@@ -184,8 +182,7 @@ public class ThirdPersonPlayerAnimation : MonoBehaviour
 
 				if ((currentSpeed <= (playerController.walkSpeed))  && (currentSpeed > 0.2f))
 				{
-					// `a` is always true, so this tests battlemod directly.
-					if(Status.battlemod == a)
+					if(Status.battlemod)
 					{
 						animation.CrossFade("walk",0.2f);
 						SendMessage ("CallAnimation", "walk", SendMessageOptions.DontRequireReceiver);
@@ -199,7 +196,7 @@ public class ThirdPersonPlayerAnimation : MonoBehaviour
 
 				if (currentSpeed <= 0.2f)
 				{
-					if(Status.battlemod == a)
+					if(Status.battlemod)
 					{
 						animation.CrossFade("battle",0.3f);
 						SendMessage ("CallAnimation", "battle", SendMessageOptions.DontRequireReceiver);
@@ -268,7 +265,7 @@ public class ThirdPersonPlayerAnimation : MonoBehaviour
 	void CallAnimation(string aname)
 	{
 		// Forwards the per-frame clip name only while no landing clip holds the sync.
-		if(bb) SendMessage ("SyncAnimation", aname, SendMessageOptions.DontRequireReceiver);
+		if(syncFree) SendMessage ("SyncAnimation", aname, SendMessageOptions.DontRequireReceiver);
 	}
 	
 	/// <summary>
@@ -279,10 +276,10 @@ public class ThirdPersonPlayerAnimation : MonoBehaviour
 	{
 		SendMessage ("SyncAnimation", bname, SendMessageOptions.DontRequireReceiver);
 		
-		bb = false;
+		syncFree = false;
 		// Blocks per-frame syncing until 0.2 s before the landing clip ends, so the landing name
 		// sent above is not overwritten by run or idle. A 1.0 s clip blocks for 0.8 s.
 		yield return new WaitForSeconds(animation[bname].length - 0.2f);
-		bb = true;
+		syncFree = true;
 	}
 }

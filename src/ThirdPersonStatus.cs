@@ -62,19 +62,19 @@ using UnityEngine;
 	public virtual void Start()
 	{
 		hitsobject = Instantiate(hitsssobject) as GameObject;
-		hitsss a = (hitsss)hitsobject.GetComponent(typeof(hitsss));
-		a.target = (Transform)GetComponent(typeof(Transform));
+		hitsss hits = (hitsss)hitsobject.GetComponent(typeof(hitsss));
+		hits.target = (Transform)GetComponent(typeof(Transform));
 		
 		Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
 		
 		SelectID = Status.SelectID;
 
-		string cc = SelectID + "Chalv";
-		level = PlayerPrefs.GetInt(cc,1);
-		cc = SelectID + "Exp";
-		Experience = PlayerPrefs.GetInt(cc,0);//保存当前拥有经验
-		cc = SelectID + "kill";
-		killer = PlayerPrefs.GetInt(cc,0);//保存当前所杀数量
+		string key = SelectID + "Chalv";
+		level = PlayerPrefs.GetInt(key,1);
+		key = SelectID + "Exp";
+		Experience = PlayerPrefs.GetInt(key,0);//保存当前拥有经验
+		key = SelectID + "kill";
+		killer = PlayerPrefs.GetInt(key,0);//保存当前所杀数量
 		
 		Status.usekiller = killer;
 		if(HA!=null)
@@ -91,18 +91,18 @@ using UnityEngine;
 		if(taks1 == 1 || taks2 ==1)
 			jianche =true;
 		
-		cc = SelectID + "Taskkill";
-		requestNum = PlayerPrefs.GetInt(cc,0);	
+		key = SelectID + "Taskkill";
+		requestNum = PlayerPrefs.GetInt(key,0);	
 		TaskRe = (TaskRequest)FindObjectOfType(typeof(TaskRequest));
 		if(TaskRe!=null)
 		{
 				myTask = new Taskquest[10];
 				for(int i=0;i<myTask.Length;i++)
 				{
-					cc = "Task"+i+SelectID;
-					if(PlayerPrefs.GetInt(cc,0)!=0){
+					key = "Task"+i+SelectID;
+					if(PlayerPrefs.GetInt(key,0)!=0){
 					Taskquest task1=null;
-					task1 = TaskRe.GetTask(PlayerPrefs.GetInt(cc,0),task1);
+					task1 = TaskRe.GetTask(PlayerPrefs.GetInt(key,0),task1);
 					myTask[i] = task1;	
 					}
 				}
@@ -128,8 +128,8 @@ using UnityEngine;
 				else
 				{
 					savetime = Time.time;
-						string cc = SelectID + "Exp";
-						PlayerPrefs.SetInt(cc,Experience);
+						string key = SelectID + "Exp";
+						PlayerPrefs.SetInt(key,Experience);
 				}
 			if(Status == null)
 				Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
@@ -143,8 +143,8 @@ using UnityEngine;
 			if(Status == null)
 				Status = (PrivateStatus)GetComponent(typeof(PrivateStatus));
 			Status.usekiller = killer;
-					string cc = SelectID + "kill";
-					PlayerPrefs.SetInt(cc,killer);	
+					string key = SelectID + "kill";
+					PlayerPrefs.SetInt(key,killer);	
 			
 			if(jianche)
 			Detectquest(pp);
@@ -152,7 +152,7 @@ using UnityEngine;
 	
 	public virtual void Detectquest(string pp)
 	{
-		string pc = null;
+		string key = null;
 		
 		// The code expects pp to hold at least three digits. The first two are parsed into block
 		// and the third into r, so a shorter or non-numeric string makes Substring or int.Parse
@@ -164,14 +164,14 @@ using UnityEngine;
 		if(taks1 ==1)
 		{
 			requestNum += 1;
-			pc = SelectID + "Taskkill";
-			PlayerPrefs.SetInt(pc,requestNum);
+			key = SelectID + "Taskkill";
+			PlayerPrefs.SetInt(key,requestNum);
 		}
 		// Only a third digit above 4 sets the boss-kill flag.
 		if(taks2 ==1 && r>4)
 		{
-			pc = SelectID + "killboss";
-			PlayerPrefs.SetInt(pc,1);
+			key = SelectID + "killboss";
+			PlayerPrefs.SetInt(key,1);
 		}
 	}
 	
