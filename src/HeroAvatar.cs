@@ -209,8 +209,8 @@ public class HeroAvatar : MonoBehaviour
             // zero for the selected character.
             if (hp <= 100 && hp != 0)
             {
-                var temp = "" + Selid + "ChaMHPotion";
-                if (HSC != null && !help3 && PlayerPrefs.GetInt(temp) > 0)
+                var potionKey = "" + Selid + "ChaMHPotion";
+                if (HSC != null && !help3 && PlayerPrefs.GetInt(potionKey) > 0)
                     HSC.StartCoroutine(HSC.help(num1, true, false));
             }
         }

@@ -12,14 +12,14 @@ public class SelectAI : MonoBehaviour
 	public Transform Ftarget;
 	[System.NonSerialized]
 	public static bool se;
-	bool sa;
-	bool ss = true;
+	bool arrived;
+	bool canReturn = true;
 	public bool dd = true;
 	[System.NonSerialized]
 	public static bool sb;
 	[System.NonSerialized]
 	public static int ptime = -3;
-	SelectAnimation ob; 
+	SelectAnimation selectAnimation; 
 	public CharacterController characterController;
 	SelectWeapon weapon; 
 	public SelectInventory SelectInv;
@@ -47,19 +47,19 @@ public class SelectAI : MonoBehaviour
 		}
 	}
 	private int level;
-	private string str;
+	private string key;
 	private float shengao;
 	public void Start() {
 		xuetiaoPool = (EffectXuetiaopool)FindObjectOfType (typeof(EffectXuetiaopool));
 		SelectID=((PrivateStatus)GetComponent(typeof(PrivateStatus))).SelectID;
-		str=SelectID+"Chalv";
-		level=PlayerPrefs.GetInt(str,1);
+		key=SelectID+"Chalv";
+		level=PlayerPrefs.GetInt(key,1);
 		shengao=((CharacterController)GetComponent(typeof(CharacterController))).height*transform.localScale.y;
 		// The final argument joins the digits of SelectID and level, e.g. id 2 at level 15 gives
 		// 215.
 		xuetiaoPool.StartCoroutine(xuetiaoPool.SpawnEffect(1,transform,1,1,shengao+0.7f,int.Parse(SelectID.ToString()+level.ToString() )));
 		weapon = (SelectWeapon)GetComponent (typeof(SelectWeapon)); 
-		ob = (SelectAnimation)GetComponent (typeof(SelectAnimation));
+		selectAnimation = (SelectAnimation)GetComponent (typeof(SelectAnimation));
 		
 		// Start position saved here; Back() walks the hero to it again.
 		last = transform.position;
@@ -67,16 +67,16 @@ public class SelectAI : MonoBehaviour
 		characterController = ((CharacterController)GetComponent (typeof(CharacterController)));//得到角色控制器
 		// Speed 0 is at or below minimumWalkSpeed, so the hero begins in idle.
 		speed = 0;//把速度设为0
-		ob.SendMessage ("SetSpeed", speed);//速度等于0
+		selectAnimation.SendMessage ("SetSpeed", speed);//速度等于0
 	}
 	
 	// Update is called once per frame
 	public void Update(){
-		// Returns only once Forward has finished (ss), input is allowed (se) and some hero has
-		// reached a point (sb); ss goes false so Back starts only once.
-		if(ss && se && sb){
+		// Returns only once Forward has finished (canReturn), input is allowed (se) and some hero has
+		// reached a point (sb); canReturn goes false so Back starts only once.
+		if(canReturn && se && sb){
 			if(PlayerPrefs.GetInt("SelectP",0)!=SelectID){//如果切换主角 他们开始慢慢返回
-				ss=false;
+				canReturn=false;
 				StartCoroutine(Back());
 			}
 		}
@@ -134,14 +134,14 @@ public class SelectAI : MonoBehaviour
 		// Clearing se stops Update from starting Back while this run is under way.
 		se=false;//输入暂时 不接受
 		speed=3;
-		ob.SendMessage("SetSpeed",speed);//跑
+		selectAnimation.SendMessage("SetSpeed",speed);//跑
 		Vector3 FollowpointPosition=Ftarget.transform.position;//核心点位置
-		sa=false;//走
-		while (!sa){
+		arrived=false;//走
+		while (!arrived){
 			MoveTowards(FollowpointPosition);
 			yield return null;
 		}
-		ss=true;//开始攻击 转弯
+		canReturn=true;//开始攻击 转弯
 		((PrivateStatus)GetComponent(typeof(PrivateStatus))).battlemod=true;
 		((PrivateStatus)GetComponent(typeof(PrivateStatus))).battletime=(int)Time.time;
 		animation.CrossFade("battle",0.2f);//播放战斗动画
@@ -165,20 +165,20 @@ public class SelectAI : MonoBehaviour
 	//主角攻击完成后 返回
 	public IEnumerator Back(){
 		((PrivateStatus)GetComponent(typeof(PrivateStatus))).battlemod=false;//关闭战斗mod
-		sa=false;//走
+		arrived=false;//走
 		float angle=180;//角度为 180度
 		// First turns in place until the start point is within 30 degrees, so the walk back does
 		// not curve wide.
 		while(angle>30){//判断角度》30度
 			speed=1;//走路
-			ob.SendMessage("SetSpeed",speed);//
+			selectAnimation.SendMessage("SetSpeed",speed);//
 			angle=Mathf.Abs(RotateTowardsPosition(last));//计算现在位置
 			yield return null;
 		}
-		while (!sa){
+		while (!arrived){
 			// Speed 3 is below minimumRunSpeed (4), so this plays the walk clip, not run.
 			speed=3;//现在没有了锁定目标转身 朝1.8秒 所以当在0.8秒时 不转向了 直接走就行。
-			ob.SendMessage("SetSpeed",speed);//速度为 3
+			selectAnimation.SendMessage("SetSpeed",speed);//速度为 3
 			MoveTowards(last);//向最后的位置走
 			yield return null;
 		}
@@ -186,12 +186,12 @@ public class SelectAI : MonoBehaviour
 		// Last, turns to face Ftarget within 5 degrees, ready for the next selection.
 		while(angle>5){//角度大于5
 			speed=1;//走路
-			ob.SendMessage("SetSpeed",speed);//
-			angle=Mathf.Abs(RotateTowardsPosition(((Transform)Ftarget).transform.position));//计算
+			selectAnimation.SendMessage("SetSpeed",speed);//
+			angle=Mathf.Abs(RotateTowardsPosition(Ftarget.transform.position));//计算
 			yield return null;
 		}
-		ob.SendMessage("SetSpeed",(object)0);//动画设置速度为0
-		ss=false;//暂停 攻击开关
+		selectAnimation.SendMessage("SetSpeed",(object)0);//动画设置速度为0
+		canReturn=false;//暂停 攻击开关
 	}
 	
 	//走路方法
@@ -211,8 +211,8 @@ public class SelectAI : MonoBehaviour
 			direction=forward * speed * curSpeed;//方向相加
 			characterController.SimpleMove(direction);//人物移动到
 		}else{
-			ob.SendMessage("SetSpeed",(object)0);//到了速度等于0
-			sa=true;//不用走 停止
+			selectAnimation.SendMessage("SetSpeed",(object)0);//到了速度等于0
+			arrived=true;//不用走 停止
 			sb=true;//最后的位置返回bool
 		}
 	}
