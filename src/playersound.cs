@@ -17,32 +17,32 @@ public class playersound : MonoBehaviour
 	public virtual void Awake()
 	{
 		// The step loop indexes walkSounds, so it is only started when at least one clip exists.
-		if (((walkSounds).Length) > 0)
+		if (walkSounds.Length > 0)
 		{
 			StartCoroutine_Auto(PlayStepSounds());
 		}
 	}
 	public virtual void Start()
 	{
-		gamePool = (EffectGamepool)UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
+		gamePool = UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
 	}
 	public virtual System.Collections.IEnumerator PlayStepSounds()
 	{
-		CharacterController character = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
+		CharacterController character = (CharacterController)GetComponent(typeof(CharacterController));
 		while (true)
 		{
-			if (((Component)this).animation.IsPlaying("walk") || ((Component)this).animation.IsPlaying("walk2"))
+			if (animation.IsPlaying("walk") || animation.IsPlaying("walk2"))
 			{
-				((Component)this).audio.clip = walkSounds[UnityEngine.Random.Range(0, ((walkSounds).Length))];
-				((Component)this).audio.Play();
+				audio.clip = walkSounds[UnityEngine.Random.Range(0, walkSounds.Length)];
+				audio.Play();
 				// One step per audioStepLength seconds while walking; with 0.6 that is a step
 				// every 0.6 s.
 				yield return new WaitForSeconds(audioStepLength);
 			}
-			else if (((Component)this).animation.IsPlaying("run"))
+			else if (animation.IsPlaying("run"))
 			{
-				((Component)this).audio.clip = walkSounds[UnityEngine.Random.Range(0, ((walkSounds).Length))];
-				((Component)this).audio.Play();
+				audio.clip = walkSounds[UnityEngine.Random.Range(0, walkSounds.Length)];
+				audio.Play();
 				// Running steps come 1.2 times as often: 0.6 / 1.2 gives a step every 0.5 s.
 				yield return new WaitForSeconds(audioStepLength / 1.2f);
 			}
@@ -58,7 +58,7 @@ public class playersound : MonoBehaviour
 	/// </summary>
 	public virtual void Playsounds(int i)
 	{
-		((Component)this).networkView.RPC("PlayAttacksound", RPCMode.All, new System.Object[]{i});
+		networkView.RPC("PlayAttacksound", RPCMode.All, new System.Object[]{i});
 	}
 	[RPC()]
 	public virtual void PlayAttacksound(int i)
@@ -66,38 +66,38 @@ public class playersound : MonoBehaviour
 		if (i == 0)
 		{
 			// An empty attacksounds array would throw here, because Range(0, 0) returns 0.
-			attacksound = attacksounds[UnityEngine.Random.Range(0, ((attacksounds).Length))];
+			attacksound = attacksounds[UnityEngine.Random.Range(0, attacksounds.Length)];
 			// A null slot in the array is skipped rather than played.
 			if ((bool)attacksound)
 			{
-				((Component)this).audio.PlayOneShot(attacksound, 1 / ((Component)this).audio.volume);
+				audio.PlayOneShot(attacksound, 1 / audio.volume);
 			}
 		}
 		// Indexes 1 to 5 map to punchSounds[0] to [4], so that array needs at least five entries.
 		if (i == 1)
 		{
-			((Component)this).audio.PlayOneShot(punchSounds[0], 1 / ((Component)this).audio.volume);
+			audio.PlayOneShot(punchSounds[0], 1 / audio.volume);
 		}
 		if (i == 2)
 		{
-			((Component)this).audio.PlayOneShot(punchSounds[1], 1 / ((Component)this).audio.volume);
+			audio.PlayOneShot(punchSounds[1], 1 / audio.volume);
 		}
 		if (i == 3)
 		{
-			((Component)this).audio.PlayOneShot(punchSounds[2], 1 / ((Component)this).audio.volume);
+			audio.PlayOneShot(punchSounds[2], 1 / audio.volume);
 		}
 		if (i == 4)
 		{
-			((Component)this).audio.PlayOneShot(punchSounds[3], 1 / ((Component)this).audio.volume);
+			audio.PlayOneShot(punchSounds[3], 1 / audio.volume);
 		}
 		if (i == 5)
 		{
-			((Component)this).audio.PlayOneShot(punchSounds[4], 1 / ((Component)this).audio.volume);
+			audio.PlayOneShot(punchSounds[4], 1 / audio.volume);
 		}
 	}
 	public virtual void Effect(int i)
 	{
-		((Component)this).networkView.RPC("PlayEffect", RPCMode.All, new System.Object[]{i});
+		networkView.RPC("PlayEffect", RPCMode.All, new System.Object[]{i});
 	}
 	[RPC()]
 	public virtual void PlayEffect(int i)
@@ -105,11 +105,11 @@ public class playersound : MonoBehaviour
 		if (gamePool == null)
 		{
 			// Looked up again in case the pool did not exist yet when Start ran.
-			gamePool = (EffectGamepool)UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
+			gamePool = UnityEngine.Object.FindObjectOfType(typeof(EffectGamepool)) as EffectGamepool;
 		}
 		if (gamePool != null)
 		{
-			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(i, ((Component)this).transform));
+			gamePool.StartCoroutine_Auto(gamePool.SpawnEffect(i, transform));
 		}
 	}
 	public virtual void Main()

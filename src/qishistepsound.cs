@@ -73,12 +73,10 @@ public class qishistepsound : MonoBehaviour
 	
 	public virtual IEnumerator PlayhorseSounds()
 	{
-		bool flag = false;
 		while (true)
 		{
 			if ((gameObject.animation.IsPlaying("runattack") || gameObject.animation.IsPlaying("idle")))
 			{
-				flag = true;
 				// Random.Range with int bounds excludes the top, so every clip can be picked; an
 				// empty array throws here.
 				horseattack = horseSounds[UnityEngine.Random.Range(0, horseSounds.Length)];
@@ -90,7 +88,6 @@ public class qishistepsound : MonoBehaviour
 			}
 			else
 			{
-				flag = false;
 				yield return null;
 			}
 		}
