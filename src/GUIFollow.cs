@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-using Boo.Lang.Runtime;
-
 [Serializable]
 public class GUIFollow : MonoBehaviour
 {
@@ -29,9 +27,9 @@ public class GUIFollow : MonoBehaviour
 	{
 		tt = (int)Time.time;
 		cameraToLookAt = Camera.main;
-		if ((UnityEngine.Object)sUI != (UnityEngine.Object)null)
+		if (sUI != null)
 			sUI.Value = 1;
-		if ((UnityEngine.Object)LvText != (UnityEngine.Object)null)
+		if (LvText != null)
 			LvText.Text = string.Empty;
 	}
 
@@ -43,7 +41,7 @@ public class GUIFollow : MonoBehaviour
 	{
 		// Stops once gensui is cleared or the followed transform is destroyed; nothing in this
 		// class clears gensui.
-		while (gensui && (UnityEngine.Object)par != (UnityEngine.Object)null)
+		while (gensui && par != null)
 		{
 			// Anchors two world units above the followed object so the bar sits over its head.
 			screenPos = Camera.main.WorldToScreenPoint(new Vector3(par.position.x, par.position.y + 2, par.position.z));

@@ -9,7 +9,7 @@ public class OnTouchDown : MonoBehaviour
 	/// Remembers the last object hit by a touch so that the matching OnMouseUp goes to the same
 	/// object even if the finger has moved.
 	/// </summary>
-	private GameObject obj;
+	private GameObject touched;
 	public Camera Cam ;
 	public bool changeSize=false;
 	public Vector3 pos;
@@ -66,15 +66,15 @@ public class OnTouchDown : MonoBehaviour
                     // Hits beyond 5000 units are ignored.
                     if (Physics.Raycast(ray,out hit, 5000 ,mask)) {
 					hit.transform.gameObject.SendMessage("OnMouseDown",SendMessageOptions.DontRequireReceiver);
-					obj=hit.transform.gameObject;
+					touched=hit.transform.gameObject;
                       
                        
                     }
                  
                 }//mouse phase began
 				  if (Input.GetTouch(i).phase == TouchPhase.Ended) {
-				  if(obj!=null)
-				 obj.SendMessage("OnMouseUp",SendMessageOptions.DontRequireReceiver);
+				  if(touched!=null)
+				 touched.SendMessage("OnMouseUp",SendMessageOptions.DontRequireReceiver);
 				  
 				  }
             

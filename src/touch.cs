@@ -9,13 +9,13 @@ public class touch : MonoBehaviour {
 	public int countY = 2;
 	private float offsetX = 0;
 	private float offsetY = 0;
-	private object singleTexSize;
+	private Vector2 singleTexSize;
 		
 	 public virtual void Start ()
 	{
 		cameraToLookAt = Camera.main;
 		singleTexSize = new Vector2(1.0F / countX, 1.0F / countY);
-		this.renderer.material.mainTextureScale = (Vector2) singleTexSize;
+		this.renderer.material.mainTextureScale = singleTexSize;
 	}
 	
 	 public virtual void Update ()
