@@ -73,12 +73,12 @@ public class DieBack : MonoBehaviour
 		ground.SetActiveRecursively (false);
 		var istrue = true;
 		ground.SetActiveRecursively (false);
-		var Players = GameObject.FindGameObjectsWithTag ("Player");
+		var players = GameObject.FindGameObjectsWithTag ("Player");
 		
 		if (istrue) {
-			foreach (var uz in Players) {
-				if (uz != Player) {
-					cam.target = uz.transform;
+			foreach (var other in players) {
+				if (other != Player) {
+					cam.target = other.transform;
 					istrue = false;
 				}
 			}

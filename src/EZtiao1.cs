@@ -42,14 +42,9 @@ public class EZtiao1 : MonoBehaviour
 			v.z = 0;
 			transform.LookAt (cameraToLookAt.transform.position - v);
 			transform.Rotate (0, 180, 0);
-			Vector3 fd;
-			fd = transform.position;
-			float fv;
-			Vector3 fe;
-			fe = this.transform.position;
-			fv = fe.y + 2 * Time.deltaTime;
-			fd.y = fv;
-			transform.position = fd;
+			Vector3 pos = transform.position;
+			pos.y = this.transform.position.y + 2 * Time.deltaTime;
+			transform.position = pos;
 			yield return null;
 		}
 	}

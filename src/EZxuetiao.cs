@@ -50,31 +50,30 @@ public class EZxuetiao : MonoBehaviour
 			shanchu();
 	}
 	
-	public virtual IEnumerator setx (classHP Obj)
+	public virtual IEnumerator setx (classHP hpObj)
 	{
 		this.gensui = true;
-		gaodu = Obj.gao;
+		gaodu = hpObj.gao;
 		
 		if (sUI != null)
-			sUI.Value = Obj.mi / Obj.ma;
+			sUI.Value = hpObj.mi / hpObj.ma;
 		
 		if (LvText != null) {
 			if (Application.loadedLevel == 3) {
 				// On level 3 lv packs two values: the first digit picks the character, the rest is
 				// the level, so 112 reads as CAESAR level 12 and 25 as ANGELA level 5.
-				var ps = int.Parse (Obj.lv.ToString ().Substring (0, 1));
-				int level;
-				level = default (int);
-				if (Obj.lv > 99)
-					level = int.Parse (Obj.lv.ToString ().Substring (1, 2));
+				var hero = int.Parse (hpObj.lv.ToString ().Substring (0, 1));
+				int level = 0;
+				if (hpObj.lv > 99)
+					level = int.Parse (hpObj.lv.ToString ().Substring (1, 2));
 				else
-					level = int.Parse (Obj.lv.ToString ().Substring (1, 1));
-				if (ps == 1)
+					level = int.Parse (hpObj.lv.ToString ().Substring (1, 1));
+				if (hero == 1)
 					LvText.Text = "CAESAR\n    Lv." + level;
-				if (ps == 2)
+				if (hero == 2)
 					LvText.Text = "ANGELA\n    Lv." + level;
 			} else
-				LvText.Text = Obj.lv.ToString ();
+				LvText.Text = hpObj.lv.ToString ();
 		}
 		
 		while (this.gensui == true && par != null) {
@@ -83,7 +82,7 @@ public class EZxuetiao : MonoBehaviour
 			screenPos = Camera.main.WorldToScreenPoint (new Vector3(this.par.position.x, this.par.position.y+gaodu, this.par.position.z));
 			uiPos = cameraToLookAt.ScreenToWorldPoint (screenPos);
 			transform.position = new Vector3 (uiPos.x, uiPos.y, -4000);
-			transform.rotation = Obj.rot;
+			transform.rotation = hpObj.rot;
 			yield return 0;
 		}
 		
