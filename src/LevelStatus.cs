@@ -9,17 +9,17 @@ public class LevelStatus :MonoBehaviour{
 	[System.NonSerialized]
 	public static int	 leve;
 	private int	 monsterlevel=1;
-	private	bool aa=true;
+	private	bool canNotice=true;
 	public DebugText deb;
-	float num;
+	float noticeTimer;
 	
 	public virtual void Awake () {
 		
-		num=0;
+		noticeTimer=0;
 	
 		int	PSID=PlayerPrefs.GetInt("SelectP");
-		string	xxx=(PSID+"Chalv");
-		monsterlevel=PlayerPrefs.GetInt(xxx,1);
+		string	key=(PSID+"Chalv");
+		monsterlevel=PlayerPrefs.GetInt(key,1);
 		int  lv2=monsterlevel/5;
 		// Rounds down to a multiple of 5, then adds 2: a saved level of 13 gives 12.
 		leve=lv2*5+2;
@@ -44,24 +44,24 @@ public class LevelStatus :MonoBehaviour{
 		
 		// When the saved level is an exact multiple of 5, the notice appears after about 3.3
 		// seconds.
-		if((monsterlevel==lv2*5)&&aa)
-		{aa=false;
+		if((monsterlevel==lv2*5)&&canNotice)
+		{canNotice=false;
 		print("怪物已经升级！");
 		
 		if(deb)
 		StartCoroutine(Deb());
 		}
 		else
-		aa=true;
+		canNotice=true;
 		
 		
 		}
 		
 	public virtual IEnumerator Deb(){
-			while(num<1){
-			num+=0.3f*Time.deltaTime;
+			while(noticeTimer<1){
+			noticeTimer+=0.3f*Time.deltaTime;
 			
-			if(num>=1)
+			if(noticeTimer>=1)
 			deb.StartCoroutine(deb.Deb("怪物已经升级！"));
 			yield return null;
 			}
