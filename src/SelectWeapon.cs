@@ -136,71 +136,71 @@ public class SelectWeapon : MonoBehaviour
 		{
 			equipped = ((SelectInventory)InvenObjectH.GetComponent(typeof(SelectInventory))).equipped;
 		}
-		InventoryItem inventoryItem = equipped[i];
-		if (inventoryItem != null)
+		InventoryItem item = equipped[i];
+		if (item != null)
 		{
-			if (inventoryItem.slotType == SlotType.Hand)
+			if (item.slotType == SlotType.Hand)
 			{
-				WeaponType weaponType = inventoryItem.weaponType;
-				if (weaponType == WeaponType.jiandun)
+				WeaponType kind = item.weaponType;
+				if (kind == WeaponType.jiandun)
 				{
 					// quality*level is an integer product before the float scale. For example,
 					// level 10, amount 4, quality 2 gives 50 + 20 + 20*0.5 = 80.
-					Adddamage = (int)(inventoryItem.itemLevel * 5 + inventoryItem.itemAmmont * 5 + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.5f);
-					Adddefense1 = inventoryItem.itemAmmont;
+					Adddamage = (int)(item.itemLevel * 5 + item.itemAmmont * 5 + item.itemQuality * item.itemLevel * 0.5f);
+					Adddefense1 = item.itemAmmont;
 					Rhpt = 0;
 					Addstime = 0;
 					this.weaponType = 1;
 				}
-				else if (weaponType == WeaponType.shuangdao)
+				else if (kind == WeaponType.shuangdao)
 				{
 					// For example, level 10, quality 2 gives 60 + 20*0.6 = 72. Here the amount and
 					// quality go to Rhpt instead of damage.
-					Adddamage = (int)(inventoryItem.itemLevel * 6 + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 6 + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
-					Rhpt = inventoryItem.itemAmmont + inventoryItem.itemQuality;
+					Rhpt = item.itemAmmont + item.itemQuality;
 					Addstime = 0;
 					this.weaponType = 2;
 				}
-				else if (weaponType == WeaponType.dajian)
+				else if (kind == WeaponType.dajian)
 				{
-					Adddamage = (int)(inventoryItem.itemLevel * 7 + inventoryItem.itemAmmont + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 7 + item.itemAmmont + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = 0;
 					Addstime = 0;
 					this.weaponType = 3;
 				}
-				else if (weaponType == WeaponType.hammer)
+				else if (kind == WeaponType.hammer)
 				{
-					Adddamage = (int)(inventoryItem.itemLevel * 7 + inventoryItem.itemQuality * inventoryItem.itemLevel * 0.6f);
+					Adddamage = (int)(item.itemLevel * 7 + item.itemQuality * item.itemLevel * 0.6f);
 					Adddefense1 = 0;
 					Rhpt = 0;
 					// For example, amount 5, quality 3 gives 5 + 1.5 = 6.5, which truncates to 6.
-					Addstime = (int)(inventoryItem.itemAmmont + inventoryItem.itemQuality * 0.5f);
+					Addstime = (int)(item.itemAmmont + item.itemQuality * 0.5f);
 					this.weaponType = 4;
 				}
 				// A hand item whose weaponType matches none of the branches above keeps the stats
 				// and weaponType of the previous weapon. Only the models change.
-				ShowWeapons(inventoryItem.itemID);
+				ShowWeapons(item.itemID);
 			}
-			if (inventoryItem.slotType == SlotType.Chest)
+			if (item.slotType == SlotType.Chest)
 			{
 				// For example, level 10, quality 3 gives 4 + 3 = 7.
-				Adddefense2 = (int)(inventoryItem.itemLevel * 0.4f + inventoryItem.itemQuality);
-				Addmaxhp = inventoryItem.itemAmmont;
-				ShowArmor(inventoryItem.itemID);
+				Adddefense2 = (int)(item.itemLevel * 0.4f + item.itemQuality);
+				Addmaxhp = item.itemAmmont;
+				ShowArmor(item.itemID);
 			}
-			if (inventoryItem.slotType == SlotType.Wrist)
+			if (item.slotType == SlotType.Wrist)
 			{
-				Adddefense3 = (int)(inventoryItem.itemLevel * 0.2f + inventoryItem.itemQuality * 0.6f);
-				Staminaps = inventoryItem.itemAmmont;
-				ShowWrist(inventoryItem.itemID);
+				Adddefense3 = (int)(item.itemLevel * 0.2f + item.itemQuality * 0.6f);
+				Staminaps = item.itemAmmont;
+				ShowWrist(item.itemID);
 			}
-			if (inventoryItem.slotType == SlotType.Helmet)
+			if (item.slotType == SlotType.Helmet)
 			{
-				Adddefense4 = (int)(inventoryItem.itemLevel * 0.3f + inventoryItem.itemQuality * 0.8f);
-				Addfury = inventoryItem.itemAmmont;
-				ShowHelmet(inventoryItem.itemID);
+				Adddefense4 = (int)(item.itemLevel * 0.3f + item.itemQuality * 0.8f);
+				Addfury = item.itemAmmont;
+				ShowHelmet(item.itemID);
 			}
 		}
 		else
@@ -298,20 +298,20 @@ public class SelectWeapon : MonoBehaviour
 			Weapon2 = null;
 			return;
 		}
-		InventoryItem inventoryItem = null;
-		inventoryItem = InvMake.MakeItem(m, inventoryItem);
+		InventoryItem item = null;
+		item = InvMake.MakeItem(m, item);
 		if (Weapon1 != null)
 		{
 			Destroy(Weapon1);
 		}
 		// Weapon models are not positioned here. Hand or Back places them afterwards.
-		Weapon1 = inventoryItem.itemmodle1;
+		Weapon1 = item.itemmodle1;
 		Weapon1.SetActiveRecursively(true);
 		if (Weapon2 != null)
 		{
 			Destroy(Weapon2);
 		}
-		Weapon2 = inventoryItem.itemmodle2;
+		Weapon2 = item.itemmodle2;
 		Weapon2.SetActiveRecursively(true);
 	}
 
@@ -331,13 +331,13 @@ public class SelectWeapon : MonoBehaviour
 			Armor2 = null;
 			return;
 		}
-		InventoryItem inventoryItem = null;
-		inventoryItem = InvMake.MakeItem(m, inventoryItem);
+		InventoryItem item = null;
+		item = InvMake.MakeItem(m, item);
 		if (Armor1 != null)
 		{
 			Destroy(Armor1);
 		}
-		Armor1 = inventoryItem.itemmodle1;
+		Armor1 = item.itemmodle1;
 		Armor1.transform.position = LeftJianjia.transform.position;
 		Armor1.transform.rotation = LeftJianjia.transform.rotation;
 		Armor1.transform.parent = LeftJianjia.transform;
@@ -347,7 +347,7 @@ public class SelectWeapon : MonoBehaviour
 		{
 			Destroy(Armor2);
 		}
-		Armor2 = inventoryItem.itemmodle2;
+		Armor2 = item.itemmodle2;
 		Armor2.transform.position = RightJianjia.transform.position;
 		Armor2.transform.rotation = RightJianjia.transform.rotation;
 		Armor2.transform.parent = RightJianjia.transform;
@@ -371,13 +371,13 @@ public class SelectWeapon : MonoBehaviour
 			Wrist2 = null;
 			return;
 		}
-		InventoryItem inventoryItem = null;
-		inventoryItem = InvMake.MakeItem(m, inventoryItem);
+		InventoryItem item = null;
+		item = InvMake.MakeItem(m, item);
 		if (Wrist1 != null)
 		{
 			Destroy(Wrist1);
 		}
-		Wrist1 = inventoryItem.itemmodle1;
+		Wrist1 = item.itemmodle1;
 		Wrist1.transform.position = LeftWrist.transform.position;
 		Wrist1.transform.rotation = LeftWrist.transform.rotation;
 		Wrist1.transform.parent = LeftWrist.transform;
@@ -387,7 +387,7 @@ public class SelectWeapon : MonoBehaviour
 		{
 			Destroy(Wrist2);
 		}
-		Wrist2 = inventoryItem.itemmodle2;
+		Wrist2 = item.itemmodle2;
 		Wrist2.transform.position = RightWrist.transform.position;
 		Wrist2.transform.rotation = RightWrist.transform.rotation;
 		Wrist2.transform.parent = RightWrist.transform;
@@ -408,13 +408,13 @@ public class SelectWeapon : MonoBehaviour
 			Hair.active = true;
 			return;
 		}
-		InventoryItem inventoryItem = null;
-		inventoryItem = InvMake.MakeItem(m, inventoryItem);
+		InventoryItem item = null;
+		item = InvMake.MakeItem(m, item);
 		if (Helmet != null)
 		{
 			Destroy(Helmet);
 		}
-		Helmet = inventoryItem.itemmodle1;
+		Helmet = item.itemmodle1;
 		Helmet.transform.position = Head.transform.position;
 		Helmet.transform.rotation = Head.transform.rotation;
 		Helmet.transform.parent = Head.transform;

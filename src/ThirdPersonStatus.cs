@@ -137,7 +137,7 @@ using UnityEngine;
 			HA.StartCoroutine(HA.jytiao());
 	}
 	
-	public virtual void kills(string pp)
+	public virtual void kills(string enemyCode)
 	{
 			killer +=1;
 			if(Status == null)
@@ -147,18 +147,18 @@ using UnityEngine;
 					PlayerPrefs.SetInt(key,killer);	
 			
 			if(jianche)
-			Detectquest(pp);
+			Detectquest(enemyCode);
 	}
 	
-	public virtual void Detectquest(string pp)
+	public virtual void Detectquest(string enemyCode)
 	{
 		string key = null;
 		
-		// The code expects pp to hold at least three digits. The first two are parsed into block
+		// The code expects enemyCode to hold at least three digits. The first two are parsed into block
 		// and the third into r, so a shorter or non-numeric string makes Substring or int.Parse
 		// throw.
-		int block = int.Parse(pp.Substring(0, 2));
-		int r = int.Parse(pp.Substring(2,1));
+		int block = int.Parse(enemyCode.Substring(0, 2));
+		int r = int.Parse(enemyCode.Substring(2,1));
 		
 		
 		if(taks1 ==1)
