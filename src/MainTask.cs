@@ -86,9 +86,9 @@ public class MainTask : MonoBehaviour
         if (Application.loadedLevel == 31)
         {
             JiangLiID[8] = 0;
-            Vector3 v3 = wenzi.localPosition;
-            v3.y = ppv;
-            wenzi.localPosition = v3;
+            Vector3 pos = wenzi.localPosition;
+            pos.y = ppv;
+            wenzi.localPosition = pos;
         }
 
 
@@ -108,26 +108,26 @@ public class MainTask : MonoBehaviour
             // The step ID is six digits: digits 1-2 are the chapter and digit 5 is the step. For
             // example, 902003 gives "02" + "3" = 23 as the index into the text and reward arrays,
             // so those arrays must be longer than the largest such index.
-            int ids = int.Parse(id.ToString().Substring(1, 2) + id.ToString().Substring(5, 1));//主线的任务ID归类
+            int index = int.Parse(id.ToString().Substring(1, 2) + id.ToString().Substring(5, 1));//主线的任务ID归类
             // Away from the quest NPC, a fixed prompt with no rewards is shown instead of the
             // quest text.
             if (MainTN.InTask()) //是否靠近NPC
             {
-                task.mainNPC = mainNPC[ids];
-                task.sainNPC = sainNPC[ids];
-                task.textPlayerMan = textPlayerMan[ids];
+                task.mainNPC = mainNPC[index];
+                task.sainNPC = sainNPC[index];
+                task.textPlayerMan = textPlayerMan[index];
 
                 // Only chapter 01 has separate female player lines. Every later chapter reuses the
                 // male line for both characters.
                 if (int.Parse(id.ToString().Substring(1, 2)) == 1)
-                    task.textPlayerWom = textPlayerWom[ids];
+                    task.textPlayerWom = textPlayerWom[index];
                 else
-                    task.textPlayerWom = textPlayerMan[ids];
+                    task.textPlayerWom = textPlayerMan[index];
 
-                task.textTitle = textTitle[ids];
-                task.GoldNum = GoldNum[ids];
-                task.ExpNum = ExpNum[ids];
-                task.BloodNum = BloodNum[ids];
+                task.textTitle = textTitle[index];
+                task.GoldNum = GoldNum[index];
+                task.ExpNum = ExpNum[index];
+                task.BloodNum = BloodNum[index];
             }
             else
             {
@@ -162,20 +162,20 @@ public class MainTask : MonoBehaviour
         else
         {
             task = new Mainquest();
-            int ids = int.Parse(id.ToString().Substring(1, 2) + id.ToString().Substring(5, 1));//主线的任务ID归类
-            task.mainNPC = mainNPC[ids];
-            task.sainNPC = sainNPC[ids];
-            task.textPlayerMan = textPlayerMan[ids];
+            int index = int.Parse(id.ToString().Substring(1, 2) + id.ToString().Substring(5, 1));//主线的任务ID归类
+            task.mainNPC = mainNPC[index];
+            task.sainNPC = sainNPC[index];
+            task.textPlayerMan = textPlayerMan[index];
 
             if (int.Parse(id.ToString().Substring(1, 2)) == 1)
-                task.textPlayerWom = textPlayerWom[ids];
+                task.textPlayerWom = textPlayerWom[index];
             else
-                task.textPlayerWom = textPlayerMan[ids];
+                task.textPlayerWom = textPlayerMan[index];
 
-            task.textTitle = textTitle[ids];
-            task.GoldNum = GoldNum[ids];
-            task.ExpNum = ExpNum[ids];
-            task.BloodNum = BloodNum[ids];
+            task.textTitle = textTitle[index];
+            task.GoldNum = GoldNum[index];
+            task.ExpNum = ExpNum[index];
+            task.BloodNum = BloodNum[index];
 
             return task;
         }
@@ -388,13 +388,13 @@ public class MainTask : MonoBehaviour
         mainIsjia = false;
         // Rewards are indexed by the current step, using the same chapter+step index as the text
         // arrays.
-        int ids = int.Parse(MainTaskID.ToString().Substring(1, 2) + MainTaskID.ToString().Substring(5, 1));//主线的任务ID归类
-        print(ids);
+        int index = int.Parse(MainTaskID.ToString().Substring(1, 2) + MainTaskID.ToString().Substring(5, 1));//主线的任务ID归类
+        print(index);
         if (PS != null)
         {
-            PS.AddMoney(GoldNum[ids]); //加钱
-            PS.AddBloodStone(BloodNum[ids]);
-            PS.AddExp(ExpNum[ids]);
+            PS.AddMoney(GoldNum[index]); //加钱
+            PS.AddBloodStone(BloodNum[index]);
+            PS.AddExp(ExpNum[index]);
         }
 
         // The help screen for step 903005 starts at most once per component, guarded by the help
@@ -495,7 +495,7 @@ public class MainTaskIcon : MonoBehaviour
     }
     public virtual void xianshi()
     {
-        int ids = int.Parse(MainTaskid.ToString().Substring(1, 2) + MainTaskid.ToString().Substring(5, 1));//主线的任务ID归类
+        int index = int.Parse(MainTaskid.ToString().Substring(1, 2) + MainTaskid.ToString().Substring(5, 1));//主线的任务ID归类
 
         kuang.position = TaskIcon[Tasknum].transform.position;
 
@@ -573,8 +573,7 @@ public class MainTaskIcon : MonoBehaviour
 
         yield return null;
 
-        int state;
-        state = PlayerPrefs.GetInt("Task1", 0);
+        int state = PlayerPrefs.GetInt("Task1", 0);
         // Each side quest has states 0, 1, 3 and 4. Any other value leaves the previous text in
         // place.
         if (state == 0)
@@ -586,8 +585,7 @@ public class MainTaskIcon : MonoBehaviour
         {
             useST[0].Text = "这里的不死生物实在是太多了，必须清理掉一些，去杀掉20个不死生物吧，不论种类，你没听错，虽然名字如此，但是他们还是可以被杀死的。\n";
             // Kill counters are stored per character, prefixed with the character selection.
-            string str = Selid + "Taskkill";
-            useST[1].Text = " 已经击杀 " + PlayerPrefs.GetInt(str, 0) + " 个不死生物";
+            useST[1].Text = " 已经击杀 " + PlayerPrefs.GetInt(Selid + "Taskkill", 0) + " 个不死生物";
         }
         else if (state == 3)
         {
@@ -608,8 +606,7 @@ public class MainTaskIcon : MonoBehaviour
         else if (state == 1)
         {
             useST[2].Text = "里出去阴影之地的东头，有一个洞穴，去把里面的蜘蛛女给我干掉。她杀了我们一队精英卫兵，我的前任就是死在他手里，当然，我可不想这样。。。\n";
-            string str = Selid + "killboss";
-            useST[3].Text = " 已经击杀 " + PlayerPrefs.GetInt(str, 0) + " 个boss";
+            useST[3].Text = " 已经击杀 " + PlayerPrefs.GetInt(Selid + "killboss", 0) + " 个boss";
         }
         else if (state == 3)
         {
@@ -668,14 +665,12 @@ public class MainTaskIcon : MonoBehaviour
 
         // Swapping the z values of the two tab buttons puts the active tab in front. you() applies
         // the reverse pair.
-        float pz = -4539.41f;
-        Vector3 v3 = anniu[0].position;
-        v3.z = pz;
-        anniu[0].position = v3;
-        float pxx = -4519.159f;
-        Vector3 v31 = anniu[1].position;
-        v31.z = pxx;
-        anniu[1].position = v31;
+        Vector3 leftPos = anniu[0].position;
+        leftPos.z = -4539.41f;
+        anniu[0].position = leftPos;
+        Vector3 rightPos = anniu[1].position;
+        rightPos.z = -4519.159f;
+        anniu[1].position = rightPos;
 
 
     }
@@ -691,14 +686,12 @@ public class MainTaskIcon : MonoBehaviour
         TaskPre[1].SetActiveRecursively(true);
         TaskPre[0].SetActiveRecursively(false);
 
-        float pz = -4519.159f;
-        Vector3 v3 = anniu[0].position;
-        v3.z = pz;
-        anniu[0].position = v3;
-        float pxx = -4539.41f;
-        Vector3 v31 = anniu[1].position;
-        v31.z = pxx;
-        anniu[1].position = v31;
+        Vector3 leftPos = anniu[0].position;
+        leftPos.z = -4519.159f;
+        anniu[0].position = leftPos;
+        Vector3 rightPos = anniu[1].position;
+        rightPos.z = -4539.41f;
+        anniu[1].position = rightPos;
 
     }
     public virtual void OpenT()
@@ -754,8 +747,7 @@ public class MainTaskQiu : MonoBehaviour
         {
             /* 获得主线任务ID 以及玩家等级 */
             MainTaskID = PlayerPrefs.GetInt(t, 0);
-            string s = Selid + "Chalv";
-            level = PlayerPrefs.GetInt(s, 1);
+            level = PlayerPrefs.GetInt(Selid + "Chalv", 1);
             //判断主线任务是否达到解锁星辰碎片地图/成就条件
             if (MainTaskID == 904002 && level >= 10)
             {
@@ -812,21 +804,19 @@ public class MapCamera : MonoBehaviour
     }
     public virtual GameObject FindPlayer()
     {
-        GameObject[] players = null;
-
-        players = GameObject.FindGameObjectsWithTag("Player");
-        GameObject playerd = null;
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        GameObject found = null;
         // Only a player whose networkView is owned locally and that has a ThirdPersonStatus
         // qualifies. If several match, the last one found wins.
         foreach (GameObject player in players)
         {
             if (player.networkView != null && player.networkView.isMine)
             {
-                if ((ThirdPersonStatus)player.GetComponent(typeof(ThirdPersonStatus)))
-                    playerd = player;
+                if (player.GetComponent(typeof(ThirdPersonStatus)))
+                    found = player;
             }
         }
-        return playerd;
+        return found;
 
     }
     public virtual void Main()

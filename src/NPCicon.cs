@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class NPCicon : MonoBehaviour
 {
-private string t;
+private string key;
 public GameObject[] fuhao;
 public int NPCID;
 
@@ -13,26 +13,26 @@ Fuhao();
 }
 public void Fuhao()
 {
-t= "Task"+ NPCID;
-if(PlayerPrefs.GetInt(t,0)==0)
+key= "Task"+ NPCID;
+if(PlayerPrefs.GetInt(key,0)==0)
 {
 fuhao[0].active=true;
 fuhao[1].active=false;
 fuhao[2].active=false;
 }
-if(PlayerPrefs.GetInt(t,0)==1)
+if(PlayerPrefs.GetInt(key,0)==1)
 {
 fuhao[0].active=false;
 fuhao[1].active=true;
 fuhao[2].active=false;
 }
-if(PlayerPrefs.GetInt(t,0)==2)
+if(PlayerPrefs.GetInt(key,0)==2)
 {
 fuhao[0].active=false;
 fuhao[1].active=false;
 fuhao[2].active=true;
 }
-if(PlayerPrefs.GetInt(t,0)==3)
+if(PlayerPrefs.GetInt(key,0)==3)
 {
 fuhao[0].active=false;
 fuhao[1].active=false;

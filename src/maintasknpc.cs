@@ -185,9 +185,10 @@ public class maintasknpc : MonoBehaviour {
                     if(MainTaskid == 0 || MainTaskid < 100000)
                       return;
 
-                    // num is the 2nd and 3rd digits and zt the 6th, e.g. 903006 gives num 3, zt 6.
-                    int num = int.Parse(MainTaskid.ToString().Substring (1,2)) ;
-                    int zt = int.Parse(MainTaskid.ToString().Substring (5,1)) ;
+                    // chapter is the 2nd and 3rd digits and step the 6th, e.g. 903006 gives
+                    // chapter 3, step 6.
+                    int chapter = int.Parse(MainTaskid.ToString().Substring (1,2)) ;
+                    int step = int.Parse(MainTaskid.ToString().Substring (5,1)) ;
 
                     // Quest-givers 2, 3 and 0 show no marker outside their own id ranges.
                     if(npcid == 2)
@@ -200,67 +201,67 @@ public class maintasknpc : MonoBehaviour {
                     if(MainTaskid >= 910007)
                       return;
 
-                    if(zt == 1 && num != 3){
+                    if(step == 1 && chapter != 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[1].active = true;
                     }
-                    else if(num == 3 && zt == 1){
+                    else if(chapter == 3 && step == 1){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 3 && zt == 6){
+                    else if(chapter == 3 && step == 6){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 4 && zt == 3){
+                    else if(chapter == 4 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 5 && zt == 3){
+                    else if(chapter == 5 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 6 && zt == 4){
+                    else if(chapter == 6 && step == 4){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 7 && zt == 3){
+                    else if(chapter == 7 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 8 && zt == 3){
+                    else if(chapter == 8 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 9 && zt == 3){
+                    else if(chapter == 9 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 10 && zt == 6){
+                    else if(chapter == 10 && step == 6){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
                     	fuhao[0].active = true;
                     }
-                    else if(num == 10 && zt == 3){
+                    else if(chapter == 10 && step == 3){
                     	fuhao[0].active = false;
                         fuhao[1].active = false;
                         fuhao[2].active = false;
