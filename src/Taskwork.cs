@@ -71,8 +71,7 @@ public class Taskwork : MonoBehaviour
         moveshow.show = true;
         PlayerPrefs.SetInt("Task1", 1);
         // The first-accept flag is set only once until GetTask clears it on completion.
-        int temtask1 = PlayerPrefs.GetInt("isTask1");
-        if (temtask1 == 0)
+        if (PlayerPrefs.GetInt("isTask1") == 0)
         {
             PlayerPrefs.SetInt("isTask1", 1);
         }
@@ -113,8 +112,7 @@ public class Taskwork : MonoBehaviour
         UImoveBack();
         moveshow.show = true;
         PlayerPrefs.SetInt("Task2", 1);
-        int temtask1 = PlayerPrefs.GetInt("isTask2");
-        if (temtask1 == 0)
+        if (PlayerPrefs.GetInt("isTask2") == 0)
         {
             PlayerPrefs.SetInt("isTask2", 1);
             PlayerPrefs.SetInt(PlayerPrefs.GetInt("SelectP") + "killboss", 0);
@@ -157,8 +155,7 @@ public class Taskwork : MonoBehaviour
         UImoveBack();
         moveshow.show = true;
         PlayerPrefs.SetInt("Task3", 1);
-        int temtask1 = PlayerPrefs.GetInt("isTask3");
-        if (temtask1 == 0)
+        if (PlayerPrefs.GetInt("isTask3") == 0)
         {
             // Accepting the check-in both flags it as done and marks it ready to turn in, which
             // GetTask turns into state 2.
