@@ -42,12 +42,12 @@ public class TaskNum : MonoBehaviour
         }
         // Kill and boss counters are saved per selected character; the check-in flag is shared by
         // all characters.
-        int i = PlayerPrefs.GetInt("SelectP");
-        mm = i + "Taskkill";
-        int j = PlayerPrefs.GetInt(mm);
+        int slot = PlayerPrefs.GetInt("SelectP");
+        mm = slot + "Taskkill";
+        int kills = PlayerPrefs.GetInt(mm);
         // Twenty undead kills complete quest 1; the counter is cleared so it will not trigger
         // again.
-        if (j >= 20)
+        if (kills >= 20)
         {
             PlayerPrefs.SetInt(mm, 0);
             // State 2 means ready to turn in. Clearing isTask1 lets the next accept run its
@@ -56,9 +56,9 @@ public class TaskNum : MonoBehaviour
             PlayerPrefs.SetInt("isTask1", 0);
             TaskQT.StartCoroutine(TaskQT.GetText());
         }
-        mm = i + "killboss";
-        int k = PlayerPrefs.GetInt(mm);
-        if (k > 0)
+        mm = slot + "killboss";
+        int bossKills = PlayerPrefs.GetInt(mm);
+        if (bossKills > 0)
         {
             PlayerPrefs.SetInt(mm, 0);
             PlayerPrefs.SetInt("Task2", 2);
@@ -66,8 +66,8 @@ public class TaskNum : MonoBehaviour
             TaskQT.StartCoroutine(TaskQT.GetText());
         }
         mm = "isGetDownTask3";
-        int l = PlayerPrefs.GetInt(mm);
-        if (l > 0)
+        int checkIn = PlayerPrefs.GetInt(mm);
+        if (checkIn > 0)
         {
             PlayerPrefs.SetInt(mm, 0);
             PlayerPrefs.SetInt("Task3", 2);
@@ -91,10 +91,10 @@ public class TaskNum : MonoBehaviour
         startDate = System.DateTime.Now;
         // The whole date is compared (year, month and day as yyyymmdd).
         day = startDate.Year * 10000 + startDate.Month * 100 + startDate.Day;
-        int j = PlayerPrefs.GetInt("TaskDay");
-        string str = null;
-        int c = default(int);
-        if (j != day)
+        int savedDay = PlayerPrefs.GetInt("TaskDay");
+        string methodName = null;
+        int state = 0;
+        if (savedDay != day)
         {
             int i = 1;
             while (i < 4)
@@ -103,30 +103,30 @@ public class TaskNum : MonoBehaviour
                 // pass.
                 PlayerPrefs.SetInt("TaskDay", day);
                 mm = "Task" + i;
-                c = PlayerPrefs.GetInt(mm);
+                state = PlayerPrefs.GetInt(mm);
                 // The reset loop runs for quests 1 to 3; the name is built on the pass of this
                 // entry's own quest.
-                if (c == 0 && i == id)
+                if (state == 0 && i == id)
                 {
-                    str = "isGetTask" + id + "0";
-                    UIlist.methodToInvoke = str;
+                    methodName = "isGetTask" + id + "0";
+                    UIlist.methodToInvoke = methodName;
                 }
-                if (c == 1 && i == id)
+                if (state == 1 && i == id)
                 {
-                    str = "isGetTask" + id + "1";
-                    UIlist.methodToInvoke = str;
+                    methodName = "isGetTask" + id + "1";
+                    UIlist.methodToInvoke = methodName;
                 }
-                if (c == 2 && i == id)
+                if (state == 2 && i == id)
                 {
-                    str = "isGetTask" + id + "2";
-                    UIlist.methodToInvoke = str;
+                    methodName = "isGetTask" + id + "2";
+                    UIlist.methodToInvoke = methodName;
                 }
-                if (c == 3)
+                if (state == 3)
                 {
                     PlayerPrefs.SetInt(mm, 0);
-                    str = "isGetTask" + id + "0";
+                    methodName = "isGetTask" + id + "0";
                     if (i == id)
-                    UIlist.methodToInvoke = str;
+                    UIlist.methodToInvoke = methodName;
                     TaskQT.StartCoroutine(TaskQT.GetText());
                 }
                 i++;
@@ -140,26 +140,26 @@ public class TaskNum : MonoBehaviour
                 if (i == id)
                 {
                     mm = "Task" + i;
-                    c = PlayerPrefs.GetInt(mm);
-                    if (c == 0)
+                    state = PlayerPrefs.GetInt(mm);
+                    if (state == 0)
                     {
-                        str = "isGetTask" + id + "0";
-                        UIlist.methodToInvoke = str;
+                        methodName = "isGetTask" + id + "0";
+                        UIlist.methodToInvoke = methodName;
                     }
-                    if (c == 1)
+                    if (state == 1)
                     {
-                        str = "isGetTask" + id + "1";
-                        UIlist.methodToInvoke = str;
+                        methodName = "isGetTask" + id + "1";
+                        UIlist.methodToInvoke = methodName;
                     }
-                    if (c == 2)
+                    if (state == 2)
                     {
-                        str = "isGetTask" + id + "2";
-                        UIlist.methodToInvoke = str;
+                        methodName = "isGetTask" + id + "2";
+                        UIlist.methodToInvoke = methodName;
                     }
-                    if (c == 3)
+                    if (state == 3)
                     {
-                        str = "isGetTask" + id + "3";
-                        UIlist.methodToInvoke = str;
+                        methodName = "isGetTask" + id + "3";
+                        UIlist.methodToInvoke = methodName;
                     }
                 }
             }

@@ -49,34 +49,34 @@ public class TaskQuedingText : MonoBehaviour
         }
         // Reads this component's id, while the text below switches on the static TaskNum.id, so
         // the two must be kept equal.
-        string mm = "Task" + id;
-        int i = PlayerPrefs.GetInt(mm);
+        string key = "Task" + id;
+        int state = PlayerPrefs.GetInt(key);
         for (int j = 0; j < 4; j++)
         {
             UIList[j].gameObject.SetActiveRecursively(false);
         }
-        GameObject temp = null;
-        // A saved state outside 0 to 3 leaves temp null, and the lookup after the yields then
+        GameObject shownList = null;
+        // A saved state outside 0 to 3 leaves shownList null, and the lookup after the yields then
         // fails.
-        if (i == 0)
+        if (state == 0)
         {
             UIList[0].gameObject.SetActiveRecursively(true);
-            temp = UIList[0].gameObject;
+            shownList = UIList[0].gameObject;
         }
-        if (i == 1)
+        if (state == 1)
         {
             UIList[1].gameObject.SetActiveRecursively(true);
-            temp = UIList[1].gameObject;
+            shownList = UIList[1].gameObject;
         }
-        if (i == 2)
+        if (state == 2)
         {
             UIList[2].gameObject.SetActiveRecursively(true);
-            temp = UIList[2].gameObject;
+            shownList = UIList[2].gameObject;
         }
-        if (i == 3)
+        if (state == 3)
         {
             UIList[3].gameObject.SetActiveRecursively(true);
-            temp = UIList[3].gameObject;
+            shownList = UIList[3].gameObject;
         }
         if (TN != null)
         {
@@ -88,7 +88,7 @@ public class TaskQuedingText : MonoBehaviour
         yield return null;
         // The path must match the cloned item's hierarchy exactly; if it is not found, no text is
         // set.
-        TaTe = temp.transform.Find("Mover/TaskText(Clone)/control_textTask");
+        TaTe = shownList.transform.Find("Mover/TaskText(Clone)/control_textTask");
         if (TaTe != null)
         {
             TaskText = (SpriteText)TaTe.GetComponent(typeof(SpriteText));
@@ -96,11 +96,11 @@ public class TaskQuedingText : MonoBehaviour
             {
                 // For quest 1, state 2 shows the "wait until tomorrow" text, and state 3 shows the
                 // "well done, now rest" text.
-                if (i == 2)
+                if (state == 2)
                 {
                     TaskText.Text = "你必须等到明天才能领取奖励！";
                 }
-                else if ((i == 1) || (i == 0))
+                else if ((state == 1) || (state == 0))
                 {
                     TaskText.Text = "这里的不死生物实在是太多了，必须清理掉一些，去杀掉20个不死生物吧，" +
                     "不论种类，你没听错，虽然名字如此，但是他们还是可以被杀死的。";
@@ -112,11 +112,11 @@ public class TaskQuedingText : MonoBehaviour
             }
             if (TaskNum.id == 2)
             {
-                if (i == 2)
+                if (state == 2)
                 {
                     TaskText.Text = "哟，竟然活着回来了，干的不错。。至少，我还能在这鬼地方多活一天。。感谢老天。";
                 }
-                else if ((i == 1) || (i == 0))
+                else if ((state == 1) || (state == 0))
                 {
                     TaskText.Text = "这里出去阴影之地的东头，有一个洞穴，去把里面的蜘蛛女给我干掉。" +
                     "她杀了我们一队精英卫兵，我的前任就是死在他手里，当然，我可不想这样。。。";
@@ -130,7 +130,7 @@ public class TaskQuedingText : MonoBehaviour
             {
                 // Quest 3 has no separate progress text: every state below 3 greets the player and
                 // hands out the reward.
-                if ((i == 2) || (i == 1) || (i == 0))
+                if ((state == 2) || (state == 1) || (state == 0))
                 {
                     TaskText.Text = "哈,欢迎回来，很高兴你还活着，在这里每多留一人都是对国王的支持！" +
                     "拿着，这是今天的奖励！";

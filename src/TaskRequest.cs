@@ -43,11 +43,11 @@ public class TaskRequest : MonoBehaviour
 		}
 		task = new Taskquest();
 		task.Award = new Taskaward();
-		int nTmpQuestId = int.Parse(TaskID.ToString().Substring(0, 1));
-		int nTmpDifficulty = int.Parse(TaskID.ToString().Substring(1, 2));
-		int nTmpNumId = int.Parse(TaskID.ToString().Substring(3, 2));
+		int typeDigit = int.Parse(TaskID.ToString().Substring(0, 1));
+		int awardIndex = int.Parse(TaskID.ToString().Substring(1, 2));
+		int monsterCount = int.Parse(TaskID.ToString().Substring(3, 2));
 		// 判断任务类型
-		switch (nTmpQuestId)
+		switch (typeDigit)
 		{
 		    case 1:
 		        task.questType = QuestType.monster;
@@ -64,39 +64,39 @@ public class TaskRequest : MonoBehaviour
 		}
 		
 		// Rewards scale linearly with level: 10 gold at level 3 pays 30.
-		task.Award.Monster = this.lootAward[nTmpDifficulty].Monster;
-		task.Award.awardGold =  this.lootAward[nTmpDifficulty].awardGold * LevelStatus.leve;
-		task.Award.awardBlood = this.lootAward[nTmpDifficulty].awardBlood * LevelStatus.leve;
-		task.Award.awardExp =  this.lootAward[nTmpDifficulty].awardExp * LevelStatus.leve;
+		task.Award.Monster = this.lootAward[awardIndex].Monster;
+		task.Award.awardGold =  this.lootAward[awardIndex].awardGold * LevelStatus.leve;
+		task.Award.awardBlood = this.lootAward[awardIndex].awardBlood * LevelStatus.leve;
+		task.Award.awardExp =  this.lootAward[awardIndex].awardExp * LevelStatus.leve;
 		
-		string Tmp = "ni yao qu sha " + task.Award.Monster.ToString();
-		string Tmp2 = nTmpNumId + " ge ";
-		string Tmp3 = "wo hui jiang li ni " + task.Award.awardGold + " Gold " + task.Award.awardBlood + " Blood " + task.Award.awardExp + " Exp";
-		int nTmpTask = int.Parse(TaskID.ToString().Substring(5, 1));
-		if(nTmpTask == 1)
+		string killText = "ni yao qu sha " + task.Award.Monster.ToString();
+		string countText = monsterCount + " ge ";
+		string rewardText = "wo hui jiang li ni " + task.Award.awardGold + " Gold " + task.Award.awardBlood + " Blood " + task.Award.awardExp + " Exp";
+		int variant = int.Parse(TaskID.ToString().Substring(5, 1));
+		if(variant == 1)
 		{
 			// The integer Random.Range excludes its max, so this picks indices 1-9 and 1-3, never
 			// 0.
 			task.ExplainNPC = lootNPCExplain1[ Random.Range(1,10) ];
 			task.ExplainPlayer = lootPlayerExplain1[ Random.Range(1,4) ];
 		}
-		else if( nTmpTask == 2 )
+		else if( variant == 2 )
 		{
-			task.ExplainNPC = Tmp + Tmp2 + Tmp3;
+			task.ExplainNPC = killText + countText + rewardText;
 			task.ExplainPlayer = lootPlayerExplain2[ Random.Range(1,4) ];
 		}
-		else if(nTmpTask == 3)
+		else if(variant == 3)
 		{
 			task.ExplainNPC = lootNPCExplain2[ Random.Range(1,10) ];
 			task.ExplainPlayer = lootPlayerExplain3[ Random.Range(1,4) ];
 		}
-		else if(nTmpTask == 4)
+		else if(variant == 4)
 		{
 			task.ExplainNPC = lootNPCExplain3[ Random.Range(1,10) ];
 			task.ExplainPlayer = lootPlayerExplain4[ Random.Range(1,4) ];
 		}
 
-		task.monsterNum =  nTmpNumId;
+		task.monsterNum =  monsterCount;
 		task.Schedule = int.Parse(TaskID.ToString().Substring(5, 1));
 		// From here on the reward figures live only in the variant 2 text.
 		task.Award = null;
