@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Boo;
-using Boo.Lang;
-using UnityScript;
-using UnityScript.Lang;
 
 /// <summary>
 /// Enemy whose level, damage, health and experience scale with LevelStatus.leve and enemyType. Hits

@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Boo;
-using Boo.Lang;
-using UnityScript;
-using UnityScript.Lang;
 
 [Serializable]
 public class EnemyRespawn2 : MonoBehaviour {

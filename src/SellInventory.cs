@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -838,7 +837,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					}
 					// Concatenating a Colour value into the text presumably switches the label
 					// colour: the name is drawn in namecolor and the rest in white.
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 :  剑盾组合"), "\n需要等级 : "), item.itemLevel), "\n伤害 : "), this.Attack), "\n特殊能力 : 增加 "), this.Special), " 点防御值"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 :  剑盾组合" + "\n需要等级 : " + item.itemLevel + "\n伤害 : " + this.Attack + "\n特殊能力 : 增加 " + this.Special + " 点防御值" + "\n金币 : " + this.rem;
 				}
 				else if (weapon == WeaponType.shuangdao)
 				{
@@ -851,7 +850,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 双剑"), "\n需要等级 : "), item.itemLevel), "\n伤害 : "), this.Attack), "\n特殊能力 : 在击中的时候恢复 "), this.Special), " 点生命."), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 双剑" + "\n需要等级 : " + item.itemLevel + "\n伤害 : " + this.Attack + "\n特殊能力 : 在击中的时候恢复 " + this.Special + " 点生命." + "\n金币 : " + this.rem;
 				}
 				else if (weapon == WeaponType.dajian)
 				{
@@ -864,7 +863,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 长剑"), "\n需要等级 : "), item.itemLevel), "\n伤害 : "), this.Attack), "\n特殊能力 : 增加 "), this.Special), " 点额外伤害."), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 长剑" + "\n需要等级 : " + item.itemLevel + "\n伤害 : " + this.Attack + "\n特殊能力 : 增加 " + this.Special + " 点额外伤害." + "\n金币 : " + this.rem;
 				}
 				else if (weapon == WeaponType.hammer)
 				{
@@ -877,7 +876,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 战锤"), "\n需要等级 : "), item.itemLevel), "\n伤害 : "), this.Attack), "\n特殊能力 : 在击中的时候增加 "), this.Special), " 秒硬直时间。"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 战锤" + "\n需要等级 : " + item.itemLevel + "\n伤害 : " + this.Attack + "\n特殊能力 : 在击中的时候增加 " + this.Special + " 秒硬直时间。" + "\n金币 : " + this.rem;
 				}
 			}
 			else
@@ -896,7 +895,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 头盔"), "\n需要等级 : "), item.itemLevel), "\n防御 : "), this.Attack), "\n特殊能力 : 增加最大怒气值 "), this.Special), " 点"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 头盔" + "\n需要等级 : " + item.itemLevel + "\n防御 : " + this.Attack + "\n特殊能力 : 增加最大怒气值 " + this.Special + " 点" + "\n金币 : " + this.rem;
 				}
 				else if (slot == SlotType.Chest)
 				{
@@ -909,7 +908,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 护肩"), "\n需要等级 : "), item.itemLevel), "\n防御 : "), this.Attack), "\n特殊能力 :  增加最大生命值 "), this.Special), " 点"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 护肩" + "\n需要等级 : " + item.itemLevel + "\n防御 : " + this.Attack + "\n特殊能力 :  增加最大生命值 " + this.Special + " 点" + "\n金币 : " + this.rem;
 				}
 				else if (slot == SlotType.Wrist)
 				{
@@ -922,7 +921,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : 护手"), "\n需要等级 : "), item.itemLevel), "\n防御 : "), this.Attack), "\n特殊能力 : 增加 "), this.Special), " 点生命恢复能力。"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : 护手" + "\n需要等级 : " + item.itemLevel + "\n防御 : " + this.Attack + "\n特殊能力 : 增加 " + this.Special + " 点生命恢复能力。" + "\n金币 : " + this.rem;
 				}
 				else if (slot == SlotType.Expendable)
 				{
@@ -936,7 +935,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					{
 						this.rem /= 4;
 					}
-					infor = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.namecolor, this.Name), UnityEngine.Color.white), "\n种类 : Expendable"), "\n需要等级 : "), item.itemLevel), "\n特殊能力 : +"), this.Special), " stamina recovery"), "\n金币 : "), this.rem);
+					infor = this.namecolor + this.Name + UnityEngine.Color.white + "\n种类 : Expendable" + "\n需要等级 : " + item.itemLevel + "\n特殊能力 : +" + this.Special + " stamina recovery" + "\n金币 : " + this.rem;
 				}
 			}
 			// When the first digit of the ID is anything other than 1 or 3, the text is prefixed.
