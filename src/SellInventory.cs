@@ -162,7 +162,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 	{
 		// Creates the empty merchant bag with inventoryLength slots. Later loops index nine slots,
 		// so the length must be at least 9.
-		this.Sellinventory = (InventoryItem[])new UnityScript.Lang.Array(this.inventoryLength).ToBuiltin(typeof(InventoryItem));
+		this.Sellinventory = new InventoryItem[this.inventoryLength];
 		this.InvMake = (Inventorymaker)UnityEngine.Object.FindObjectOfType(typeof(Inventorymaker));
 		this.YSnum = 1;
 		if (this.YStext != null)
@@ -255,7 +255,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 					this.wuqizu.SetActiveRecursively(true);
 				}
 				this.lootArray = (LootTable)UnityEngine.Object.FindObjectOfType(typeof(LootTable));
-				this.inventory = (InventoryItem[])new UnityScript.Lang.Array(this.inventoryLength).ToBuiltin(typeof(InventoryItem));
+				this.inventory = new InventoryItem[this.inventoryLength];
 				if (this.EZProperty != null)
 				{
 					this.EZProperty.Text = string.Empty;
@@ -727,7 +727,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		// Grade is the sum of the fifth and sixth decimal digits of itemID, so an ID of 1000990
 		// gives 9 + 9 = 18. An ID with fewer than six digits makes Substring throw here, before
 		// the ON/OFF check runs.
-		grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
+		grade = UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
 		if (str == "ON")
 		{
 			if (this.EZProperty != null)
@@ -796,7 +796,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			this.Name = item.itemName;
 			// Same grade rule as in GetProperty. 16 and 17 use cozi, 18 uses cocheng, 11 to 15 use
 			// colan, 6 to 10 use colv, and everything else, including 0 to 5, uses cobai.
-			grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
+			grade = UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
 			if (grade == 16 || grade == 17)
 			{
 				this.namecolor = this.cozi;
@@ -941,12 +941,12 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			// When the first digit of the ID is anything other than 1 or 3, the text is prefixed.
 			// The prefix is added after the price lines are built, so it sits before the coloured
 			// name.
-			if (global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 1 && global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 3)
+			if (UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 1 && UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) != 3)
 			{
 				infor = " 损坏的 " + infor;
 			}
 			int stoneGrade;
-			stoneGrade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
+			stoneGrade = UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(4, 1)) + UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(5, 1));
 			// Bloodstone line by grade, with a level-12 item as the example. Grade 14 or 15 shows
 			// 12/4+1 = 4, or 12/8+1 = 2 when chu2 is set. Grade 16 or 17 shows 12/2+1 = 7, or 4.
 			// Grade 18 shows 13, or 7. Integer division truncates before the +1.
@@ -987,13 +987,13 @@ public class SellInventory : UnityEngine.MonoBehaviour
 			// entry. The index is the first digit and the third digit read together as one number,
 			// for example 5 and 2 give 52. MainTaskText must therefore reach index 69 for these
 			// IDs.
-			if (global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 5 || global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 6)
+			if (UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 5 || UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 6)
 			{
-				infor = this.MainTaskText[global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1) + Convert.ToString(item.itemID).Substring(2, 1))];
+				infor = this.MainTaskText[UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1) + Convert.ToString(item.itemID).Substring(2, 1))];
 			}
 			// When the first digit is 9, the tooltip is replaced by a fixed text, discarding
 			// everything built above.
-			if (global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 9)
+			if (UnityBuiltins.parseInt(Convert.ToString(item.itemID).Substring(0, 1)) == 9)
 			{
 				infor = "强力炸弹能炸开挡在路上的石头让你到达其他地图";
 			}
@@ -1115,7 +1115,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 				// quality-2 jiandun that is (500 + 200) / 4 = 175 gold.
 				this.PS.AddMoney(this.ItemProperties(this.Sellinventory[this.slotIndex]) / 4);
 				int grade;
-				grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(5, 1));
+				grade = UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(4, 1)) + UnityBuiltins.parseInt(Convert.ToString(this.Sellinventory[this.slotIndex].itemID).Substring(5, 1));
 				// Selling pays bloodstones with the chu2 divisors shown in the tooltip. A level-12
 				// grade-14 item pays 12/8+1 = 2.
 				if (grade == 14 || grade == 15)
@@ -1152,7 +1152,7 @@ public class SellInventory : UnityEngine.MonoBehaviour
 		this.GetProperty("OFF");
 		this.PS.AddMoney(-1 * this.ItemProperties(this.inventory[this.InvpreID]));
 		int grade;
-		grade = global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.inventory[this.InvpreID].itemID).Substring(4, 1)) + global::UnityScript.Lang.UnityBuiltins.parseInt(Convert.ToString(this.inventory[this.InvpreID].itemID).Substring(5, 1));
+		grade = UnityBuiltins.parseInt(Convert.ToString(this.inventory[this.InvpreID].itemID).Substring(4, 1)) + UnityBuiltins.parseInt(Convert.ToString(this.inventory[this.InvpreID].itemID).Substring(5, 1));
 		if (grade == 14 || grade == 15)
 		{
 			this.PS.AddBloodStone(-1 * (this.inventory[this.InvpreID].itemLevel / 4 + 1));
