@@ -43,7 +43,7 @@ public class PrivateStatusPet : MonoBehaviour
     public GameObject[] targets;
     public Transform targetp;
     public Vector3 relativePosition = new Vector3(0, 0, 0);
-    private bool isMine;
+    private bool isLocal;
     private tuifanPet tuifan;
     private PrivateStatus PS;
     public SkillsStats SkillS;
@@ -72,8 +72,8 @@ public class PrivateStatusPet : MonoBehaviour
 
     private float lastadd;
     public bool istongbu;
-    private EnemyDamage enemyDamage;
-    private PrivateStatus enemyStatus;
+    private EnemyDamage targetDamage;
+    private PrivateStatus targetStatus;
     private int damage;
     private float stime;
     private int damageT;
@@ -152,7 +152,7 @@ public class PrivateStatusPet : MonoBehaviour
                 {
                 }
             }
-            isMine = true;
+            isLocal = true;
             hitsn = (hitsss)UnityEngine.Object.FindObjectOfType(typeof(hitsss));
             string prefKey = Selid + "Chalv";
             level = PlayerPrefs.GetInt(prefKey, 1);
@@ -181,7 +181,7 @@ public class PrivateStatusPet : MonoBehaviour
         }
         else
         {
-            isMine = false;
+            isLocal = false;
         }
         if (networkView.isMine)
         {
@@ -243,9 +243,9 @@ public class PrivateStatusPet : MonoBehaviour
         targets = GameObject.FindGameObjectsWithTag("Enemy");
         int i = 0;
         for (int length = targets.Length; i < length; i++)
-            if ((bool)(enemyDamage = (EnemyDamage)targets[i].GetComponent(typeof(EnemyDamage))) && pnumber == enemyDamage.playerID)
+            if ((bool)(targetDamage = (EnemyDamage)targets[i].GetComponent(typeof(EnemyDamage))) && pnumber == targetDamage.playerID)
                 targetp = targets[i].transform;
-            else if ((bool)(enemyStatus = (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus))) && pnumber == enemyStatus.playerID)
+            else if ((bool)(targetStatus = (PrivateStatus)targets[i].GetComponent(typeof(PrivateStatus))) && pnumber == targetStatus.playerID)
                 targetp = targets[i].transform;
         if (dead) yield break;
         if (!animation.IsPlaying("changzhuan")) networkView.RPC("HitAnimation", RPCMode.All, 1);
@@ -264,7 +264,7 @@ public class PrivateStatusPet : MonoBehaviour
             SendMessage("AddFury", (int)(damageT * 0.1f));
         }
         UpNumber(damageT);
-        if (!isMine && (bool)targetp) targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);
+        if (!isLocal && (bool)targetp) targetp.SendMessage("adds", damageT, SendMessageOptions.DontRequireReceiver);
         if (hp <= 0)
         {
             hp = 0;
@@ -278,7 +278,7 @@ public class PrivateStatusPet : MonoBehaviour
             {
             }
             if (networkView.isMine && Selid == SelectID) Loadlevel.canload = true;
-            if (!isMine && (bool)targetp) targetp.SendMessage("kills", SendMessageOptions.DontRequireReceiver);
+            if (!isLocal && (bool)targetp) targetp.SendMessage("kills", SendMessageOptions.DontRequireReceiver);
             networkView.RPC("HitAnimation", RPCMode.All, 2);
             if ((bool)deathSound) networkView.RPC("HitAudio", RPCMode.All, 3);
             yield return new WaitForSeconds(1.5f);
